@@ -1,0 +1,164 @@
+using System;
+using System.Runtime.InteropServices;
+using QM = GARRETRA.EG.QueryModel;
+namespace GARRETRA.EG.Scripting
+{
+	/// <summary>
+	/// Summary description for QueryParameter.
+	/// </summary>
+	[ClassInterface(ClassInterfaceType.None), ProgId(""), Guid("929F374E-9133-46b9-86FB-1857CDE7941C")]
+	public class QueryParameter : Element , ISASEGQueryParameter
+	{
+		/// <summary>
+		/// The base gets no element; all state comes from the query-model parameter held in
+		/// _qmParam.
+		/// </summary>
+		public QueryParameter(object parent, GARRETRA.EG.QueryModel.ISASQueryModelParameter qmParam) : base(parent, null)
+		{
+			type = SASEGItemType.egQueryParameter;
+			this._qmParam = qmParam;
+		}
+
+		#region ISASEGQueryParameter Members
+
+		public void ResetParameter()
+		{
+			this._qmParam.ResetParameterValue();
+		}
+
+		public void GetChoices(out string[] choices)
+		{
+			// not yet implemented
+			string errMsg = string.Format(Application.GetErrorString("EG_E_NOTIMPLEMENTEDYET"), "QueryParameter.GetChoices");
+			throw new ScriptingException(SASEGReturnCodes.EG_E_NOTIMPLEMENTEDYET, errMsg);
+		}
+
+		public QueryParameterType Type
+		{
+			get
+			{
+				// Any parameter type not listed falls back to Comment.
+				QueryParameterType retVal = QueryParameterType.QueryParmTypeComment;
+				switch(_qmParam.ParameterType)
+				{
+					case QM.CSQLPARM_PARAMTYPES.CSQL_COMMENT_PARAMETER:
+						retVal = QueryParameterType.QueryParmTypeComment;
+						break;
+					case QM.CSQLPARM_PARAMTYPES.CSQL_DATE_PARAMETER:
+						retVal = QueryParameterType.QueryParmTypeDate;
+						break;
+					case QM.CSQLPARM_PARAMTYPES.CSQL_DATETIME_PARAMETER:
+						retVal = QueryParameterType.QueryParmTypeDateTime;
+						break;
+					case QM.CSQLPARM_PARAMTYPES.CSQL_DISPLAY_ONLY_PARM:
+						retVal = QueryParameterType.QueryParmTypeDisplay;
+						break;
+					case QM.CSQLPARM_PARAMTYPES.CSQL_DYNAMIC_LIST_PARAMETER:
+						retVal = QueryParameterType.QueryParmTypeGARRETRAMultiList;
+						break;
+					case QM.CSQLPARM_PARAMTYPES.CSQL_NUM_PARAMETER:
+						retVal = QueryParameterType.QueryParmTypeNumber;
+						break;
+					case QM.CSQLPARM_PARAMTYPES.CSQL_OPEN_LIST_PARM:
+						retVal = QueryParameterType.QueryParmTypeOpenList;
+						break;
+					case QM.CSQLPARM_PARAMTYPES.CSQL_PICK_LIST_PARM:
+						retVal = QueryParameterType.QueryParmTypePickList;
+						break;
+					case QM.CSQLPARM_PARAMTYPES.CSQL_GARRETRA_EXPRESSION_PARM:
+						retVal = QueryParameterType.QueryParmTypeGARRETRAExpression;
+						break;
+					case QM.CSQLPARM_PARAMTYPES.CSQL_TEXT_PARAMETER:
+						retVal = QueryParameterType.QueryParmTypeString;
+						break;
+					case QM.CSQLPARM_PARAMTYPES.CSQL_TIME_PARAMETER:
+						retVal = QueryParameterType.QueryParmTypeTime;
+						break;
+				}
+				return retVal;
+			}
+		}
+
+		public string DefaultValue
+		{
+			get
+			{
+				return _qmParam.ParameterDefault;
+			}
+		}
+
+		public bool Disabled
+		{
+			get
+			{
+				// Each flag property tests its own bit in ParameterFlags; other bits do not affect
+				// the result.
+				return (((QM.CSQLPARM_FLAGS)_qmParam.ParameterFlags & QM.CSQLPARM_FLAGS.CSQL_PARAMFLAGS_DISABLED) == QM.CSQLPARM_FLAGS.CSQL_PARAMFLAGS_DISABLED);
+			}
+		}
+
+		public string Name
+		{
+			get
+			{
+				return _qmParam.ParameterName;
+			}
+		}
+
+		public bool NewPage
+		{
+			get
+			{
+				return (((QM.CSQLPARM_FLAGS)_qmParam.ParameterFlags & QM.CSQLPARM_FLAGS.CSQL_PARAMFLAGS_NEW_PAGE) == QM.CSQLPARM_FLAGS.CSQL_PARAMFLAGS_NEW_PAGE);
+			}
+		}
+
+		public bool Password
+		{
+			get
+			{
+				return (((QM.CSQLPARM_FLAGS)_qmParam.ParameterFlags & QM.CSQLPARM_FLAGS.CSQL_PARAMFLAGS_PASSWORD) == QM.CSQLPARM_FLAGS.CSQL_PARAMFLAGS_PASSWORD);
+			}
+		}
+
+		public string Prompt
+		{
+			get
+			{
+				return _qmParam.ParameterPrompt;
+			}
+		}
+
+		public long PromptWidth
+		{
+			get
+			{
+				return _qmParam.ParameterDataWidth;
+			}
+		}
+
+		public string Value
+		{
+			get
+			{
+				return _qmParam.ParameterValue;
+			}
+			set
+			{
+				_qmParam.ParameterValue = value;
+			}
+		}
+
+		public bool Required
+		{
+			get
+			{
+				return (((QM.CSQLPARM_FLAGS)_qmParam.ParameterFlags & QM.CSQLPARM_FLAGS.CSQL_PARAMFLAGS_REQUIRED) == QM.CSQLPARM_FLAGS.CSQL_PARAMFLAGS_REQUIRED);
+			}
+		}
+
+		#endregion
+
+		private QM.ISASQueryModelParameter _qmParam = null;
+	}
+}

@@ -1,0 +1,30 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace GARRETRA.EG.Scripting
+{
+	/// <summary>
+	/// Summary description for SaveFailedException.
+	/// </summary>
+	[ComVisible(false)]
+	public class SaveFailedException : ApplicationException
+	{
+		/// <summary>
+		/// Every constructor sets HResult to 1010, so any path that throws this exception reports
+		/// the same code to COM callers.
+		/// </summary>
+		public SaveFailedException()
+		{
+			HResult = 1010;	
+		}
+
+		public SaveFailedException(string message) : base(message)
+		{
+			HResult = 1010;
+		}
+		public SaveFailedException(string message, Exception innerException) : base(message, innerException)
+		{
+			HResult = 1010;
+		}
+	}
+}
