@@ -19,6 +19,10 @@ namespace GARRETRA.EG.Controls
   public enum AutoAlignType
   {
     AlignNone,
+    /// <summary>
+    /// Same value as AlignNone: auto-arrange then only nudges shapes apart.
+    /// </summary>
+    Disabled = AlignNone,
     AlignTop,
     AlignCenter,
     AlignBottom

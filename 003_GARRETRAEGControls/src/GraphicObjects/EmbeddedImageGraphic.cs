@@ -62,6 +62,11 @@ namespace GARRETRA.EG.Controls.GraphicObjects
 			m_Type = GraphicType.EmbeddedImage;
 		}
 
+		public EmbeddedImageGraphic(int posX, int posY, int width, int height)
+			: this(posX, posY, width, height, null)
+		{
+		}
+
 		public EmbeddedImageGraphic(int posX, int posY, int width, int height, Image startingImage)
 		{
 			SetPosition(new Point(posX, posY));

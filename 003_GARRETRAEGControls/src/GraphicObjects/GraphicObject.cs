@@ -7,22 +7,6 @@ using System.Xml;
 namespace GARRETRA.EG.Controls.GraphicObjects
 {
 	/// <summary>
-	/// None means no node was hit; the other eight name handles clockwise from the top edge.
-	/// </summary>
-	public enum NodeType
-	{
-		None,
-		Top,		
-		TopRight,
-		Right,
-		BottomRight,
-		Bottom,		
-		BottomLeft,
-		Left,	
-		TopLeft
-	};
-
-	/// <summary>
 	/// Base class for all graphic objects.  Derived form <see cref="IComparable"/> to facilitate object
 	/// sorting in the <see cref="GraphicObjectCollection"/>.  All Graphic objects define a series of tag values 
 	/// for serialization purposes.
@@ -188,6 +172,54 @@ namespace GARRETRA.EG.Controls.GraphicObjects
 		/// implements a one-to-one and one-to-many relationship.
 		/// </summary>
 		protected GraphicObjectCollection m_Arrows;
+
+		/// <summary>
+		/// Sets up the arrow collection, the default attributes and a new GUID.
+		/// </summary>
+		protected GraphicObject()
+		{
+			m_Arrows = new GraphicObjectCollection();
+			m_lineWidth = 1;
+			m_lineColor = Color.Black;
+			m_fillColor = Color.White;
+			m_Visible = true;
+			m_AutoSize = true;
+			m_Removable = true;
+			Construct();
+		}
+
+		/// <summary>
+		/// Sets up the object as the default constructor does, then reads the common tags in the
+		/// form <see cref="TaskGraphic.WriteSerializationString"/> writes them, and last the tags of
+		/// the derived class through <see cref="ReadSerializationString"/>.
+		/// </summary>
+		/// <param name="xNode">
+		/// The XML Node containing the file information. The node is the root node for the object.
+		/// </param>
+		protected GraphicObject(XmlNode xNode):this()
+		{
+			XmlElement x;
+			if((x = xNode[TYPE_TAG]) != null) m_Type = (GraphicType)Enum.Parse(typeof(GraphicType), x.InnerText);
+			if((x = xNode[ID_TAG]) != null) m_GUID = new Guid(x.InnerText);
+			if((x = xNode[LINECOLOR_TAG]) != null) m_lineColor = Color.FromKnownColor((KnownColor)Enum.Parse(typeof(KnownColor), x.InnerText));
+			if((x = xNode[FILLCOLOR_TAG]) != null) m_fillColor = Color.FromKnownColor((KnownColor)Enum.Parse(typeof(KnownColor), x.InnerText));
+			if((x = xNode[LINEWIDTH_TAG]) != null) m_lineWidth = XmlConvert.ToSingle(x.InnerText);
+			if((x = xNode[FILL_TAG]) != null) m_fill = XmlConvert.ToBoolean(x.InnerText);
+			if((x = xNode[POSX_TAG]) != null) m_Position.X = XmlConvert.ToInt32(x.InnerText);
+			if((x = xNode[POSY_TAG]) != null) m_Position.Y = XmlConvert.ToInt32(x.InnerText);
+			if((x = xNode[WIDTH_TAG]) != null) m_Size.Width = XmlConvert.ToInt32(x.InnerText);
+			if((x = xNode[HEIGHT_TAG]) != null) m_Size.Height = XmlConvert.ToInt32(x.InnerText);
+			if((x = xNode[ROTATION_TAG]) != null) m_Rotation = XmlConvert.ToSingle(x.InnerText);
+			if((x = xNode[VISIBLE_TAG]) != null) m_Visible = XmlConvert.ToBoolean(x.InnerText);
+			if((x = xNode[BORDER_TAG]) != null) m_Border = XmlConvert.ToBoolean(x.InnerText);
+			if((x = xNode[AUTOSIZE_TAG]) != null) m_AutoSize = XmlConvert.ToBoolean(x.InnerText);
+			if((x = xNode[REMOVABLE_TAG]) != null) m_Removable = XmlConvert.ToBoolean(x.InnerText);
+			if((x = xNode[CHILD_TAG]) != null) m_Child = XmlConvert.ToBoolean(x.InnerText);
+			if((x = xNode[SELECTED_TAG]) != null) m_Selected = XmlConvert.ToBoolean(x.InnerText);
+			if((x = xNode[ELEMENT_TAG]) != null) m_Tag = x.InnerText;
+			if((x = xNode[RectangleGraphic.LABEL_TAG]) != null && Label != null) Label.Text = x.InnerText;
+			ReadSerializationString(xNode);
+		}
 
 		/// <summary>
 		/// Abstract method that should draw the graphic object.
