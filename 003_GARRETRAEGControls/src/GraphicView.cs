@@ -91,6 +91,11 @@ namespace GARRETRA.EG.Controls
 		private DateTime m_LastClickDateTime;
 		private RectangleGraphic m_EditingObject;
 		/// <summary>
+		/// The label text when the edit began. The label follows each keystroke, so a cancel puts
+		/// this back.
+		/// </summary>
+		private string m_EditingLabelText;
+		/// <summary>
 		/// Set only through Zoom, which keeps it at 0.05 or more.
 		/// </summary>
 		private float m_Zoom;
@@ -108,6 +113,50 @@ namespace GARRETRA.EG.Controls
 		#endregion
 
 		private AutoAlignType AutoAlignValue;
+
+		#region Class constructor
+		/// <summary>
+		/// Creates the scroll bars, the tooltip, the drag-scroll timer and the three object
+		/// collections. The surface starts as one letter page (8.5 by 11 inches, in hundredths of
+		/// an inch) with half-inch margins, the smallest grid and a zoom of 1.
+		/// </summary>
+		public GraphicView()
+		{
+			components = new System.ComponentModel.Container();
+			HScrollBar = new HScrollBar();
+			VScrollBar = new VScrollBar();
+			HScrollBar.Visible = false;
+			VScrollBar.Visible = false;
+			HScrollBar.Scroll += new ScrollEventHandler(HScrollBar_Scroll);
+			VScrollBar.Scroll += new ScrollEventHandler(VScrollBar_Scroll);
+			toolTip = new ToolTip(components);
+			scrollTimer = new System.Windows.Forms.Timer(components);
+			scrollTimer.Tick += new EventHandler(OnDragScrollTimerElapsed);
+
+			m_SelectedObjects = new GraphicObjectCollection();
+			m_DrawingObjects = new GraphicObjectCollection();
+			m_SelectionObjects = new GraphicObjectCollection();
+
+			InitializeComponent();
+			Controls.Add(HScrollBar);
+			Controls.Add(VScrollBar);
+			SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint |
+				ControlStyles.DoubleBuffer | ControlStyles.Selectable, true);
+
+			m_Zoom = 1;
+			m_PageSize = new Rectangle(0, 0, 850, 1100);
+			m_SurfaceBounds = new Rectangle(0, 0, 850, 1100);
+			m_SurfaceMargins = new Rectangle(50, 50, 750, 1000);
+			m_GridSize = MinimumGridSize;
+			m_GridLineWidth = 1;
+			m_MarginLineWidth = 1;
+			m_GridColor = SystemColors.ControlLight;
+			m_MarginColor = SystemColors.ControlDark;
+			m_NonPrintingAreaColor = SystemColors.AppWorkspace;
+			BackColor = SystemColors.Window;
+			m_ShowScrollBars = true;
+		}
+		#endregion
 		
 		#region Class destructor
 		/// <summary>IDisposable implementation</summary>
@@ -376,6 +425,135 @@ namespace GARRETRA.EG.Controls
 		#endregion
 
 		#region GraphicView Mouse Movement Event Handlers
+		/// <summary>
+		/// A left press picks the object under the pointer; Ctrl adds it to the selection. A
+		/// second press on the selected object's label, slower than a double-click, begins a label
+		/// edit when AllowMouseClickEdit is set. Otherwise, with AllowDragging, the press starts
+		/// dragging the selection, or rotating the selected object with Shift. A press on an end
+		/// handle of the selected arrow moves that end. A press on empty space clears the
+		/// selection, unless Ctrl is held, and starts a rubber band.
+		/// </summary>
+		protected override void OnMouseDown(MouseEventArgs e)
+		{
+			if(Busy)
+				return;
+
+			base.OnMouseDown (e);
+			EndEdit(false);
+			Focus();
+
+			if(DisplayingContextMenu || e.Button != MouseButtons.Left)
+				return;
+
+			Point graphicPoint = gscTogoc(e.X, e.Y);
+			bool addToSelection = (ModifierKeys & Keys.Control) == Keys.Control;
+
+			SetCursor(graphicPoint);
+			if(resizing)
+				return;
+
+			GraphicObject hitTestObject = DrawingObjects.FindObjectAtPoint(graphicPoint);
+			if(hitTestObject == null)
+			{
+				if(!addToSelection)
+					SelectedObject = null;
+
+				// The band starts in zoomed surface pixels, as OnMouseMove sizes it.
+				selectionDragging = true;
+				prevMousePT = new Point(e.X, e.Y);
+				selectionRect = new Rectangle(e.X - ScrollPosition.X, e.Y - ScrollPosition.Y, 0, 0);
+				m_SelectionObjects.Clear();
+				Capture = true;
+				return;
+			}
+
+			bool clickedAgain = !addToSelection && hitTestObject == m_SelectedObject;
+			if(addToSelection && m_SelectedObject != null)
+			{
+				hitTestObject.Selected = true;
+				if(!m_SelectedObjects.Contains(hitTestObject))
+					m_SelectedObjects.Add(hitTestObject);
+				OnSelectionChanged(new SelectionChangedEventArgs(hitTestObject));
+			}
+			else if(!hitTestObject.Selected)
+			{
+				SelectedObject = hitTestObject;
+			}
+			Invalidate();
+
+			DateTime lastClick = m_LastClickDateTime;
+			m_LastClickDateTime = DateTime.Now;
+			if(clickedAgain && AllowMouseClickEdit && hitTestObject.Label != null &&
+				hitTestObject.Label.HitTest(graphicPoint) &&
+				(m_LastClickDateTime - lastClick).TotalMilliseconds > SystemInformation.DoubleClickTime)
+			{
+				BeginEdit();
+				return;
+			}
+
+			if(AllowDragging)
+			{
+				if((ModifierKeys & Keys.Shift) == Keys.Shift)
+				{
+					rotating = true;
+					startingRotation = AngleToPoint(m_SelectedObject.GetPosition(), graphicPoint);
+					originalRotation = m_SelectedObject.Rotation;
+				}
+				else
+				{
+					dragging = true;
+					dragOffset = new Point(m_SelectedObject.X - graphicPoint.X, m_SelectedObject.Y - graphicPoint.Y);
+				}
+				Capture = true;
+			}
+		}
+
+		/// <summary>
+		/// Ends a drag, rotation, arrow-end move or rubber band. Objects the band left selected
+		/// join the selection, and dragged objects snap to the grid.
+		/// </summary>
+		protected override void OnMouseUp(MouseEventArgs e)
+		{
+			base.OnMouseUp (e);
+
+			if(selectionDragging)
+			{
+				foreach(GraphicObject go in m_SelectionObjects)
+				{
+					if(!go.Selected)
+						m_SelectedObjects.Remove(go);
+					else if(!m_SelectedObjects.Contains(go))
+						m_SelectedObjects.Add(go);
+				}
+
+				if(m_SelectedObject == null || !m_SelectedObject.Selected)
+				{
+					m_PreviousObject = m_SelectedObject;
+					m_SelectedObject = m_SelectedObjects.Count > 0 ? m_SelectedObjects[0] : null;
+					m_FocusedObject = m_SelectedObject;
+				}
+
+				if(m_SelectionObjects.Count > 0)
+					OnSelectionChanged(new SelectionChangedEventArgs(m_SelectedObject));
+				m_SelectionObjects.Clear();
+			}
+
+			if(dragging)
+			{
+				foreach(GraphicObject go in m_SelectedObjects)
+				{
+					go.SetPosition(SNAP2GRID(go.GetPosition()));
+				}
+			}
+
+			dragging = false;
+			rotating = false;
+			resizing = false;
+			selectionDragging = false;
+			Capture = false;
+			Invalidate();
+		}
+
 		/// <summary></summary>
 		protected override void OnMouseMove(MouseEventArgs e)
 		{
@@ -1297,8 +1475,6 @@ namespace GARRETRA.EG.Controls
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			// Render Background
-			VScrollBar.Visible = false;
-			HScrollBar.Visible = false;
 
 			Graphics g = e.Graphics;			
 			// The DPI is captured before ResizeSurfaceBounds and AdjustScrollBars, because both
@@ -1558,6 +1734,7 @@ namespace GARRETRA.EG.Controls
 			{
 				m_EditMode = true;
 				m_EditingObject = tempObject;					
+				m_EditingLabelText = m_EditingObject.Label.Text;
 				// The label is hidden so it is not drawn under the edit box.
 				m_EditingObject.Label.Visible = false;
 				Invalidate();
@@ -1627,13 +1804,17 @@ namespace GARRETRA.EG.Controls
 				EditBox.Hide();
 				if(m_EditingObject != null)
 				{
-					// Empty text or cancel keeps the label text as it was set at this point. Only
-					// a non-empty commit raises the rename event.
+					// Empty text or cancel puts back the text the label had when the edit began.
+					// Only a non-empty commit raises the rename event.
 					if(!cancel && EditBox.Text.Length > 0)
 					{
 						m_EditingObject.Label.Text = EditBox.Text;
 						OnStatusUpdate(new StatusUpdateEventArgs(StatusUpdateType.GraphicRenamed, m_EditingObject, 
 							String.Format("Object Renamed to {0}",EditBox.Text), new Point(0,0), 0f));
+					}
+					else
+					{
+						m_EditingObject.Label.Text = m_EditingLabelText;
 					}
 					m_EditingObject.Label.Visible = true;
 

@@ -182,13 +182,13 @@ namespace GARRETRA.EG.Controls.GraphicObjects
 			return result;
 		}
 
-		public TextGraphic	Input{
+		public override TextGraphic	Input{
 			get { return m_Input; }
 			// Null is ignored, so Draw can always use the caption without a null check.
 			set { if (value != null) m_Input = value; }
 		}
 
-		public TextGraphic	Label{
+		public override TextGraphic	Label{
 			get { return m_Label; }
 			set { if (value != null) m_Label = value; }
 		}
