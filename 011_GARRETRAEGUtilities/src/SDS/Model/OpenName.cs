@@ -1,0 +1,87 @@
+using System;
+
+namespace GARRETRA.EG.SDS.Model
+{
+	/// <summary>
+	/// An open name of the servers' namespace, split into its parts. The forms are
+	/// GARRETRA:\Dataset\server\library\member and
+	/// GARRETRA:\{File|Folder|Table}\server[root]&lt;delimiter&gt;short path.
+	/// </summary>
+	public class OpenName : GARRETRA.EG.Utilities.OpenName
+	{
+		protected string m_Server = string.Empty;
+		private string m_strType = string.Empty;
+		private string m_strLibrary = string.Empty;
+		private string m_strDataset = string.Empty;
+		private string m_strRoot = string.Empty;
+		private string m_strDelimiter = string.Empty;
+		private string m_strShortPath = string.Empty;
+
+		public OpenName(string strOpenName) : base(strOpenName)
+		{
+			if (GetNamespace(strOpenName) == eNamespace.SDS)
+			{
+				string strRest = strOpenName.Substring(SERVER_NAMESPACE_PREFIX.Length);
+				int nSlash = strRest.IndexOf('\\');
+				m_strType = nSlash < 0 ? strRest : strRest.Substring(0, nSlash);
+				strRest = nSlash < 0 ? string.Empty : strRest.Substring(nSlash + 1);
+				int nRoot = strRest.IndexOf('[');
+				int nRootEnd = nRoot < 0 ? -1 : strRest.IndexOf(']', nRoot);
+				if (nRootEnd < 0)
+				{
+					string[] parts = (strRest + "\\\\").Split('\\');
+					m_Server = parts[0];
+					m_strLibrary = parts[1];
+					m_strDataset = parts[2];
+				}
+				else
+				{
+					m_Server = strRest.Substring(0, nRoot);
+					m_strRoot = strRest.Substring(nRoot + 1, nRootEnd - nRoot - 1);
+					strRest = strRest.Substring(nRootEnd + 1);
+					m_strDelimiter = strRest.Length > 0 ? strRest.Substring(0, 1) : string.Empty;
+					m_strShortPath = strRest.Length > 0 ? strRest.Substring(1) : string.Empty;
+				}
+			}
+		}
+
+		/// <summary>
+		/// The catalogue class of the kind of object named, such as File or Dataset; null for a
+		/// kind the catalogue has no class for.
+		/// </summary>
+		public Type Type
+		{
+			get { return typeof(Base).Assembly.GetType(typeof(Base).Namespace + "." + m_strType); }
+		}
+
+		public string ServerName
+		{
+			get { return m_Server; }
+		}
+
+		public string LibraryName
+		{
+			get { return m_strLibrary; }
+		}
+
+		public string DatasetName
+		{
+			get { return m_strDataset; }
+		}
+
+		public string FolderRoot
+		{
+			get { return m_strRoot; }
+		}
+
+		public string PathDelimiter
+		{
+			get { return m_strDelimiter; }
+		}
+
+		public string ShortPath
+		{
+			get { return m_strShortPath; }
+		}
+	}
+}

@@ -1,0 +1,42 @@
+using System;
+
+namespace GARRETRA.EG.Utilities
+{
+	/// <summary>
+	/// The text that names an object the program opens: either a path of this machine's file
+	/// system, or a name in the servers' namespace that starts with GARRETRA:\ (see
+	/// SDS.Model.OpenName).
+	/// </summary>
+	public class OpenName
+	{
+		/// <summary>
+		/// Where a name lives. GARRETRA and GARRETRA_SERVER_NAMESPACE are other names of SDS.
+		/// </summary>
+		public enum eNamespace
+		{
+			File,
+			SDS,
+			GARRETRA = SDS,
+			GARRETRA_SERVER_NAMESPACE = SDS
+		}
+
+		protected const string SERVER_NAMESPACE_PREFIX = "GARRETRA:\\";
+		protected string m_OpenName;
+
+		public OpenName(string strOpenName)
+		{
+			m_OpenName = strOpenName;
+		}
+
+		public static eNamespace GetNamespace(string strOpenName)
+		{
+			return strOpenName.StartsWith(SERVER_NAMESPACE_PREFIX, StringComparison.OrdinalIgnoreCase)
+				? eNamespace.SDS : eNamespace.File;
+		}
+
+		public override string ToString()
+		{
+			return m_OpenName;
+		}
+	}
+}
