@@ -3010,9 +3010,9 @@ namespace GARRETRA.EG.QueryModel
                             for (int count = 0; count < parms.Length; ++count)
                             {
                                 ISASQueryModelParameter p = parms[count];
-                                // A parameter with no control gives a null from the hashtable, and
-                                // the cast then throws. The catch turns that into -1.
-                                int uiCont = (int)ht[count];
+                                // A parameter with no control, such as a comment, has no entry and
+                                // keeps its value.
+                                int uiCont = ht.ContainsKey(count) ? (int)ht[count] : 0;
 
                                 if (uiCont > 0)
                                 {

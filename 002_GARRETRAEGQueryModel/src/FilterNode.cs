@@ -80,6 +80,43 @@ namespace GARRETRA.EG.QueryModel
 			}
 			AssignNodeOperators();
 		}
+		/// <summary>
+		/// Rebuilds a node from what WriteSerializationString wrote. The links to other nodes are
+		/// kept as IDs, which FilterTree turns back into nodes.
+		/// </summary>
+		public FilterNode(XmlNode xNode, EGQueryModel qm)
+		{
+			m_lstOperators = new ArrayList();
+			m_ID = new Guid(xNode[ID_TAG].InnerText);
+			m_strRightAndID = ReadElement(xNode, RIGHTAND_TAG);
+			m_strLeftAndID = ReadElement(xNode, LEFTAND_TAG);
+			m_strOrChildID = ReadElement(xNode, ORCHILD_TAG);
+			m_strOrParentID = ReadElement(xNode, ORPARENT_TAG);
+			if (null != xNode[TABLEID_TAG])
+			{
+				m_Table = qm.GetTable(xNode[TABLEID_TAG].InnerText);
+			}
+			if (null != xNode[EXPRESSION_TAG])
+			{
+				m_Exp = new SQLExpression(xNode[EXPRESSION_TAG]);
+			}
+			else
+			{
+				m_Exp = new SQLExpression();
+			}
+			m_colType = (JAZZ_DMCOLGROUP)Enum.Parse(typeof(JAZZ_DMCOLGROUP), xNode[COLTYPE_TAG].InnerText);
+			m_nMaxColLength = Convert.ToInt32(xNode[MAXCOLLEN_TAG].InnerText);
+			m_strColLabel = ReadElement(xNode, COLLABEL_TAG);
+			m_strColName = ReadElement(xNode, COLNAME_TAG);
+			m_strColFormat = ReadElement(xNode, COLFORMAT_TAG);
+			m_strContext = ReadElement(xNode, CONTEXT_TAG);
+			AssignNodeOperators();
+		}
+		private static String ReadElement(XmlNode xNode, String strTag)
+		{
+			XmlElement xElem = xNode[strTag];
+			return (xElem != null) ? xElem.InnerText : String.Empty;
+		}
 		private void Init()
 		{
 			m_ID = Guid.NewGuid();

@@ -37,5 +37,14 @@ namespace GARRETRA.EG.QueryModel
 			// innerE may be null, as with the Invalid Index error from OrderItemList.
 			m_Type = t;
 		}
+
+		/// <summary>
+		/// Constructor for an exception with no inner exception.
+		/// </summary>
+		/// <param name="t">Exception Type.</param>
+		/// <param name="strMsg">Exception Message.</param>
+		public QueryModelException(QueryModelExceptionType t, string strMsg) : this(t, strMsg, null)
+		{
+		}
 	}
 }

@@ -429,8 +429,8 @@ namespace GARRETRA.EG.QueryModel
                     if (this.OnParameterStatusChanged != null)
                     {
                         QueryModelEventArgs eArgs = new QueryModelEventArgs(QUERYMODEL_EVENT_TYPE.HAS_PARAMETERS);
-                        eArgs.obj = true;
-                        this.OnParameterStatusChanged(false, eArgs);
+                        eArgs.obj = false;
+                        this.OnParameterStatusChanged(this, eArgs);
                     }
                 }
             }

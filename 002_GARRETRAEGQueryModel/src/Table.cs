@@ -92,6 +92,34 @@ namespace GARRETRA.EG.QueryModel
 			m_strDataID = id.ID;
 		}
 
+		/// <summary>
+		/// Rebuilds a table from what WriteSerializationString wrote. It has no input data until the
+		/// host sets InputData to the data whose ID is DataID.
+		/// </summary>
+		internal Table(XmlNode xNode, EGQueryModel qm)
+		{
+			m_ColInfoMap = new Hashtable();
+			XmlElement xElem = xNode[TABLE_ID_TAG];
+			if (null != xElem)
+			{
+				m_ID = new Guid(xElem.InnerText);
+			}
+			else
+			{
+				m_ID = Guid.NewGuid();
+			}
+			xElem = xNode[ALIAS_TAG];
+			if (null != xElem)
+			{
+				m_strAlias = xElem.InnerText;
+			}
+			xElem = xNode[DATA_ID];
+			if (null != xElem)
+			{
+				m_strDataID = xElem.InnerText;
+			}
+		}
+
 		internal UtilityFunctions.EGDATEFORMATCAT GetCatFromFormatName(string strFormat)
 		{
 			UtilityFunctions.EGDATEFORMATCAT nCat = UtilityFunctions.EGDATEFORMATCAT.NONE;
@@ -1606,18 +1634,20 @@ namespace GARRETRA.EG.QueryModel
 		public IQMColumnValue[] GetDistinctValues(string ColumnName, int nStartAt, int nNumValsToGet)
 		{
 			IQMColumnValue[] theseVals = null;
-			QMColumnInfo ici = GetColInfobyName(ColumnName) as QMColumnInfo;
+			QMColumnInfo ici = GetColumnInfo(ColumnName) as QMColumnInfo;
 			if (null != ici) 
 			{
 				theseVals = ici.GetDistinctValues(nStartAt,nNumValsToGet);
-				// The column cache is filled only on a miss. Afterwards the values are read from
-				// the cache again, so the result always comes from the cache.
+				// The column cache is filled only on a miss, with all the values, since it holds
+				// them from the first one on. Afterwards the values are read from the cache again,
+				// so the result always comes from the cache.
 				if (null == theseVals) 
 				{
+					ici.ClearCache();
 					QMColumnValue[] newVals = GetDistinctValues(
 						ici, 
-						nStartAt, 
-						nNumValsToGet);
+						0, 
+						0);
 					if (null != newVals) 
 					{
 						ici.AddValuesToCache(newVals);
@@ -1640,7 +1670,7 @@ namespace GARRETRA.EG.QueryModel
 			int numVals = -1;
 
 			// Get The Column Frame QI
-			QMColumnInfo ici = GetColInfobyName(ColumnName) as QMColumnInfo;
+			QMColumnInfo ici = GetColumnInfo(ColumnName) as QMColumnInfo;
 			if (null != ici) 
 			{
 				numVals = ici.DVSAvailable;
