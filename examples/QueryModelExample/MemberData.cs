@@ -1,0 +1,88 @@
+using System;
+using GARRETRA.EG.DataAccess.DmBridgeToCom;
+using GARRETRA.EG.Utilities;
+
+namespace QueryModelExample
+{
+	/// <summary>
+	/// The host's part: a member of a server's library, handed to the query model as input data.
+	/// Its accessor is opened on demand and closed when asked, after AccessorClosing.
+	/// </summary>
+	public class MemberData : ICanBeInputData
+	{
+		private DmBridge m_Model = new DmBridge();
+		private ISASDataAccessor m_Accessor = null;
+		private string m_strID = Guid.NewGuid().ToString();
+
+		public MemberData(string strServer, string strLibrary, string strMember)
+		{
+			m_Model.Server = strServer;
+			m_Model.ActiveDataSource = string.Format("GARRETRA:\\Dataset\\{0}\\{1}\\{2}", strServer, strLibrary, strMember);
+		}
+
+		public event CloseAccessorHandler AccessorClosing;
+
+		public string ID
+		{
+			get { return m_strID; }
+		}
+
+		public object DataModel
+		{
+			get { return m_Model; }
+		}
+
+		public string ActiveDataSource
+		{
+			get { return m_Model.ActiveDataSource; }
+		}
+
+		public string Server
+		{
+			get { return m_Model.Server; }
+		}
+
+		public object GetOpenDataAccessor(long mode)
+		{
+			if (null == m_Accessor)
+			{
+				m_Accessor = m_Model.CreateDataAccessor();
+				m_Accessor.OpenMode = (int)mode;
+			}
+			if (!m_Accessor.IsOpen)
+			{
+				m_Accessor.Open();
+			}
+			return m_Accessor;
+		}
+
+		public bool ProtectAccessor()
+		{
+			return true;
+		}
+
+		public bool IsAccessorBeingUsed()
+		{
+			return false;
+		}
+
+		public bool CloseAccessor()
+		{
+			if (null != m_Accessor)
+			{
+				ICBIDEventArgs ea = new ICBIDEventArgs();
+				if (null != AccessorClosing)
+				{
+					AccessorClosing(this, ref ea);
+				}
+				if (ea.Cancel)
+				{
+					return false;
+				}
+				m_Accessor.Close();
+				m_Accessor = null;
+			}
+			return true;
+		}
+	}
+}
