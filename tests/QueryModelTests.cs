@@ -17,7 +17,7 @@ namespace GARRETRAEG.Tests
 	{
 		private static MemberData Data(string strMember)
 		{
-			return new MemberData("localhost", "Sample", strMember);
+			return new MemberData("localhost", "GARRETRA:\\Dataset\\localhost\\Sample\\" + strMember);
 		}
 
 		private static ISQLExpression Expression(EGQueryModel qm, LHS_TYPE type, string strText)
@@ -139,6 +139,8 @@ namespace GARRETRAEG.Tests
 
 			cc2.Alias = "CC1";
 			Assert.Equal("CC11", cc2.Alias);
+			cc1.Alias = "Mean score";
+			Assert.Contains("(AVG(SCORES.Score)) FORMAT=5.1 AS 'Mean score'n,", qm.GetSubmitString(false));
 		}
 
 		[Fact]

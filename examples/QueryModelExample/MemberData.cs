@@ -5,8 +5,9 @@ using GARRETRA.EG.Utilities;
 namespace QueryModelExample
 {
 	/// <summary>
-	/// The host's part: a member of a server's library, handed to the query model as input data.
-	/// Its accessor is opened on demand and closed when asked, after AccessorClosing.
+	/// The host's part: data of a server, named by an open name or a file path, handed to the
+	/// query model as input data. Its accessor is opened on demand and closed when asked, after
+	/// AccessorClosing.
 	/// </summary>
 	public class MemberData : ICanBeInputData
 	{
@@ -14,10 +15,10 @@ namespace QueryModelExample
 		private ISASDataAccessor m_Accessor = null;
 		private string m_strID = Guid.NewGuid().ToString();
 
-		public MemberData(string strServer, string strLibrary, string strMember)
+		public MemberData(string strServer, string strSource)
 		{
 			m_Model.Server = strServer;
-			m_Model.ActiveDataSource = string.Format("GARRETRA:\\Dataset\\{0}\\{1}\\{2}", strServer, strLibrary, strMember);
+			m_Model.ActiveDataSource = strSource;
 		}
 
 		public event CloseAccessorHandler AccessorClosing;

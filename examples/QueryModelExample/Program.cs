@@ -17,8 +17,8 @@ namespace QueryModelExample
 		public static void Main(string[] args)
 		{
 			string strServer = new DmBridge().DefaultServer;
-			MemberData students = new MemberData(strServer, "Sample", "STUDENTS");
-			MemberData scores = new MemberData(strServer, "Sample", "SCORES");
+			MemberData students = new MemberData(strServer, "GARRETRA:\\Dataset\\" + strServer + "\\Sample\\STUDENTS");
+			MemberData scores = new MemberData(strServer, "GARRETRA:\\Dataset\\" + strServer + "\\Sample\\SCORES");
 
 			EGQueryModel qm = new EGQueryModel();
 			ITable s = qm.AddTable(students);

@@ -10,7 +10,7 @@ namespace GARRETRA.EG.DataAccess.DmBridgeToCom
 	/// A column: its metadata, and how its values are read from text and shown. Dates are held as
 	/// days and datetimes as seconds since 1 January 1960, as the server holds them.
 	/// </summary>
-	public class Column : ISASColumn
+	internal class Column : ISASColumn
 	{
 		private static readonly DateTime s_Epoch = new DateTime(1960, 1, 1);
 		private static readonly Regex s_rxFormat = new Regex(@"^(?<name>\$?[A-Za-z_]*?)(?<width>\d*)\.(?<dec>\d*)$");

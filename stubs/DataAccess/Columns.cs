@@ -8,7 +8,7 @@ namespace GARRETRA.EG.DataAccess.DmBridgeToCom
 	/// <summary>
 	/// The columns of a view, counted from 1.
 	/// </summary>
-	public class Columns : ISASColumns
+	internal class Columns : ISASColumns
 	{
 		private ArrayList m_lstColumns;
 

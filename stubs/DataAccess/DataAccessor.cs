@@ -7,7 +7,7 @@ namespace GARRETRA.EG.DataAccess.DmBridgeToCom
 	/// <summary>
 	/// The rows a data model names, read when the accessor opens.
 	/// </summary>
-	public class DataAccessor : ISASDataAccessor
+	internal class DataAccessor : ISASDataAccessor
 	{
 		private DmBridge m_Model;
 		private MemberFile m_Data = null;
