@@ -16,6 +16,7 @@ namespace GARRETRA.EG.SDS.Model
 		}
 
 		private string m_strName;
+		private Base m_Parent = null;
 
 		protected Base(string strName)
 		{
@@ -25,6 +26,24 @@ namespace GARRETRA.EG.SDS.Model
 		public string Name
 		{
 			get { return m_strName; }
+		}
+
+		/// <summary>
+		/// The object that holds this one, such as a library's server; null for a server.
+		/// </summary>
+		public Base Parent
+		{
+			get { return m_Parent; }
+		}
+
+		public bool IsRootObject
+		{
+			get { return null == m_Parent; }
+		}
+
+		internal void SetParent(Base parent)
+		{
+			m_Parent = parent;
 		}
 	}
 }

@@ -1,5 +1,6 @@
 // Stand-in for the server/library catalogue (SDS.Model): the broker that hands out its objects.
 using System;
+using GARRETRA.EG.SDS.Metadata;
 
 namespace GARRETRA.EG.SDS.Model
 {
@@ -8,9 +9,29 @@ namespace GARRETRA.EG.SDS.Model
 	/// </summary>
 	public class Broker
 	{
+		private Root m_Root;
+
+		/// <summary>
+		/// A broker over the servers of the repository active for servers, or over every server
+		/// of the catalogue when it names no repository.
+		/// </summary>
+		public Broker()
+		{
+			Repository rep = MetadataManager.GetActiveRepository(MetadataManager.GetObjectMapEntry(typeof(Server))) as Repository;
+			m_Root = null == rep ? Root.Current : Root.Current.ForRepository(rep);
+		}
+
 		public Root Root
 		{
-			get { return Root.Current; }
+			get { return m_Root; }
+		}
+
+		/// <summary>
+		/// The one metadata manager of the program.
+		/// </summary>
+		public IMetadataManager MetadataManager
+		{
+			get { return RepositoryManager.Current; }
 		}
 
 		/// <summary>

@@ -6,7 +6,7 @@ namespace GARRETRA.EG.SDS.Model
 	/// <summary>
 	/// Catalogue objects looked up by name, ignoring case; a name not in the list gives null.
 	/// </summary>
-	public class Collection
+	public class Collection : IEnumerable
 	{
 		private Hashtable m_htItems = new Hashtable(System.StringComparer.OrdinalIgnoreCase);
 
@@ -35,6 +35,11 @@ namespace GARRETRA.EG.SDS.Model
 			{
 				m_htItems.Remove(strName);
 			}
+		}
+
+		public IEnumerator GetEnumerator()
+		{
+			return Items.GetEnumerator();
 		}
 
 		internal ArrayList Items

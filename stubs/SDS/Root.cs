@@ -1,9 +1,12 @@
 // Stand-in for the server/library catalogue (SDS.Model): its root, read from the catalogue file.
 // The file is catalogue.xml beside the program's assemblies (the stubs project copies it there with
-// its data folders), or the file that the environment variable GARRETRAEG_CATALOGUE names.
+// its data folders), or the file that the environment variable GARRETRAEG_CATALOGUE names. It also
+// names the metadata repositories (SDS.Metadata.Repository), each with the servers it defines.
 using System;
+using System.Collections;
 using System.IO;
 using System.Xml;
+using GARRETRA.EG.SDS.Metadata;
 
 namespace GARRETRA.EG.SDS.Model
 {
@@ -16,6 +19,11 @@ namespace GARRETRA.EG.SDS.Model
 		private static Root s_Current = null;
 		private Collection m_lstServers = new Collection();
 		private string m_strFirstServer = string.Empty;
+		private ArrayList m_lstRepositories = new ArrayList();
+
+		private Root()
+		{
+		}
 
 		private Root(string strFile)
 		{
@@ -35,6 +43,18 @@ namespace GARRETRA.EG.SDS.Model
 				{
 					m_strFirstServer = s.Name;
 				}
+			}
+			foreach (XmlElement xRep in doc.DocumentElement.SelectNodes("Repository"))
+			{
+				ArrayList serverNames = new ArrayList();
+				foreach (XmlElement xServer in xRep.SelectNodes("Server"))
+				{
+					serverNames.Add(xServer.GetAttribute("Name"));
+				}
+				m_lstRepositories.Add(new Repository(xRep.GetAttribute("Name"),
+					(Repository.eType)Enum.Parse(typeof(Repository.eType), xRep.GetAttribute("Type")),
+					xRep.GetAttribute("User"), xRep.GetAttribute("Password"),
+					(string[])serverNames.ToArray(typeof(string))));
 			}
 		}
 
@@ -64,6 +84,28 @@ namespace GARRETRA.EG.SDS.Model
 					return s_Current;
 				}
 			}
+		}
+
+		internal ArrayList Repositories
+		{
+			get { return m_lstRepositories; }
+		}
+
+		/// <summary>
+		/// The servers of the catalogue that a repository defines.
+		/// </summary>
+		internal Root ForRepository(Repository rep)
+		{
+			Root root = new Root();
+			foreach (string strName in rep.ServerNames)
+			{
+				Base s = m_lstServers[strName];
+				if (null != s)
+				{
+					root.m_lstServers.Add(s);
+				}
+			}
+			return root;
 		}
 
 		/// <summary>

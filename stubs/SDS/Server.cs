@@ -60,6 +60,7 @@ namespace GARRETRA.EG.SDS.Model
 
 		internal void AddLibrary(Library lib)
 		{
+			lib.SetParent(this);
 			m_lstLibraries.Add(lib);
 		}
 
@@ -73,7 +74,7 @@ namespace GARRETRA.EG.SDS.Model
 			{
 				strLibref = string.Format("LIB{0:00000}", ++m_nLastLibref);
 			}
-			m_lstLibraries.Add(new Library(strLibref, strLibref, strFolder));
+			AddLibrary(new Library(strLibref, strLibref, strFolder));
 			return strLibref;
 		}
 

@@ -1,0 +1,13 @@
+// Stand-in for the metadata server's repositories (SDS.Metadata): a repository.
+namespace GARRETRA.EG.SDS.Metadata
+{
+	/// <summary>
+	/// A metadata repository, which defines servers.
+	/// </summary>
+	public interface IRepository
+	{
+		string Name { get; }
+
+		Repository.eType Type { get; }
+	}
+}
