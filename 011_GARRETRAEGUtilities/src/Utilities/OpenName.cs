@@ -22,10 +22,17 @@ namespace GARRETRA.EG.Utilities
 
 		protected const string SERVER_NAMESPACE_PREFIX = "GARRETRA:\\";
 		protected string m_OpenName;
+		protected eNamespace m_Namespace;
 
 		public OpenName(string strOpenName)
 		{
 			m_OpenName = strOpenName;
+			m_Namespace = GetNamespace(strOpenName);
+		}
+
+		public eNamespace Namespace
+		{
+			get { return m_Namespace; }
 		}
 
 		public static eNamespace GetNamespace(string strOpenName)
