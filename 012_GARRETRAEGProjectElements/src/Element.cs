@@ -1,0 +1,121 @@
+using System.Xml;
+
+namespace GARRETRA.EG.ProjectElements
+{
+	/// <summary>
+	/// An element of a project. In the project file it is an &lt;Element&gt; with the attributes
+	/// Id, Type and Label and children of its own kind; what the model doesn't know of it stays in
+	/// the file as it was.
+	/// </summary>
+	public class Element
+	{
+		private string m_strID = string.Empty;
+		private string m_strLabel;
+		private ElementType m_Type;
+		private ProjectCollection m_Project = null;
+		private XmlElement m_Node = null;
+
+		protected Element(string strLabel, ElementType type)
+		{
+			m_strLabel = strLabel;
+			m_Type = type;
+		}
+
+		/// <summary>
+		/// Identifies the element within its project.
+		/// </summary>
+		public string ID
+		{
+			get { return m_strID; }
+		}
+
+		public string Label
+		{
+			get { return m_strLabel; }
+		}
+
+		public ElementType Type
+		{
+			get { return m_Type; }
+		}
+
+		/// <summary>
+		/// The project that holds the element; null for one that is in none.
+		/// </summary>
+		public ProjectCollection Container
+		{
+			get { return m_Project; }
+		}
+
+		internal XmlElement Node
+		{
+			get { return m_Node; }
+		}
+
+		/// <summary>
+		/// Makes the element the one of the project that its node in the project file stands for.
+		/// </summary>
+		internal void Attach(ProjectCollection project, XmlElement node)
+		{
+			m_Project = project;
+			m_Node = node;
+			m_strID = node.GetAttribute("Id");
+			m_strLabel = node.GetAttribute("Label");
+		}
+
+		/// <summary>
+		/// Reads what the element holds from the children of its node.
+		/// </summary>
+		internal virtual void Read(XmlElement node)
+		{
+		}
+
+		/// <summary>
+		/// Writes what the element holds into its node, changed or not.
+		/// </summary>
+		internal virtual void Write(XmlElement node)
+		{
+			node.SetAttribute("Id", m_strID);
+			node.SetAttribute("Label", m_strLabel);
+		}
+
+		protected void SetModified()
+		{
+			if (null != m_Project)
+			{
+				m_Project.SetModified();
+			}
+		}
+
+		/// <summary>
+		/// The text of the node's child of that name; empty when there is none.
+		/// </summary>
+		protected static string ChildText(XmlElement node, string strName)
+		{
+			XmlElement child = node[strName];
+			return null == child ? string.Empty : child.InnerText;
+		}
+
+		/// <summary>
+		/// Sets the text of the node's child of that name, adding the child if needed; an empty
+		/// text removes it.
+		/// </summary>
+		protected static void SetChildText(XmlElement node, string strName, string strText)
+		{
+			XmlElement child = node[strName];
+			if (null == strText || strText.Length == 0)
+			{
+				if (null != child)
+				{
+					node.RemoveChild(child);
+				}
+				return;
+			}
+			if (null == child)
+			{
+				child = (XmlElement)node.AppendChild(node.OwnerDocument.CreateElement(strName));
+			}
+			child.InnerText = strText;
+		}
+	}
+}

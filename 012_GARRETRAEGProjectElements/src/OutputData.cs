@@ -1,0 +1,38 @@
+using System.Xml;
+
+namespace GARRETRA.EG.ProjectElements
+{
+	/// <summary>
+	/// The output of a task: data of the project, whose Id is the text of its DataSet child.
+	/// </summary>
+	public class OutputData : Element
+	{
+		private Data m_DataSet = null;
+
+		internal OutputData() : base(string.Empty, ElementType.eOutputData)
+		{
+		}
+
+		public Data DataSet
+		{
+			get { return m_DataSet; }
+		}
+
+		/// <exception cref="ElementException">The project has no data with that Id.</exception>
+		internal override void Read(XmlElement node)
+		{
+			string strID = ChildText(node, "DataSet");
+			m_DataSet = Container.GetElement(strID) as Data;
+			if (null == m_DataSet)
+			{
+				throw new ElementException(string.Format("The data {0} it refers to is not in the project", strID));
+			}
+		}
+
+		internal override void Write(XmlElement node)
+		{
+			base.Write(node);
+			SetChildText(node, "DataSet", m_DataSet.ID);
+		}
+	}
+}
