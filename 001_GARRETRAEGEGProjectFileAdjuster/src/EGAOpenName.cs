@@ -76,8 +76,7 @@ namespace GARRETRA.EG.EGProjectFileAdjuster
         /// </summary>
         public GARRETRA.EG.Utilities.OpenName GetCubeOpenName()
         {
-            // This passes ServerName, not the overridden server, so the Server setter has no
-            // effect on cube names.
+            // ServerName returns the server that the Server setter stored.
             return GARRETRA.EG.DataAccess.Cube.CubeUtilities.CubeOpenName.CreateOpenName(
                 this.ProviderName, 
                 this.ProviderString, 

@@ -993,9 +993,9 @@ namespace GARRETRA.EG.EGProjectFileAdjuster
                     }
 
                     // The selected row is replaced in place by the new name. If the new name is
-                    // already a row, the old row is only removed, and the new name's table entry
-                    // now holds just these elements. Hashtable keys compare case-sensitively,
-                    // unlike the name check above.
+                    // already a row, the old row is only removed, and these elements join the new
+                    // name's table entry. Hashtable keys compare case-sensitively, unlike the name
+                    // check above.
                     int lastPos = this.LbServers.SelectedIndex;
 
                     this.m_htServerElement.Remove(oldName);
@@ -1008,9 +1008,9 @@ namespace GARRETRA.EG.EGProjectFileAdjuster
                         this.LbServers.Items.Insert(lastPos, newName);
                         this.LbServers.SelectedIndex = lastPos;
                     }
-                    else
+                    else if (affectedElements != null)
                     {
-                        this.m_htServerElement[newName] = affectedElements;
+                        ((ArrayList)this.m_htServerElement[newName]).AddRange(affectedElements);
                     }
                     this.UpdateButtons();
                     System.Windows.Forms.Cursor.Current = curSave;
@@ -1089,9 +1089,9 @@ namespace GARRETRA.EG.EGProjectFileAdjuster
                         this.LbCubeServers.Items.Insert(lastPos, newName);
                         this.LbCubeServers.SelectedIndex = lastPos;
                     }
-                    else
+                    else if (affectedElements != null)
                     {
-                        this.m_htServerCube[newName] = affectedElements;
+                        ((ArrayList)this.m_htServerCube[newName]).AddRange(affectedElements);
                     }
 
                     this.UpdateButtons();
