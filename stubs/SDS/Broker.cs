@@ -7,7 +7,7 @@ namespace GARRETRA.EG.SDS.Model
 	/// <summary>
 	/// Entry to the catalogue.
 	/// </summary>
-	public class Broker
+	public class Broker : IDisposable
 	{
 		private Root m_Root;
 
@@ -32,6 +32,14 @@ namespace GARRETRA.EG.SDS.Model
 		public IMetadataManager MetadataManager
 		{
 			get { return RepositoryManager.Current; }
+		}
+
+		/// <summary>
+		/// Lets go of the catalogue.
+		/// </summary>
+		public void Dispose()
+		{
+			m_Root = null;
 		}
 
 		/// <summary>

@@ -6,7 +6,7 @@ namespace GARRETRA.EG.JobManagement
 	/// <summary>
 	/// Runs jobs one after another, in the order they are submitted, on a worker thread.
 	/// </summary>
-	public class JobManager
+	public class JobManager : System.IDisposable
 	{
 		private Queue m_Jobs = new Queue();
 		private bool m_bWorking = false;
@@ -37,6 +37,20 @@ namespace GARRETRA.EG.JobManagement
 			job.Execute();
 			strLog = job.Log;
 			return !job.ExecutionError;
+		}
+
+		/// <summary>
+		/// Cancels the jobs that have not started.
+		/// </summary>
+		public void Dispose()
+		{
+			lock (m_Jobs)
+			{
+				foreach (GarretraJob job in m_Jobs)
+				{
+					job.Cancel();
+				}
+			}
 		}
 
 		private void RunQueue(object state)

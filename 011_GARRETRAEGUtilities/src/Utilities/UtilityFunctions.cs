@@ -52,6 +52,15 @@ namespace GARRETRA.EG.Utilities
 		}
 
 		/// <summary>
+		/// Whether the name is a valid name of at most nMaxLength characters: a letter or _, then
+		/// letters, digits or _.
+		/// </summary>
+		public static bool IsValidGARRETRAName(string strName, int nMaxLength)
+		{
+			return strName.Length <= nMaxLength && s_rxName.IsMatch(strName);
+		}
+
+		/// <summary>
 		/// The position of strFind in s at or after nStart, ignoring case and skipping text in
 		/// single or double quotes; -1 when it is not there.
 		/// </summary>

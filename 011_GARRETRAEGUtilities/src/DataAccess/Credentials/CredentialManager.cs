@@ -1,3 +1,11 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Security.Cryptography;
+using System.Text;
+using System.Xml;
+using GARRETRA.EG.Utilities;
+
 namespace GARRETRA.EG.DataAccess.Credentials
 {
 	/// <summary>
@@ -6,14 +14,38 @@ namespace GARRETRA.EG.DataAccess.Credentials
 	/// </summary>
 	public static class CredentialManager
 	{
+		private const string USER_TABLE_FILE = "Credentials.xml";
+
+		private static Hashtable s_htSeeded = new Hashtable();
+
 		public static event PromptEventHandler Prompt;
 
 		/// <summary>
-		/// Asks the Prompt handlers for the credentials of the resource.
+		/// Raised for the password of a dataset.
+		/// </summary>
+		public static event DatasetPromptEventHandler DatasetPrompt;
+
+		/// <summary>
+		/// How long the credentials given are kept.
+		/// </summary>
+		public static CredentialPersistMode DefaultPersistMode { get; set; }
+
+		/// <summary>
+		/// Whose key protects the passwords of the user's table of credentials.
+		/// </summary>
+		public static DataProtectionScope LocalAlgorithm { get; set; }
+
+		/// <summary>
+		/// The credentials seeded for the resource, or else those the Prompt handlers give.
 		/// </summary>
 		/// <exception cref="CredentialException">None were given.</exception>
 		public static UserPassCredentials GetCredentials(Resource resource)
 		{
+			UserPassCredentials seeded = s_htSeeded[resource.Label] as UserPassCredentials;
+			if (null != seeded)
+			{
+				return seeded;
+			}
 			PromptEventArgs e = new PromptEventArgs(resource);
 			PromptEventHandler handler = Prompt;
 			if (null != handler)
@@ -25,6 +57,39 @@ namespace GARRETRA.EG.DataAccess.Credentials
 				throw new CredentialException(string.Format("No credentials given for {0}", resource.Label));
 			}
 			return e.Credentials;
+		}
+
+		/// <summary>
+		/// Makes GetCredentials answer the resource with these credentials, without prompting.
+		/// </summary>
+		public static void SeedCredentials(Resource resource, UserPassCredentials credentials)
+		{
+			s_htSeeded[resource.Label] = credentials;
+		}
+
+		/// <summary>
+		/// Seeds the credentials of the user's table, Credentials.xml in EGEnvironment.UserFolder,
+		/// when there is one: a root element holding &lt;Credential Resource="..." User="..."
+		/// Password="..."/&gt; elements, each password protected with the LocalAlgorithm scope
+		/// (ProtectedData) and written in base 64.
+		/// </summary>
+		/// <exception cref="XmlException">The file is not XML.</exception>
+		/// <exception cref="CryptographicException">A password was protected with another key.</exception>
+		public static void LoadUserTable()
+		{
+			string strFile = Path.Combine(EGEnvironment.UserFolder, USER_TABLE_FILE);
+			if (!File.Exists(strFile))
+			{
+				return;
+			}
+			XmlDocument doc = new XmlDocument();
+			doc.Load(strFile);
+			foreach (XmlElement entry in doc.DocumentElement.SelectNodes("Credential"))
+			{
+				byte[] password = ProtectedData.Unprotect(Convert.FromBase64String(entry.GetAttribute("Password")), null, LocalAlgorithm);
+				SeedCredentials(new Resource(entry.GetAttribute("Resource")),
+					new UserPassCredentials(entry.GetAttribute("User"), Encoding.UTF8.GetString(password)));
+			}
 		}
 	}
 }

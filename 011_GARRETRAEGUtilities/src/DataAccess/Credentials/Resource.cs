@@ -13,6 +13,13 @@ namespace GARRETRA.EG.DataAccess.Credentials
 		}
 
 		/// <summary>
+		/// A resource of that kind at that location; only its name tells it from others.
+		/// </summary>
+		public Resource(string strName, string strLocation, ResourceType type, bool bPersist) : this(strName)
+		{
+		}
+
+		/// <summary>
 		/// The name the user knows it by.
 		/// </summary>
 		public string Label

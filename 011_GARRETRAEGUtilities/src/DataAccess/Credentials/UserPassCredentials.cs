@@ -6,7 +6,7 @@ namespace GARRETRA.EG.DataAccess.Credentials
 	public class UserPassCredentials
 	{
 		private string m_strUserName;
-		private string m_strPassword;
+		protected string m_strPassword;
 
 		public UserPassCredentials(string strUserName, string strPassword)
 		{
