@@ -14,6 +14,15 @@ namespace GARRETRA.EG.ProjectElements
 		{
 		}
 
+		/// <summary>
+		/// A code task, not yet in a project, that submits the code.
+		/// </summary>
+		public CodeTask(string strLabel, string strCode) : this()
+		{
+			Label = strLabel;
+			SubmitString = strCode;
+		}
+
 		public bool Embedded
 		{
 			get { return m_strFilePath.Length == 0; }

@@ -31,6 +31,14 @@ namespace GARRETRA.EG.ProjectElements
 		}
 
 		/// <summary>
+		/// The open name of a member of a library of a server.
+		/// </summary>
+		public static string GetOpenName(string strServer, string strLibrary, string strMember)
+		{
+			return string.Format("GARRETRA:\\Dataset\\{0}\\{1}\\{2}", strServer, strLibrary, strMember);
+		}
+
+		/// <summary>
 		/// The open name of the data.
 		/// </summary>
 		public string ActiveDataSource

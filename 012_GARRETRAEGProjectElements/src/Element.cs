@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Specialized;
 using System.Xml;
 
 namespace GARRETRA.EG.ProjectElements
@@ -14,6 +16,7 @@ namespace GARRETRA.EG.ProjectElements
 		private ElementType m_Type;
 		private ProjectCollection m_Project = null;
 		private XmlElement m_Node = null;
+		private string m_strParentID = string.Empty;
 
 		protected Element(string strLabel, ElementType type)
 		{
@@ -32,6 +35,11 @@ namespace GARRETRA.EG.ProjectElements
 		public string Label
 		{
 			get { return m_strLabel; }
+			internal set
+			{
+				m_strLabel = value;
+				SetModified();
+			}
 		}
 
 		public ElementType Type
@@ -53,6 +61,30 @@ namespace GARRETRA.EG.ProjectElements
 		}
 
 		/// <summary>
+		/// The Id of the element this one belongs to (the text of its Parent child); empty for
+		/// one that belongs to the project.
+		/// </summary>
+		internal string ParentID
+		{
+			get { return m_strParentID; }
+		}
+
+		/// <summary>
+		/// Whether the element can be mailed. Mail is not available here, so none can.
+		/// </summary>
+		public bool CanSendToMailRecipient
+		{
+			get { return false; }
+		}
+
+		/// <exception cref="NotSupportedException">Always: mail is not available here.</exception>
+		public void SendToMailRecipient(string strProfile, string strPassword, StringCollection to, StringCollection copy,
+			string strSubject, string strText, bool bShowDialog)
+		{
+			throw new NotSupportedException(string.Format("\"{0}\" can't be mailed", m_strLabel));
+		}
+
+		/// <summary>
 		/// Makes the element the one of the project that its node in the project file stands for.
 		/// </summary>
 		internal void Attach(ProjectCollection project, XmlElement node)
@@ -61,6 +93,7 @@ namespace GARRETRA.EG.ProjectElements
 			m_Node = node;
 			m_strID = node.GetAttribute("Id");
 			m_strLabel = node.GetAttribute("Label");
+			m_strParentID = ChildText(node, "Parent");
 		}
 
 		/// <summary>
@@ -79,7 +112,10 @@ namespace GARRETRA.EG.ProjectElements
 			node.SetAttribute("Label", m_strLabel);
 		}
 
-		protected void SetModified()
+		/// <summary>
+		/// Marks the project that holds the element changed.
+		/// </summary>
+		public virtual void SetModified()
 		{
 			if (null != m_Project)
 			{

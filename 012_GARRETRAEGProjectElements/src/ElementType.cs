@@ -15,6 +15,23 @@ namespace GARRETRA.EG.ProjectElements
 		eSubmitableQuery,
 		eExFile,
 		eCube,
-		CubeTarget = eCube
+		CubeTarget = eCube,
+		/// <summary>
+		/// A process flow.
+		/// </summary>
+		PFD,
+		StoredProcess,
+		DocBuilder,
+		Note,
+		PublishAction,
+		Log,
+		Code,
+		ODSResult,
+		CubeDetail,
+		CubeSlice,
+		/// <summary>
+		/// The project itself (ProjectCollection).
+		/// </summary>
+		Project
 	}
 }

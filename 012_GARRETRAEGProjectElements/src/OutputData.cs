@@ -1,3 +1,4 @@
+using System;
 using System.Xml;
 
 namespace GARRETRA.EG.ProjectElements
@@ -5,7 +6,7 @@ namespace GARRETRA.EG.ProjectElements
 	/// <summary>
 	/// The output of a task: data of the project, whose Id is the text of its DataSet child.
 	/// </summary>
-	public class OutputData : Element
+	public class OutputData : Element, IExportable
 	{
 		private Data m_DataSet = null;
 
@@ -16,6 +17,29 @@ namespace GARRETRA.EG.ProjectElements
 		public Data DataSet
 		{
 			get { return m_DataSet; }
+		}
+
+		public string Server
+		{
+			get { return m_DataSet.Server; }
+		}
+
+		/// <summary>
+		/// The open name of the data.
+		/// </summary>
+		public string FileName
+		{
+			get { return m_DataSet.ActiveDataSource; }
+		}
+
+		/// <summary>
+		/// Copying data to a file or another server needs the statistics server's data services,
+		/// which the stand-in doesn't have.
+		/// </summary>
+		/// <exception cref="NotSupportedException">Always.</exception>
+		public void Export(string strTarget)
+		{
+			throw new NotSupportedException(string.Format("The data {0} can't be copied to {1} here", FileName, strTarget));
 		}
 
 		/// <exception cref="ElementException">The project has no data with that Id.</exception>

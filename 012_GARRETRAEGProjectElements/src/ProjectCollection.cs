@@ -1,29 +1,42 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Security.Cryptography;
 using System.Text;
 using System.Xml;
+using GARRETRA.EG.AddIns.Management;
+using GARRETRA.EG.DataAccess.Credentials;
+using GARRETRA.EG.JobManagement;
 using GARRETRA.EG.Utilities;
 
 namespace GARRETRA.EG.ProjectElements
 {
 	/// <summary>
-	/// A project, opened from its project file (*.egp): an XML document whose root &lt;Project&gt;
-	/// has the attributes Label, Repository and DefaultServer and holds an &lt;Element&gt; for each
-	/// element (see Element). The Type attribute tells the kind: Data, ShortCutToData, OutputData,
-	/// Query, CodeTask, Task, ExternalFile or Cube; elements of other kinds, and whatever else the
-	/// file holds, are kept as they are.
+	/// A project, new or opened from its project file (*.egp): an XML document whose root
+	/// &lt;Project&gt; has the attributes Label, Repository, DefaultServer and, for a project with a
+	/// password, PasswordHash (the SHA-256 hash of the password's UTF-8 bytes, in base 64), and
+	/// holds an &lt;Element&gt; for each element (see Element). The Type attribute tells the kind:
+	/// Data, ShortCutToData, OutputData, Query, CodeTask, Task, ExternalFile, Cube, CubeDetail,
+	/// CubeSlice, ProcessFlow, StoredProcess, PublishAction, DocumentBuilder, Note, Log, Code or
+	/// ODSResult; elements of other kinds, and whatever else the file holds, are kept as they are.
+	/// An element that belongs to another (a note, a publish action, what a run left, a view of a
+	/// cube) has a Parent child holding that element's Id.
 	/// </summary>
-	public class ProjectCollection : IDisposable
+	public class ProjectCollection : Element, IDisposable
 	{
 		private const string PROJECT_TAG = "Project";
 		private const string ELEMENT_TAG = "Element";
 		private const string REPOSITORY_ATTRIBUTE = "Repository";
+		private const string DEFAULT_SERVER_ATTRIBUTE = "DefaultServer";
+		private const string PASSWORD_ATTRIBUTE = "PasswordHash";
 
 		private static EGOptions s_Options = null;
-		private XmlDocument m_Doc = null;
+		private static AddInRegistry s_AddIns = null;
+		private static JobManager s_JobManager = null;
+		private XmlDocument m_Doc = new XmlDocument();
 		private string m_strFileName = string.Empty;
 		private string m_strRepository = string.Empty;
+		private string m_strDefaultServer = string.Empty;
 		private ArrayList m_lstElements = new ArrayList();
 		private Hashtable m_htElements = new Hashtable();
 		private bool m_bDirty = false;
@@ -31,11 +44,55 @@ namespace GARRETRA.EG.ProjectElements
 		private string m_strReadOnlyReason = string.Empty;
 
 		/// <summary>
+		/// A new project, with no elements and no file yet.
+		/// </summary>
+		public ProjectCollection() : base(string.Empty, ElementType.Project)
+		{
+			m_Doc.AppendChild(m_Doc.CreateElement(PROJECT_TAG));
+		}
+
+		/// <summary>
 		/// The options of the program that opens projects.
 		/// </summary>
 		public static EGOptions AppOptions
 		{
+			get { return s_Options; }
 			set { s_Options = value; }
+		}
+
+		/// <summary>
+		/// The task add-ins of the program.
+		/// </summary>
+		public static AddInRegistry AddInReg
+		{
+			get { return s_AddIns; }
+			set { s_AddIns = value; }
+		}
+
+		/// <summary>
+		/// Runs the jobs of the program.
+		/// </summary>
+		public static JobManager JobManager
+		{
+			get { return s_JobManager; }
+			set { s_JobManager = value; }
+		}
+
+		/// <summary>
+		/// The project file; empty until the project is opened or saved.
+		/// </summary>
+		public string FileName
+		{
+			get { return m_strFileName; }
+		}
+
+		/// <summary>
+		/// The server that the project's tasks run on when they name none.
+		/// </summary>
+		public string DefaultServer
+		{
+			get { return m_strDefaultServer; }
+			set { m_strDefaultServer = null == value ? string.Empty : value; }
 		}
 
 		/// <summary>
@@ -79,12 +136,15 @@ namespace GARRETRA.EG.ProjectElements
 
 		/// <summary>
 		/// Opens a project file. The elements that can't be read are left out and named in the
-		/// ElementException thrown at the end; the others are open.
+		/// ElementException thrown at the end; the others are open. The file's DefaultServer, when
+		/// it names one, replaces the project's. A project with a password asks the
+		/// CredentialManager for it (a Package resource named by the file name as given).
 		/// </summary>
 		/// <exception cref="FileNotFoundException">There is no such file.</exception>
 		/// <exception cref="XmlException">The file is not XML.</exception>
-		/// <exception cref="ElementException">The file is not a project, or some elements can't be
-		/// read.</exception>
+		/// <exception cref="ElementException">The file is not a project, its password is wrong, or
+		/// some elements can't be read.</exception>
+		/// <exception cref="CredentialException">No password was given.</exception>
 		public void OpenProjectViaAutomation(string strFileName)
 		{
 			if (!File.Exists(strFileName))
@@ -97,9 +157,21 @@ namespace GARRETRA.EG.ProjectElements
 			{
 				throw new ElementException(string.Format("{0} is not a project file", strFileName));
 			}
+			string strHash = doc.DocumentElement.GetAttribute(PASSWORD_ATTRIBUTE);
+			if (strHash.Length > 0 && HashPassword(CredentialManager.GetCredentials(
+				new Resource(strFileName, strFileName, ResourceType.Package, true)).Password) != strHash)
+			{
+				throw new ElementException(string.Format("The password of {0} is wrong", strFileName));
+			}
 			m_Doc = doc;
 			m_strFileName = Path.GetFullPath(strFileName);
 			m_strRepository = doc.DocumentElement.GetAttribute(REPOSITORY_ATTRIBUTE);
+			if (doc.DocumentElement.GetAttribute(DEFAULT_SERVER_ATTRIBUTE).Length > 0)
+			{
+				m_strDefaultServer = doc.DocumentElement.GetAttribute(DEFAULT_SERVER_ATTRIBUTE);
+			}
+			Label = doc.DocumentElement.GetAttribute("Label");
+			m_bDirty = false;
 			m_bReadOnly = (File.GetAttributes(m_strFileName) & FileAttributes.ReadOnly) != 0;
 			m_strReadOnlyReason = m_bReadOnly ? "The project file is read-only." : string.Empty;
 
@@ -151,6 +223,168 @@ namespace GARRETRA.EG.ProjectElements
 		}
 
 		/// <summary>
+		/// The tasks of that kind (not stored processes or publish actions), in the order of the
+		/// project file.
+		/// </summary>
+		public ArrayList GetAllTasksOfTaskType(TaskType type)
+		{
+			ArrayList tasks = new ArrayList();
+			foreach (Element element in GetAllElementsOfType(ElementType.eSubmitableQuery))
+			{
+				if (((SubmitableElement)element).TypeOfTask == type)
+				{
+					tasks.Add(element);
+				}
+			}
+			return tasks;
+		}
+
+		/// <summary>
+		/// Every element of the project, in the order of the project file.
+		/// </summary>
+		public ArrayList GetElementList()
+		{
+			return new ArrayList(m_lstElements);
+		}
+
+		/// <summary>
+		/// The notes on the element; on the project, those that belong to no element.
+		/// </summary>
+		public ArrayList GetElementNotes(Element element)
+		{
+			return GetChildren(element, typeof(Note));
+		}
+
+		public ArrayList GetPublishChildren(Element element)
+		{
+			return GetChildren(element, typeof(PublishAction));
+		}
+
+		/// <summary>
+		/// The elements that belong to the stored process, such as the log and results of its
+		/// last run.
+		/// </summary>
+		public ArrayList GetStoredProcessChildren(StoredProcess sp)
+		{
+			return GetChildren(sp, typeof(Element));
+		}
+
+		public ArrayList GetCubeChildren(Cube cube, CubeChild.CHILDType type)
+		{
+			return GetChildren(cube, type == CubeChild.CHILDType.Detail ? typeof(CubeDetail) : typeof(CubeSlice));
+		}
+
+		/// <summary>
+		/// The tasks that read the data (or, for a shortcut, the data it refers to).
+		/// </summary>
+		public ArrayList GetTasksThatUseThisData(ICanBeInputData data)
+		{
+			ShortCutToElement shortcut = data as ShortCutToElement;
+			string strReference = null == shortcut ? data.ID : shortcut.ReferenceElement.ID;
+			ArrayList tasks = new ArrayList();
+			foreach (Element element in m_lstElements)
+			{
+				SubmitableElement task = element as SubmitableElement;
+				if (null != task && (task.InputIDs.Contains(data.ID) || task.InputIDs.Contains(strReference)))
+				{
+					tasks.Add(task);
+				}
+			}
+			return tasks;
+		}
+
+		/// <summary>
+		/// A Process for each task and stored process that no process flow runs, in the order of
+		/// the project file.
+		/// </summary>
+		public ArrayList GetProcessList()
+		{
+			ArrayList inFlows = new ArrayList();
+			foreach (PFD pfd in GetAllElementsOfType(ElementType.PFD))
+			{
+				inFlows.AddRange(pfd.ProcessIDs);
+			}
+			ArrayList processes = new ArrayList();
+			foreach (Element element in m_lstElements)
+			{
+				if ((element.Type == ElementType.eSubmitableQuery || element.Type == ElementType.StoredProcess) && !inFlows.Contains(element.ID))
+				{
+					processes.Add(new Process(element));
+				}
+			}
+			return processes;
+		}
+
+		/// <summary>
+		/// Removes what the last run of the stored process left.
+		/// </summary>
+		public void DeleteStoredProcessChildren(StoredProcess sp)
+		{
+			DeleteRunOutput(sp);
+		}
+
+		/// <summary>
+		/// Removes what the last run of the task left.
+		/// </summary>
+		public void DeleteSubmitableElementChildren(SubmitableElement task)
+		{
+			DeleteRunOutput(task);
+		}
+
+		public void RenameElement(Element element, string strLabel)
+		{
+			element.Label = strLabel;
+		}
+
+		/// <summary>
+		/// A label for a new code task that no element has: Code, or else Code (2), Code (3), ...
+		/// </summary>
+		public string GetDefaultCodeName()
+		{
+			string strLabel = "Code";
+			for (int n = 2; HasLabel(strLabel); n++)
+			{
+				strLabel = string.Format("Code ({0})", n);
+			}
+			return strLabel;
+		}
+
+		/// <summary>
+		/// Adds a new element to the project.
+		/// </summary>
+		public void AddElement(Element element)
+		{
+			AddElement(element, null);
+		}
+
+		/// <summary>
+		/// Adds a new element to the project, belonging to another element (or, for null, to none).
+		/// Its Type in the project file is the name of its class.
+		/// </summary>
+		internal void AddElement(Element element, Element parent)
+		{
+			int nID = m_lstElements.Count + 1;
+			while (m_htElements.Contains("E" + nID))
+			{
+				nID++;
+			}
+			XmlElement node = m_Doc.CreateElement(ELEMENT_TAG);
+			node.SetAttribute("Id", "E" + nID);
+			node.SetAttribute("Type", element.GetType().Name);
+			node.SetAttribute("Label", element.Label);
+			if (null != parent)
+			{
+				node.AppendChild(m_Doc.CreateElement("Parent")).InnerText = parent.ID;
+			}
+			m_Doc.DocumentElement.AppendChild(node);
+			element.Attach(this, node);
+			element.Write(node);
+			m_lstElements.Add(element);
+			m_htElements[element.ID] = element;
+			SetModified();
+		}
+
+		/// <summary>
 		/// Makes data of the project name what the new data names. The data keeps its Id and
 		/// Label, so what refers to it refers to the new path.
 		/// </summary>
@@ -166,21 +400,40 @@ namespace GARRETRA.EG.ProjectElements
 		}
 
 		/// <summary>
-		/// Writes every element back into the project file it was opened from.
+		/// Writes every element back into the project file it was opened from or saved as.
 		/// </summary>
-		/// <exception cref="InvalidOperationException">No project is open, or it is read-only.</exception>
+		/// <exception cref="InvalidOperationException">The project has no file yet, or it is
+		/// read-only.</exception>
 		public void Save()
 		{
-			if (null == m_Doc || m_bReadOnly)
+			if (m_strFileName.Length == 0 || m_bReadOnly)
 			{
-				throw new InvalidOperationException(null == m_Doc ? "No project is open" : m_strReadOnlyReason);
+				throw new InvalidOperationException(m_bReadOnly ? m_strReadOnlyReason : "The project has no file yet");
 			}
+			Write(m_strFileName);
+		}
+
+		/// <summary>
+		/// Writes the project into that file, which it is then saved to.
+		/// </summary>
+		public void SaveAs(string strFileName)
+		{
+			Write(strFileName);
+			m_strFileName = Path.GetFullPath(strFileName);
+			m_bReadOnly = false;
+			m_strReadOnlyReason = string.Empty;
+		}
+
+		private void Write(string strFileName)
+		{
+			m_Doc.DocumentElement.SetAttribute("Label", Label);
 			m_Doc.DocumentElement.SetAttribute(REPOSITORY_ATTRIBUTE, m_strRepository);
+			m_Doc.DocumentElement.SetAttribute(DEFAULT_SERVER_ATTRIBUTE, m_strDefaultServer);
 			foreach (Element element in m_lstElements)
 			{
 				element.Write(element.Node);
 			}
-			using (XmlTextWriter xWriter = new XmlTextWriter(m_strFileName, new UTF8Encoding(false)))
+			using (XmlTextWriter xWriter = new XmlTextWriter(strFileName, new UTF8Encoding(false)))
 			{
 				xWriter.Formatting = Formatting.Indented;
 				xWriter.IndentChar = '\t';
@@ -197,14 +450,67 @@ namespace GARRETRA.EG.ProjectElements
 			m_htElements.Clear();
 		}
 
-		internal Element GetElement(string strID)
+		/// <summary>
+		/// The element with that Id; null when the project has none.
+		/// </summary>
+		public Element GetElement(string strID)
 		{
 			return m_htElements[strID] as Element;
 		}
 
-		internal void SetModified()
+		public override void SetModified()
 		{
 			m_bDirty = true;
+		}
+
+		/// <summary>
+		/// The elements of that type that belong to the element.
+		/// </summary>
+		internal ArrayList GetChildren(Element parent, Type type)
+		{
+			ArrayList children = new ArrayList();
+			foreach (Element element in m_lstElements)
+			{
+				if (element.ParentID == parent.ID && element != parent && type.IsInstanceOfType(element))
+				{
+					children.Add(element);
+				}
+			}
+			return children;
+		}
+
+		private void DeleteRunOutput(Element task)
+		{
+			foreach (Element element in GetChildren(task, typeof(Element)))
+			{
+				if (element is Log || element is Code || element is ODSResult || element is OutputData)
+				{
+					m_lstElements.Remove(element);
+					m_htElements.Remove(element.ID);
+					element.Node.ParentNode.RemoveChild(element.Node);
+					SetModified();
+				}
+			}
+		}
+
+		private bool HasLabel(string strLabel)
+		{
+			foreach (Element element in m_lstElements)
+			{
+				if (element.Label == strLabel)
+				{
+					return true;
+				}
+			}
+			return false;
+		}
+
+		private static string HashPassword(string strPassword)
+		{
+			using (SHA256 sha = SHA256.Create())
+			{
+				return Convert.ToBase64String(sha.ComputeHash(Encoding.UTF8.GetBytes(strPassword)));
+			}
 		}
 
 		private static Element NewElement(string strType)
@@ -222,11 +528,31 @@ namespace GARRETRA.EG.ProjectElements
 				case "CodeTask":
 					return new CodeTask();
 				case "Task":
-					return new SubmitableElement(TaskType.EGTask);
+					return new EGTask();
 				case "ExternalFile":
 					return new ExternalFile();
 				case "Cube":
 					return new Cube();
+				case "CubeDetail":
+					return new CubeDetail();
+				case "CubeSlice":
+					return new CubeSlice();
+				case "ProcessFlow":
+					return new PFD();
+				case "StoredProcess":
+					return new StoredProcess();
+				case "PublishAction":
+					return new PublishAction();
+				case "DocumentBuilder":
+					return new DocBuilderElement();
+				case "Note":
+					return new Note();
+				case "Log":
+					return new Log(string.Empty);
+				case "Code":
+					return new Code(string.Empty);
+				case "ODSResult":
+					return new ODSResult();
 			}
 			return null;
 		}

@@ -1,14 +1,22 @@
+using System;
 using System.Xml;
+using GARRETRA.EG.Utilities;
 
 namespace GARRETRA.EG.ProjectElements
 {
 	/// <summary>
-	/// A shortcut to data of the project.
+	/// A shortcut to data of the project; tasks read it as that data.
 	/// </summary>
-	public class ShortCutToData : ShortCutToElement
+	public class ShortCutToData : ShortCutToElement, ICanBeInputData, IExportable
 	{
 		internal ShortCutToData() : base(ElementType.eShortCutToData)
 		{
+		}
+
+		public event CloseAccessorHandler AccessorClosing
+		{
+			add { DataElement.AccessorClosing += value; }
+			remove { DataElement.AccessorClosing -= value; }
 		}
 
 		/// <summary>
@@ -16,7 +24,60 @@ namespace GARRETRA.EG.ProjectElements
 		/// </summary>
 		public string Server
 		{
-			get { return ((Data)ReferenceElement).Server; }
+			get { return DataElement.Server; }
+		}
+
+		/// <summary>
+		/// The open name of the data.
+		/// </summary>
+		public string FileName
+		{
+			get { return DataElement.ActiveDataSource; }
+		}
+
+		public string ActiveDataSource
+		{
+			get { return DataElement.ActiveDataSource; }
+		}
+
+		public object DataModel
+		{
+			get { return DataElement.DataModel; }
+		}
+
+		private Data DataElement
+		{
+			get { return (Data)ReferenceElement; }
+		}
+
+		public object GetOpenDataAccessor(long mode)
+		{
+			return DataElement.GetOpenDataAccessor(mode);
+		}
+
+		public bool ProtectAccessor()
+		{
+			return DataElement.ProtectAccessor();
+		}
+
+		public bool IsAccessorBeingUsed()
+		{
+			return DataElement.IsAccessorBeingUsed();
+		}
+
+		public bool CloseAccessor()
+		{
+			return DataElement.CloseAccessor();
+		}
+
+		/// <summary>
+		/// Copying data to a file or another server needs the statistics server's data services,
+		/// which the stand-in doesn't have.
+		/// </summary>
+		/// <exception cref="NotSupportedException">Always.</exception>
+		public void Export(string strTarget)
+		{
+			throw new NotSupportedException(string.Format("The data {0} can't be copied to {1} here", FileName, strTarget));
 		}
 
 		/// <exception cref="ElementException">What it refers to is not data of the project.</exception>

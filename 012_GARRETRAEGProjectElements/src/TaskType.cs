@@ -13,6 +13,8 @@ namespace GARRETRA.EG.ProjectElements
 		/// <summary>
 		/// A task of an add-in, such as a statistical analysis.
 		/// </summary>
-		EGTask
+		EGTask,
+		StoredProcess,
+		PublishAction
 	}
 }
