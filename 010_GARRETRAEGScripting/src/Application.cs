@@ -114,7 +114,7 @@ namespace GARRETRA.EG.Scripting {
 		// ---------------------------------------------------------------
 		// Run a Stored process
 		[ComVisible(false)]
-		internal static void RunElement(StoredProcess sp) {      
+		internal static void RunElement(GARRETRA.EG.ProjectElements.StoredProcess sp) {      
 			ProjectCollection EGProject = GARRETRA.EG.Scripting.Project.EGProject;
 			// Does nothing when no project is open or no Application has been constructed. Old
 			// children are removed first so a re-run replaces the earlier results.
@@ -131,7 +131,7 @@ namespace GARRETRA.EG.Scripting {
 		}
 
 		[ComVisible(false)]
-		internal static void RunElement(SubmitableElement se) {
+		internal static void RunElement(GARRETRA.EG.ProjectElements.SubmitableElement se) {
 			ProjectCollection EGProject = GARRETRA.EG.Scripting.Project.EGProject;
             // Elements from a different collection than the scripting project are skipped without
             // error.
@@ -155,8 +155,8 @@ namespace GARRETRA.EG.Scripting {
 						EGProject.DeleteSubmitableElementChildren(se);
 					// Publishers that cannot be submitted publish directly and do not go through
 					// the submitter.
-					if (se is PublishAction && ((PublishAction)se).thePublisher != null 
-						&& !((PublishAction)se).thePublisher.IsSubmittable) {
+					if (se is GARRETRA.EG.ProjectElements.PublishAction && ((GARRETRA.EG.ProjectElements.PublishAction)se).thePublisher != null 
+						&& !((GARRETRA.EG.ProjectElements.PublishAction)se).thePublisher.IsSubmittable) {
 						se.Publish();      
 					}
 					else {
@@ -193,7 +193,7 @@ namespace GARRETRA.EG.Scripting {
 				RunProcessList(pc.GetProcessList(), pc.Label);
 
 				// Run the PFDs
-				foreach( Element e in pc.GetElementList()) {
+				foreach( GARRETRA.EG.ProjectElements.Element e in pc.GetElementList()) {
 					if (e is PFD) RunElement(e as PFD);
 				}
 			}
@@ -210,9 +210,9 @@ namespace GARRETRA.EG.Scripting {
 					// and EndTask. Other submittable elements are, and they are recorded right
 					// after BeginTask so the finally block ends exactly those.
 					foreach (Process p in processList) {
-						PublishAction se = p.Element as PublishAction;
-						StoredProcess sp = p.Element as StoredProcess;
-						SubmitableElement tempSe = p.Element as SubmitableElement;
+						GARRETRA.EG.ProjectElements.PublishAction se = p.Element as GARRETRA.EG.ProjectElements.PublishAction;
+						GARRETRA.EG.ProjectElements.StoredProcess sp = p.Element as GARRETRA.EG.ProjectElements.StoredProcess;
+						GARRETRA.EG.ProjectElements.SubmitableElement tempSe = p.Element as GARRETRA.EG.ProjectElements.SubmitableElement;
 						if (se != null && se.thePublisher != null 
 							&& !se.thePublisher.IsSubmittable) {
 							// Need to run this first before submitting
@@ -249,7 +249,7 @@ namespace GARRETRA.EG.Scripting {
 					throw new ScriptingException(SASEGReturnCodes.EG_E_RUNFAILED, msg, e);
 				}
 				finally {
-					foreach(SubmitableElement se in taskStarted) {
+					foreach(GARRETRA.EG.ProjectElements.SubmitableElement se in taskStarted) {
 						try {
 							se.EndTask();
 						}
@@ -260,7 +260,7 @@ namespace GARRETRA.EG.Scripting {
 		}
 
 		[ComVisible(false)]
-		internal static void SaveAs(Element element, string fileName) {
+		internal static void SaveAs(GARRETRA.EG.ProjectElements.Element element, string fileName) {
 			// Elements that are not IExportable are ignored without error.
 			if (element is IExportable) {
 				try {
@@ -274,7 +274,7 @@ namespace GARRETRA.EG.Scripting {
 		}
 
 		[ComVisible(false)]
-		internal static bool SendToMail(Element element, string profile, string password, object[] toList, object[] copyList, string subject, string text) {
+		internal static bool SendToMail(GARRETRA.EG.ProjectElements.Element element, string profile, string password, object[] toList, object[] copyList, string subject, string text) {
 			bool retVal = false;
 			if (element != null && element.CanSendToMailRecipient) {
 				// Both arrays must be non-null and hold only strings. Otherwise the foreach throws
@@ -466,8 +466,7 @@ namespace GARRETRA.EG.Scripting {
 				throw new ScriptingException(SASEGReturnCodes.EG_E_INVALID_PROJECT_FILE, msg);
 			}
 			else {
-				// One Project object is reused for later opens. The default server is copied only
-				// when that object is first created.
+				// One Project object is reused for later opens.
 				if (_prj == null) {
 					_prj = new Project();
 					GARRETRA.EG.Scripting.Project.EGProject.DefaultServer = _options.DefaultServer;

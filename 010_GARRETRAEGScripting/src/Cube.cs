@@ -96,7 +96,7 @@ namespace GARRETRA.EG.Scripting
 		{
 			get
 			{
-				return Element.CubeServer;
+				return Element.Server;
 			}
 		}
 		#endregion

@@ -42,6 +42,7 @@ namespace GARRETRA.EG.Scripting
 			try
 			{
 				_egProject = new ProjectCollection();
+				_egProject.DefaultServer = options.DefaultServer;
 				_egProject.OpenProjectViaAutomation(fileName);
 				InitProject();
 			}
@@ -316,7 +317,8 @@ namespace GARRETRA.EG.Scripting
 				_egProject.Dispose();
 				_egProject = null;
 
-				// The Tasks and cube collections are not cleared here.
+				this._tasks.RemoveAll();
+				this._cubeColl.RemoveAll();
 				this._dataColl.RemoveAll();
 				this._codeColl.RemoveAll();
 				this._queryColl.RemoveAll();
@@ -388,7 +390,14 @@ namespace GARRETRA.EG.Scripting
 		#endregion
 
 		#region Private field variables
-		protected static ProjectCollection _egProject = null;
+		/// <summary>
+		/// The open project of the project model (ProjectElements.Project.EGProject).
+		/// </summary>
+		protected static ProjectCollection _egProject
+		{
+			get { return GARRETRA.EG.ProjectElements.Project.EGProject; }
+			set { GARRETRA.EG.ProjectElements.Project.EGProject = value; }
+		}
 		private Tasks _tasks = null;
 		protected Notes _notes = null;
 		protected DataCollection _dataColl = null;

@@ -209,16 +209,16 @@ namespace GARRETRA.EG.Scripting
 				// An unmatched query type returns an empty string.
 				switch(this.Element.QueryType)
 				{
-					case GARRETRA.EG.QueryModel.QUERY_OP_TYPE.QUERY_OP_GARRETRA_TABLE:
+					case GARRETRA.EG.QueryModel.QUERY_OP_TYPE.QUERY_OP_DATASET:
 						retVal = "TABLE";
 						break;
-					case GARRETRA.EG.QueryModel.QUERY_OP_TYPE.QUERY_OP_GARRETRA_REPORT:
+					case GARRETRA.EG.QueryModel.QUERY_OP_TYPE.QUERY_OP_REPORT:
 						retVal = "REPORT";
 						break;
-					case GARRETRA.EG.QueryModel.QUERY_OP_TYPE.QUERY_OP_GARRETRA_VIEW:
+					case GARRETRA.EG.QueryModel.QUERY_OP_TYPE.QUERY_OP_VIEW:
 						retVal = "VIEW";
 						break;
-					case GARRETRA.EG.QueryModel.QUERY_OP_TYPE.QUERY_OP_APP_OPTION:
+					case GARRETRA.EG.QueryModel.QUERY_OP_TYPE.QUERY_OP_GLOBAL:
 						retVal = "USEAPPOPTION";
 						break;
 				}
@@ -231,16 +231,16 @@ namespace GARRETRA.EG.Scripting
 				switch(value.ToUpper())
 				{
 					case "TABLE":
-						this.Element.QueryType = GARRETRA.EG.QueryModel.QUERY_OP_TYPE.QUERY_OP_GARRETRA_TABLE;
+						this.Element.QueryType = GARRETRA.EG.QueryModel.QUERY_OP_TYPE.QUERY_OP_DATASET;
 						break;
 					case "REPORT":
-						this.Element.QueryType = GARRETRA.EG.QueryModel.QUERY_OP_TYPE.QUERY_OP_GARRETRA_REPORT;
+						this.Element.QueryType = GARRETRA.EG.QueryModel.QUERY_OP_TYPE.QUERY_OP_REPORT;
 						break;
 					case "VIEW":
-						this.Element.QueryType = GARRETRA.EG.QueryModel.QUERY_OP_TYPE.QUERY_OP_GARRETRA_VIEW;
+						this.Element.QueryType = GARRETRA.EG.QueryModel.QUERY_OP_TYPE.QUERY_OP_VIEW;
 						break;
 					case "USEAPPOPTION":
-						this.Element.QueryType = GARRETRA.EG.QueryModel.QUERY_OP_TYPE.QUERY_OP_APP_OPTION;
+						this.Element.QueryType = GARRETRA.EG.QueryModel.QUERY_OP_TYPE.QUERY_OP_GLOBAL;
 						break;
 					default:
 						// we didn't match anything, this isn't supported
@@ -278,13 +278,13 @@ namespace GARRETRA.EG.Scripting
 						else
 						{
 							string errMsg = string.Format(Application.GetErrorString("EG_E_INVALIDDATASETNAME"), value);
-							throw new ScriptingException(SASEGReturnCodes.EG_E_INVALIDDATASETNAME);
+							throw new ScriptingException(SASEGReturnCodes.EG_E_INVALIDDATASETNAME, errMsg);
 						}
 					}
 					else
 					{
 						string errMsg = string.Format(Application.GetErrorString("EG_E_INVALIDLIBRARYNAME"), value);
-						throw new ScriptingException(SASEGReturnCodes.EG_E_INVALIDLIBRARYNAME);
+						throw new ScriptingException(SASEGReturnCodes.EG_E_INVALIDLIBRARYNAME, errMsg);
 					}
 				}
 				else
@@ -292,7 +292,7 @@ namespace GARRETRA.EG.Scripting
 					// couldn't figure out what the table should be called, so we're about to put out
 					// an error here
 					string errMsg = string.Format(Application.GetErrorString("EG_E_INVALIDLIBREFFORMAT"), value);
-					throw new ScriptingException(SASEGReturnCodes.EG_E_INVALIDLIBREFFORMAT);
+					throw new ScriptingException(SASEGReturnCodes.EG_E_INVALIDLIBREFFORMAT, errMsg);
 				}
 			}
 		}

@@ -41,37 +41,37 @@ namespace GARRETRA.EG.Scripting
 				QueryParameterType retVal = QueryParameterType.QueryParmTypeComment;
 				switch(_qmParam.ParameterType)
 				{
-					case QM.CSQLPARM_PARAMTYPES.CSQL_COMMENT_PARAMETER:
+					case QM.CSQLPARM_PARAMTYPES.CSQLPARM_PARAMTYPE_COMMENT:
 						retVal = QueryParameterType.QueryParmTypeComment;
 						break;
-					case QM.CSQLPARM_PARAMTYPES.CSQL_DATE_PARAMETER:
+					case QM.CSQLPARM_PARAMTYPES.CSQLPARM_PARAMTYPE_DATE:
 						retVal = QueryParameterType.QueryParmTypeDate;
 						break;
-					case QM.CSQLPARM_PARAMTYPES.CSQL_DATETIME_PARAMETER:
+					case QM.CSQLPARM_PARAMTYPES.CSQLPARM_PARAMTYPE_DATETIME:
 						retVal = QueryParameterType.QueryParmTypeDateTime;
 						break;
-					case QM.CSQLPARM_PARAMTYPES.CSQL_DISPLAY_ONLY_PARM:
+					case QM.CSQLPARM_PARAMTYPES.CSQLPARM_PARAMTYPE_DISPLAY:
 						retVal = QueryParameterType.QueryParmTypeDisplay;
 						break;
-					case QM.CSQLPARM_PARAMTYPES.CSQL_DYNAMIC_LIST_PARAMETER:
+					case QM.CSQLPARM_PARAMTYPES.CSQLPARM_PARAMTYPE_MULTILIST:
 						retVal = QueryParameterType.QueryParmTypeGARRETRAMultiList;
 						break;
-					case QM.CSQLPARM_PARAMTYPES.CSQL_NUM_PARAMETER:
+					case QM.CSQLPARM_PARAMTYPES.CSQLPARM_PARAMTYPE_NUMBER:
 						retVal = QueryParameterType.QueryParmTypeNumber;
 						break;
-					case QM.CSQLPARM_PARAMTYPES.CSQL_OPEN_LIST_PARM:
+					case QM.CSQLPARM_PARAMTYPES.CSQLPARM_PARAMTYPE_OPENLIST:
 						retVal = QueryParameterType.QueryParmTypeOpenList;
 						break;
-					case QM.CSQLPARM_PARAMTYPES.CSQL_PICK_LIST_PARM:
+					case QM.CSQLPARM_PARAMTYPES.CSQLPARM_PARAMTYPE_PICKLIST:
 						retVal = QueryParameterType.QueryParmTypePickList;
 						break;
-					case QM.CSQLPARM_PARAMTYPES.CSQL_GARRETRA_EXPRESSION_PARM:
+					case QM.CSQLPARM_PARAMTYPES.CSQLPARM_PARAMTYPE_SASEXPR:
 						retVal = QueryParameterType.QueryParmTypeGARRETRAExpression;
 						break;
-					case QM.CSQLPARM_PARAMTYPES.CSQL_TEXT_PARAMETER:
+					case QM.CSQLPARM_PARAMTYPES.CSQLPARM_PARAMTYPE_STRING:
 						retVal = QueryParameterType.QueryParmTypeString;
 						break;
-					case QM.CSQLPARM_PARAMTYPES.CSQL_TIME_PARAMETER:
+					case QM.CSQLPARM_PARAMTYPES.CSQLPARM_PARAMTYPE_TIME:
 						retVal = QueryParameterType.QueryParmTypeTime;
 						break;
 				}
@@ -93,11 +93,11 @@ namespace GARRETRA.EG.Scripting
 			{
 				// Each flag property tests its own bit in ParameterFlags; other bits do not affect
 				// the result.
-				return (((QM.CSQLPARM_FLAGS)_qmParam.ParameterFlags & QM.CSQLPARM_FLAGS.CSQL_PARAMFLAGS_DISABLED) == QM.CSQLPARM_FLAGS.CSQL_PARAMFLAGS_DISABLED);
+				return (((QM.CSQLPARM_FLAGS)_qmParam.ParameterFlags & QM.CSQLPARM_FLAGS.CSQLPARM_FLAG_CONSTANT) == QM.CSQLPARM_FLAGS.CSQLPARM_FLAG_CONSTANT);
 			}
 		}
 
-		public string Name
+		public override string Name
 		{
 			get
 			{
@@ -109,7 +109,7 @@ namespace GARRETRA.EG.Scripting
 		{
 			get
 			{
-				return (((QM.CSQLPARM_FLAGS)_qmParam.ParameterFlags & QM.CSQLPARM_FLAGS.CSQL_PARAMFLAGS_NEW_PAGE) == QM.CSQLPARM_FLAGS.CSQL_PARAMFLAGS_NEW_PAGE);
+				return (((QM.CSQLPARM_FLAGS)_qmParam.ParameterFlags & QM.CSQLPARM_FLAGS.CSQLPARM_FLAG_NEWPAGE) == QM.CSQLPARM_FLAGS.CSQLPARM_FLAG_NEWPAGE);
 			}
 		}
 
@@ -117,7 +117,7 @@ namespace GARRETRA.EG.Scripting
 		{
 			get
 			{
-				return (((QM.CSQLPARM_FLAGS)_qmParam.ParameterFlags & QM.CSQLPARM_FLAGS.CSQL_PARAMFLAGS_PASSWORD) == QM.CSQLPARM_FLAGS.CSQL_PARAMFLAGS_PASSWORD);
+				return (((QM.CSQLPARM_FLAGS)_qmParam.ParameterFlags & QM.CSQLPARM_FLAGS.CSQLPARM_FLAG_PASSWORD) == QM.CSQLPARM_FLAGS.CSQLPARM_FLAG_PASSWORD);
 			}
 		}
 
@@ -153,7 +153,7 @@ namespace GARRETRA.EG.Scripting
 		{
 			get
 			{
-				return (((QM.CSQLPARM_FLAGS)_qmParam.ParameterFlags & QM.CSQLPARM_FLAGS.CSQL_PARAMFLAGS_REQUIRED) == QM.CSQLPARM_FLAGS.CSQL_PARAMFLAGS_REQUIRED);
+				return (((QM.CSQLPARM_FLAGS)_qmParam.ParameterFlags & QM.CSQLPARM_FLAGS.CSQLPARM_FLAG_REQUIRED) == QM.CSQLPARM_FLAGS.CSQLPARM_FLAG_REQUIRED);
 			}
 		}
 

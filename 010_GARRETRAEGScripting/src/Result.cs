@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using GARRETRA.EG.Controls.Publisher;
 
 namespace GARRETRA.EG.Scripting
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using GARRETRA.EG.Results;
 using GARRETRA.EG.ProjectElements;
 
 namespace GARRETRA.EG.Scripting
@@ -20,19 +19,15 @@ namespace GARRETRA.EG.Scripting
 			type = SASEGItemType.egTask;
 		}
 
-		/// <summary>
-		/// The getter casts to EGTask, so an element of any other submitable kind throws
-		/// InvalidCastException. The setter stores null for such an element.
-		/// </summary>
 		protected internal GARRETRA.EG.ProjectElements.SubmitableElement Element
 		{
 			get
 			{
-				return (GARRETRA.EG.ProjectElements.EGTask)this.element;
+				return (GARRETRA.EG.ProjectElements.SubmitableElement)this.element;
 			}
 			set
 			{
-				this.element = value as GARRETRA.EG.ProjectElements.EGTask;
+				this.element = value;
 			}
 		}
 

@@ -15,7 +15,7 @@ namespace GARRETRA.EG.Scripting
 		/// <summary>
 		/// Wraps the Code element that holds the generated code of a task.
 		/// </summary>
-		public TaskCode(object parent, Code element)
+		public TaskCode(object parent, GARRETRA.EG.ProjectElements.Code element)
 			: base(parent, element)
 		{
 			type = SASEGItemType.egTaskCode;
