@@ -1,0 +1,241 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Reflection;
+using System.Security.Cryptography;
+using System.Text;
+using System.Xml;
+using GARRETRA.EG.DataAccess.Credentials;
+using GARRETRA.EG.Scripting;
+using Xunit;
+
+namespace GARRETRAEG.Tests
+{
+	/// <summary>
+	/// The automation object model's jobs, run through Application as a script would, on new
+	/// projects and copies of examples/Projects/sample.egp. The user's options are read from a
+	/// temporary folder.
+	/// </summary>
+	public class ScriptingTests : IDisposable
+	{
+		private string m_strFolder = Path.Combine(Path.GetTempPath(), "scripting" + Guid.NewGuid().ToString("N"));
+		private ArrayList m_lstApps = new ArrayList();
+
+		public ScriptingTests()
+		{
+			Directory.CreateDirectory(m_strFolder);
+			Environment.SetEnvironmentVariable("GARRETRAEG_USER_FOLDER", m_strFolder);
+		}
+
+		public void Dispose()
+		{
+			foreach (Application app in m_lstApps)
+			{
+				MethodInfo prompt = typeof(Application).GetMethod("PromptUserForCredentials", BindingFlags.NonPublic | BindingFlags.Instance);
+				CredentialManager.Prompt -= (PromptEventHandler)Delegate.CreateDelegate(typeof(PromptEventHandler), app, prompt);
+				prompt = typeof(Application).GetMethod("PromptUserForDatasetCredentials", BindingFlags.NonPublic | BindingFlags.Instance);
+				CredentialManager.DatasetPrompt -= (DatasetPromptEventHandler)Delegate.CreateDelegate(typeof(DatasetPromptEventHandler), app, prompt);
+				app.Quit();
+			}
+			Environment.SetEnvironmentVariable("GARRETRAEG_USER_FOLDER", null);
+			Directory.Delete(m_strFolder, true);
+		}
+
+		private ISASEGApplication NewApp()
+		{
+			Application app = new Application();
+			app.PromptForCredentials = false;
+			m_lstApps.Add(app);
+			return app;
+		}
+
+		private string CopySample()
+		{
+			string strFile = Path.Combine(m_strFolder, "sample.egp");
+			File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "sample.egp"), strFile, true);
+			return strFile;
+		}
+
+		private static ScriptingException Fails(SASEGReturnCodes code, Action action)
+		{
+			ScriptingException e = Assert.Throws<ScriptingException>(delegate { action(); });
+			Assert.Equal(unchecked((int)0x80040000) | (int)code, e.HResult);
+			return e;
+		}
+
+		private static string Names(IEnumerable items)
+		{
+			StringBuilder sb = new StringBuilder();
+			foreach (object item in items)
+			{
+				sb.Append(sb.Length > 0 ? "|" : string.Empty).Append(item.GetType().GetProperty("Name").GetValue(item, null));
+			}
+			return sb.ToString();
+		}
+
+		[Fact]
+		public void StartReadsTheUsersOptionsAndNewProjectsTakeItsDefaultServer()
+		{
+			File.WriteAllText(Path.Combine(m_strFolder, "EGOptions.xml"),
+				"<Options><DefaultServer>Analytics</DefaultServer><HtmlGenerate>False</HtmlGenerate><GraphDevice>Gif</GraphDevice></Options>");
+			ISASEGApplication app = NewApp();
+
+			Assert.Equal("GARRETRA EG", app.Name);
+			Assert.Equal("1.0.0.0", app.Version);
+			Assert.False(app.GenHTML);
+			Assert.Equal("GIF", app.GraphImageFormat);
+			ISASEGProject prj = app.New();
+			Assert.Equal("Analytics", GARRETRA.EG.ProjectElements.Project.EGProject.DefaultServer);
+			Assert.False(prj.Modified);
+			Assert.Equal(0, prj.ProjectItems.Count);
+		}
+
+		[Fact]
+		public void OpenedProjectWithoutDefaultServerTakesTheOptionsOne()
+		{
+			File.WriteAllText(Path.Combine(m_strFolder, "EGOptions.xml"), "<Options><DefaultServer>Analytics</DefaultServer></Options>");
+			string strFile = Path.Combine(m_strFolder, "plain.egp");
+			File.WriteAllText(strFile, "<Project Label=\"Plain\" />");
+
+			NewApp().Open(strFile);
+
+			Assert.Equal("Analytics", GARRETRA.EG.ProjectElements.Project.EGProject.DefaultServer);
+		}
+
+		[Fact]
+		public void AddedCodeNodeKeepsItsProgramServerAndOptionsThroughSaveAsAndOpen()
+		{
+			ISASEGApplication app = NewApp();
+			ISASEGProject prj = app.New();
+			ISASEGCode code = prj.CodeCollection.Add();
+			code.Text = "proc print data=sample.students; run;";
+			code.Server = "localhost";
+			Assert.True(code.UseApplicationOptions);
+			app.GenRTF = true;
+			Assert.True(code.GenRTF);
+			code.HTMLODSStyle = "Plain";
+			app.GenRTF = false;
+			Assert.False(code.UseApplicationOptions);
+			Assert.True(code.GenRTF);
+			Assert.Equal("Code (2)", prj.CodeCollection.Add().Name);
+			Assert.True(prj.Modified);
+			string strFile = Path.Combine(m_strFolder, "new.egp");
+			prj.SaveAs(strFile);
+			Assert.False(prj.Modified);
+			Assert.Equal(strFile, prj.Path);
+
+			prj = app.Open(strFile);
+
+			Assert.Equal("Code|Code (2)", Names(prj.CodeCollection));
+			code = (ISASEGCode)prj.CodeCollection["Code"];
+			Assert.Equal("proc print data=sample.students; run;", code.Text);
+			Assert.Equal("localhost", code.Server);
+			Assert.False(code.UseApplicationOptions);
+			Assert.Equal("Plain", code.HTMLODSStyle);
+			Assert.True(code.GenRTF);
+			Assert.True(((ISASEGCode)prj.CodeCollection[1]).UseApplicationOptions);
+			Fails(SASEGReturnCodes.EG_E_INVALID_GRAPH_IMAGE_FORMAT, delegate { code.GraphImageFormat = "BMP"; });
+		}
+
+		[Fact]
+		public void OpenedSampleShowsEveryCollectionByIndexAndByName()
+		{
+			ISASEGApplication app = NewApp();
+			ISASEGProject prj = app.Open(CopySample());
+			prj = app.Open(prj.Path);
+
+			Assert.Equal("Sample project", prj.Name);
+			Assert.Equal("A sample project with one of each kind of element.", ((ISASEGNote)prj.Notes[0]).Text);
+			Assert.Equal("Linear Regression", Names(prj.Tasks));
+			ISASEGData data = (ISASEGData)prj.DataCollection["STUDENTS"];
+			Assert.Equal(@"GARRETRA:\Dataset\localhost\Sample\STUDENTS", data.FileName);
+			Assert.Equal("Query for STUDENTS|Summary Statistics", Names(data.Tasks));
+			Assert.Equal("Sales cube", Names(prj.CubeCollection));
+			ISASEGCube cube = (ISASEGCube)prj.CubeCollection[0];
+			Assert.Equal("localhost", cube.Server);
+			Assert.Equal("Sales details", Names(cube.CubeDetailCollection));
+			ISASEGCubeSlice slice = (ISASEGCubeSlice)cube.CubeSliceCollection["Sales by region"];
+			Assert.StartsWith("SELECT [Region].MEMBERS", slice.MDX);
+			ISASEGCode code = (ISASEGCode)prj.CodeCollection["Summary program"];
+			Assert.Equal("About the program", Names(code.Notes));
+			Assert.Equal("NOTE: The code was read.", code.Log.Text.Split('\n')[1]);
+			ISASEGPublishAction action = (ISASEGPublishAction)((Code)code).PublishActions[0];
+			Assert.Equal("Reports", action.Channel);
+			Assert.Equal(new DateTime(2030, 12, 31), action.ExpirationDate);
+			Assert.Equal("Process Flow", Names(prj.ProcessFlowCollection));
+			Assert.Equal("Monthly report", Names(prj.StoredProcessCollection));
+			Assert.Equal("Default", ((ISASEGDocumentBuilder)prj.DocumentBuilderCollection[0]).Style);
+			Assert.Equal("STUDENTS|Sales cube|Query for STUDENTS|Summary program|Process Flow|Monthly report|Report document", Names(prj.ProjectItems));
+			Fails(SASEGReturnCodes.EG_E_INVALIDINDEX, delegate { object o = prj.CodeCollection[1]; });
+			Fails(SASEGReturnCodes.EG_E_INVALIDINDEX, delegate { object o = prj.DataCollection["students"]; });
+		}
+
+		[Fact]
+		public void QueryParametersAndOutputSettingsReachTheQuery()
+		{
+			ISASEGProject prj = NewApp().Open(CopySample());
+			ISASEGQuery query = (ISASEGQuery)prj.QueryCollection[0];
+
+			ISASEGQueryParameter param = (ISASEGQueryParameter)query.Parameters["MinAge"];
+			Assert.Equal(QueryParameterType.QueryParmTypeNumber, param.Type);
+			Assert.True(param.Required);
+			Assert.Equal("12", param.Value);
+			param.Value = "14";
+			query.ResetParameters();
+			Assert.Equal("12", param.Value);
+			Assert.Equal("USEAPPOPTION", query.QueryOutputTableType);
+			query.QueryOutputTableType = "view";
+			Assert.Equal("VIEW", query.QueryOutputTableType);
+			query.QueryOutputTableName = "WORK.YOUNG";
+			Assert.Equal("WORK.YOUNG", query.QueryOutputTableName);
+			query.QueryOutObsEnabled = true;
+			query.QueryOutObs = 10;
+			prj.Save();
+
+			query = (ISASEGQuery)prj.QueryCollection[0];
+			Assert.True(((ISASEGQuery)NewApp().Open(prj.Path).QueryCollection[0]).QueryOutObsEnabled);
+			Fails(SASEGReturnCodes.EG_E_INVALID_OUTPUT_TABLE_TYPE, delegate { query.QueryOutputTableType = "FILE"; });
+			Assert.Contains("NOLIB", Fails(SASEGReturnCodes.EG_E_INVALIDLIBREFFORMAT, delegate { query.QueryOutputTableName = "NOLIB"; }).Message);
+			Assert.Contains("LONGLIBRARY.OUT", Fails(SASEGReturnCodes.EG_E_INVALIDLIBRARYNAME, delegate { query.QueryOutputTableName = "LONGLIBRARY.OUT"; }).Message);
+			Assert.Contains("WORK.1OUT", Fails(SASEGReturnCodes.EG_E_INVALIDDATASETNAME, delegate { query.QueryOutputTableName = "WORK.1OUT"; }).Message);
+		}
+
+		[Fact]
+		public void RenamedItemsAndChangedNotesAndStylesAreSaved()
+		{
+			ISASEGApplication app = NewApp();
+			ISASEGProject prj = app.Open(CopySample());
+			((ISASEGData)prj.DataCollection[0]).Name = "Students";
+			((ISASEGNote)prj.Notes[0]).Text = "Changed";
+			ISASEGDocumentBuilder doc = (ISASEGDocumentBuilder)prj.DocumentBuilderCollection[0];
+			doc.Style = "plain";
+			Fails(SASEGReturnCodes.EG_E_INVALID_STYLE, delegate { doc.Style = "Fancy"; });
+			Assert.True(prj.Modified);
+			prj.Save();
+
+			prj = app.Open(prj.Path);
+
+			Assert.Equal("Students", ((ISASEGData)prj.DataCollection[0]).Name);
+			Assert.Equal("Changed", ((ISASEGNote)prj.Notes[0]).Text);
+			Assert.Equal("Plain", ((ISASEGDocumentBuilder)prj.DocumentBuilderCollection[0]).Style);
+		}
+
+		[Fact]
+		public void OpenRefusesOtherFileTypesMissingFilesAndWrongPasswords()
+		{
+			ISASEGApplication app = NewApp();
+			string strFile = Path.Combine(m_strFolder, "locked.egp");
+			using (SHA256 sha = SHA256.Create())
+			{
+				File.WriteAllText(strFile, string.Format("<Project Label=\"Locked\" PasswordHash=\"{0}\" />",
+					Convert.ToBase64String(sha.ComputeHash(Encoding.UTF8.GetBytes("secret")))));
+			}
+
+			Assert.Contains("package.seg", Fails(SASEGReturnCodes.EG_E_INVALID_PROJECT_FILE, delegate { app.Open(Path.Combine(m_strFolder, "package.seg")); }).Message);
+			Fails(SASEGReturnCodes.EG_E_OPENFAILED, delegate { app.Open(Path.Combine(m_strFolder, "missing.egp")); });
+			Fails(SASEGReturnCodes.EG_E_OPENFAILED, delegate { app.Open(strFile); });
+			Assert.Contains("wrong", Fails(SASEGReturnCodes.EG_E_OPENFAILED, delegate { app.Open(strFile, "guess"); }).Message);
+			Assert.Equal("Locked", app.Open(strFile, "secret").Name);
+		}
+	}
+}
