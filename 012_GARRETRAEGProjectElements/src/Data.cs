@@ -52,6 +52,14 @@ namespace GARRETRA.EG.ProjectElements
 		}
 
 		/// <summary>
+		/// The library its open name names; empty for a file.
+		/// </summary>
+		public string Library
+		{
+			get { return new GARRETRA.EG.SDS.Model.OpenName(ActiveDataSource).LibraryName; }
+		}
+
+		/// <summary>
 		/// The data model (a DmBridge).
 		/// </summary>
 		public object DataModel

@@ -43,6 +43,16 @@ namespace QueryModelExample
 			get { return m_Model.Server; }
 		}
 
+		public string Library
+		{
+			get { return new GARRETRA.EG.SDS.Model.OpenName(ActiveDataSource).LibraryName; }
+		}
+
+		public string Label
+		{
+			get { return new GARRETRA.EG.SDS.Model.OpenName(ActiveDataSource).DatasetName; }
+		}
+
 		public object GetOpenDataAccessor(long mode)
 		{
 			if (null == m_Accessor)

@@ -9,5 +9,15 @@ namespace GARRETRA.EG.SDS.Metadata
 		string Name { get; }
 
 		Repository.eType Type { get; }
+
+		/// <summary>
+		/// The connection to the metadata server that holds the repository.
+		/// </summary>
+		object Connection { get; }
+
+		/// <summary>
+		/// The repository's id on its metadata server.
+		/// </summary>
+		string Parm { get; }
 	}
 }

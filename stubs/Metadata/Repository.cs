@@ -2,6 +2,7 @@
 // stubs/catalogue.xml. It lists servers of the catalogue; one with a User requires a login, which
 // it asks of the LoginHandler that the program plugs in, and it accepts only that user and
 // Password.
+using System;
 using System.Runtime.InteropServices;
 
 namespace GARRETRA.EG.SDS.Metadata
@@ -50,6 +51,23 @@ namespace GARRETRA.EG.SDS.Metadata
 		public eType Type
 		{
 			get { return m_Type; }
+		}
+
+		/// <summary>
+		/// The repositories of the catalogue are not held by a metadata server.
+		/// </summary>
+		/// <exception cref="NotSupportedException">Always.</exception>
+		public object Connection
+		{
+			get { throw new NotSupportedException(string.Format("Repository {0} has no metadata server connection", m_strName)); }
+		}
+
+		/// <summary>
+		/// The repository's name, which identifies it in the catalogue.
+		/// </summary>
+		public string Parm
+		{
+			get { return m_strName; }
 		}
 
 		internal string[] ServerNames

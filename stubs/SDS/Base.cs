@@ -12,7 +12,8 @@ namespace GARRETRA.EG.SDS.Model
 		/// </summary>
 		public enum eOrigin
 		{
-			LIBREFS_ORIGIN_BOTH
+			LIBREFS_ORIGIN_BOTH,
+			Client = LIBREFS_ORIGIN_BOTH
 		}
 
 		private string m_strName;

@@ -35,6 +35,13 @@ namespace GARRETRA.EG.SDS.Model
 		}
 
 		/// <summary>
+		/// Tells the views that show the object to show it anew. The catalogue keeps no views.
+		/// </summary>
+		public void FireRefreshEvent(Base sdsObject)
+		{
+		}
+
+		/// <summary>
 		/// The server of that name, or null when the type is not Server or the name is unknown.
 		/// </summary>
 		public object CreateObject(Type type, string strName)

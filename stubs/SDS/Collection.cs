@@ -21,6 +21,11 @@ namespace GARRETRA.EG.SDS.Model
 			}
 		}
 
+		public bool Contains(string strName)
+		{
+			return null != this[strName];
+		}
+
 		internal void Add(Base item)
 		{
 			lock (m_htItems)

@@ -24,6 +24,15 @@ namespace GARRETRA.EG.SDS.Model
 			get { return m_strLibref.Length > 0; }
 		}
 
+		/// <summary>
+		/// The code that assigns the library's folder under its libref (its name when it has none),
+		/// without the closing semicolon.
+		/// </summary>
+		public string LibnameStatement
+		{
+			get { return string.Format("LIBNAME {0} \"{1}\"", IsAssigned ? m_strLibref : Name, m_strFolder); }
+		}
+
 		internal string Libref
 		{
 			get { return m_strLibref; }

@@ -10,6 +10,16 @@ namespace GARRETRA.EG.SDS.Model
 	/// </summary>
 	public class Server : Base
 	{
+		/// <summary>
+		/// How the program talks to a server.
+		/// </summary>
+		public enum eProtocol
+		{
+			ProtocolCOM,
+			ProtocolIOM,
+			ProtocolTCPIP
+		}
+
 		private Collection m_lstLibraries = new Collection();
 		private int m_nLastLibref = 0;
 		private int m_nLastMember = 0;
@@ -24,6 +34,22 @@ namespace GARRETRA.EG.SDS.Model
 		public bool IsMVS
 		{
 			get { return false; }
+		}
+
+		/// <summary>
+		/// The machine the server runs on: this one.
+		/// </summary>
+		public string HostName
+		{
+			get { return "localhost"; }
+		}
+
+		/// <summary>
+		/// A server of this machine is reached through COM.
+		/// </summary>
+		public eProtocol Protocol
+		{
+			get { return eProtocol.ProtocolCOM; }
 		}
 
 		public Collection Libraries(Base.eOrigin origin)

@@ -3,6 +3,7 @@
 // submitted code. Its format service tells a format's category from its name.
 using System;
 using System.Collections;
+using System.Runtime.InteropServices;
 using System.Text;
 using GARRETRA.EG.SDS.Model;
 
@@ -40,6 +41,15 @@ namespace GARRETRA.EG
 				}
 				return (Workspace)s_htWorkspaces[strServer];
 			}
+		}
+
+		/// <summary>
+		/// The stand-in server offers no file service.
+		/// </summary>
+		/// <exception cref="COMException">Always.</exception>
+		public IFileService FileService
+		{
+			get { throw new COMException(string.Format("Server {0} offers no file service", m_strServer)); }
 		}
 
 		public string ServerName

@@ -40,6 +40,16 @@ namespace GARRETRA.EG.Utilities
 		string ActiveDataSource { get; }
 
 		string Server { get; }
+
+		/// <summary>
+		/// The library that holds the data; empty when it is not in a library.
+		/// </summary>
+		string Library { get; }
+
+		/// <summary>
+		/// The name the user knows the data by.
+		/// </summary>
+		string Label { get; }
 	}
 
 	public delegate void CloseAccessorHandler(object sender, ref ICBIDEventArgs ea);

@@ -23,6 +23,7 @@ namespace GARRETRA.EG.Utilities
 		protected const string SERVER_NAMESPACE_PREFIX = "GARRETRA:\\";
 		protected string m_OpenName;
 		protected eNamespace m_Namespace;
+		protected string m_Server = string.Empty;
 
 		public OpenName(string strOpenName)
 		{
@@ -33,6 +34,14 @@ namespace GARRETRA.EG.Utilities
 		public eNamespace Namespace
 		{
 			get { return m_Namespace; }
+		}
+
+		/// <summary>
+		/// The server of a name of the servers' namespace; empty for a path of this machine.
+		/// </summary>
+		public string ServerName
+		{
+			get { return m_Server; }
 		}
 
 		public static eNamespace GetNamespace(string strOpenName)

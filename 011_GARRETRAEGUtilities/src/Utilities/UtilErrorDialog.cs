@@ -11,6 +11,42 @@ namespace GARRETRA.EG.Utilities
 	/// </summary>
 	public class UtilErrorDialog : Form
 	{
+		/// <summary>
+		/// The buttons a message box offers; they combine with |.
+		/// </summary>
+		[Flags]
+		public enum EButtons
+		{
+			OK = 0x1,
+			Cancel = 0x2,
+			Yes = 0x4,
+			No = 0x8,
+			Abort = 0x10,
+			Retry = 0x20,
+			Ignore = 0x40,
+			Continue = 0x80,
+			YesNo = Yes | No,
+			YESNO = YesNo,
+			Yes_No_Cancel = Yes | No | Cancel,
+			OK_Cancel = OK | Cancel,
+			AbortRetryIgnore = Abort | Retry | Ignore
+		}
+
+		/// <summary>
+		/// The button that closed a message box; OK when nobody answers it.
+		/// </summary>
+		public enum EDialogResult
+		{
+			OK,
+			Cancel,
+			Yes,
+			YES = Yes,
+			No,
+			Abort,
+			Retry,
+			Ignore
+		}
+
 		private Label lblText;
 		private TextBox txtDetails;
 		private Button btnDetails;

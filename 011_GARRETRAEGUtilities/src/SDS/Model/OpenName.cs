@@ -13,7 +13,6 @@ namespace GARRETRA.EG.SDS.Model
 	/// </summary>
 	public class OpenName : GARRETRA.EG.Utilities.OpenName
 	{
-		protected string m_Server = string.Empty;
 		private string m_strType = string.Empty;
 		private string m_strLibrary = string.Empty;
 		private string m_strDataset = string.Empty;
@@ -65,9 +64,13 @@ namespace GARRETRA.EG.SDS.Model
 			get { return typeof(Base).Assembly.GetType(typeof(Base).Namespace + "." + m_strType); }
 		}
 
-		public string ServerName
+		/// <summary>
+		/// The catalogue object the name names, as the broker makes it; null when the catalogue
+		/// holds none.
+		/// </summary>
+		public object SDSObject
 		{
-			get { return m_Server; }
+			get { return null == Type ? null : new Broker().CreateObject(Type, m_OpenName); }
 		}
 
 		public string LibraryName
