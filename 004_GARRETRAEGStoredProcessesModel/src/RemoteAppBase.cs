@@ -907,9 +907,22 @@ ods &_ODSDEST close;");
 
             GeneratedSAScode = c_headerBegin + Environment.NewLine
                 + "/* Application registered by" + "\r\n" + "Enterprise Guide Application Manager v1.3 */"
+                + EncodedParameters()
                 + preAmble.ToString()
                 + OriginalSAScode
                 + postAmble.ToString();
+        }
+
+        // The parameters as LoadParametersFromCode reads them: the groups' XML in Unicode, Base64
+        // encoded, in a comment of the generated header.
+        private string EncodedParameters()
+        {
+            if (Parameters.Count == 0)
+                return String.Empty;
+            byte[] b = System.Text.Encoding.Unicode.GetBytes(SaveParametersToXML());
+            return Environment.NewLine + c_parmTagStart + Environment.NewLine
+                + Convert.ToBase64String(b, Base64FormattingOptions.InsertLineBreaks)
+                + Environment.NewLine + c_parmTagEnd;
         }
 
         public void LoadParametersFromCode(string code)

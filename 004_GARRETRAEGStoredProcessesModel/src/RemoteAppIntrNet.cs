@@ -69,7 +69,7 @@ namespace GARRETRA.EG.StoredProcesses.Model
                     // The root group has no parent and carries this application's Id; it must be
                     // added to ParameterGroups and kept as RootGroup.
                     SPParameterGroup rootGroup = new SPParameterGroup(null, Id);
-                    rootGroup.Name = RemoteAppBase.AppModel.r("GeneralGroup");
+                    rootGroup.Name = AppModel.r("GeneralGroup");
                     this.ParameterGroups.Add(rootGroup);
                     this.RootGroup = rootGroup;
                      
@@ -113,7 +113,7 @@ namespace GARRETRA.EG.StoredProcesses.Model
                              r("Project data error"),
                              r("The remote application manager was unable to inter"),
                              GARRETRAUtilities.UtilErrorDialog.EButtons.OK,
-                             IApplicationNotification.EApplicationNotification.MessageBox);
+                             EApplicationNotification.MessageBox);
                         // Corrupt XML leaves an empty settings object, so later code sees a
                         // non-null RAMSettings; Parameters and groups stay as the empty
                         // collections made above.
@@ -185,7 +185,7 @@ namespace GARRETRA.EG.StoredProcesses.Model
         {
 
             // write GARRETRA code to appropriate location
-            string outFileName = RAMSettings.GARRETRAOutputDirectory + "\\" + RAMSettings.GARRETRAOutputFilename;  // this is mandatory and validated by the app model
+            string outFileName = System.IO.Path.Combine(RAMSettings.GARRETRAOutputDirectory, RAMSettings.GARRETRAOutputFilename);  // this is mandatory and validated by the app model
             // A missing folder prompts Yes/No/Cancel. Yes creates it; Cancel aborts; No goes on,
             // and the write below then fails and lands in the IOException handler.
             if (!System.IO.Directory.Exists(RAMSettings.GARRETRAOutputDirectory))
@@ -193,7 +193,7 @@ namespace GARRETRA.EG.StoredProcesses.Model
                 string sTitle = r("Specified directory does not existing");
                 string sMessage = string.Format(r("The directory you specified") + RAMSettings.GARRETRAOutputDirectory + r("does not exist.  Do you wish me to create it for"));
                 string sDetails = string.Format("");
-                GARRETRAUtilities.UtilErrorDialog.EDialogResult result2 = base.Notification.InvokeMessageBox(sMessage, sTitle, sDetails, GARRETRAUtilities.UtilErrorDialog.EButtons.Yes_No_Cancel, IApplicationNotification.EApplicationNotification.MessageBox);
+                GARRETRAUtilities.UtilErrorDialog.EDialogResult result2 = base.Notification.InvokeMessageBox(sMessage, sTitle, sDetails, GARRETRAUtilities.UtilErrorDialog.EButtons.Yes_No_Cancel, EApplicationNotification.MessageBox);
                 if (result2 == GARRETRAUtilities.UtilErrorDialog.EDialogResult.Yes)
                 {
                     try
@@ -222,7 +222,7 @@ namespace GARRETRA.EG.StoredProcesses.Model
                 string sTitle = r("Overwrite Existing GARRETRA Source File?");
                 string sMessage = string.Format(r("The garretra source file specified") + outFileName + r("already exists. Do you want to overwrite the exis"));
                 string sDetails = string.Format("");
-                GARRETRAUtilities.UtilErrorDialog.EDialogResult result2 = base.Notification.InvokeMessageBox(sMessage, sTitle, sDetails, GARRETRAUtilities.UtilErrorDialog.EButtons.Yes_No_Cancel, IApplicationNotification.EApplicationNotification.MessageBox);
+                GARRETRAUtilities.UtilErrorDialog.EDialogResult result2 = base.Notification.InvokeMessageBox(sMessage, sTitle, sDetails, GARRETRAUtilities.UtilErrorDialog.EButtons.Yes_No_Cancel, EApplicationNotification.MessageBox);
                 if (result2 == GARRETRAUtilities.UtilErrorDialog.EDialogResult.Cancel)
                 {
                     throw new ApplicationUserCancelException("");
@@ -245,7 +245,7 @@ namespace GARRETRA.EG.StoredProcesses.Model
             string sTitle = r("Error writing GARRETRA file");
             string sMessage = string.Format(r("There was an error writing the GARRETRA code file. Do y"));
             string sDetails = string.Format(r("The application experienced an error when writing~1"));
-            GARRETRAUtilities.UtilErrorDialog.EDialogResult result2 = base.Notification.InvokeMessageBox(sMessage, sTitle, sDetails, GARRETRAUtilities.UtilErrorDialog.EButtons.OK_Cancel, IApplicationNotification.EApplicationNotification.MessageBox);;
+            GARRETRAUtilities.UtilErrorDialog.EDialogResult result2 = base.Notification.InvokeMessageBox(sMessage, sTitle, sDetails, GARRETRAUtilities.UtilErrorDialog.EButtons.OK_Cancel, EApplicationNotification.MessageBox);;
             // OK turns the failure into a warning without a dialog; Cancel turns it into a user
             // cancel.
             if (result2 == GARRETRAUtilities.UtilErrorDialog.EDialogResult.Cancel)

@@ -38,6 +38,7 @@ namespace GARRETRA.EG.StoredProcesses.Model
         public string RepositoryName;
         public string RepositoryId;
         public string AppRepositoryFullPath;
+        public string AppResolvedId;                     // the metadata id the stored process was loaded from
 
         // we don't need any of this stuff, it was addition metadata built on top of the web app
         public string Name;

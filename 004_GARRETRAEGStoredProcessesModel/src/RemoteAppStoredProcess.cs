@@ -344,7 +344,7 @@ namespace GARRETRA.EG.StoredProcesses.Model {
 
 			m_SPEntity.Requery (template, 0, 0);
 			Id = m_SPEntity.Id;
-            m_RAMSettings.AppResolvedId = Id;
+            RAMSettings.AppResolvedId = Id;
 
 			getEntity_nameAndDescription();
 			getEntity_garretraCodeInfo();
@@ -1570,7 +1570,7 @@ namespace GARRETRA.EG.StoredProcesses.Model {
 					spGroup.Name = omsGroup.Label;
 					}
 				sp.RootGroup = spGroup;
-				sp.ParameterGroups.Add ((HierarchicalHashtableElement)spGroup, null);
+				sp.ParameterGroups.Add ((HierarchicalHashtableElement)spGroup, (string)null);
 				}
 			else {
 				spGroup.Name = omsGroup.Name;
@@ -1612,7 +1612,7 @@ namespace GARRETRA.EG.StoredProcesses.Model {
 							if (omsConfig.EnumOthersAllowed) {
 								spProperty.ListOptionType = SPParameterType.EListOptionTypes.SingleSelectionOthersAllowed;
 								if (omsConfig.StringLengthMaxSet) {
-									spProperty.ListOptionMaximum = ConvertToInt32 (omsConfig.StringLengthMax);
+									spProperty.ListOptionMaximum = AppModel.ConvertToInt32 (omsConfig.StringLengthMax);
 									}
 								else {
 									// Unset bounds use sentinels: int.MinValue marks "no maximum"
@@ -1622,7 +1622,7 @@ namespace GARRETRA.EG.StoredProcesses.Model {
 									spProperty.ListOptionMaximum = int.MinValue;
 									}
 								if (omsConfig.StringLengthMinSet) {
-									spProperty.ListOptionMinimum = ConvertToInt32 (omsConfig.StringLengthMin);
+									spProperty.ListOptionMinimum = AppModel.ConvertToInt32 (omsConfig.StringLengthMin);
 									}
 								else {
 									spProperty.ListOptionMinimum = int.MaxValue;
@@ -1631,13 +1631,13 @@ namespace GARRETRA.EG.StoredProcesses.Model {
 							else if (omsConfig.EnumMaxSelSet || omsConfig.EnumMinSelSet) {
 								spProperty.ListOptionType = SPParameterType.EListOptionTypes.MultipleSelection;
 								if (omsConfig.EnumMaxSelSet) {
-									spProperty.ListOptionMaximum = ConvertToInt32 (omsConfig.EnumMaxSelections);
+									spProperty.ListOptionMaximum = AppModel.ConvertToInt32 (omsConfig.EnumMaxSelections);
 									}
 								else {
 									spProperty.ListOptionMaximum = int.MinValue;
 									}
 								if (omsConfig.EnumMinSelSet) {
-									spProperty.ListOptionMinimum = ConvertToInt32 (omsConfig.EnumMinSelections);
+									spProperty.ListOptionMinimum = AppModel.ConvertToInt32 (omsConfig.EnumMinSelections);
 									}
 								else {
 									spProperty.ListOptionMinimum = int.MaxValue;
@@ -1660,13 +1660,13 @@ namespace GARRETRA.EG.StoredProcesses.Model {
 						else if ((omsConfig.StringLengthMaxSet || omsConfig.StringLengthMinSet) && omsConfig.Type == ConfigTypes.String) {
 							spProperty.ConstraintType = SPParameterType.EConstraintTypes.StringLength;
 							if (omsConfig.StringLengthMaxSet) {
-								spProperty.StringLengthMaximum = ConvertToInt32 (omsConfig.StringLengthMax);
+								spProperty.StringLengthMaximum = AppModel.ConvertToInt32 (omsConfig.StringLengthMax);
 								}
 							else {
 								spProperty.StringLengthMaximum = int.MinValue;
 								}
 							if (omsConfig.StringLengthMinSet) {
-								spProperty.StringLengthMinimum = ConvertToInt32 (omsConfig.StringLengthMin);
+								spProperty.StringLengthMinimum = AppModel.ConvertToInt32 (omsConfig.StringLengthMin);
 								}
 							else {
 								spProperty.StringLengthMinimum = int.MaxValue;
@@ -1675,19 +1675,19 @@ namespace GARRETRA.EG.StoredProcesses.Model {
 						else if (omsConfig.Type == ConfigTypes.Integer)	{
 							spProperty.ConstraintType = SPParameterType.EConstraintTypes.IntegerRange;
 							if (omsConfig.MaxValueSet) {
-								spProperty.IntegerRangeMaximum = ConvertToInt32 (omsConfig.MaxValue);
+								spProperty.IntegerRangeMaximum = AppModel.ConvertToInt32 (omsConfig.MaxValue);
 								}
 							else {
 								spProperty.IntegerRangeMaximum = int.MinValue;
 								}
 							if (omsConfig.MinValueSet) {
-								spProperty.IntegerRangeMinimum = ConvertToInt32 (omsConfig.MinValue);
+								spProperty.IntegerRangeMinimum = AppModel.ConvertToInt32 (omsConfig.MinValue);
 								}
 							else {
 								spProperty.IntegerRangeMinimum = int.MaxValue;
 								}
 							if (omsConfig.IncrementSet) {
-								spProperty.IntegerRangeIncrement = ConvertToInt32 (omsConfig.Increment);
+								spProperty.IntegerRangeIncrement = AppModel.ConvertToInt32 (omsConfig.Increment);
 								}
 							else {
 								spProperty.IntegerRangeIncrement = 0;
@@ -1696,7 +1696,7 @@ namespace GARRETRA.EG.StoredProcesses.Model {
 						else if (omsConfig.Type == ConfigTypes.Float) {
 							spProperty.ConstraintType = SPParameterType.EConstraintTypes.FloatingPointRange;
 							if (omsConfig.MaxValueSet) {
-								spProperty.FloatRangeMaximum = ConvertToDecimal (omsConfig.MaxValue);
+								spProperty.FloatRangeMaximum = AppModel.ConvertToDecimal (omsConfig.MaxValue);
 								spProperty.FloatRangeMaximumExclusive = omsConfig.MaxIsExclusive;
 								}
 							else {
@@ -1707,7 +1707,7 @@ namespace GARRETRA.EG.StoredProcesses.Model {
 								spProperty.FloatRangeMaximumExclusive = false;
 								}
 							if (omsConfig.MinValueSet) {
-								spProperty.FloatRangeMinimum = ConvertToDecimal (omsConfig.MinValue);
+								spProperty.FloatRangeMinimum = AppModel.ConvertToDecimal (omsConfig.MinValue);
 								spProperty.FloatRangeMinimumExclusive = omsConfig.MinIsExclusive;
 								}
 							else {
@@ -1715,7 +1715,7 @@ namespace GARRETRA.EG.StoredProcesses.Model {
 								spProperty.FloatRangeMinimumExclusive = false;
 								}
 							if (omsConfig.IncrementSet) {
-								spProperty.FloatRangeIncrement = ConvertToDecimal (omsConfig.Increment);
+								spProperty.FloatRangeIncrement = AppModel.ConvertToDecimal (omsConfig.Increment);
 								}
 							else {
 								spProperty.FloatRangeIncrement = 0;

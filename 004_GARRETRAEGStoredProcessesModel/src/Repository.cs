@@ -407,7 +407,7 @@ namespace GARRETRA.EG.StoredProcesses.Model
 
         private void connectToOmsUsingSDS()
         {
-            SDS.Broker sdsBroker = new SDS.Broker();
+            GARRETRA.EG.SDS.Model.Broker sdsBroker = new GARRETRA.EG.SDS.Model.Broker();
             GARRETRA.EG.SDS.Metadata.IRepository sdsRepository = sdsBroker.MetadataManager.GetActiveRepository(GARRETRA.EG.SDS.Metadata.Repository.eType.Remote);
             SASOMI.IOMI omi = null;
             try

@@ -1,4 +1,4 @@
-using AddInsManagement;
+using GARRETRA.EG.AddIns.Management;
 using GARRETRA.EG.AddIns;
 using GARRETRA.EG.DataAccess.Credentials;
 using GARRETRA.EG.Utilities;

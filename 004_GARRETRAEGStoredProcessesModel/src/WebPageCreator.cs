@@ -118,7 +118,7 @@ namespace GARRETRA.EG.StoredProcesses.Model
             string wp = BuildPage(wpType);
 
             // Write the new HTML file that includes the dynamic code.
-            string absFilename = HTMLFilePath + "\\" + HTMLFileName;
+            string absFilename = Path.Combine(HTMLFilePath, HTMLFileName);
 
             try {
                 // A missing folder is created only on Yes. On No the code goes on to the write,
@@ -323,7 +323,7 @@ namespace GARRETRA.EG.StoredProcesses.Model
 
         private string TextAreaInput(SPParameter parm) {
             string sb = "  <td class=\"dataItem\" valign=\"middle\" align=\"left\">" + eol + 
-                        "    <textarea id=\"" + Encode(parm.GARRETRAVariableName) + "\">" + Encode(parm.DefaultValue) + "</textarea>" + eol + 
+                        "    <textarea name=\"" + Encode(parm.GARRETRAVariableName) + "\">" + Encode(parm.DefaultValue) + "</textarea>" + eol + 
                         "  </td>" + eol;
             return sb;
         }
@@ -344,6 +344,13 @@ namespace GARRETRA.EG.StoredProcesses.Model
                 for (HierarchicalHashtableElement h = hhe.FirstChild; h != null; h = h.NextSibling)
                     GatherParameters(h, grp);
             }
+        }
+
+        private static bool NameTaken(ArrayList parms, string name) {
+            foreach (Parm p in parms)
+                if (p.Name == name)
+                    return true;
+            return false;
         }
 
         private string BuildPage(WebPageType wpType) {
@@ -537,7 +544,7 @@ namespace GARRETRA.EG.StoredProcesses.Model
                       if (compare1.Name == compare2.Name) {
                           int index = 1;
                           String newName = compare2.Name + "_" + index.ToString();
-                          while (tempGroup.Contains(newName)) {
+                          while (NameTaken(tempGroup, newName)) {
                               index++;
                               newName = compare2.Name + "_" + index.ToString();
                           }

@@ -122,9 +122,8 @@ namespace GARRETRA.EG.StoredProcesses.Model.Utilities
 		}
 
 		/// <summary>
-		/// After the first break fp points at the newline itself, so every later line starts with
-		/// its newline characters; "a\r\nb" gives "a" and "\r\nb". Text with no newline gives one
-		/// line, and null text throws.
+		/// Splits the text at each newline, which belongs to no line; "a\r\nb" gives "a" and "b".
+		/// Text with no newline gives one line, and null text throws.
 		/// </summary>
 		internal bool PreProcess(String text)
 		{
@@ -137,8 +136,8 @@ namespace GARRETRA.EG.StoredProcesses.Model.Utilities
 				while (index != -1)
 				{
 					AddString(text.Substring(fp, index - fp));
-					fp = index;
-					index = text.IndexOf(Environment.NewLine, fp + 1);
+					fp = index + Environment.NewLine.Length;
+					index = text.IndexOf(Environment.NewLine, fp);
 				}
 
 				// Add the part after the last EOL, or the whole text when it has none.
