@@ -36,7 +36,7 @@ namespace GARRETRAEG.Tests
 			app.Description = "Class listing";
 			app.OriginalSAScode = "proc print data=sashelp.class;\r\n  where age <= &maxage;\r\nrun;";
 			app.RAMSettings.GARRETRAOutputDirectory = strFolder;
-			app.RAMSettings.GARRETRAOutputFilename = "listing.sas";
+			app.RAMSettings.GARRETRAOutputFilename = "listing.code";
 			app.RAMSettings.HTMLFilePath = strFolder;
 			app.RAMSettings.HTMLFileName = "listing.html";
 			app.RAMSettings.WebURL = "http://localhost/cgi-bin/broker";
@@ -86,7 +86,7 @@ namespace GARRETRAEG.Tests
 			wpc.Description = app.Description;
 			wpc.HTTPMethod = "post";
 			wpc.WebURL = "http://localhost/cgi-bin/broker";
-			wpc.WebProgramName = "sample.listing.sas";
+			wpc.WebProgramName = "sample.listing.code";
 			wpc.WebServiceName = "";
 			wpc.Parameters = app.Parameters;
 			wpc.ParameterGroups = app.ParameterGroups;
@@ -110,11 +110,11 @@ namespace GARRETRAEG.Tests
 			Assert.Equal(ESaveStoredProcessResult.Successful, app.saveToDisk());
 
 			Assert.Single(questions);
-			string strProgram = File.ReadAllText(Path.Combine(strFolder, "listing.sas"));
+			string strProgram = File.ReadAllText(Path.Combine(strFolder, "listing.code"));
 			Assert.Contains("%global  maxage;", strProgram);
 			Assert.Contains("%macro appsrv_setup;", strProgram);
 			Assert.Contains("ods &_ODSDEST close;", strProgram);
-			Assert.Contains("name=\"_program\" value=\"sample.listing.sas\"", File.ReadAllText(Path.Combine(strFolder, "listing.html")));
+			Assert.Contains("name=\"_program\" value=\"sample.listing.code\"", File.ReadAllText(Path.Combine(strFolder, "listing.html")));
 
 			RemoteAppIntrNet reloaded = new RemoteAppIntrNet(app.RAMSettings.SerializeMe());
 			Assert.Equal("Listing", reloaded.Name);

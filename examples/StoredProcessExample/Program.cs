@@ -51,7 +51,7 @@ namespace StoredProcessExample
 			sex.EnumeratedPairs = new string[,] { { "Female", "F" }, { "Male", "M" } };
 
 			app.RAMSettings.GARRETRAOutputDirectory = strFolder;
-			app.RAMSettings.GARRETRAOutputFilename = "classlist.sas";
+			app.RAMSettings.GARRETRAOutputFilename = "classlist.code";
 			app.RAMSettings.HTMLFilePath = strFolder;
 			app.RAMSettings.HTMLFileName = "classlist.html";
 			app.RAMSettings.WebURL = "http://localhost/cgi-bin/broker";
