@@ -59,6 +59,11 @@ namespace GARRETRA.EG.ProjectElements
 			get { return InputData.ActiveDataSource; }
 		}
 
+		public string Library
+		{
+			get { return InputData.Library; }
+		}
+
 		public string Server
 		{
 			get { return InputData.Server; }

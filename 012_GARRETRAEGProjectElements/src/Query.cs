@@ -174,6 +174,11 @@ namespace GARRETRA.EG.ProjectElements
 			get { return Output.ActiveDataSource; }
 		}
 
+		public string Library
+		{
+			get { return Output.Library; }
+		}
+
 		private Data Output
 		{
 			get

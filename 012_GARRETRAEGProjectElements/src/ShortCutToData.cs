@@ -40,6 +40,11 @@ namespace GARRETRA.EG.ProjectElements
 			get { return DataElement.ActiveDataSource; }
 		}
 
+		public string Library
+		{
+			get { return DataElement.Library; }
+		}
+
 		public object DataModel
 		{
 			get { return DataElement.DataModel; }

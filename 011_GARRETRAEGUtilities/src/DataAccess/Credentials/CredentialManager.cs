@@ -16,7 +16,7 @@ namespace GARRETRA.EG.DataAccess.Credentials
 	{
 		private const string USER_TABLE_FILE = "Credentials.xml";
 
-		private static Hashtable s_htSeeded = new Hashtable();
+		private static Hashtable s_htKept = new Hashtable();
 
 		public static event PromptEventHandler Prompt;
 
@@ -36,15 +36,18 @@ namespace GARRETRA.EG.DataAccess.Credentials
 		public static DataProtectionScope LocalAlgorithm { get; set; }
 
 		/// <summary>
-		/// The credentials seeded for the resource, or else those the Prompt handlers give.
+		/// The credentials seeded or kept for the resource, or else those the Prompt handlers give;
+		/// they are kept when the resource asks for that.
 		/// </summary>
 		/// <exception cref="CredentialException">None were given.</exception>
 		public static UserPassCredentials GetCredentials(Resource resource)
 		{
-			UserPassCredentials seeded = s_htSeeded[resource.Label] as UserPassCredentials;
-			if (null != seeded)
+			lock (s_htKept)
 			{
-				return seeded;
+				if (s_htKept.Contains(resource.Key))
+				{
+					return (UserPassCredentials)s_htKept[resource.Key];
+				}
 			}
 			PromptEventArgs e = new PromptEventArgs(resource);
 			PromptEventHandler handler = Prompt;
@@ -56,6 +59,13 @@ namespace GARRETRA.EG.DataAccess.Credentials
 			{
 				throw new CredentialException(string.Format("No credentials given for {0}", resource.Label));
 			}
+			if (resource.Remember)
+			{
+				lock (s_htKept)
+				{
+					s_htKept[resource.Key] = e.Credentials;
+				}
+			}
 			return e.Credentials;
 		}
 
@@ -64,7 +74,10 @@ namespace GARRETRA.EG.DataAccess.Credentials
 		/// </summary>
 		public static void SeedCredentials(Resource resource, UserPassCredentials credentials)
 		{
-			s_htSeeded[resource.Label] = credentials;
+			lock (s_htKept)
+			{
+				s_htKept[resource.Key] = credentials;
+			}
 		}
 
 		/// <summary>
@@ -89,6 +102,39 @@ namespace GARRETRA.EG.DataAccess.Credentials
 				byte[] password = ProtectedData.Unprotect(Convert.FromBase64String(entry.GetAttribute("Password")), null, LocalAlgorithm);
 				SeedCredentials(new Resource(entry.GetAttribute("Resource")),
 					new UserPassCredentials(entry.GetAttribute("User"), Encoding.UTF8.GetString(password)));
+			}
+		}
+
+		/// <summary>
+		/// Whether credentials are kept for the resource.
+		/// </summary>
+		public static bool HaveCredentials(Resource resource)
+		{
+			lock (s_htKept)
+			{
+				return s_htKept.Contains(resource.Key);
+			}
+		}
+
+		/// <summary>
+		/// Forgets the credentials kept for the resource, such as after the server refused them.
+		/// </summary>
+		public static void Remove(Resource resource)
+		{
+			lock (s_htKept)
+			{
+				s_htKept.Remove(resource.Key);
+			}
+		}
+
+		/// <summary>
+		/// Forgets all the credentials kept.
+		/// </summary>
+		public static void Clear()
+		{
+			lock (s_htKept)
+			{
+				s_htKept.Clear();
 			}
 		}
 	}

@@ -5,18 +5,23 @@ namespace GARRETRA.EG.DataAccess.Credentials
 	/// </summary>
 	public class Resource
 	{
+		private string m_strKey;
 		private string m_strLabel;
+		private bool m_bRemember;
 
-		public Resource(string strLabel)
+		public Resource(string strLabel) : this(strLabel, strLabel, ResourceType.Server, false)
 		{
-			m_strLabel = strLabel;
 		}
 
 		/// <summary>
-		/// A resource of that kind at that location; only its name tells it from others.
+		/// A resource known by its key, such as sps:machine. When bRemember is set, the
+		/// CredentialManager keeps the credentials given for it until they are removed.
 		/// </summary>
-		public Resource(string strName, string strLocation, ResourceType type, bool bPersist) : this(strName)
+		public Resource(string strKey, string strLabel, ResourceType type, bool bRemember)
 		{
+			m_strKey = strKey;
+			m_strLabel = strLabel;
+			m_bRemember = bRemember;
 		}
 
 		/// <summary>
@@ -25,6 +30,16 @@ namespace GARRETRA.EG.DataAccess.Credentials
 		public string Label
 		{
 			get { return m_strLabel; }
+		}
+
+		internal string Key
+		{
+			get { return m_strKey; }
+		}
+
+		internal bool Remember
+		{
+			get { return m_bRemember; }
 		}
 	}
 }
