@@ -8,16 +8,20 @@ using System.Xml;
 using GARRETRA.EG.DataAccess.DmBridgeToCom;
 using GARRETRA.EG.JobManagement;
 using GARRETRA.EG.QueryModel;
-using QueryModelExample;
+using GARRETRA.EG.ProjectElements;
 using Xunit;
 
 namespace GARRETRAEG.Tests
 {
 	public class QueryModelTests
 	{
-		private static MemberData Data(string strMember)
+		private static readonly ProjectCollection s_Project = new ProjectCollection();
+
+		private static Data Member(string strMember)
 		{
-			return new MemberData("localhost", "GARRETRA:\\Dataset\\localhost\\Sample\\" + strMember);
+			Data data = new Data(strMember, new GARRETRA.EG.SDS.Model.OpenName("GARRETRA:\\Dataset\\localhost\\Sample\\" + strMember));
+			s_Project.AddElement(data);
+			return data;
 		}
 
 		private static ISQLExpression Expression(EGQueryModel qm, LHS_TYPE type, string strText)
@@ -48,7 +52,7 @@ namespace GARRETRAEG.Tests
 		{
 			EGQueryModel qm = new EGQueryModel();
 			ArrayList events = Events(qm);
-			ITable t = qm.AddTable(Data("STUDENTS"));
+			ITable t = qm.AddTable(Member("STUDENTS"));
 
 			Assert.Equal("localhost", qm.Server);
 			Assert.Equal("STUDENTS", t.Alias);
@@ -63,13 +67,13 @@ namespace GARRETRAEG.Tests
 		public void TableAliasesAreUniqueIgnoringCaseAndAtMost32Characters()
 		{
 			EGQueryModel qm = new EGQueryModel();
-			MemberData lower = Data("STUDENTS");
+			Data lower = Member("STUDENTS");
 			((DmBridge)lower.DataModel).TableName = "students";
-			MemberData longName = Data("STUDENTS");
+			Data longName = Member("STUDENTS");
 			((DmBridge)longName.DataModel).TableName = "Students of the spring term in year 2025";
 
-			Assert.Equal("STUDENTS", qm.AddTable(Data("STUDENTS")).Alias);
-			Assert.Equal("STUDENTS1", qm.AddTable(Data("STUDENTS")).Alias);
+			Assert.Equal("STUDENTS", qm.AddTable(Member("STUDENTS")).Alias);
+			Assert.Equal("STUDENTS1", qm.AddTable(Member("STUDENTS")).Alias);
 			Assert.Equal("students2", qm.AddTable(lower).Alias);
 			ITable first = qm.AddTable(longName);
 			Assert.Equal("Students_of_the_spring_term_in_", first.Alias);
@@ -81,8 +85,8 @@ namespace GARRETRAEG.Tests
 		public void DeleteTableRemovesWhatRefersToIt()
 		{
 			EGQueryModel qm = new EGQueryModel();
-			ITable s = qm.AddTable(Data("STUDENTS"));
-			ITable c = qm.AddTable(Data("SCORES"));
+			ITable s = qm.AddTable(Member("STUDENTS"));
+			ITable c = qm.AddTable(Member("SCORES"));
 			qm.AddJoin(s, c, QM_JOINTYPE.JT_INNER, "ID", "ID", QM_JOINOP.JOINOP_EQUAL);
 			qm.AddWhereAndFilter(Filter(qm, c, "Score", "SCORES.Score > 50"));
 			qm.AddOrderItem(c, Expression(qm, LHS_TYPE.LHS_COLUMN, "SCORES.Score"), 1, QM_SORTTYPE.SORTTYPE_ASCENDING);
@@ -101,10 +105,10 @@ namespace GARRETRAEG.Tests
 		public void JoinsOfOneTablePairShareTheirOnClauseAndType()
 		{
 			EGQueryModel qm = new EGQueryModel();
-			ITable s = qm.AddTable(Data("STUDENTS"));
-			ITable c = qm.AddTable(Data("SCORES"));
-			ITable t = qm.AddTable(Data("STUDENTS"));
-			ITable alone = qm.AddTable(Data("SCORES"));
+			ITable s = qm.AddTable(Member("STUDENTS"));
+			ITable c = qm.AddTable(Member("SCORES"));
+			ITable t = qm.AddTable(Member("STUDENTS"));
+			ITable alone = qm.AddTable(Member("SCORES"));
 			IJoin j1 = qm.AddJoin(s, c, QM_JOINTYPE.JT_INNER, "ID", "ID", QM_JOINOP.JOINOP_EQUAL);
 			qm.AddJoin(c, t, QM_JOINTYPE.JT_OUTERLEFT, "ID", "ID", QM_JOINOP.JOINOP_EQUAL);
 			IJoin j3 = qm.AddJoin(s, c, QM_JOINTYPE.JT_INNER, "Age", "Score", QM_JOINOP.JOINOP_LT);
@@ -125,8 +129,8 @@ namespace GARRETRAEG.Tests
 		{
 			EGQueryModel qm = new EGQueryModel();
 			ArrayList events = Events(qm);
-			qm.AddTable(Data("STUDENTS"));
-			qm.AddTable(Data("SCORES"));
+			qm.AddTable(Member("STUDENTS"));
+			qm.AddTable(Member("SCORES"));
 			IResult cc1 = qm.AddResultItem(null, Expression(qm, LHS_TYPE.LHS_FUNCTION, "AVG(SCORES.Score)"), "5.1");
 			IResult cc2 = qm.AddResultItem(null, Expression(qm, LHS_TYPE.LHS_FUNCTION, "COUNT(*)"), string.Empty);
 
@@ -147,7 +151,7 @@ namespace GARRETRAEG.Tests
 		public void FilterTreeWritesAndOrAndRelinksOnDelete()
 		{
 			EGQueryModel qm = new EGQueryModel();
-			ITable s = qm.AddTable(Data("STUDENTS"));
+			ITable s = qm.AddTable(Member("STUDENTS"));
 			IFilterNode a = Filter(qm, s, "Age", "STUDENTS.Age > 12");
 			IFilterNode b = Filter(qm, s, "Sex", "STUDENTS.Sex = 'F'");
 			IFilterNode c = Filter(qm, s, "Name", "STUDENTS.Name = 'Chen'");
@@ -171,7 +175,7 @@ namespace GARRETRAEG.Tests
 		{
 			EGQueryModel qm = new EGQueryModel();
 			ArrayList events = Events(qm);
-			ITable s = qm.AddTable(Data("STUDENTS"));
+			ITable s = qm.AddTable(Member("STUDENTS"));
 			qm.AddHavingAndFilter(Filter(qm, s, "Age", "COUNT(*) > 1"));
 			Assert.DoesNotContain("HAVING", qm.GetSubmitString(false));
 
@@ -188,7 +192,7 @@ namespace GARRETRAEG.Tests
 		public void GroupAndOrderItemsKeepTheirPositions()
 		{
 			EGQueryModel qm = new EGQueryModel();
-			ITable s = qm.AddTable(Data("STUDENTS"));
+			ITable s = qm.AddTable(Member("STUDENTS"));
 			IResult cc = qm.AddResultItem(null, Expression(qm, LHS_TYPE.LHS_FUNCTION, "MAX(STUDENTS.Age)"), string.Empty);
 			qm.AddGroupItem(s, Expression(qm, LHS_TYPE.LHS_COLUMN, "STUDENTS.Name"), 1);
 			qm.AddGroupItem(s, Expression(qm, LHS_TYPE.LHS_COLUMN, "STUDENTS.Sex"), 1);
@@ -206,7 +210,7 @@ namespace GARRETRAEG.Tests
 		{
 			EGQueryModel qm = new EGQueryModel();
 			ArrayList events = Events(qm);
-			qm.AddTable(Data("STUDENTS"));
+			qm.AddTable(Member("STUDENTS"));
 			ISASQueryModelParameterList list = qm.GetParameterlist();
 			ISASQueryModelParameter age = list.AddParameterItem();
 			age.ParameterName = "MinAge";
@@ -295,7 +299,7 @@ namespace GARRETRAEG.Tests
 		{
 			EGQueryModel qm = new EGQueryModel();
 			qm.OutputLibraryList = "Nowhere, Sample";
-			qm.AddTable(Data("STUDENTS"));
+			qm.AddTable(Member("STUDENTS"));
 			Assert.Equal("SAMPLE", qm.Library);
 			Assert.Matches(@"^%_eg_conditional_dropds\(SAMPLE\.QURY\d{4}\);", qm.GetSubmitString(false));
 
@@ -319,8 +323,8 @@ namespace GARRETRAEG.Tests
 		public void PreviewAndValidateCodeAssignTheLibrariesAndSubmitCodeDoesNot()
 		{
 			EGQueryModel qm = new EGQueryModel();
-			ITable s = qm.AddTable(Data("STUDENTS"));
-			ITable c = qm.AddTable(Data("SCORES"));
+			ITable s = qm.AddTable(Member("STUDENTS"));
+			ITable c = qm.AddTable(Member("SCORES"));
 			string strLibnames = string.Format("LIBNAME {0} \"", s.LibRef.Split('.')[0]);
 
 			string strPreview = qm.GetPreviewSubmitString();
@@ -336,8 +340,8 @@ namespace GARRETRAEG.Tests
 		[Fact]
 		public void SavedQueryLoadsBackAndWritesTheSameCode()
 		{
-			MemberData students = Data("STUDENTS");
-			MemberData scores = Data("SCORES");
+			Data students = Member("STUDENTS");
+			Data scores = Member("SCORES");
 			EGQueryModel qm = new EGQueryModel();
 			ITable s = qm.AddTable(students);
 			ITable c = qm.AddTable(scores);
@@ -379,7 +383,7 @@ namespace GARRETRAEG.Tests
 		public void DistinctValuesComeFromTheDataAlsoAfterTheTableCloses()
 		{
 			EGQueryModel qm = new EGQueryModel();
-			Table s = (Table)qm.AddTable(Data("STUDENTS"));
+			Table s = (Table)qm.AddTable(Member("STUDENTS"));
 
 			IQMColumnValue[] sexes = s.GetDistinctValues("Sex", 0, 0);
 			Assert.Equal(new string[] { "F", "M" }, new string[] { sexes[0].RawValue, sexes[1].RawValue });
@@ -404,7 +408,7 @@ namespace GARRETRAEG.Tests
 		{
 			EGQueryModel qm = new EGQueryModel();
 			ArrayList events = Events(qm);
-			ITable s = qm.AddTable(Data("STUDENTS"));
+			ITable s = qm.AddTable(Member("STUDENTS"));
 			qm.AddWhereAndFilter(Filter(qm, s, "Age", "STUDENTS.Age > 12"));
 			object asked = null;
 			string strAnswer = null;
@@ -414,8 +418,8 @@ namespace GARRETRAEG.Tests
 				ea.obj = strAnswer;
 			};
 
-			Assert.True(qm.IsNewLocationAcceptable(s, Data("STUDENTS")));
-			Assert.False(qm.IsNewLocationAcceptable(s, Data("SCORES")));
+			Assert.True(qm.IsNewLocationAcceptable(s, Member("STUDENTS")));
+			Assert.False(qm.IsNewLocationAcceptable(s, Member("SCORES")));
 			Assert.False(s.ChangeTableLocation(QM_FODType.GARRETRAServerBinder));
 			Assert.Equal(QM_FODType.GARRETRAServerBinder, asked);
 			strAnswer = "GARRETRA:\\Dataset\\localhost\\Sample\\STUDENTS";
@@ -430,7 +434,7 @@ namespace GARRETRAEG.Tests
 			ArrayList events = Events(qm);
 			int nCodeChanges = 0;
 			qm.QMCCEvent += delegate(object sender, EventArgs e) { nCodeChanges++; };
-			ITable s = qm.AddTable(Data("STUDENTS"));
+			ITable s = qm.AddTable(Member("STUDENTS"));
 			qm.AddWhereAndFilter(Filter(qm, s, "Age", "STUDENTS.Age > 12"));
 
 			s.Alias = "S";
@@ -455,7 +459,7 @@ namespace GARRETRAEG.Tests
 		public void ResultTableJobRunsTheViewCodeOnTheServer()
 		{
 			EGQueryModel qm = new EGQueryModel();
-			qm.AddTable(Data("STUDENTS"));
+			qm.AddTable(Member("STUDENTS"));
 			qm.JobMan = new JobManager();
 			ManualResetEvent done = new ManualResetEvent(false);
 			bool bSuccess = false;

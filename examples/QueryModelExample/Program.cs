@@ -3,7 +3,9 @@ using System.IO;
 using System.Text;
 using System.Xml;
 using GARRETRA.EG.DataAccess.DmBridgeToCom;
+using GARRETRA.EG.ProjectElements;
 using GARRETRA.EG.QueryModel;
+using GARRETRA.EG.SDS.Model;
 
 namespace QueryModelExample
 {
@@ -17,8 +19,11 @@ namespace QueryModelExample
 		public static void Main(string[] args)
 		{
 			string strServer = new DmBridge().DefaultServer;
-			MemberData students = new MemberData(strServer, "GARRETRA:\\Dataset\\" + strServer + "\\Sample\\STUDENTS");
-			MemberData scores = new MemberData(strServer, "GARRETRA:\\Dataset\\" + strServer + "\\Sample\\SCORES");
+			ProjectCollection project = new ProjectCollection();
+			Data students = new Data("STUDENTS", new OpenName(Data.GetOpenName(strServer, "Sample", "STUDENTS")));
+			Data scores = new Data("SCORES", new OpenName(Data.GetOpenName(strServer, "Sample", "SCORES")));
+			project.AddElement(students);
+			project.AddElement(scores);
 
 			EGQueryModel qm = new EGQueryModel();
 			ITable s = qm.AddTable(students);
