@@ -913,8 +913,10 @@ ods &_ODSDEST close;");
                 + postAmble.ToString();
         }
 
-        // The parameters as LoadParametersFromCode reads them: the groups' XML in Unicode, Base64
-        // encoded, in a comment of the generated header.
+        /// <summary>
+        /// The parameters as LoadParametersFromCode reads them: the groups' XML in Unicode, Base64
+        /// encoded, in a comment of the generated header.
+        /// </summary>
         private string EncodedParameters()
         {
             if (Parameters.Count == 0)

@@ -96,7 +96,7 @@ namespace GARRETRA.EG.Scripting
 		{
 			get
 			{
-				return Element.Server;
+				return Element.CubeServer;
 			}
 		}
 		#endregion

@@ -32,6 +32,14 @@ namespace GARRETRA.EG.ProjectElements
 			get { return new GARRETRA.EG.SDS.Model.OpenName(m_OpenName.ToString()).ServerName; }
 		}
 
+		/// <summary>
+		/// The OLAP server of the cube (the name the automation model uses).
+		/// </summary>
+		public string CubeServer
+		{
+			get { return Server; }
+		}
+
 		internal override void Read(XmlElement node)
 		{
 			m_OpenName = new GARRETRA.EG.SDS.Model.OpenName(ChildText(node, "OpenName"));

@@ -158,9 +158,10 @@ namespace GARRETRA.EG.ProjectElements
 				throw new ElementException(string.Format("{0} is not a project file", strFileName));
 			}
 			string strHash = doc.DocumentElement.GetAttribute(PASSWORD_ATTRIBUTE);
-			if (strHash.Length > 0 && HashPassword(CredentialManager.GetCredentials(
-				new Resource(strFileName, strFileName, ResourceType.Package, true)).Password) != strHash)
+			Resource resource = new Resource(strFileName, strFileName, ResourceType.Package, true);
+			if (strHash.Length > 0 && HashPassword(CredentialManager.GetCredentials(resource).Password) != strHash)
 			{
+				CredentialManager.Remove(resource);
 				throw new ElementException(string.Format("The password of {0} is wrong", strFileName));
 			}
 			m_Doc = doc;
@@ -195,6 +196,7 @@ namespace GARRETRA.EG.ProjectElements
 				catch (Exception e)
 				{
 					m_lstElements.Remove(element);
+					m_htElements.Remove(element.ID);
 					sbErrors.AppendFormat("{0}\"{1}\": {2}", sbErrors.Length > 0 ? Environment.NewLine : string.Empty,
 						element.Label, e.Message);
 				}

@@ -8,6 +8,8 @@ namespace GARRETRA.EG.DataAccess.Credentials
 	/// </summary>
 	public class SdsCredentialRouter
 	{
+		private string m_strLastRepository = null;
+
 		public SdsCredentialRouter()
 		{
 			Repository.LoginHandler = new RepositoryLoginHandler(OnRepositoryLogin);
@@ -15,9 +17,16 @@ namespace GARRETRA.EG.DataAccess.Credentials
 
 		private bool OnRepositoryLogin(string strRepository, ref string strUser, ref string strPassword)
 		{
+			Resource resource = new Resource(strRepository);
+			// Asked again for the same repository: the credentials kept for it did not fit.
+			if (strRepository == m_strLastRepository)
+			{
+				CredentialManager.Remove(resource);
+			}
+			m_strLastRepository = strRepository;
 			try
 			{
-				UserPassCredentials creds = CredentialManager.GetCredentials(new Resource(strRepository));
+				UserPassCredentials creds = CredentialManager.GetCredentials(resource);
 				strUser = creds.UserName;
 				strPassword = creds.Password;
 				return true;
