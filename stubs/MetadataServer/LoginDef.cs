@@ -6,10 +6,26 @@ namespace GARRETRAObjectManager
 	/// </summary>
 	public class LoginDef : ILoginDef
 	{
-		public string LoginName { get; set; }
+		private string m_strLoginName;
+		private string m_strDomainName;
+		private string m_strPassword;
 
-		public string DomainName { get; set; }
+		public string LoginName
+		{
+			get { return m_strLoginName; }
+			set { m_strLoginName = value; }
+		}
 
-		public string Password { get; set; }
+		public string DomainName
+		{
+			get { return m_strDomainName; }
+			set { m_strDomainName = value; }
+		}
+
+		public string Password
+		{
+			get { return m_strPassword; }
+			set { m_strPassword = value; }
+		}
 	}
 }

@@ -10,7 +10,13 @@ namespace GARRETRAMetadata
 	/// </summary>
 	public class MetadataServerClass : IMetadataServer
 	{
-		public SASOMI.IOMI OMI { get; set; }
+		private SASOMI.IOMI m_OMI;
+
+		public SASOMI.IOMI OMI
+		{
+			get { return m_OMI; }
+			set { m_OMI = value; }
+		}
 
 		public int Count
 		{

@@ -9,7 +9,13 @@ namespace GARRETRAObjectManager
 	/// </summary>
 	public class ObjectFactoryClass : IObjectFactory
 	{
-		public bool UseXMLInErrorInfo { get; set; }
+		private bool m_bUseXMLInErrorInfo;
+
+		public bool UseXMLInErrorInfo
+		{
+			get { return m_bUseXMLInErrorInfo; }
+			set { m_bUseXMLInErrorInfo = value; }
+		}
 
 		public ServerDef GetOMRServerDef()
 		{

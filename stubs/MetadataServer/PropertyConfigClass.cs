@@ -12,19 +12,46 @@ namespace GARRETRAMetadata
 	{
 		private ArrayList m_lstValues = new ArrayList();
 		private Hashtable m_htLabels = new Hashtable();
+		private ConfigTypes m_Type;
+		private bool m_bEnumOthersAllowed;
+		private string m_strEnumMaxSelections;
+		private string m_strEnumMinSelections;
+		private string m_strStringLengthMax;
+		private string m_strStringLengthMin;
+		private string m_strMaxValue;
+		private string m_strMinValue;
+		private string m_strIncrement;
+		private bool m_bMaxIsExclusive;
+		private bool m_bMinIsExclusive;
 
-		public ConfigTypes Type { get; set; }
+		public ConfigTypes Type
+		{
+			get { return m_Type; }
+			set { m_Type = value; }
+		}
 
 		public int EnumCount
 		{
 			get { return m_lstValues.Count; }
 		}
 
-		public bool EnumOthersAllowed { get; set; }
+		public bool EnumOthersAllowed
+		{
+			get { return m_bEnumOthersAllowed; }
+			set { m_bEnumOthersAllowed = value; }
+		}
 
-		public string EnumMaxSelections { get; set; }
+		public string EnumMaxSelections
+		{
+			get { return m_strEnumMaxSelections; }
+			set { m_strEnumMaxSelections = value; }
+		}
 
-		public string EnumMinSelections { get; set; }
+		public string EnumMinSelections
+		{
+			get { return m_strEnumMinSelections; }
+			set { m_strEnumMinSelections = value; }
+		}
 
 		public bool EnumMaxSelSet
 		{
@@ -36,9 +63,17 @@ namespace GARRETRAMetadata
 			get { return null != EnumMinSelections; }
 		}
 
-		public string StringLengthMax { get; set; }
+		public string StringLengthMax
+		{
+			get { return m_strStringLengthMax; }
+			set { m_strStringLengthMax = value; }
+		}
 
-		public string StringLengthMin { get; set; }
+		public string StringLengthMin
+		{
+			get { return m_strStringLengthMin; }
+			set { m_strStringLengthMin = value; }
+		}
 
 		public bool StringLengthMaxSet
 		{
@@ -50,11 +85,23 @@ namespace GARRETRAMetadata
 			get { return null != StringLengthMin; }
 		}
 
-		public string MaxValue { get; set; }
+		public string MaxValue
+		{
+			get { return m_strMaxValue; }
+			set { m_strMaxValue = value; }
+		}
 
-		public string MinValue { get; set; }
+		public string MinValue
+		{
+			get { return m_strMinValue; }
+			set { m_strMinValue = value; }
+		}
 
-		public string Increment { get; set; }
+		public string Increment
+		{
+			get { return m_strIncrement; }
+			set { m_strIncrement = value; }
+		}
 
 		public bool MaxValueSet
 		{
@@ -71,9 +118,17 @@ namespace GARRETRAMetadata
 			get { return null != Increment; }
 		}
 
-		public bool MaxIsExclusive { get; set; }
+		public bool MaxIsExclusive
+		{
+			get { return m_bMaxIsExclusive; }
+			set { m_bMaxIsExclusive = value; }
+		}
 
-		public bool MinIsExclusive { get; set; }
+		public bool MinIsExclusive
+		{
+			get { return m_bMinIsExclusive; }
+			set { m_bMinIsExclusive = value; }
+		}
 
 		public string GetEnumValue(int nIndex)
 		{

@@ -12,23 +12,53 @@ namespace GARRETRAMetadata
 	{
 		private ArrayList m_lstProperties = new ArrayList();
 		private ArrayList m_lstGroups = new ArrayList();
+		private string m_strName;
+		private string m_strLabel;
+		private string m_strDescription;
+		private bool m_bExpert;
+		private bool m_bVisible;
+		private bool m_bModifiable;
 
 		public string Id
 		{
 			get { return string.Empty; }
 		}
 
-		public string Name { get; set; }
+		public string Name
+		{
+			get { return m_strName; }
+			set { m_strName = value; }
+		}
 
-		public string Label { get; set; }
+		public string Label
+		{
+			get { return m_strLabel; }
+			set { m_strLabel = value; }
+		}
 
-		public string Description { get; set; }
+		public string Description
+		{
+			get { return m_strDescription; }
+			set { m_strDescription = value; }
+		}
 
-		public bool Expert { get; set; }
+		public bool Expert
+		{
+			get { return m_bExpert; }
+			set { m_bExpert = value; }
+		}
 
-		public bool Visible { get; set; }
+		public bool Visible
+		{
+			get { return m_bVisible; }
+			set { m_bVisible = value; }
+		}
 
-		public bool Modifiable { get; set; }
+		public bool Modifiable
+		{
+			get { return m_bModifiable; }
+			set { m_bModifiable = value; }
+		}
 
 		public object GetProperties(int nFlags)
 		{

@@ -6,12 +6,33 @@ namespace GARRETRAObjectManager
 	/// </summary>
 	public class ServerDef
 	{
-		public object MachineDNSName { get; set; }
+		private object m_MachineDNSName;
+		private int m_nPort;
+		private object m_Protocol;
+		private string m_strClassIdentifier;
 
-		public int Port { get; set; }
+		public object MachineDNSName
+		{
+			get { return m_MachineDNSName; }
+			set { m_MachineDNSName = value; }
+		}
 
-		public object Protocol { get; set; }
+		public int Port
+		{
+			get { return m_nPort; }
+			set { m_nPort = value; }
+		}
 
-		public string ClassIdentifier { get; set; }
+		public object Protocol
+		{
+			get { return m_Protocol; }
+			set { m_Protocol = value; }
+		}
+
+		public string ClassIdentifier
+		{
+			get { return m_strClassIdentifier; }
+			set { m_strClassIdentifier = value; }
+		}
 	}
 }

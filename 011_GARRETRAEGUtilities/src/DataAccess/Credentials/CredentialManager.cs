@@ -17,6 +17,8 @@ namespace GARRETRA.EG.DataAccess.Credentials
 		private const string USER_TABLE_FILE = "Credentials.xml";
 
 		private static Hashtable s_htKept = new Hashtable();
+		private static CredentialPersistMode s_DefaultPersistMode;
+		private static DataProtectionScope s_LocalAlgorithm;
 
 		public static event PromptEventHandler Prompt;
 
@@ -28,12 +30,20 @@ namespace GARRETRA.EG.DataAccess.Credentials
 		/// <summary>
 		/// How long the credentials given are kept.
 		/// </summary>
-		public static CredentialPersistMode DefaultPersistMode { get; set; }
+		public static CredentialPersistMode DefaultPersistMode
+		{
+			get { return s_DefaultPersistMode; }
+			set { s_DefaultPersistMode = value; }
+		}
 
 		/// <summary>
 		/// Whose key protects the passwords of the user's table of credentials.
 		/// </summary>
-		public static DataProtectionScope LocalAlgorithm { get; set; }
+		public static DataProtectionScope LocalAlgorithm
+		{
+			get { return s_LocalAlgorithm; }
+			set { s_LocalAlgorithm = value; }
+		}
 
 		/// <summary>
 		/// The credentials seeded or kept for the resource, or else those the Prompt handlers give;
