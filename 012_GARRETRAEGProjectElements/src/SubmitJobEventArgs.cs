@@ -2,8 +2,6 @@ using System;
 
 namespace GARRETRA.EG.ProjectElements
 {
-	public delegate void SubmitJobEventHandler(object sender, SubmitJobEventArgs e);
-
 	/// <summary>
 	/// Tells the state a run of a task has just reached.
 	/// </summary>

@@ -1,5 +1,5 @@
 // Stand-in for the data-access bridge to the statistics server (DataAccess.DmBridgeToCom): the
-// interfaces of an open view of data and of its columns.
+// interface of an open view of data.
 namespace GARRETRA.EG.DataAccess.DmBridgeToCom
 {
 	/// <summary>
@@ -33,26 +33,5 @@ namespace GARRETRA.EG.DataAccess.DmBridgeToCom
 		void Close();
 		int OpenMode { get; set; }
 		int DataBind { get; set; }
-	}
-
-	public interface ISASColumns
-	{
-		/// <summary>
-		/// The column at a position counted from 1, null when there is none.
-		/// </summary>
-		ISASColumn this[int nPosition] { get; }
-
-		int MapNameToPosition(string strName);
-	}
-
-	public interface ISASColumn
-	{
-		string Name { get; }
-		string Label { get; }
-		string FormatName { get; }
-		int MaxLength { get; }
-		JAZZ_DMCOLGROUP DMColumnGroup { get; }
-		JAZZ_DMTYPEENUM DMType { get; }
-		void GetFormatNameWidthDecimal(ref string strName, ref int nWidth, ref int nDecimals);
 	}
 }

@@ -2,8 +2,6 @@ using System;
 
 namespace GARRETRA.EG.JobManagement
 {
-	public delegate void JobEventHandler(object sender, JobEventArgs e);
-
 	/// <summary>
 	/// Tells the state a job has just entered.
 	/// </summary>

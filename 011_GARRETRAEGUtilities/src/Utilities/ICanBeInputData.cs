@@ -51,10 +51,4 @@ namespace GARRETRA.EG.Utilities
 		/// </summary>
 		string Label { get; }
 	}
-
-	public delegate void CloseAccessorHandler(object sender, ref ICBIDEventArgs ea);
-
-	public delegate void ProtectAccessorHandler(object sender, ref ICBIDEventArgs ea);
-
-	public delegate void AccessorBeingUsedHandler(object sender, ref ICBIDEventArgs ea);
 }

@@ -27,6 +27,4 @@ namespace GARRETRA.EG.DataAccess.Credentials
 			set { m_Credentials = value; }
 		}
 	}
-
-	public delegate void PromptEventHandler(object reserved, PromptEventArgs e);
 }

@@ -20,6 +20,4 @@ namespace GARRETRA.EG.SDS.Views
 			get { return m_SDSObject; }
 		}
 	}
-
-	public delegate void ViewEventHandler(object sender, ViewEventArgs e);
 }

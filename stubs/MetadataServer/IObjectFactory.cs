@@ -1,5 +1,6 @@
 // Stand-in for the object manager's COM library (GARRETRAObjectManager), which finds the metadata
-// server this machine is configured for and starts the servers it defines: its interfaces.
+// server this machine is configured for and starts the servers it defines: the interface of its
+// object factory.
 namespace GARRETRAObjectManager
 {
 	/// <summary>
@@ -23,17 +24,5 @@ namespace GARRETRAObjectManager
 		/// </summary>
 		object CreateObjectByLogicalNameAndLogins(string strName, bool bSynchronous, SASOMI.IOMI omi,
 			string strRepositoryId, string strLogicalServer, object reserved1, object reserved2, LoginDef login);
-	}
-
-	/// <summary>
-	/// A login: user, domain and password.
-	/// </summary>
-	public interface ILoginDef
-	{
-		string LoginName { get; set; }
-
-		string DomainName { get; set; }
-
-		string Password { get; set; }
 	}
 }

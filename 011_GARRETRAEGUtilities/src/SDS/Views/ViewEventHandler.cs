@@ -1,0 +1,4 @@
+namespace GARRETRA.EG.SDS.Views
+{
+	public delegate void ViewEventHandler(object sender, ViewEventArgs e);
+}

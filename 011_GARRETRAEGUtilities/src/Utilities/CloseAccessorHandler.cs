@@ -1,0 +1,4 @@
+namespace GARRETRA.EG.Utilities
+{
+	public delegate void CloseAccessorHandler(object sender, ref ICBIDEventArgs ea);
+}
