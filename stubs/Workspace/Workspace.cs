@@ -77,12 +77,18 @@ namespace GARRETRA.EG
 			int nDepth = 0;
 			char cQuote = '\0';
 			bool bComment = false;
+			bool bCommentStatement = false;
 			StringBuilder sbStatement = new StringBuilder();
 			for (int i = 0; i < strCode.Length; i++)
 			{
 				char c = strCode[i];
 				char cNext = i + 1 < strCode.Length ? strCode[i + 1] : '\0';
 				sbStatement.Append(c);
+				if (bCommentStatement && c != ';')
+				{
+					// A statement that starts with "*" is a comment up to its ";".
+					continue;
+				}
 				if (bComment || cQuote != '\0')
 				{
 					// Inside a comment only "*/" counts, inside a quoted string only its quote.
@@ -95,6 +101,10 @@ namespace GARRETRA.EG
 					bComment = (c == '/');
 					sbStatement.Append(cNext);
 					i++;
+				}
+				else if (c == '*' && sbStatement.ToString().Trim() == "*")
+				{
+					bCommentStatement = true;
 				}
 				else if (c == '\'' || c == '"')
 				{
@@ -113,6 +123,7 @@ namespace GARRETRA.EG
 						sbLog.AppendFormat("ERROR: Unbalanced parentheses in: {0}{1}", sbStatement.ToString().Trim(), Environment.NewLine);
 					}
 					nDepth = 0;
+					bCommentStatement = false;
 					sbStatement.Length = 0;
 				}
 			}
