@@ -2,6 +2,10 @@
 // it. Every add... call returns the id of the new control, 0 when it can't be added.
 namespace PGUILib
 {
+	/// <summary>
+	/// A prompt dialog built control by control: panels, prompts and inputs, each known by the id
+	/// its add... call returns.
+	/// </summary>
 	public interface _DPGui
 	{
 		int addTabControl(string strName);

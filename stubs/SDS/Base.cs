@@ -24,6 +24,9 @@ namespace GARRETRA.EG.SDS.Model
 			m_strName = strName;
 		}
 
+		/// <summary>
+		/// The name the catalogue knows the object by.
+		/// </summary>
 		public string Name
 		{
 			get { return m_strName; }
@@ -37,6 +40,9 @@ namespace GARRETRA.EG.SDS.Model
 			get { return m_Parent; }
 		}
 
+		/// <summary>
+		/// Whether nothing holds the object, as for a server.
+		/// </summary>
 		public bool IsRootObject
 		{
 			get { return null == m_Parent; }

@@ -10,6 +10,9 @@ namespace GARRETRA.EG.SDS.Model
 	{
 		private Hashtable m_htItems = new Hashtable(System.StringComparer.OrdinalIgnoreCase);
 
+		/// <summary>
+		/// The object of that name, null when there is none.
+		/// </summary>
 		public Base this[string strName]
 		{
 			get
@@ -21,6 +24,9 @@ namespace GARRETRA.EG.SDS.Model
 			}
 		}
 
+		/// <summary>
+		/// Whether the list holds an object of that name.
+		/// </summary>
 		public bool Contains(string strName)
 		{
 			return null != this[strName];
@@ -42,6 +48,9 @@ namespace GARRETRA.EG.SDS.Model
 			}
 		}
 
+		/// <summary>
+		/// Enumerates a copy of the list, in no set order.
+		/// </summary>
 		public IEnumerator GetEnumerator()
 		{
 			return Items.GetEnumerator();
