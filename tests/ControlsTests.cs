@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Drawing;
 using System.IO;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
@@ -10,8 +11,16 @@ using Xunit;
 
 namespace GARRETRAEG.Tests
 {
-	public class ControlsTests
+	public class ControlsTests : System.IDisposable
 	{
+		private ArrayList m_lstForms = new ArrayList();
+
+		public void Dispose()
+		{
+			foreach(Form form in m_lstForms)
+				form.Dispose();
+		}
+
 		[Fact]
 		public void ConnectToMakesParentAndChild()
 		{
@@ -67,9 +76,10 @@ namespace GARRETRAEG.Tests
 			public void Key(Keys key) { OnKeyDown(new KeyEventArgs(key)); }
 		}
 
-		private static TestView Show(params GraphicObject[] objects)
+		private TestView Show(params GraphicObject[] objects)
 		{
 			Form form = new Form();
+			m_lstForms.Add(form);
 			form.ClientSize = new Size(400, 300);
 			TestView view = new TestView();
 			view.Dock = DockStyle.Fill;
@@ -153,6 +163,44 @@ namespace GARRETRAEG.Tests
 			Assert.Equal(new Point(50, 70), a.GetPosition());
 		}
 
+		/// <summary>
+		/// Holds Shift down, or lets it go, where Mono's X11 driver records the keyboard's state;
+		/// Control.ModifierKeys reads it there.
+		/// </summary>
+		private static void HoldShift(bool bDown)
+		{
+			System.Type driver = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUIX11");
+			object keyboard = driver.GetField("Keyboard", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+			byte[] keys = (byte[])keyboard.GetType().GetField("key_state_table", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(keyboard);
+			keys[(int)Keys.ShiftKey] = (byte)(bDown ? 0x80 : 0);
+		}
+
+		[Fact]
+		public void ShiftDragRotatesTheObjectAboutItsPosition()
+		{
+			TaskGraphic a = new TaskGraphic(100, 100, 40, 40);
+			TestView view = Show(a);
+			ArrayList messages = new ArrayList();
+			view.StatusUpdate += delegate(object sender, StatusUpdateEventArgs e) { if(e.Type == StatusUpdateType.GraphicRotated) messages.Add(e.Message); };
+
+			HoldShift(true);
+			try
+			{
+				view.Press(130, 110);
+			}
+			finally
+			{
+				HoldShift(false);
+			}
+			view.Move(110, 130);
+			view.Release(110, 130);
+
+			// From 18.4 to 71.6 degrees about the top left corner.
+			Assert.Equal(53f, a.Rotation);
+			Assert.Equal(new Point(100, 100), a.GetPosition());
+			Assert.Equal(new object[] { "Object Rotated to 53 degrees" }, messages.ToArray());
+		}
+
 		[Fact]
 		public void LabelEditCommitsAndCancels()
 		{
@@ -194,6 +242,8 @@ namespace GARRETRAEG.Tests
 			Point label = a.Label.Center;
 
 			view.Click(30, 30);
+			// The second press comes at once, however long the first took to paint.
+			typeof(GraphicView).GetField("m_LastClickDateTime", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(view, System.DateTime.Now);
 			view.Click(label.X, label.Y);
 			Assert.False(view.IsEditMode);
 

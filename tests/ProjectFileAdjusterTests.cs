@@ -2,11 +2,13 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
 using GARRETRA.EG.DataAccess.Credentials;
 using GARRETRA.EG.EGProjectFileAdjuster;
 using GARRETRA.EG.ProjectElements;
+using GARRETRA.EG.SDS.Metadata;
 using Xunit;
 
 namespace GARRETRAEG.Tests
@@ -15,24 +17,16 @@ namespace GARRETRAEG.Tests
 	/// The project maintenance program's jobs, run through its window's own handlers on copies of
 	/// examples/Projects/sample.egp; modal dialogs are answered as a user would.
 	/// </summary>
-	public class ProjectFileAdjusterTests : IDisposable
+	public class ProjectFileAdjusterTests : TemporaryFolderTests
 	{
-		private string m_strFolder = Path.Combine(Path.GetTempPath(), "adjuster" + Guid.NewGuid().ToString("N"));
 		private MainForm m_Form = new MainForm();
-		private Timer m_Timer = new Timer();
 
-		public ProjectFileAdjusterTests()
+		public override void Dispose()
 		{
-			Directory.CreateDirectory(m_strFolder);
-		}
-
-		public void Dispose()
-		{
-			m_Timer.Dispose();
 			MethodInfo prompt = typeof(MainForm).GetMethod("PromptForCredentials", BindingFlags.NonPublic | BindingFlags.Instance);
 			CredentialManager.Prompt -= (PromptEventHandler)Delegate.CreateDelegate(typeof(PromptEventHandler), m_Form, prompt);
 			m_Form.Dispose();
-			Directory.Delete(m_strFolder, true);
+			base.Dispose();
 		}
 
 		private string CopySample(string strName)
@@ -51,6 +45,14 @@ namespace GARRETRAEG.Tests
 		{
 			typeof(MainForm).GetMethod(strHandler, BindingFlags.NonPublic | BindingFlags.Instance)
 				.Invoke(m_Form, new object[] { null, EventArgs.Empty });
+		}
+
+		/// <summary>
+		/// Clicks and answers the dialogs that the click opens.
+		/// </summary>
+		private void Click(string strHandler, params Action<Form>[] answers)
+		{
+			Dialogs.Answer(delegate { Click(strHandler); }, answers);
 		}
 
 		private void Load(string strFile)
@@ -74,67 +76,13 @@ namespace GARRETRAEG.Tests
 			return (string[])items.ToArray(typeof(string));
 		}
 
-		private static Control Find(Form dialog, string strName)
-		{
-			return dialog.Controls.Find(strName, true)[0];
-		}
-
-		/// <summary>
-		/// Presses the dialog's button that has this text.
-		/// </summary>
-		private static void Press(Form dialog, string strText)
-		{
-			Button found = null;
-			Stack controls = new Stack(dialog.Controls);
-			while (null == found && controls.Count > 0)
-			{
-				Control control = (Control)controls.Pop();
-				foreach (Control child in control.Controls)
-				{
-					controls.Push(child);
-				}
-				if (control is Button && control.Text.Replace("&", string.Empty) == strText)
-				{
-					found = (Button)control;
-				}
-			}
-			found.PerformClick();
-		}
-
 		private static Action<Form> RenameTo(string strServer)
 		{
 			return delegate(Form dialog)
 			{
 				((Rename)dialog).NewName = strServer;
-				Press(dialog, "OK");
+				Dialogs.Press(dialog, "OK");
 			};
-		}
-
-		/// <summary>
-		/// Answers the modal dialogs that the next call opens, in turn.
-		/// </summary>
-		private void Answer(params Action<Form>[] answers)
-		{
-			ArrayList answered = new ArrayList();
-			Timer timer = m_Timer = new Timer();
-			timer.Interval = 100;
-			timer.Tick += delegate(object sender, EventArgs e)
-			{
-				foreach (Form dialog in Application.OpenForms)
-				{
-					if (dialog.Modal && dialog.Visible && !answered.Contains(dialog))
-					{
-						answered.Add(dialog);
-						if (answered.Count == answers.Length)
-						{
-							timer.Stop();
-						}
-						answers[answered.Count - 1](dialog);
-						break;
-					}
-				}
-			};
-			timer.Start();
 		}
 
 		[Fact]
@@ -157,12 +105,10 @@ namespace GARRETRAEG.Tests
 
 			// localhost joins the Analytics row, so that Analytics then reaches the elements of both.
 			((ListBox)Field("LbServers")).SelectedItem = "localhost";
-			Answer(RenameTo("Analytics"));
-			Click("cmdRename_Click");
+			Click("cmdRename_Click", RenameTo("Analytics"));
 			Assert.Equal(new string[] { "Analytics" }, Items(Field("LbServers")));
 			((ListBox)Field("LbServers")).SelectedItem = "Analytics";
-			Answer(RenameTo("Remote"));
-			Click("cmdRename_Click");
+			Click("cmdRename_Click", RenameTo("Remote"));
 			Click("cmdSave_Click");
 
 			Assert.Equal(File.ReadAllText(CopySample("original.egp")), File.ReadAllText(Path.Combine(m_strFolder, "sample_backup.egp")));
@@ -187,8 +133,7 @@ namespace GARRETRAEG.Tests
 			Load(CopySample("sample.egp"));
 
 			((ListBox)Field("LbCubeServers")).SelectedIndex = 0;
-			Answer(RenameTo("olap2"));
-			Click("cmdChangeCubeServer_Click");
+			Click("cmdChangeCubeServer_Click", RenameTo("olap2"));
 
 			Cube cube = (Cube)Project.GetAllElementsOfType(ElementType.CubeTarget)[0];
 			Assert.Equal(@"GARRETRA:\Cube\Provider=GARRETRA.OLAP;Data Source=olap2;Initial Catalog=SALES;Cube=SALESCUBE", cube.OpenName.ToString());
@@ -202,22 +147,27 @@ namespace GARRETRAEG.Tests
 			Load(CopySample("sample.egp"));
 			Action<Form> pickProduction = delegate(Form dialog)
 			{
-				((ListBox)Find(dialog, "lstRepositories")).SelectedItem = "Production";
-				Press(dialog, "OK");
+				((ListBox)Dialogs.Find(dialog, "lstRepositories")).SelectedItem = "Production";
+				Dialogs.Press(dialog, "OK");
 			};
 
-			Answer(pickProduction, delegate(Form dialog) { Press(dialog, "Cancel"); });
-			Click("ChangeRepo_Click");
+			// Kept credentials that don't fit are asked for again. Should the login loop on them
+			// instead, the deadline ends it with a refusal, and the test fails.
+			CredentialManager.SeedCredentials(new Resource("Production"), new UserPassCredentials("analyst", "wrong"));
+			RepositoryLoginHandler refuse = delegate(string strRepository, ref string strUser, ref string strPassword) { return false; };
+			using (new System.Threading.Timer(delegate { Repository.LoginHandler = refuse; }, null, 30000, Timeout.Infinite))
+			{
+				Click("ChangeRepo_Click", pickProduction, delegate(Form dialog) { Dialogs.Press(dialog, "Cancel"); });
+			}
 			Assert.Equal("Local", Project.Repository);
 			Assert.False(Project.IsDirty);
 
-			Answer(pickProduction, delegate(Form dialog)
+			Click("ChangeRepo_Click", pickProduction, delegate(Form dialog)
 			{
-				Find(dialog, "txtUserName").Text = "analyst";
-				Find(dialog, "txtPassword").Text = "analyst";
-				Press(dialog, "OK");
+				Dialogs.Find(dialog, "txtUserName").Text = "analyst";
+				Dialogs.Find(dialog, "txtPassword").Text = "analyst";
+				Dialogs.Press(dialog, "OK");
 			});
-			Click("ChangeRepo_Click");
 			Assert.Equal("Production", Project.Repository);
 			Assert.True(Project.IsDirty);
 			Assert.True(((Button)Field("cmdSave")).Enabled);
@@ -230,21 +180,66 @@ namespace GARRETRAEG.Tests
 			string strFile = CopySample("sample.egp");
 			Load(strFile);
 			((ListBox)Field("LbServers")).SelectedItem = "Analytics";
-			Answer(RenameTo("Remote"));
-			Click("cmdRename_Click");
+			Click("cmdRename_Click", RenameTo("Remote"));
 
-			Answer(delegate(Form dialog) { Press(dialog, "Yes"); });
-			Load(CopySample("other.egp"));
+			Dialogs.Answer(delegate { Load(CopySample("other.egp")); }, delegate(Form dialog) { Dialogs.Press(dialog, "Yes"); });
 
 			Assert.Contains(@"GARRETRA:\File\Remote[", File.ReadAllText(strFile));
 			Assert.False(Project.IsDirty);
 		}
 
 		[Fact]
+		public void ClosingOffersToSaveTheChanges()
+		{
+			Load(CopySample("sample.egp"));
+			Project.SetModified();
+			m_Form.Show();
+
+			Dialogs.Answer(m_Form.Close, delegate(Form dialog) { Dialogs.Press(dialog, "Cancel"); });
+			Assert.True(m_Form.Visible);
+			Assert.True(Project.IsDirty);
+
+			Dialogs.Answer(m_Form.Close, delegate(Form dialog) { Dialogs.Press(dialog, "Yes"); });
+			Assert.False(m_Form.Visible);
+			Assert.False(Project.IsDirty);
+			Assert.True(File.Exists(Path.Combine(m_strFolder, "sample_backup.egp")));
+		}
+
+		[Fact]
+		public void UnhandledExceptionIsShownInTheErrorDialog()
+		{
+			MethodInfo handler = typeof(MainForm).GetMethod("CurrentDomain_UnhandledException", BindingFlags.NonPublic | BindingFlags.Static);
+			UnhandledExceptionEventArgs args = new UnhandledExceptionEventArgs(new InvalidOperationException("Lost"), true);
+			Thread thread = new Thread(delegate() { handler.Invoke(null, new object[] { null, args }); });
+			string strCaption = null;
+			string strDetails = null;
+
+			// The handler waits for its dialog's thread, so this one goes on answering dialogs.
+			Dialogs.Answer(delegate
+			{
+				thread.Start();
+				while (!thread.Join(50))
+				{
+					Application.DoEvents();
+				}
+			}, delegate(Form dialog)
+			{
+				strCaption = dialog.Text;
+				foreach (Control control in dialog.Controls)
+				{
+					strDetails = control is TextBox ? control.Text : strDetails;
+				}
+				Dialogs.Press(dialog, "Exit");
+			});
+
+			Assert.Equal("Application Error", strCaption);
+			Assert.StartsWith("System.InvalidOperationException" + Environment.NewLine + Environment.NewLine + "Lost", strDetails);
+		}
+
+		[Fact]
 		public void MissingFileIsReported()
 		{
-			Answer(delegate(Form dialog) { Press(dialog, "OK"); });
-			Load(Path.Combine(m_strFolder, "missing.egp"));
+			Dialogs.Answer(delegate { Load(Path.Combine(m_strFolder, "missing.egp")); }, delegate(Form dialog) { Dialogs.Press(dialog, "OK"); });
 
 			Assert.Contains("missing.egp\" does not exist.", ((RichTextBox)Field("txtLog")).Text);
 			Assert.Null(Project);

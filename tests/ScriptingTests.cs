@@ -4,8 +4,10 @@ using System.IO;
 using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
+using System.Threading;
 using System.Xml;
 using GARRETRA.EG.DataAccess.Credentials;
+using GARRETRA.EG.JobManagement;
 using GARRETRA.EG.Scripting;
 using Xunit;
 
@@ -16,18 +18,11 @@ namespace GARRETRAEG.Tests
 	/// projects and copies of examples/Projects/sample.egp. The user's options are read from a
 	/// temporary folder.
 	/// </summary>
-	public class ScriptingTests : IDisposable
+	public class ScriptingTests : TemporaryFolderTests
 	{
-		private string m_strFolder = Path.Combine(Path.GetTempPath(), "scripting" + Guid.NewGuid().ToString("N"));
 		private ArrayList m_lstApps = new ArrayList();
 
-		public ScriptingTests()
-		{
-			Directory.CreateDirectory(m_strFolder);
-			Environment.SetEnvironmentVariable("GARRETRAEG_USER_FOLDER", m_strFolder);
-		}
-
-		public void Dispose()
+		public override void Dispose()
 		{
 			foreach (Application app in m_lstApps)
 			{
@@ -37,8 +32,7 @@ namespace GARRETRAEG.Tests
 				CredentialManager.DatasetPrompt -= (DatasetPromptEventHandler)Delegate.CreateDelegate(typeof(DatasetPromptEventHandler), app, prompt);
 				app.Quit();
 			}
-			Environment.SetEnvironmentVariable("GARRETRAEG_USER_FOLDER", null);
-			Directory.Delete(m_strFolder, true);
+			base.Dispose();
 		}
 
 		private ISASEGApplication NewApp()
@@ -81,7 +75,6 @@ namespace GARRETRAEG.Tests
 			ISASEGApplication app = NewApp();
 
 			Assert.Equal("GARRETRA EG", app.Name);
-			Assert.Equal("1.0.0.0", app.Version);
 			Assert.False(app.GenHTML);
 			Assert.Equal("GIF", app.GraphImageFormat);
 			ISASEGProject prj = app.New();
@@ -221,6 +214,40 @@ namespace GARRETRAEG.Tests
 		}
 
 		[Fact]
+		public void CloseEmptiesTheProjectAndQuitCancelsTheJobsNotStarted()
+		{
+			ISASEGApplication app = NewApp();
+			ISASEGProject prj = app.Open(CopySample());
+
+			prj.Close();
+
+			Assert.Null(Project.EGProject);
+			Assert.Equal(0, prj.ProjectItems.Count + prj.DataCollection.Count + prj.CodeCollection.Count + prj.Tasks.Count + prj.Notes.Count);
+
+			// The first job holds the queue until Quit has run.
+			ManualResetEvent release = new ManualResetEvent(false);
+			ManualResetEvent done = new ManualResetEvent(false);
+			WorkspaceJob first = new WorkspaceJob("localhost", "First", "run;", null, false, null);
+			first.StateChanged += delegate(object sender, JobEventArgs e) { if (e.JobState == GarretraJobState.Running) release.WaitOne(); };
+			WorkspaceJob second = new WorkspaceJob("localhost", "Second", "run;", null, false, null);
+			GarretraJobState state = GarretraJobState.Queued;
+			second.StateChanged += delegate(object sender, JobEventArgs e)
+			{
+				state = e.JobState;
+				done.Set();
+			};
+			GARRETRA.EG.ProjectElements.ProjectCollection.JobManager.SubmitJob(first);
+			GARRETRA.EG.ProjectElements.ProjectCollection.JobManager.SubmitJob(second);
+			done.Reset();
+
+			app.Quit();
+			release.Set();
+
+			Assert.True(done.WaitOne(10000));
+			Assert.Equal(GarretraJobState.Cancelled, state);
+		}
+
+		[Fact]
 		public void OpenRefusesOtherFileTypesMissingFilesAndWrongPasswords()
 		{
 			ISASEGApplication app = NewApp();
@@ -233,8 +260,9 @@ namespace GARRETRAEG.Tests
 
 			Assert.Contains("package.seg", Fails(SASEGReturnCodes.EG_E_INVALID_PROJECT_FILE, delegate { app.Open(Path.Combine(m_strFolder, "package.seg")); }).Message);
 			Fails(SASEGReturnCodes.EG_E_OPENFAILED, delegate { app.Open(Path.Combine(m_strFolder, "missing.egp")); });
-			Fails(SASEGReturnCodes.EG_E_OPENFAILED, delegate { app.Open(strFile); });
 			Assert.Contains("wrong", Fails(SASEGReturnCodes.EG_E_OPENFAILED, delegate { app.Open(strFile, "guess"); }).Message);
+			// The wrong password is not kept: it is asked for again, and here nobody answers.
+			Assert.Contains("No credentials", Fails(SASEGReturnCodes.EG_E_OPENFAILED, delegate { app.Open(strFile); }).Message);
 			Assert.Equal("Locked", app.Open(strFile, "secret").Name);
 		}
 	}

@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
 using GARRETRA.EG.StoredProcesses.Model;
 using GARRETRA.EG.StoredProcesses.Model.Utilities;
@@ -10,11 +12,11 @@ using Xunit;
 
 namespace GARRETRAEG.Tests
 {
-	public class StoredProcessTests
+	public class StoredProcessTests : TemporaryFolderTests
 	{
-		private static string NewFolder()
+		private string NewFolder()
 		{
-			return Path.Combine(Path.GetTempPath(), "StoredProcessTests", Guid.NewGuid().ToString("N"));
+			return Path.Combine(m_strFolder, Guid.NewGuid().ToString("N"));
 		}
 
 		/// <summary>
@@ -77,7 +79,7 @@ namespace GARRETRAEG.Tests
 			return strOrder.Trim();
 		}
 
-		private static string Page(RemoteAppBase app)
+		private string Page(RemoteAppBase app)
 		{
 			string strFolder = NewFolder();
 			Directory.CreateDirectory(strFolder);
@@ -372,6 +374,34 @@ namespace GARRETRAEG.Tests
 			Assert.DoesNotContain(".maxLength = ", strPage);
 			Assert.Contains("alert('alert(The value for the field named \\\\\\\\ +~3');", strPage);
 			Assert.Contains("alert('alert(Function GARRETRA_Validate_Value +' +" + Environment.NewLine + "          \"\\nElement name: \"", strPage);
+		}
+
+		/// <summary>
+		/// What the model reports when the metadata server refuses the connection with this message.
+		/// </summary>
+		private static ApplicationTerminateOMSErrorException ConnectionError(string strMessage)
+		{
+			MethodInfo handle = typeof(AppModel).GetMethod("HandleOMSConnectionErrors", BindingFlags.NonPublic | BindingFlags.Static);
+			TargetInvocationException e = Assert.Throws<TargetInvocationException>(() => handle.Invoke(null, new object[] { new COMException(strMessage) }));
+			return (ApplicationTerminateOMSErrorException)e.InnerException;
+		}
+
+		[Fact]
+		public void ConnectionErrorsAreExplainedFromTheServersReply()
+		{
+			string nl = Environment.NewLine;
+
+			ApplicationTerminateOMSErrorException e = ConnectionError("<connectionAttempts><connectionAttempt><status>0x8007052E</status>"
+				+ "<saslogin>ann</saslogin><sasmachinednsname>localhost</sasmachinednsname><sasport>8561</sasport>"
+				+ "<description>Bad password</description></connectionAttempt></connectionAttempts>");
+
+			Assert.Equal("Metadata server error", e.Caption);
+			Assert.Equal("Login attempt failed.The following connection information is being used" + nl + nl + "Machine name:localhost" + nl
+				+ "Port:8561" + nl + "Login:ann" + nl + nl + "Please check to see that your login and password a" + nl + nl
+				+ "Server error message:Bad password", e.Details);
+			Assert.Equal("Unrecognized error:" + nl + nl + "GARRETRA EG encountered an unrecognized error" + nl + nl + "Server error message:Out of memory",
+				ConnectionError("<Exceptions>Out of memory</Exceptions>").Details);
+			Assert.Equal("Server unreachable", ConnectionError("Server unreachable").Details);
 		}
 
 		[Fact]
