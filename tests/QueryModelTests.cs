@@ -13,7 +13,7 @@ using Xunit;
 
 namespace GARRETRAEG.Tests
 {
-	public class QueryModelTests
+	public class QueryModelTests : TemporaryFolderTests
 	{
 		private static readonly ProjectCollection s_Project = new ProjectCollection();
 
@@ -268,29 +268,20 @@ namespace GARRETRAEG.Tests
 			age.ParameterType = CSQLPARM_PARAMTYPES.CSQLPARM_PARAMTYPE_NUMBER;
 			age.ParameterDefault = "13";
 
-			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-			timer.Interval = 100;
-			timer.Tick += delegate(object sender, EventArgs e)
+			int nResult = 0;
+			Dialogs.Answer(delegate { nResult = qm.PromptForParameters(new PGUILib.PGui(), false); }, delegate(Form dialog)
 			{
-				foreach (Form dialog in Application.OpenForms)
+				foreach (Control control in dialog.Controls[0].Controls)
 				{
-					if (!dialog.Modal)
-						continue;
-					timer.Stop();
-					foreach (Control control in dialog.Controls[0].Controls)
+					if (control is TextBox)
 					{
-						if (control is TextBox)
-						{
-							control.Text = "14";
-						}
+						control.Text = "14";
 					}
-					((Button)dialog.AcceptButton).PerformClick();
-					break;
 				}
-			};
-			timer.Start();
+				((Button)dialog.AcceptButton).PerformClick();
+			});
 
-			Assert.Equal(1, qm.PromptForParameters(new PGUILib.PGui(), false));
+			Assert.Equal(1, nResult);
 			Assert.Equal("14", age.ParameterValue);
 		}
 
