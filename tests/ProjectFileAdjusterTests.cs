@@ -186,6 +186,9 @@ namespace GARRETRAEG.Tests
 
 			Assert.Contains(@"GARRETRA:\File\Remote[", File.ReadAllText(strFile));
 			Assert.False(Project.IsDirty);
+			// The backup is of the saved project, not of the file named in the box.
+			Assert.Equal(File.ReadAllText(CopySample("original.egp")), File.ReadAllText(Path.Combine(m_strFolder, "sample_backup.egp")));
+			Assert.False(File.Exists(Path.Combine(m_strFolder, "other_backup.egp")));
 		}
 
 		[Fact]

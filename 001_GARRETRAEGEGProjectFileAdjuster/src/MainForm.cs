@@ -667,7 +667,7 @@ namespace GARRETRA.EG.EGProjectFileAdjuster
         {
             try
             {
-                System.IO.FileInfo projInfo = new System.IO.FileInfo(this.txtProjFile.Text);
+                System.IO.FileInfo projInfo = new System.IO.FileInfo(this.m_PC.FileName);
 
                 if (projInfo != null)
                 {
@@ -682,9 +682,10 @@ namespace GARRETRA.EG.EGProjectFileAdjuster
 
                     string destFile = System.IO.Path.Combine(
                         projInfo.DirectoryName, string.Format("{0}_backup.egp", tempName));
-                    // The copy is taken from the file on disk before Save and overwrites any
-                    // earlier backup. If the copy fails, Save is never reached.
-                    System.IO.File.Copy(this.txtProjFile.Text, destFile, true);
+                    // The copy is taken from the project's own file on disk (the one Save writes,
+                    // not the path in the text box) before Save and overwrites any earlier
+                    // backup. If the copy fails, Save is never reached.
+                    System.IO.File.Copy(this.m_PC.FileName, destFile, true);
 
                     this.m_PC.Save();
                     LogEvent(string.Format("Project file {0} saved with changes!", projInfo.Name));
