@@ -2,11 +2,13 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
 using System.Xml;
 using GARRETRA.EG.DataAccess.Credentials;
+using GARRETRA.EG.DataAccess.DmBridgeToCom;
 using GARRETRA.EG.JobManagement;
 using GARRETRA.EG.Scripting;
 using Xunit;
@@ -245,6 +247,137 @@ namespace GARRETRAEG.Tests
 
 			Assert.True(done.WaitOne(10000));
 			Assert.Equal(GarretraJobState.Cancelled, state);
+		}
+
+		/// <summary>
+		/// The columns and the shown values of every row of the data an open name (or path) names.
+		/// </summary>
+		private static string ReadData(string strOpenName)
+		{
+			GARRETRA.EG.ProjectElements.Data data = new GARRETRA.EG.ProjectElements.Data("Read", new GARRETRA.EG.SDS.Model.OpenName(strOpenName));
+			ISASDataAccessor acc = (ISASDataAccessor)data.GetOpenDataAccessor((int)OPEN_MODE.READ);
+			StringBuilder sb = new StringBuilder();
+			for (int c = 1; c <= acc.NumCols; c++)
+			{
+				ISASColumn col = acc.GetColumns()[c];
+				sb.AppendFormat("{0}|{1}|{2}|{3},", col.Name, col.DMColumnGroup, col.FormatName, col.Label);
+			}
+			for (int r = 0; r < acc.NumRows; r++)
+			{
+				sb.Append('\n');
+				for (int c = 1; c <= acc.NumCols; c++)
+				{
+					object label = null;
+					object value = null;
+					acc.PositionCursor(null, r);
+					acc.GetValueEx(c, ref label, ref value);
+					sb.Append(label).Append(',');
+				}
+			}
+			data.CloseAccessor();
+			return sb.ToString();
+		}
+
+		[Fact]
+		public void DataSavedToAFileOpensAgainWithItsColumnsAndRows()
+		{
+			ISASEGData data = (ISASEGData)NewApp().Open(CopySample()).DataCollection["STUDENTS"];
+			string strFile = Path.Combine(m_strFolder, "copy.csv");
+
+			data.SaveAs(strFile);
+
+			string strData = ReadData(data.FileName);
+			Assert.Contains("Born|DMCOLGROUP_NUMERICDATE|DATE9.|Date of birth,\n1,Amira,F,14,2011-03-05,", strData);
+			Assert.Equal(strData, ReadData(strFile));
+		}
+
+		[Fact]
+		public void DataSavedAsADatasetOfAnotherLibraryOpensAgainAsData()
+		{
+			ISASEGData data = (ISASEGData)NewApp().Open(CopySample()).DataCollection["STUDENTS"];
+			string strMember = "COPY" + Guid.NewGuid().ToString("N").Substring(0, 8);
+			string strFile = Path.Combine(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data"), Path.Combine("work", strMember + ".csv"));
+			try
+			{
+				data.SaveAsDataset("localhost", "WORK", strMember);
+
+				Assert.True(File.Exists(strFile));
+				Assert.Equal(ReadData(data.FileName), ReadData(GARRETRA.EG.ProjectElements.Data.GetOpenName("localhost", "Work", strMember)));
+			}
+			finally
+			{
+				File.Delete(strFile);
+			}
+		}
+
+		[Fact]
+		public void DataSavedIntoAnUnknownLibraryFails()
+		{
+			ISASEGData data = (ISASEGData)NewApp().Open(CopySample()).DataCollection["STUDENTS"];
+
+			Assert.Contains("Nowhere", Assert.Throws<COMException>(delegate { data.SaveAsDataset("localhost", "Nowhere", "COPY"); }).Message);
+			Fails(SASEGReturnCodes.EG_E_SAVEASFAILED, delegate { data.SaveAs(GARRETRA.EG.ProjectElements.Data.GetOpenName("localhost", "Nowhere", "COPY")); });
+		}
+
+		[Fact]
+		public void DocumentBuilderSavesTheProjectsLogsInItsStyle()
+		{
+			ISASEGProject prj = NewApp().Open(CopySample());
+			ISASEGDocumentBuilder doc = (ISASEGDocumentBuilder)prj.DocumentBuilderCollection[0];
+			doc.Style = "Plain";
+			string strFile = Path.Combine(m_strFolder, "report.html");
+
+			doc.SaveAs(strFile);
+
+			string strHtml = File.ReadAllText(strFile);
+			Assert.Contains("Output style \"Plain\"", strHtml);
+			Assert.Contains("<h2>Log for Summary program</h2>\n<pre>1    proc means data=sample.students; run;\nNOTE: The code was read.</pre>", strHtml);
+		}
+
+		[Fact]
+		public void CubeSliceSavesTheCellsTheOlapServerAnswersForItsMDX()
+		{
+			ISASEGCube cube = (ISASEGCube)NewApp().Open(CopySample()).CubeCollection[0];
+			string strFile = Path.Combine(m_strFolder, "slice.csv");
+
+			((ISASEGCubeSlice)cube.CubeSliceCollection[0]).SaveAs(strFile);
+
+			Assert.Equal(",[Measures].[Amount]\n[Region].MEMBERS,\n", File.ReadAllText(strFile));
+		}
+
+		[Fact]
+		public void MailedLogLandsInThePickupFolderWithItsRecipientsAndTheLogAttached()
+		{
+			string strPickup = Path.Combine(m_strFolder, "mail");
+			Environment.SetEnvironmentVariable("GARRETRAEG_MAIL_PICKUP", strPickup);
+			ISASEGLog log = ((ISASEGCode)NewApp().Open(CopySample()).CodeCollection["Summary program"]).Log;
+
+			log.SendMail("", "", new object[] { "analyst@example.com" }, new object[] { "boss@example.com" }, "The log", "See the log.");
+
+			Environment.SetEnvironmentVariable("GARRETRAEG_MAIL_PICKUP", null);
+			string strMail = File.ReadAllText(Directory.GetFiles(strPickup)[0]);
+			Assert.Contains("To: analyst@example.com", strMail);
+			Assert.Contains("Cc: boss@example.com", strMail);
+			Assert.Contains("Subject: The log", strMail);
+			Assert.Contains("See the log.", strMail);
+			string strAttached = strMail.Substring(strMail.IndexOf("filename=\"Log for Summary program\"") + 35);
+			strAttached = strAttached.Substring(0, strAttached.IndexOf("--")).Replace("\r", "").Replace("\n", "");
+			Assert.Equal(log.Text, Encoding.UTF8.GetString(Convert.FromBase64String(strAttached)));
+		}
+
+		[Fact]
+		public void MailWithoutRecipientOrWithAnEmptyAddressFailsWithItsMapiError()
+		{
+			string strPickup = Path.Combine(m_strFolder, "mail");
+			Environment.SetEnvironmentVariable("GARRETRAEG_MAIL_PICKUP", strPickup);
+			ISASEGProject prj = NewApp().Open(CopySample());
+			ISASEGDocumentBuilder doc = (ISASEGDocumentBuilder)prj.DocumentBuilderCollection[0];
+
+			Fails(SASEGReturnCodes.EG_E_MAPI_INVALID_RECIPS, delegate { doc.SendMail("", "", new object[0], new object[0], "Report", ""); });
+			Fails(SASEGReturnCodes.EG_E_MAPI_UNKNOWN_RECIPIENT, delegate { prj.SendMail("", "", new object[] { "" }, new object[0], "Project", ""); });
+
+			Environment.SetEnvironmentVariable("GARRETRAEG_MAIL_PICKUP", null);
+			Assert.False(Directory.Exists(strPickup));
 		}
 
 		[Fact]

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Xml;
 
 namespace GARRETRA.EG.ProjectElements
@@ -6,7 +7,7 @@ namespace GARRETRA.EG.ProjectElements
 	/// A code task. Its code is linked to a file, whose open name is the text of its FilePath
 	/// child, or, without one, embedded in the project.
 	/// </summary>
-	public class CodeTask : SubmitableElement
+	public class CodeTask : SubmitableElement, IExportable
 	{
 		private string m_strFilePath = string.Empty;
 
@@ -40,6 +41,14 @@ namespace GARRETRA.EG.ProjectElements
 		{
 			m_strFilePath = strOpenName;
 			SetModified();
+		}
+
+		/// <summary>
+		/// Writes the code it submits to the file.
+		/// </summary>
+		public void Export(string strFileName)
+		{
+			File.WriteAllText(strFileName, SubmitString);
 		}
 
 		internal override void Read(XmlElement node)

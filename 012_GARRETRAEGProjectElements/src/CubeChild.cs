@@ -1,4 +1,7 @@
+using System.IO;
+using System.Text;
 using System.Xml;
+using GARRETRA.EG.DataAccess.Olap;
 using GARRETRA.EG.Utilities;
 
 namespace GARRETRA.EG.ProjectElements
@@ -7,7 +10,7 @@ namespace GARRETRA.EG.ProjectElements
 	/// A view of the cube that is its Parent, chosen by the MDX query that is the text of its MDX
 	/// child. Tasks read it as data named by the cube's open name.
 	/// </summary>
-	public class CubeChild : Element, ICanBeInputData
+	public class CubeChild : Element, ICanBeInputData, IExportable
 	{
 		/// <summary>
 		/// The kinds of view: a detail (drill-through rows) or a slice.
@@ -99,6 +102,29 @@ namespace GARRETRA.EG.ProjectElements
 		public bool CloseAccessor()
 		{
 			return InputData.CloseAccessor();
+		}
+
+		/// <summary>
+		/// Writes the cells that the cube's OLAP server answers for the MDX to the file as
+		/// comma-separated text: a first line with an empty cell and the column positions, then a
+		/// line for each row position with its cells.
+		/// </summary>
+		/// <exception cref="System.Runtime.InteropServices.COMException">The OLAP server refused the
+		/// query.</exception>
+		public void Export(string strFileName)
+		{
+			GARRETRA.EG.SDS.Model.OpenName name = new GARRETRA.EG.SDS.Model.OpenName(Cube.OpenName.ToString());
+			StringBuilder sb = new StringBuilder();
+			foreach (string[] row in new OlapConnection(name.ServerName, name.CubeName).Execute(m_strMDX))
+			{
+				for (int c = 0; c < row.Length; c++)
+				{
+					sb.Append(c > 0 ? "," : string.Empty);
+					sb.Append(row[c].IndexOfAny(new char[] { ',', '"' }) >= 0 ? "\"" + row[c].Replace("\"", "\"\"") + "\"" : row[c]);
+				}
+				sb.Append('\n');
+			}
+			File.WriteAllText(strFileName, sb.ToString());
 		}
 
 		internal override void Read(XmlElement node)

@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Xml;
 using GARRETRA.EG.DataAccess.DmBridgeToCom;
 using GARRETRA.EG.Utilities;
@@ -122,6 +123,42 @@ namespace GARRETRA.EG.ProjectElements
 				m_Accessor = null;
 			}
 			return true;
+		}
+
+		/// <summary>
+		/// Copies the columns and rows of the data to the file named or, for a dataset open name
+		/// (see GetOpenName), to that member of that library of that server, so that the copy
+		/// opens as data.
+		/// </summary>
+		/// <exception cref="System.Runtime.InteropServices.COMException">The data can't be read, or
+		/// the target's server or library is unknown or the target can't be written.</exception>
+		internal void CopyTo(string strTarget)
+		{
+			ISASDataAccessor source = m_Model.CreateDataAccessor();
+			source.OpenMode = (int)OPEN_MODE.READ;
+			source.OpenPreRead();
+			try
+			{
+				ArrayList rows = new ArrayList();
+				for (int r = 0; r < source.NumRows; r++)
+				{
+					object[] row = new object[source.NumCols];
+					for (int c = 0; c < row.Length; c++)
+					{
+						object label = null;
+						source.PositionCursor(null, r);
+						source.GetValueEx(c + 1, ref label, ref row[c]);
+					}
+					rows.Add(row);
+				}
+				DmBridge target = new DmBridge();
+				target.ActiveDataSource = strTarget;
+				target.WriteData(source.GetColumns(), source.NumCols, rows);
+			}
+			finally
+			{
+				source.Close();
+			}
 		}
 
 		/// <summary>

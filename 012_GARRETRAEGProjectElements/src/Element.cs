@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Specialized;
+using System.IO;
 using System.Xml;
+using GARRETRA.EG.Mail;
 
 namespace GARRETRA.EG.ProjectElements
 {
@@ -70,18 +72,50 @@ namespace GARRETRA.EG.ProjectElements
 		}
 
 		/// <summary>
-		/// Whether the element can be mailed. Mail is not available here, so none can.
+		/// Whether the element can be mailed.
 		/// </summary>
 		public bool CanSendToMailRecipient
 		{
-			get { return false; }
+			get { return true; }
 		}
 
-		/// <exception cref="NotSupportedException">Always: mail is not available here.</exception>
+		/// <summary>
+		/// Mails the element through the mail service: a message to the recipients with the subject
+		/// and text and, for an element that can be exported, the element exported to a file named
+		/// after it as attachment.
+		/// </summary>
+		/// <exception cref="MapiException">The mail service refused the message.</exception>
 		public void SendToMailRecipient(string strProfile, string strPassword, StringCollection to, StringCollection copy,
 			string strSubject, string strText, bool bShowDialog)
 		{
-			throw new NotSupportedException(string.Format("\"{0}\" can't be mailed", m_strLabel));
+			string strFolder = Path.Combine(Path.GetTempPath(), "GARRETRAEG" + Guid.NewGuid().ToString("N"));
+			string strAttachment = null;
+			try
+			{
+				if (this is IExportable)
+				{
+					Directory.CreateDirectory(strFolder);
+					string strName = m_strLabel.Length > 0 ? m_strLabel : m_Type.ToString();
+					foreach (char c in Path.GetInvalidFileNameChars())
+					{
+						strName = strName.Replace(c, '_');
+					}
+					strAttachment = Path.Combine(strFolder, strName);
+					((IExportable)this).Export(strAttachment);
+				}
+				int nError = MapiMail.SendMail(strProfile, strPassword, to, copy, strSubject, strText, strAttachment);
+				if (nError != MapiMail.SUCCESS_SUCCESS)
+				{
+					throw new MapiException(nError, string.Format("\"{0}\" could not be mailed (MAPI error {1})", m_strLabel, nError));
+				}
+			}
+			finally
+			{
+				if (Directory.Exists(strFolder))
+				{
+					Directory.Delete(strFolder, true);
+				}
+			}
 		}
 
 		/// <summary>

@@ -33,13 +33,14 @@ namespace GARRETRA.EG.ProjectElements
 		}
 
 		/// <summary>
-		/// Copying data to a file or another server needs the statistics server's data services,
-		/// which the stand-in doesn't have.
+		/// Copies the columns and rows of the data to the file named or, for a dataset open name
+		/// (see Data.GetOpenName), to that member of that library of that server.
 		/// </summary>
-		/// <exception cref="NotSupportedException">Always.</exception>
+		/// <exception cref="System.Runtime.InteropServices.COMException">The data can't be read,
+		/// or the target's server or library is unknown or the target can't be written.</exception>
 		public void Export(string strTarget)
 		{
-			throw new NotSupportedException(string.Format("The data {0} can't be copied to {1} here", FileName, strTarget));
+			m_DataSet.CopyTo(strTarget);
 		}
 
 		/// <exception cref="ElementException">The project has no data with that Id.</exception>

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using GARRETRA.EG.DataAccess.DmBridgeToCom;
 using GARRETRA.EG.Scripting;
 
 namespace ScriptingExample
@@ -7,7 +8,8 @@ namespace ScriptingExample
 	/// <summary>
 	/// A script's part: makes a project with a code node through the automation object model,
 	/// saves it, opens it again, lists what it holds, renames its code node and saves it; then
-	/// opens a copy of the sample project and lists what that holds. The projects are written into
+	/// opens a copy of the sample project, lists what that holds, saves its data, document builder
+	/// and a cube slice and mails its code node's log. The projects and copies are written into
 	/// the folder named on the command line, or a new folder in the temporary folder.
 	/// </summary>
 	public class Program
@@ -40,8 +42,62 @@ namespace ScriptingExample
 
 			string strSample = Path.Combine(strFolder, "sample.egp");
 			File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "sample.egp"), strSample, true);
-			List(app.Open(strSample));
+			prj = app.Open(strSample);
+			List(prj);
+			SaveAndMail(prj, strFolder);
 			app.Quit();
+		}
+
+		/// <summary>
+		/// Saves the sample's data to a file and as a dataset of the Work library and opens both
+		/// copies, saves the document builder and a cube slice, and mails the code node's log into
+		/// a pickup folder in the folder.
+		/// </summary>
+		private static void SaveAndMail(ISASEGProject prj, string strFolder)
+		{
+			Console.WriteLine();
+			ISASEGData data = (ISASEGData)prj.DataCollection["STUDENTS"];
+			string strFile = Path.Combine(strFolder, "students.csv");
+			data.SaveAs(strFile);
+			PrintData("Data saved to " + strFile, strFile);
+			data.SaveAsDataset("localhost", "Work", "STUDENTS_COPY");
+			PrintData("Data saved as dataset", GARRETRA.EG.ProjectElements.Data.GetOpenName("localhost", "Work", "STUDENTS_COPY"));
+
+			strFile = Path.Combine(strFolder, "report.html");
+			((ISASEGDocumentBuilder)prj.DocumentBuilderCollection[0]).SaveAs(strFile);
+			Console.WriteLine("Document builder saved to {0}:", strFile);
+			Console.WriteLine(File.ReadAllText(strFile));
+			strFile = Path.Combine(strFolder, "slice.csv");
+			ISASEGCube cube = (ISASEGCube)prj.CubeCollection[0];
+			ISASEGCubeSlice slice = (ISASEGCubeSlice)cube.CubeSliceCollection[0];
+			slice.SaveAs(strFile);
+			Console.WriteLine("Cube slice ({0}) saved to {1}:", slice.MDX, strFile);
+			Console.WriteLine(File.ReadAllText(strFile));
+
+			string strPickup = Path.Combine(strFolder, "mail");
+			Environment.SetEnvironmentVariable("GARRETRAEG_MAIL_PICKUP", strPickup);
+			ISASEGCode code = (ISASEGCode)prj.CodeCollection["Summary program"];
+			code.Log.SendMail(string.Empty, string.Empty, new object[] { "analyst@example.com" }, new object[0],
+				"Log of the summary program", "The log of the last run is attached.");
+			foreach (string strMail in Directory.GetFiles(strPickup))
+			{
+				Console.WriteLine("Mail in the pickup folder ({0}):", strMail);
+				Console.WriteLine(File.ReadAllText(strMail));
+			}
+		}
+
+		private static void PrintData(string strTitle, string strOpenName)
+		{
+			GARRETRA.EG.ProjectElements.Data copy = new GARRETRA.EG.ProjectElements.Data("Copy", new GARRETRA.EG.SDS.Model.OpenName(strOpenName));
+			ISASDataAccessor acc = (ISASDataAccessor)copy.GetOpenDataAccessor((int)OPEN_MODE.READ);
+			ISASColumns cols = acc.GetColumns();
+			string strLine = string.Empty;
+			for (int c = 1; c <= acc.NumCols; c++)
+			{
+				strLine += (c > 1 ? ", " : string.Empty) + cols[c].Name;
+			}
+			Console.WriteLine("{0}, opened again ({1}): {2} rows of {3}", strTitle, strOpenName, acc.NumRows, strLine);
+			copy.CloseAccessor();
 		}
 
 		private static void List(ISASEGProject prj)

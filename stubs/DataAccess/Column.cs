@@ -14,6 +14,7 @@ namespace GARRETRA.EG.DataAccess.DmBridgeToCom
 	{
 		private static readonly DateTime s_Epoch = new DateTime(1960, 1, 1);
 		private static readonly Regex s_rxFormat = new Regex(@"^(?<name>\$?[A-Za-z_]*?)(?<width>\d*)\.(?<dec>\d*)$");
+		private static readonly string[] s_Types = { "", "CHARACTER", "NUMERIC", "DATE", "DATETIME" };
 		private string m_strName;
 		private JAZZ_DMCOLGROUP m_Group;
 		private int m_nLength;
@@ -28,7 +29,7 @@ namespace GARRETRA.EG.DataAccess.DmBridgeToCom
 		{
 			string[] parts = (strSpec + "||||").Split('|');
 			m_strName = parts[0].Trim();
-			m_Group = (JAZZ_DMCOLGROUP)Array.IndexOf(new string[] { "", "CHARACTER", "NUMERIC", "DATE", "DATETIME" }, parts[1].Trim().ToUpperInvariant());
+			m_Group = (JAZZ_DMCOLGROUP)Array.IndexOf(s_Types, parts[1].Trim().ToUpperInvariant());
 			if (m_Group <= 0)
 			{
 				throw new FormatException("Unknown column type " + parts[1] + " of column " + m_strName);
@@ -36,6 +37,26 @@ namespace GARRETRA.EG.DataAccess.DmBridgeToCom
 			m_nLength = parts[2].Trim().Length > 0 ? int.Parse(parts[2], CultureInfo.InvariantCulture) : 8;
 			m_strFormat = parts[3].Trim();
 			m_strLabel = parts[4].Trim().Length > 0 ? parts[4].Trim() : m_strName;
+		}
+
+		/// <summary>
+		/// A column with the metadata of another.
+		/// </summary>
+		internal Column(ISASColumn column)
+		{
+			m_strName = column.Name;
+			m_Group = column.DMColumnGroup;
+			m_nLength = column.MaxLength;
+			m_strFormat = column.FormatName;
+			m_strLabel = column.Label;
+		}
+
+		/// <summary>
+		/// The description of the column in the first line of a member file.
+		/// </summary>
+		internal string Spec
+		{
+			get { return string.Join("|", new string[] { m_strName, s_Types[(int)m_Group], m_nLength.ToString(CultureInfo.InvariantCulture), m_strFormat, m_strLabel }); }
 		}
 
 		public string Name
@@ -99,6 +120,28 @@ namespace GARRETRA.EG.DataAccess.DmBridgeToCom
 					return (DateTime.ParseExact(strText, "yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture) - s_Epoch).TotalSeconds;
 				default:
 					return double.Parse(strText, CultureInfo.InvariantCulture);
+			}
+		}
+
+		/// <summary>
+		/// The text of a value in a member file, which Parse reads back.
+		/// </summary>
+		internal string ToText(object value)
+		{
+			if (null == value)
+			{
+				return string.Empty;
+			}
+			switch (m_Group)
+			{
+				case JAZZ_DMCOLGROUP.DMCOLGROUP_CHARACTER:
+					return (string)value;
+				case JAZZ_DMCOLGROUP.DMCOLGROUP_NUMERICDATE:
+					return s_Epoch.AddDays((double)value).ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
+				case JAZZ_DMCOLGROUP.DMCOLGROUP_DATETIME:
+					return s_Epoch.AddSeconds((double)value).ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture);
+				default:
+					return ((double)value).ToString("R", CultureInfo.InvariantCulture);
 			}
 		}
 

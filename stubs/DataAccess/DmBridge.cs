@@ -1,6 +1,7 @@
 // Stand-in for the data-access bridge to the statistics server (DataAccess.DmBridgeToCom): the data
 // model. It names a source (an open name or a file path) or a command, assigns librefs on the
-// servers of the stand-in catalogue and opens the rows on this machine. The only command it answers
+// servers of the stand-in catalogue, opens the rows on this machine and writes rows as a member file
+// of a library of the catalogue or as a file (WriteData). The only command it answers
 // is the one the query model sends for distinct values:
 // SELECT DISTINCT column FROM libref.member ORDER BY column.
 using System;
@@ -267,10 +268,55 @@ namespace GARRETRA.EG.DataAccess.DmBridgeToCom
 		}
 
 		/// <summary>
-		/// The member file of a source: a dataset open name (GARRETRA:\Dataset\server\library\member),
-		/// a file open name (GARRETRA:\File\server[root]\path) or a path on this machine.
+		/// Writes the columns and rows (object[] of values, as an accessor gives them) as the member
+		/// file of the source: the member of a dataset open name, in the library's folder, or the
+		/// file that a file open name or a path names. A member or file that exists is replaced.
+		/// </summary>
+		/// <exception cref="COMException">The server or the library is not in the catalogue, or the
+		/// file can't be written.</exception>
+		public void WriteData(ISASColumns columns, int nCols, IList rows)
+		{
+			try
+			{
+				string strFile = SourceFile(m_strActiveDataSource, true);
+				if (null == strFile)
+				{
+					throw new COMException("Not a data target: " + m_strActiveDataSource);
+				}
+				MemberFile.Save(strFile, columns, nCols, rows);
+			}
+			catch (IOException e)
+			{
+				m_strLastError = e.Message;
+				throw new COMException(e.Message, e);
+			}
+			catch (COMException e)
+			{
+				m_strLastError = e.Message;
+				throw;
+			}
+		}
+
+		/// <summary>
+		/// The member file of a source that exists (see SourceFile).
 		/// </summary>
 		private static string FindSourceFile(string strSource)
+		{
+			string strFile = SourceFile(strSource, false);
+			if (null == strFile || !System.IO.File.Exists(strFile))
+			{
+				throw new COMException("Data source not found: " + strSource);
+			}
+			return strFile;
+		}
+
+		/// <summary>
+		/// The member file of a source: a dataset open name (GARRETRA:\Dataset\server\library\member),
+		/// a file open name (GARRETRA:\File\server[root]\path) or a path on this machine. For a new
+		/// member, the file it is to have in its library's folder.
+		/// </summary>
+		/// <exception cref="COMException">A new member's server or library is unknown.</exception>
+		private static string SourceFile(string strSource, bool bNew)
 		{
 			string strFile = strSource;
 			if (strSource.StartsWith(OPEN_NAME_PREFIX, StringComparison.OrdinalIgnoreCase))
@@ -279,7 +325,15 @@ namespace GARRETRA.EG.DataAccess.DmBridgeToCom
 				if (string.Compare(parts[0], "Dataset", true) == 0 && parts.Length == 4)
 				{
 					Library lib = SDS.Model.Server.Find(parts[1]).FindLibrary(parts[2]);
+					if (null == lib && bNew)
+					{
+						throw new COMException(string.Format("No library {0} on server {1}", parts[2], parts[1]));
+					}
 					strFile = null == lib ? null : lib.FindMemberFile(parts[3]);
+					if (null == strFile && bNew && s_rxName.IsMatch(parts[3]))
+					{
+						strFile = Path.Combine(lib.Folder, parts[3] + ".csv");
+					}
 				}
 				else
 				{
@@ -289,10 +343,6 @@ namespace GARRETRA.EG.DataAccess.DmBridgeToCom
 					strFile = (nRoot < 0 || nEnd < nRoot) ? null
 						: strSource.Substring(nRoot + 1, nEnd - nRoot - 1) + strSource.Substring(nEnd + 1);
 				}
-			}
-			if (null == strFile || !System.IO.File.Exists(strFile))
-			{
-				throw new COMException("Data source not found: " + strSource);
 			}
 			return strFile;
 		}

@@ -1,5 +1,5 @@
 // Stand-in for the data-access bridge to the statistics server (DataAccess.DmBridgeToCom): the rows
-// of a member, read from its file (see README.md "File formats").
+// of a member, read from its file and written to one (see README.md "File formats").
 using System;
 using System.Collections;
 using System.IO;
@@ -49,6 +49,43 @@ namespace GARRETRA.EG.DataAccess.DmBridgeToCom
 				rows.Add(row);
 			}
 			return new MemberFile(columns, rows);
+		}
+
+		/// <summary>
+		/// Writes columns and rows (object[] of values) as a member file, in the form Load reads.
+		/// </summary>
+		internal static void Save(string strFile, ISASColumns columns, int nCols, IList rows)
+		{
+			Column[] cols = new Column[nCols];
+			string[] cells = new string[nCols];
+			for (int c = 0; c < nCols; c++)
+			{
+				cols[c] = new Column(columns[c + 1]);
+				cells[c] = cols[c].Spec;
+			}
+			StringBuilder sb = new StringBuilder();
+			sb.Append(JoinLine(cells)).Append('\n');
+			foreach (object[] row in rows)
+			{
+				for (int c = 0; c < nCols; c++)
+				{
+					cells[c] = cols[c].ToText(row[c]);
+				}
+				sb.Append(JoinLine(cells)).Append('\n');
+			}
+			File.WriteAllText(strFile, sb.ToString(), new UTF8Encoding(false));
+		}
+
+		private static string JoinLine(string[] cells)
+		{
+			StringBuilder sb = new StringBuilder();
+			for (int c = 0; c < cells.Length; c++)
+			{
+				bool bQuote = cells[c].IndexOfAny(new char[] { ',', '"' }) >= 0;
+				sb.Append(c > 0 ? "," : string.Empty);
+				sb.Append(bQuote ? "\"" + cells[c].Replace("\"", "\"\"") + "\"" : cells[c]);
+			}
+			return sb.ToString();
 		}
 
 		private static string[] SplitLine(string strLine)
