@@ -202,9 +202,8 @@ namespace GARRETRA.EG.StoredProcesses.Model
                     }
                     catch (System.Exception ex)
                     {
-                        // The wrapped cause is ex.InnerException, not ex itself; the dialog is
-                        // suppressed because the caller handles display.
-                        ApplicationWarningException ex2 = new ApplicationWarningException(r("Cannot create directory"), ex.InnerException);
+                        // The dialog is suppressed because the caller handles display.
+                        ApplicationWarningException ex2 = new ApplicationWarningException(r("Cannot create directory"), ex);
                         ex2.ShowErrorDialog = false;
                         throw ex2;
                     }
@@ -250,11 +249,11 @@ namespace GARRETRA.EG.StoredProcesses.Model
             // cancel.
             if (result2 == GARRETRAUtilities.UtilErrorDialog.EDialogResult.Cancel)
             {
-                throw new ApplicationUserCancelException(r("Error Writing GARRETRA code file"), ex.InnerException);
+                throw new ApplicationUserCancelException(r("Error Writing GARRETRA code file"), ex);
             }
             else
             {
-                ApplicationWarningException ex2 = new ApplicationWarningException(r("Error Writing GARRETRA code file"), ex.InnerException);
+                ApplicationWarningException ex2 = new ApplicationWarningException(r("Error Writing GARRETRA code file"), ex);
                 ex2.ShowErrorDialog = false;
                 throw ex2;
             }

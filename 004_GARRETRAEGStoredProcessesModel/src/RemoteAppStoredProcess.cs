@@ -2253,16 +2253,16 @@ namespace GARRETRA.EG.StoredProcesses.Model {
 				}
 
 			if (Description != null && Description.Length > 0) {
-				// These statements clear optional bits that were never set, so the Optional flags
-				// never show up in the result. Only the Required flags carry meaning for callers.
-				status &= ~ EStoredProcessStatus.DescriptionDefined;
+				// The Optional flags never decide AppContainsAllRequiredFields; only the Required
+				// flags do.
+				status |= EStoredProcessStatus.DescriptionDefined;
 				}		
 
 			if (Parameters != null && Parameters.Count > 0) {
-				status &= ~ EStoredProcessStatus.ParametersDefined;
+				status |= EStoredProcessStatus.ParametersDefined;
 				}		
 			if (ParameterGroups != null && ParameterGroups.Count > 0) {
-				status &= ~ EStoredProcessStatus.GroupsDefined;
+				status |= EStoredProcessStatus.GroupsDefined;
 				}
 			}
 

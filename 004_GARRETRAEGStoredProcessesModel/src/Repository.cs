@@ -894,7 +894,7 @@ namespace GARRETRA.EG.StoredProcesses.Model
 										    "</Property></Templates>";
                                                                                 
             const string QUERY_FOR_DAV_SERVER = 
-                "*[@ClassIdentifier = 'DAC0D7F0-10DA-11D6-8816-AA0004006D06'";
+                "*[@ClassIdentifier = 'DAC0D7F0-10DA-11D6-8816-AA0004006D06']";
 
             var servers = (GARRETRAMetadata.IMetadataCollection)this.RepositoryMetadataObject
                 .GetObjectsOfType("ServerComponent", null, QUERY_FOR_DAV_SERVER, Template, 8192, 0);

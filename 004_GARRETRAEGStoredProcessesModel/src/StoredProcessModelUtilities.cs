@@ -274,7 +274,7 @@ namespace GARRETRA.EG.StoredProcesses.Model
 
                 // Only the first component of the logical server is read. Product, version, vendor
                 // and machine all come from it.
-                computeLocationObj = (IMetadataObject)serverObj.GetAssociationMemberByIndex("UsedByComponents", 0);
+                computeLocationObj = (IMetadataObject)serverObj.GetAssociationMemberByIndex("UsingComponents", 0);
 
                 productName     = computeLocationObj.GetAttribute("ProductName");
                 softwareVersion = computeLocationObj.GetAttribute("SoftwareVersion");

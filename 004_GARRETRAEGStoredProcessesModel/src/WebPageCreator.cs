@@ -141,7 +141,7 @@ namespace GARRETRA.EG.StoredProcesses.Model
                         catch (Exception e) {
                             // ShowErrorDialog is false on this exception, so the caller reports
                             // the failure without another dialog.
-                            ApplicationWarningException webpageExcept = new ApplicationWarningException(r("Cannot create directory"), e.InnerException);
+                            ApplicationWarningException webpageExcept = new ApplicationWarningException(r("Cannot create directory"), e);
                             webpageExcept.ShowErrorDialog = false;
                             throw webpageExcept;
                         }
@@ -192,9 +192,9 @@ namespace GARRETRA.EG.StoredProcesses.Model
                 // raises a warning that suppresses its own dialog, and this method makes no second
                 // write attempt.
                 if (result == UtilErrorDialog.EDialogResult.Cancel)
-                    throw new ApplicationUserCancelException(r("Error Writing HTML file"), ioe.InnerException);
+                    throw new ApplicationUserCancelException(r("Error Writing HTML file"), ioe);
 
-                ApplicationWarningException webpageExcept = new ApplicationWarningException(r("Error Writing HTML file"), ioe.InnerException);
+                ApplicationWarningException webpageExcept = new ApplicationWarningException(r("Error Writing HTML file"), ioe);
                 webpageExcept.ShowErrorDialog = false;
                 throw webpageExcept;                    
             }

@@ -1,5 +1,7 @@
 using System;
+using System.Collections;
 using System.IO;
+using GARRETRA.EG.DataAccess.Credentials;
 using GARRETRA.EG.StoredProcesses.Model;
 using GARRETRA.EG.StoredProcesses.Model.Utilities;
 using GARRETRA.EG.Utilities;
@@ -10,7 +12,10 @@ namespace StoredProcessExample
 	/// Plays the host of a remote (IntrNet) application: builds one with a text, a number range and
 	/// a list parameter in two groups, writes its program and launch page to a folder (the first
 	/// argument, or a new temporary folder), reloads its settings, reads its parameters back from
-	/// the program written, and diffs two short texts.
+	/// the program written, and diffs two short texts. Then it plays the host of the stored-process
+	/// editor on a copy of the stand-in metadata server's repository in the folder: connects, lists
+	/// the stored processes of a folder, loads one, changes a parameter, saves it and reads its code
+	/// back from the execution server.
 	/// </summary>
 	public class Program
 	{
@@ -81,6 +86,84 @@ namespace StoredProcessExample
 			for (int i = 0; i < a.GetNonBlankLines(); i++)
 			{
 				Console.WriteLine("{0,-10}|{1,-10}| {2,-18}| {3}", a.GetStatusLine(i), b.GetStatusLine(i), a.GetLine(i), b.GetLine(i));
+			}
+
+			EditStoredProcess(strFolder);
+		}
+
+		/// <summary>
+		/// Edits the seed repository's stored process in a copy of the repository and of its
+		/// server's files in the folder; the logins asked for are given as a user would type them.
+		/// </summary>
+		private static void EditStoredProcess(string strFolder)
+		{
+			string strMetadata = Path.Combine(strFolder, "metadata");
+			CopyFolder(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Path.Combine("data", "metadata")), strMetadata);
+			Environment.SetEnvironmentVariable("GARRETRAEG_METADATA", Path.Combine(strMetadata, "repository.xml"));
+			GARRETRA.EG.SDS.Metadata.Repository.LoginHandler = delegate(string strRepository, ref string strUser, ref string strPassword)
+			{
+				Console.WriteLine("[Login to repository {0}] analyst", strRepository);
+				strUser = strPassword = "analyst";
+				return true;
+			};
+			CredentialManager.Prompt += delegate(object reserved, PromptEventArgs e)
+			{
+				Console.WriteLine("[Login to {0}] spuser", e.Resource.Label);
+				e.Credentials = new UserPassCredentials("spuser", "spuser");
+			};
+
+			Console.WriteLine("--- Stored processes on the metadata server ---");
+			AppModel.Repository = new Repository();
+			AppModel.Repository.connectToOMS();
+			Console.WriteLine("Connected to repository {0} ({1})", AppModel.Repository.RepositoryMetadataObject.Name, AppModel.Repository.RepositoryMetadataObject.Id);
+			foreach (ServerWrapper server in AppModel.Repository.ExecutionServerLookupTable.Values)
+			{
+				Console.WriteLine("Execution server: {0}", server.Name);
+			}
+			NodeWrapper folder = (NodeWrapper)AppModel.Repository.TreeNodesLookupTable["//Foundation/Samples/Reports"];
+			Hashtable storedProcesses = AppModel.Repository.GetStoredProcesses(folder, false, true);
+			foreach (string strName in storedProcesses.Keys)
+			{
+				Console.WriteLine("In {0}: {1}", folder.FullPath, strName);
+			}
+
+			RemoteAppStoredProcess sp = new RemoteAppStoredProcess(AppModel.Repository, null);
+			AppModel.Application = sp;
+			sp.Notification.AppNotification_Changed += new AppNotification.SPNotificationEventHandler(OnNotification);
+			sp.loadFromOMS(AppModel.Repository.GetIDFromOpenName(@"GARRETRA:\StoredProcess\Stored Processes\Samples\Reports\Monthly report"));
+			Console.WriteLine("Loaded {0}: {1}, runs on {2}, code {3}", sp.Name, sp.Description, sp.SPExecutionLogicalServer.Name, sp.SPSourceCodeFileName);
+			PrintGroup(sp, sp.RootGroup, string.Empty);
+
+			sp.ReadCodeFromStoredProcessServer();
+			sp.OriginalSAScode = RemoteAppBase.StripEGGeneratedCode(sp.ServerSideGARRETRACode).Trim();
+			foreach (SPParameter p in sp.Parameters.Values)
+			{
+				if (p.GARRETRAVariableName == "maxage")
+				{
+					p.DefaultValue = "15";
+				}
+			}
+			Console.WriteLine("Saved with the oldest age 15: {0} (7: metadata, code and page)", (int)sp.saveToOMS());
+
+			RemoteAppStoredProcess reloaded = new RemoteAppStoredProcess(AppModel.Repository, null);
+			AppModel.Application = reloaded;
+			reloaded.loadFromOMS(sp.Id);
+			PrintGroup(reloaded, reloaded.RootGroup, string.Empty);
+			reloaded.ReadCodeFromStoredProcessServer();
+			Console.WriteLine("--- Its code on the execution server, {0} ---", reloaded.OriginalFilePath);
+			Console.WriteLine(RemoteAppBase.StripEGGeneratedCode(reloaded.ServerSideGARRETRACode).Trim());
+		}
+
+		private static void CopyFolder(string strFrom, string strTo)
+		{
+			Directory.CreateDirectory(strTo);
+			foreach (string strFile in Directory.GetFiles(strFrom))
+			{
+				File.Copy(strFile, Path.Combine(strTo, Path.GetFileName(strFile)), true);
+			}
+			foreach (string strSub in Directory.GetDirectories(strFrom))
+			{
+				CopyFolder(strSub, Path.Combine(strTo, Path.GetFileName(strSub)));
 			}
 		}
 

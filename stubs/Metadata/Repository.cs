@@ -1,7 +1,9 @@
 // Stand-in for the metadata server's repositories (SDS.Metadata): a repository of
 // stubs/catalogue.xml. It lists servers of the catalogue; one with a User requires a login, which
 // it asks of the LoginHandler that the program plugs in, and it accepts only that user and
-// Password.
+// Password. One with a Metadata file is held by the metadata server of that repository file
+// (GARRETRAMetadata.RepositoryClass); its Connection is the OMI connection to it, given after the
+// login.
 using System;
 using System.Runtime.InteropServices;
 
@@ -25,9 +27,11 @@ namespace GARRETRA.EG.SDS.Metadata
 		private string m_strPassword;
 		private string[] m_ServerNames;
 		private bool m_bConnected = false;
+		private string m_strMetadataFile;
 
-		internal Repository(string strName, eType type, string strUser, string strPassword, string[] serverNames)
+		internal Repository(string strName, eType type, string strUser, string strPassword, string[] serverNames, string strMetadataFile)
 		{
+			m_strMetadataFile = strMetadataFile;
 			m_strName = strName;
 			m_Type = type;
 			m_strUser = strUser;
@@ -54,20 +58,61 @@ namespace GARRETRA.EG.SDS.Metadata
 		}
 
 		/// <summary>
-		/// The repositories of the catalogue are not held by a metadata server.
+		/// The OMI connection to the metadata server that holds the repository, after the login.
 		/// </summary>
-		/// <exception cref="NotSupportedException">Always.</exception>
+		/// <exception cref="NotSupportedException">No metadata server holds the repository.</exception>
+		/// <exception cref="COMException">The login was cancelled.</exception>
 		public object Connection
 		{
-			get { throw new NotSupportedException(string.Format("Repository {0} has no metadata server connection", m_strName)); }
+			get
+			{
+				if (null == MetadataFile)
+				{
+					throw new NotSupportedException(string.Format("Repository {0} has no metadata server connection", m_strName));
+				}
+				Connect();
+				return new SASOMI.OMIClass(MetadataFile);
+			}
 		}
 
 		/// <summary>
-		/// The repository's name, which identifies it in the catalogue.
+		/// The repository's id on its metadata server; the name, which identifies it in the
+		/// catalogue, when no metadata server holds it.
 		/// </summary>
 		public string Parm
 		{
-			get { return m_strName; }
+			get { return null == MetadataFile ? m_strName : GARRETRAMetadata.RepositoryClass.Open(MetadataFile).Id; }
+		}
+
+		/// <summary>
+		/// The repository file of the metadata server that holds the repository (the file that
+		/// GARRETRAEG_METADATA names instead, when it names one); null for none.
+		/// </summary>
+		internal string MetadataFile
+		{
+			get
+			{
+				string strFile = Environment.GetEnvironmentVariable("GARRETRAEG_METADATA");
+				return (null == m_strMetadataFile || null == strFile || strFile.Length == 0) ? m_strMetadataFile : strFile;
+			}
+		}
+
+		/// <summary>
+		/// The repository file of the first repository of the catalogue that has one; null for none.
+		/// </summary>
+		public static string FirstMetadataFile
+		{
+			get
+			{
+				foreach (Repository rep in GARRETRA.EG.SDS.Model.Root.Current.Repositories)
+				{
+					if (null != rep.MetadataFile)
+					{
+						return rep.MetadataFile;
+					}
+				}
+				return null;
+			}
 		}
 
 		internal string[] ServerNames

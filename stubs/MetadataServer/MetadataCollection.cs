@@ -8,7 +8,12 @@ namespace GARRETRAMetadata
 	/// </summary>
 	public class MetadataCollection : IMetadataCollection
 	{
-		private ArrayList m_lstItems = new ArrayList();
+		private ArrayList m_lstItems;
+
+		internal MetadataCollection(ArrayList items)
+		{
+			m_lstItems = items;
+		}
 
 		public int Count
 		{

@@ -1,6 +1,9 @@
 // Stand-in for the metadata server's COM library (GARRETRAMetadata): the constraints of a property,
-// made on this machine.
+// made on this machine. A repository keeps them as the XML of ToXml: a <Config> element with an
+// attribute for each member that is set (Type, EnumOthersAllowed, StringLengthMax, MinValue, ...)
+// and a <Value Label="...">value</Value> for each value of the list.
 using System.Collections;
+using System.Xml;
 
 namespace GARRETRAMetadata
 {
@@ -144,6 +147,62 @@ namespace GARRETRAMetadata
 		{
 			m_lstValues.Add(strValue);
 			m_htLabels[strValue] = strLabel;
+		}
+	
+		private static readonly string[] TEXTS = { "EnumMaxSelections", "EnumMinSelections", "StringLengthMax", "StringLengthMin", "MaxValue", "MinValue", "Increment" };
+		private static readonly string[] FLAGS = { "EnumOthersAllowed", "MaxIsExclusive", "MinIsExclusive" };
+
+		internal string ToXml()
+		{
+			XmlDocument doc = new XmlDocument();
+			XmlElement config = (XmlElement)doc.AppendChild(doc.CreateElement("Config"));
+			config.SetAttribute("Type", Type.ToString());
+			foreach (string strName in TEXTS)
+			{
+				object value = GetType().GetProperty(strName).GetValue(this, null);
+				if (null != value)
+				{
+					config.SetAttribute(strName, (string)value);
+				}
+			}
+			foreach (string strName in FLAGS)
+			{
+				if ((bool)GetType().GetProperty(strName).GetValue(this, null))
+				{
+					config.SetAttribute(strName, "1");
+				}
+			}
+			foreach (string strValue in m_lstValues)
+			{
+				XmlElement value = (XmlElement)config.AppendChild(doc.CreateElement("Value"));
+				value.SetAttribute("Label", (string)m_htLabels[strValue]);
+				value.InnerText = strValue;
+			}
+			return config.OuterXml;
+		}
+
+		internal static PropertyConfigClass FromXml(string strXml)
+		{
+			XmlDocument doc = new XmlDocument();
+			doc.LoadXml(strXml);
+			PropertyConfigClass config = new PropertyConfigClass();
+			config.Type = (ConfigTypes)System.Enum.Parse(typeof(ConfigTypes), doc.DocumentElement.GetAttribute("Type"));
+			foreach (string strName in TEXTS)
+			{
+				if (doc.DocumentElement.HasAttribute(strName))
+				{
+					typeof(PropertyConfigClass).GetProperty(strName).SetValue(config, doc.DocumentElement.GetAttribute(strName), null);
+				}
+			}
+			foreach (string strName in FLAGS)
+			{
+				typeof(PropertyConfigClass).GetProperty(strName).SetValue(config, doc.DocumentElement.GetAttribute(strName) == "1", null);
+			}
+			foreach (XmlElement value in doc.DocumentElement.SelectNodes("Value"))
+			{
+				config.AddEnumValue(value.InnerText, value.GetAttribute("Label"), null);
+			}
+			return config;
 		}
 	}
 }

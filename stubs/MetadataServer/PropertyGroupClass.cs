@@ -1,5 +1,5 @@
 // Stand-in for the metadata server's COM library (GARRETRAMetadata): a property group made on this
-// machine, before it is added to a stored process of a repository.
+// machine, before it is added to a stored process of a repository, or read from one (EntityClass).
 using System.Collections;
 
 namespace GARRETRAMetadata
@@ -18,10 +18,23 @@ namespace GARRETRAMetadata
 		private bool m_bExpert;
 		private bool m_bVisible;
 		private bool m_bModifiable;
+		private string m_strId = string.Empty;
+
+		public PropertyGroupClass()
+		{
+		}
+
+		/// <summary>
+		/// The group of that id that a repository holds.
+		/// </summary>
+		internal PropertyGroupClass(string strId)
+		{
+			m_strId = strId;
+		}
 
 		public string Id
 		{
-			get { return string.Empty; }
+			get { return m_strId; }
 		}
 
 		public string Name

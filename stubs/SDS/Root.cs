@@ -1,7 +1,8 @@
 // Stand-in for the server/library catalogue (SDS.Model): its root, read from the catalogue file.
 // The file is catalogue.xml beside the program's assemblies (the stubs project copies it there with
 // its data folders), or the file that the environment variable GARRETRAEG_CATALOGUE names. It also
-// names the metadata repositories (SDS.Metadata.Repository), each with the servers it defines.
+// names the metadata repositories (SDS.Metadata.Repository), each with the servers it defines and
+// the repository file of the metadata server that holds it, if one does.
 using System;
 using System.Collections;
 using System.IO;
@@ -54,7 +55,8 @@ namespace GARRETRA.EG.SDS.Model
 				m_lstRepositories.Add(new Repository(xRep.GetAttribute("Name"),
 					(Repository.eType)Enum.Parse(typeof(Repository.eType), xRep.GetAttribute("Type")),
 					xRep.GetAttribute("User"), xRep.GetAttribute("Password"),
-					(string[])serverNames.ToArray(typeof(string))));
+					(string[])serverNames.ToArray(typeof(string)),
+					xRep.HasAttribute("Metadata") ? Path.Combine(strFolder, xRep.GetAttribute("Metadata")) : null));
 			}
 		}
 

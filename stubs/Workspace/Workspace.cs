@@ -1,6 +1,8 @@
 // Stand-in for the statistics server's workspace (a COM object on the server). The server itself is
 // not rebuilt: Submit runs no procedure and makes no output; it returns a log computed from the
-// submitted code. Its format service tells a format's category from its name.
+// submitted code. Its format service tells a format's category from its name. A workspace that
+// the object factory starts for a server of a metadata repository has a file service over the
+// folder that stands for that server's file system.
 using System;
 using System.Collections;
 using System.Runtime.InteropServices;
@@ -18,10 +20,20 @@ namespace GARRETRA.EG
 		private string m_strServer;
 		private int m_nLogLine = 0;
 		private string m_strFoundFormat = string.Empty;
+		private IFileService m_FileService = null;
 
 		private Workspace(string strServer)
 		{
 			m_strServer = strServer;
+		}
+
+		/// <summary>
+		/// A workspace of the server with that file service (null: none).
+		/// </summary>
+		internal Workspace(string strServer, IFileService fileService)
+		{
+			m_strServer = strServer;
+			m_FileService = fileService;
 		}
 
 		/// <summary>
@@ -43,13 +55,17 @@ namespace GARRETRA.EG
 			}
 		}
 
-		/// <summary>
-		/// The stand-in server offers no file service.
-		/// </summary>
-		/// <exception cref="COMException">Always.</exception>
+		/// <exception cref="COMException">The workspace has no file service.</exception>
 		public IFileService FileService
 		{
-			get { throw new COMException(string.Format("Server {0} offers no file service", m_strServer)); }
+			get
+			{
+				if (null == m_FileService)
+				{
+					throw new COMException(string.Format("Server {0} offers no file service", m_strServer));
+				}
+				return m_FileService;
+			}
 		}
 
 		public string ServerName
