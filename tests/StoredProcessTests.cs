@@ -4,6 +4,7 @@ using System.IO;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
+using GARRETRA.EG.DataAccess.Credentials;
 using GARRETRA.EG.StoredProcesses.Model;
 using GARRETRA.EG.StoredProcesses.Model.Utilities;
 using GARRETRA.EG.Utilities;
@@ -14,9 +15,104 @@ namespace GARRETRAEG.Tests
 {
 	public class StoredProcessTests : TemporaryFolderTests
 	{
+		private const string MONTHLY_REPORT = "GARRETRA:\\StoredProcess\\Stored Processes\\Samples\\Reports\\Monthly report";
+		private ArrayList m_lstPrompts = new ArrayList();
+		private ArrayList m_lstQuestions = new ArrayList();
+		private string m_strServerPassword = "spuser";
+
 		private string NewFolder()
 		{
 			return Path.Combine(m_strFolder, Guid.NewGuid().ToString("N"));
+		}
+
+		/// <summary>
+		/// Connects to a copy of the seed repository (and of its server's files) in the test's
+		/// folder. Logins are answered: the repository's with its user, the execution server's
+		/// with spuser and m_strServerPassword, each prompt counted in m_lstPrompts.
+		/// </summary>
+		private Repository Connect(EConnectToOmsUsing route)
+		{
+			CopyFolder(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Path.Combine("data", "metadata")), Path.Combine(m_strFolder, "metadata"));
+			Environment.SetEnvironmentVariable("GARRETRAEG_METADATA", Path.Combine(m_strFolder, Path.Combine("metadata", "repository.xml")));
+			GARRETRA.EG.SDS.Metadata.Repository.LoginHandler = delegate(string strRepository, ref string strUser, ref string strPassword)
+			{
+				strUser = strPassword = "analyst";
+				return true;
+			};
+			CredentialManager.Clear();
+			CredentialManager.Prompt += OnPrompt;
+			AppModel.Repository = new Repository();
+			AppModel.Repository.connectToOMS(route);
+			return AppModel.Repository;
+		}
+
+		private void OnPrompt(object reserved, PromptEventArgs e)
+		{
+			m_lstPrompts.Add(e.Resource.Label);
+			e.Credentials = m_lstPrompts.Count > 3 ? null : new UserPassCredentials("spuser", m_strServerPassword);
+			m_strServerPassword = "spuser";
+		}
+
+		/// <summary>
+		/// A stored process of the repository, the model's application; its questions are
+		/// answered Yes and their captions kept in m_lstQuestions.
+		/// </summary>
+		private RemoteAppStoredProcess Open(Repository repository, string strId)
+		{
+			RemoteAppStoredProcess sp = new RemoteAppStoredProcess(repository, null);
+			AppModel.Application = sp;
+			sp.Notification.AppNotification_Changed += delegate(object sender, SPNotificationEventArgs e)
+			{
+				if (e.NotificationType == EApplicationNotification.MessageBox)
+				{
+					m_lstQuestions.Add(e.Caption);
+					e.Result = UtilErrorDialog.EDialogResult.Yes;
+				}
+			};
+			if (null != strId)
+			{
+				sp.loadFromOMS(strId);
+			}
+			return sp;
+		}
+
+		private string ServerFile(string strName)
+		{
+			return Path.Combine(m_strFolder, Path.Combine("metadata", Path.Combine("server", Path.Combine("storedprocesses", strName))));
+		}
+
+		private static void CopyFolder(string strFrom, string strTo)
+		{
+			Directory.CreateDirectory(strTo);
+			foreach (string strFile in Directory.GetFiles(strFrom))
+			{
+				File.Copy(strFile, Path.Combine(strTo, Path.GetFileName(strFile)));
+			}
+			foreach (string strSub in Directory.GetDirectories(strFrom))
+			{
+				CopyFolder(strSub, Path.Combine(strTo, Path.GetFileName(strSub)));
+			}
+		}
+
+		private static SPParameter Parameter(RemoteAppBase app, string strVariable)
+		{
+			foreach (SPParameter p in app.Parameters.Values)
+			{
+				if (p.GARRETRAVariableName == strVariable)
+				{
+					return p;
+				}
+			}
+			return null;
+		}
+
+		public override void Dispose()
+		{
+			CredentialManager.Prompt -= OnPrompt;
+			CredentialManager.Clear();
+			Environment.SetEnvironmentVariable("GARRETRAEG_METADATA", null);
+			AppModel.Repository = null;
+			base.Dispose();
 		}
 
 		/// <summary>
@@ -424,6 +520,238 @@ namespace GARRETRAEG.Tests
 			Assert.Equal(ELineStatus.Deleted, a.GetStatusLine(1));
 			Assert.Equal("drop", a.GetLine(1));
 			Assert.Equal("end", b.GetLine(2));
+		}
+	
+		[Fact]
+		public void ConnectsThroughTheActiveRepositoryAndDirectly()
+		{
+			Repository sds = Connect(EConnectToOmsUsing.SDS);
+			Assert.Equal("A5SEED01", sds.RepositoryMetadataObject.Id);
+			Assert.Null(sds.CurrentMetadataServerDef);
+
+			Repository direct = new Repository();
+			direct.connectToOMS(EConnectToOmsUsing.MetadataDLL);
+			Assert.Equal("Foundation", direct.RepositoryMetadataObject.Name);
+			Assert.Equal("localhost", direct.CurrentMetadataServerDef.MachineDNSName);
+			Assert.Equal(8561, direct.CurrentMetadataServerDef.Port);
+		}
+
+		[Fact]
+		public void BrowsesFoldersStoredProcessesAndServers()
+		{
+			Repository repository = Connect(EConnectToOmsUsing.SDS);
+
+			Assert.Equal("Foundation", repository.MetadataTree.Nodes[0].Text);
+			Assert.Equal("Samples", repository.MetadataTree.Nodes[0].Nodes[0].Text);
+			Assert.Equal(2, repository.MetadataTree.Nodes[0].Nodes[0].Nodes.Count);
+			Hashtable listing = repository.GetStoredProcesses((NodeWrapper)repository.TreeNodesLookupTable["//foundation/samples/reports"], true, false);
+			Assert.Equal(new string[] { "monthly report" }, new ArrayList(listing.Keys).ToArray());
+			Assert.Empty(repository.GetStoredProcesses((NodeWrapper)repository.TreeNodesLookupTable["//Foundation/Samples/Drafts"], false, false));
+			ServerWrapper server = (ServerWrapper)repository.ExecutionServerLookupTable["LS000001"];
+			Assert.Equal(EServerType.StoredProcessServer, server.ServerType);
+			Assert.Equal("Main - Logical Stored Process Server", server.Name);
+			Assert.Equal("WebDAV Server", ((ServerWrapper)repository.DAVServerLookupTable["DV000001"]).Name);
+		}
+
+		[Fact]
+		public void LoadsTheStoredProcessWithItsGroupsAndConstraints()
+		{
+			Repository repository = Connect(EConnectToOmsUsing.SDS);
+
+			RemoteAppStoredProcess sp = Open(repository, repository.GetIDFromOpenName(MONTHLY_REPORT));
+
+			Assert.Equal("Monthly report", sp.Name);
+			Assert.Equal("students", sp.Keywords);
+			Assert.Equal("Main - Logical Stored Process Server", sp.SPExecutionLogicalServer.Name);
+			Assert.Equal("/storedprocesses", sp.SPCodeDirectory.GetAttribute("DirectoryName"));
+			Assert.Equal("monthly_report.code", sp.SPSourceCodeFileName);
+			Assert.Equal("//Foundation/Samples/Reports", sp.FullMetadataPath);
+			Assert.Equal(RemoteAppStoredProcess.EResultPackageType.Transient, sp.ResultPackageType);
+			Assert.Equal("General", sp.RootGroup.Name);
+			Assert.Equal("Title", Order(sp, sp.RootGroup));
+			Assert.Equal("Oldest age Sex", Order(sp, (SPParameterGroup)sp.RootGroup.FirstChild));
+			SPParameter title = Parameter(sp, "title");
+			Assert.Equal(SPParameterType.EConstraintTypes.StringLength, title.ConstraintType);
+			Assert.Equal(40, title.StringLengthMaximum);
+			Assert.True(title.IsRequired);
+			Assert.Equal(16, Parameter(sp, "maxage").IntegerRangeMaximum);
+			Assert.Equal("Male", Parameter(sp, "sex").EnumeratedPairs[1, 0]);
+			Assert.True(Parameter(sp, "sex").IsExpert);
+			Assert.Equal(RemoteAppStoredProcess.EStoredProcessStatus.DescriptionDefined | RemoteAppStoredProcess.EStoredProcessStatus.ParametersDefined
+				| RemoteAppStoredProcess.EStoredProcessStatus.GroupsDefined, sp.SPStatus & RemoteAppStoredProcess.EStoredProcessStatus.OptionalObjects);
+		}
+
+		[Fact]
+		public void SavesANewStoredProcessWithItsCodeAndPage()
+		{
+			Repository repository = Connect(EConnectToOmsUsing.SDS);
+			RemoteAppStoredProcess sp = Open(repository, null);
+			sp.Name = "Class list";
+			sp.Description = "All students";
+			sp.Keywords = "class, list";
+			sp.OriginalSAScode = "proc print data=sample.students;\r\nrun;";
+			Add(sp, sp.RootGroup, "Sex", "String", 12, "M");
+			sp.SPTree = ((NodeWrapper)repository.TreeNodesLookupTable["//Foundation/Samples/Drafts"]).MetadataObject;
+			sp.SPExecutionLogicalServer = ((ServerWrapper)repository.ExecutionServerLookupTable["LS000001"]).MetadataObject;
+			sp.SPCodeDirectory = sp.SPSourceCodeRepositories.Item(0).MetadataObject;
+			sp.SPSourceCodeFileName = "class_list.code";
+			sp.RAMSettings.CreateWebInterface = true;
+			sp.RAMSettings.HTMLFilePath = m_strFolder;
+			sp.RAMSettings.HTMLFileName = "classlist.html";
+			sp.RAMSettings.WebURL = "http://localhost/stp";
+
+			Assert.Equal(ESaveStoredProcessResult.Successful, sp.saveToOMS());
+
+			Assert.Contains("proc print data=sample.students;", File.ReadAllText(ServerFile("class_list.code")));
+			Assert.Contains("Samples/Drafts/Class list", File.ReadAllText(Path.Combine(m_strFolder, "classlist.html")));
+			RemoteAppStoredProcess loaded = Open(repository, repository.GetIDFromOpenName("GARRETRA:\\StoredProcess\\Stored Processes\\Samples\\Drafts\\Class list"));
+			Assert.Equal(sp.Id, loaded.Id);
+			Assert.Equal("class, list", loaded.Keywords);
+			Assert.Equal("M", Parameter(loaded, "sex").DefaultValue);
+			Assert.Equal("class_list.code", loaded.SPSourceCodeFileName);
+		}
+
+		[Fact]
+		public void SavesAnUpdateInPlaceOfTheParameters()
+		{
+			Repository repository = Connect(EConnectToOmsUsing.SDS);
+			RemoteAppStoredProcess sp = Open(repository, repository.GetIDFromOpenName(MONTHLY_REPORT));
+			sp.ReadCodeFromStoredProcessServer();
+			sp.OriginalSAScode = sp.ServerSideGARRETRACode;
+			sp.Description = "Changed";
+			Parameter(sp, "maxage").DefaultValue = "15";
+			Parameter(sp, "sex").AddParameterToList(sp.RootGroup.Id, Parameter(sp, "title"), sp);
+
+			Assert.Equal(ESaveStoredProcessResult.Successful, sp.saveToOMS());
+
+			RemoteAppStoredProcess loaded = Open(repository, "SP000001");
+			Assert.Equal("Changed", loaded.Description);
+			Assert.Equal("Title Sex", Order(loaded, loaded.RootGroup));
+			Assert.Equal("Oldest age", Order(loaded, (SPParameterGroup)loaded.RootGroup.FirstChild));
+			Assert.Equal("15", Parameter(loaded, "maxage").DefaultValue);
+			Assert.Equal(11, Parameter(loaded, "maxage").IntegerRangeMinimum);
+			Assert.DoesNotContain("PR000003", File.ReadAllText(Path.Combine(m_strFolder, Path.Combine("metadata", "repository.xml"))));
+		}
+
+		[Fact]
+		public void DeletesTheStoredProcessAndWhatBelongsToIt()
+		{
+			Repository repository = Connect(EConnectToOmsUsing.SDS);
+
+			RemoteAppStoredProcess.DeleteStoredProcess("SP000001", repository);
+
+			Assert.Equal(string.Empty, repository.GetIDFromOpenName(MONTHLY_REPORT));
+			string strRepository = File.ReadAllText(Path.Combine(m_strFolder, Path.Combine("metadata", "repository.xml")));
+			foreach (string strId in new string[] { "SP000001", "FI000001", "RP000001", "PG000002", "PS000001", "PR000001", "TS000003" })
+			{
+				Assert.DoesNotContain(strId, strRepository);
+			}
+			Assert.Contains("PT000003", strRepository);
+		}
+
+		[Fact]
+		public void CodeIsReadFromAndWrittenToTheExecutionServer()
+		{
+			Repository repository = Connect(EConnectToOmsUsing.MetadataDLL);
+			RemoteAppStoredProcess sp = Open(repository, "SP000001");
+
+			sp.ReadCodeFromStoredProcessServer();
+			Assert.Equal("/storedprocesses/monthly_report.code", sp.OriginalFilePath);
+			Assert.StartsWith("proc print data=sample.students label;", sp.ServerSideGARRETRACode);
+
+			sp.OriginalSAScode = "proc means data=sample.students;\r\nrun;";
+			sp.SPSourceCodeFileName = "means.code";
+			sp.WriteCodeToStoredProcessServer();
+			sp.WriteCodeToStoredProcessServer();
+			sp.SPSourceCodeFileName = "monthly_report.code";
+			sp.WriteCodeToStoredProcessServer();
+			Assert.Equal(new string[] { "Duplicate file warning" }, m_lstQuestions.ToArray());
+			Assert.Equal(RemoteAppBase.StripEGGeneratedCode(File.ReadAllText(ServerFile("means.code"))), RemoteAppBase.StripEGGeneratedCode(File.ReadAllText(ServerFile("monthly_report.code"))));
+		}
+
+		[Fact]
+		public void CodeDirectoriesAreListedMadeRenamedAndDeleted()
+		{
+			Repository repository = Connect(EConnectToOmsUsing.SDS);
+			RemoteAppStoredProcess sp = Open(repository, "SP000001");
+			DirectoryWrapper code = sp.SPSourceCodeRepositories.Item(0);
+			Assert.Equal("monthly_report.code", ((GARRETRACodeFileWrapper)code.FilesInDirectory[0]).Name);
+
+			new DirectoryWrapper("/archive", "Old programs", sp.SPExecutionServerContext, sp.SPExecutionLogicalServer, DirectoryWrapper.EDirectoryType.GARRETRACodeDirectory);
+			DirectoryWrapper archive = sp.SPSourceCodeRepositories.Item(1);
+			Assert.Equal("/archive", archive.Name);
+			archive.Name = "/attic";
+			archive.SaveToMetadataServer();
+			Assert.Equal("/attic", sp.SPSourceCodeRepositories.Item(1).Name);
+			sp.SPSourceCodeRepositories.Item(1).DeleteFromMetadataServer();
+			Assert.Equal(1, sp.SPSourceCodeRepositories.Count);
+
+			ApplicationWarningException e = Assert.Throws<ApplicationWarningException>(() => code.DeleteFromMetadataServer());
+			Assert.EndsWith(" 1", e.Details);
+			Assert.Equal(1, sp.SPSourceCodeRepositories.Count);
+		}
+
+		[Fact]
+		public void DataOnTheServersHostFindsItsExecutionServer()
+		{
+			Repository repository = Connect(EConnectToOmsUsing.SDS);
+			RemoteAppStoredProcess sp = Open(repository, "SP000001");
+
+			sp.ConfigureLibrefs(new ArrayList(new string[] { "GARRETRA:\\Dataset\\localhost\\Sample\\STUDENTS" }), null);
+
+			Assert.Equal("Main - Logical Stored Process Server", sp.DataServers["LS000001"]);
+			Assert.False(sp.RAMSettings.ShowAllExecutionServers);
+			Assert.Equal("Sample", ((LibrefWrapper)sp.RAMSettings.LibrefData[0]).Libname);
+		}
+
+		[Fact]
+		public void HostLooksUpIdEntityAndServerFromTheOpenName()
+		{
+			Connect(EConnectToOmsUsing.SDS);
+			StoredProcessModelUtilities utilities = new StoredProcessModelUtilities();
+			IEntity entity;
+			int nTotal, nExpert;
+
+			Assert.Equal("SP000001", utilities.GetStoredProcessIDFromOpenName(MONTHLY_REPORT));
+			utilities.GetStoredProcessEntity(MONTHLY_REPORT, string.Empty, out entity, out nTotal, out nExpert);
+			Assert.Equal("Monthly report", ((Entity)entity).Name);
+			Assert.Equal(3, nTotal);
+			Assert.Equal(1, nExpert);
+			ServerInformation info = utilities.GetServerInformation(MONTHLY_REPORT, string.Empty);
+			Assert.Equal(EServerType.StoredProcessServer, info.ServerType);
+			Assert.Equal("Stored Process", info.ProductName);
+			Assert.Equal("9.1", info.SoftwareVersion);
+			Assert.Equal("localhost", info.PhysicalMachine);
+		}
+
+		[Fact]
+		public void UnknownOpenNameFindsNoIdAndLoadsNothing()
+		{
+			Repository repository = Connect(EConnectToOmsUsing.SDS);
+
+			Assert.Equal(string.Empty, repository.GetIDFromOpenName("GARRETRA:\\StoredProcess\\Stored Processes\\Samples\\Reports\\Yearly report"));
+			Assert.Equal(string.Empty, repository.GetIDFromOpenName("GARRETRA:\\StoredProcess\\Stored Processes\\Samples\\Archive\\Monthly report"));
+			ApplicationTerminateOMSErrorException e = Assert.Throws<ApplicationTerminateOMSErrorException>(() => Open(repository, "SP999999"));
+			Assert.IsType<COMException>(e.InnerException);
+		}
+
+		[Fact]
+		public void RefusedServerLoginIsAskedAgainUntilGivenOrCancelled()
+		{
+			Repository repository = Connect(EConnectToOmsUsing.SDS);
+			RemoteAppStoredProcess sp = Open(repository, "SP000001");
+			m_strServerPassword = "wrong";
+
+			sp.ReadCodeFromStoredProcessServer();
+			Assert.Equal(2, m_lstPrompts.Count);
+			Assert.Equal("Main - Logical Stored Process Server", m_lstPrompts[0]);
+			sp.ReadCodeFromStoredProcessServer();
+			Assert.Equal(2, m_lstPrompts.Count);
+
+			CredentialManager.Clear();
+			m_lstPrompts.Add("cancel from now on");
+			m_lstPrompts.Add("cancel from now on");
+			Assert.Throws<ApplicationUserCancelException>(() => sp.ReadCodeFromStoredProcessServer());
 		}
 	}
 }
