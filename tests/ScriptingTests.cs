@@ -164,6 +164,22 @@ namespace GARRETRAEG.Tests
 		}
 
 		[Fact]
+		public void StoredProcessParametersComeFromItsMetadataWithTheirValues()
+		{
+			ISASEGStoredProcess sp = (ISASEGStoredProcess)NewApp().Open(CopySample()).StoredProcessCollection[0];
+
+			Assert.Equal("title|maxage|sex", Names(sp.Parameters));
+			ISASEGStoredProcessParameter maxAge = (ISASEGStoredProcessParameter)sp.Parameters["maxage"];
+			Assert.Equal("Oldest age", maxAge.UserPrompt);
+			Assert.Equal("Integer", maxAge.Type);
+			Assert.Equal("14", maxAge.Value);
+			maxAge.Value = "12";
+			Assert.Equal("12", ((ISASEGStoredProcessParameter)sp.Parameters["maxage"]).Value);
+			Assert.Equal("14", maxAge.DefaultValue);
+			Assert.True(((ISASEGStoredProcessParameter)sp.Parameters["sex"]).Expert);
+		}
+
+		[Fact]
 		public void QueryParametersAndOutputSettingsReachTheQuery()
 		{
 			ISASEGProject prj = NewApp().Open(CopySample());

@@ -89,6 +89,10 @@ namespace ScriptingExample
 			foreach (ISASEGStoredProcess sp in prj.StoredProcessCollection)
 			{
 				Console.WriteLine("  Stored process: {0}", sp.Name);
+				foreach (ISASEGStoredProcessParameter param in sp.Parameters)
+				{
+					Console.WriteLine("    Parameter: {0} ({1}) \"{2}\" = {3}", param.GARRETRAVariableName, param.Type, param.UserPrompt, param.Value);
+				}
 			}
 			foreach (ISASEGDocumentBuilder doc in prj.DocumentBuilderCollection)
 			{
