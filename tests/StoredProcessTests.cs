@@ -550,7 +550,11 @@ namespace GARRETRAEG.Tests
 			ServerWrapper server = (ServerWrapper)repository.ExecutionServerLookupTable["LS000001"];
 			Assert.Equal(EServerType.StoredProcessServer, server.ServerType);
 			Assert.Equal("Main - Logical Stored Process Server", server.Name);
-			Assert.Equal("WebDAV Server", ((ServerWrapper)repository.DAVServerLookupTable["DV000001"]).Name);
+			ServerWrapper dav = (ServerWrapper)repository.DAVServerLookupTable["DV000001"];
+			Assert.Equal("WebDAV Server", dav.Name);
+			PermanentOutputWrapper output = new PermanentOutputWrapper();
+			output.ServerContext = dav.MetadataObject;
+			Assert.Equal("/davroot", output.BasePathCollection.Item(0).Name);
 		}
 
 		[Fact]
@@ -619,13 +623,22 @@ namespace GARRETRAEG.Tests
 			sp.ReadCodeFromStoredProcessServer();
 			sp.OriginalSAScode = sp.ServerSideGARRETRACode;
 			sp.Description = "Changed";
+			sp.Keywords = "students, monthly";
 			Parameter(sp, "maxage").DefaultValue = "15";
+			sp.ResultPackageType = RemoteAppStoredProcess.EResultPackageType.Permanent_DAVlocation;
+			sp.PermanentOutputOptions.ServerContext = ((ServerWrapper)repository.DAVServerLookupTable["DV000001"]).MetadataObject;
+			sp.PermanentOutputOptions.BasePath = sp.PermanentOutputOptions.BasePathCollection.Item(0).MetadataObject;
+			sp.PermanentOutputOptions.DavCollectionPath = "/reports/monthly";
 			Parameter(sp, "sex").AddParameterToList(sp.RootGroup.Id, Parameter(sp, "title"), sp);
 
 			Assert.Equal(ESaveStoredProcessResult.Successful, sp.saveToOMS());
 
 			RemoteAppStoredProcess loaded = Open(repository, "SP000001");
 			Assert.Equal("Changed", loaded.Description);
+			Assert.Equal("students, monthly", loaded.Keywords);
+			Assert.Equal(RemoteAppStoredProcess.EResultPackageType.Permanent_DAVlocation, loaded.ResultPackageType);
+			Assert.Equal("/reports/monthly", loaded.PermanentOutputOptions.DavCollectionPath);
+			Assert.Equal("DV000001", loaded.PermanentOutputOptions.ServerContext.Id);
 			Assert.Equal("Title Sex", Order(loaded, loaded.RootGroup));
 			Assert.Equal("Oldest age", Order(loaded, (SPParameterGroup)loaded.RootGroup.FirstChild));
 			Assert.Equal("15", Parameter(loaded, "maxage").DefaultValue);
