@@ -243,6 +243,18 @@ namespace GARRETRAEG.Tests
 		}
 
 		[Fact]
+		public void FailedProgramWriteKeepsItsCause()
+		{
+			RemoteAppIntrNet app = NewApp(NewFolder(), UtilErrorDialog.EDialogResult.No, new ArrayList());
+			app.RAMSettings.CreateWebInterface = false;
+			app.UpdateGeneratedGARRETRACode();
+
+			ApplicationWarningException e = Assert.Throws<ApplicationWarningException>(() => app.saveToDisk());
+
+			Assert.IsAssignableFrom<IOException>(e.InnerException);
+		}
+
+		[Fact]
 		public void GeneratedCodeCarriesTheParametersAndStripsBackToTheOriginal()
 		{
 			RemoteAppIntrNet app = NewApp(NewFolder(), UtilErrorDialog.EDialogResult.Yes, new ArrayList());
