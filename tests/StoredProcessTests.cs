@@ -27,18 +27,13 @@ namespace GARRETRAEG.Tests
 
 		/// <summary>
 		/// Connects to a copy of the seed repository (and of its server's files) in the test's
-		/// folder. Logins are answered: the repository's with its user, the execution server's
-		/// with spuser and m_strServerPassword, each prompt counted in m_lstPrompts.
+		/// folder. The execution server's logins are answered with spuser and m_strServerPassword,
+		/// each prompt counted in m_lstPrompts.
 		/// </summary>
 		private Repository Connect(EConnectToOmsUsing route)
 		{
 			CopyFolder(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Path.Combine("data", "metadata")), Path.Combine(m_strFolder, "metadata"));
 			Environment.SetEnvironmentVariable("GARRETRAEG_METADATA", Path.Combine(m_strFolder, Path.Combine("metadata", "repository.xml")));
-			GARRETRA.EG.SDS.Metadata.Repository.LoginHandler = delegate(string strRepository, ref string strUser, ref string strPassword)
-			{
-				strUser = strPassword = "analyst";
-				return true;
-			};
 			CredentialManager.Clear();
 			CredentialManager.Prompt += OnPrompt;
 			AppModel.Repository = new Repository();

@@ -93,19 +93,14 @@ namespace StoredProcessExample
 
 		/// <summary>
 		/// Edits the seed repository's stored process in a copy of the repository and of its
-		/// server's files in the folder; the logins asked for are given as a user would type them.
+		/// server's files in the folder; the execution server's login is given as a user would type
+		/// it.
 		/// </summary>
 		private static void EditStoredProcess(string strFolder)
 		{
 			string strMetadata = Path.Combine(strFolder, "metadata");
 			CopyFolder(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Path.Combine("data", "metadata")), strMetadata);
 			Environment.SetEnvironmentVariable("GARRETRAEG_METADATA", Path.Combine(strMetadata, "repository.xml"));
-			GARRETRA.EG.SDS.Metadata.Repository.LoginHandler = delegate(string strRepository, ref string strUser, ref string strPassword)
-			{
-				Console.WriteLine("[Login to repository {0}] analyst", strRepository);
-				strUser = strPassword = "analyst";
-				return true;
-			};
 			CredentialManager.Prompt += delegate(object reserved, PromptEventArgs e)
 			{
 				Console.WriteLine("[Login to {0}] spuser", e.Resource.Label);

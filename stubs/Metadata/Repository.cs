@@ -2,8 +2,7 @@
 // stubs/catalogue.xml. It lists servers of the catalogue; one with a User requires a login, which
 // it asks of the LoginHandler that the program plugs in, and it accepts only that user and
 // Password. One with a Metadata file is held by the metadata server of that repository file
-// (GARRETRAMetadata.RepositoryClass); its Connection is the OMI connection to it, given after the
-// login.
+// (GARRETRAMetadata.RepositoryClass); its Connection is the OMI connection to it.
 using System;
 using System.Runtime.InteropServices;
 
@@ -58,10 +57,9 @@ namespace GARRETRA.EG.SDS.Metadata
 		}
 
 		/// <summary>
-		/// The OMI connection to the metadata server that holds the repository, after the login.
+		/// The OMI connection to the metadata server that holds the repository.
 		/// </summary>
 		/// <exception cref="NotSupportedException">No metadata server holds the repository.</exception>
-		/// <exception cref="COMException">The login was cancelled.</exception>
 		public object Connection
 		{
 			get
@@ -70,7 +68,6 @@ namespace GARRETRA.EG.SDS.Metadata
 				{
 					throw new NotSupportedException(string.Format("Repository {0} has no metadata server connection", m_strName));
 				}
-				Connect();
 				return new SASOMI.OMIClass(MetadataFile);
 			}
 		}
