@@ -1,6 +1,5 @@
 // Stand-in for the metadata server's COM library (GARRETRAMetadata): the interface of an object of
-// a metadata repository, as far as part 004 uses it. There is no metadata server on this machine:
-// the classes that stand for server objects refuse with a COMException (see MetadataServerClass).
+// a metadata repository, as far as part 004 uses it (MetadataObject, over a repository file).
 namespace GARRETRAMetadata
 {
 	/// <summary>

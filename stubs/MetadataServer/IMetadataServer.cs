@@ -1,6 +1,5 @@
 // Stand-in for the metadata server's COM library (GARRETRAMetadata): the interface of the metadata
-// server. There is no metadata server on this machine: the classes that stand for server objects
-// refuse with a COMException (see MetadataServerClass).
+// server (MetadataServerClass).
 namespace GARRETRAMetadata
 {
 	/// <summary>

@@ -1,6 +1,5 @@
 // Stand-in for the metadata server's COM library (GARRETRAMetadata): the interface of a repository
-// of the metadata server, as far as part 004 uses it. There is no metadata server on this machine:
-// the classes that stand for server objects refuse with a COMException (see MetadataServerClass).
+// of the metadata server, as far as part 004 uses it (RepositoryClass, a repository file).
 namespace GARRETRAMetadata
 {
 	/// <summary>
