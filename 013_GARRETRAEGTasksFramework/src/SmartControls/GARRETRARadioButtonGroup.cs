@@ -1,0 +1,41 @@
+using System.Windows.Forms;
+
+namespace GARRETRA.EG.Tasks.Framework.SmartControls
+{
+	/// <summary>
+	/// Radio buttons bound to an option list.
+	/// </summary>
+	public class GARRETRARadioButtonGroup : UserControl
+	{
+		private Property m_Property;
+
+		public Property Property
+		{
+			get { return m_Property; }
+			set { m_Property = value; }
+		}
+
+		private bool m_bAutoEnableDisable;
+		private bool m_bChecked;
+
+		public bool AutoEnableDisable
+		{
+			get { return m_bAutoEnableDisable; }
+			set { m_bAutoEnableDisable = value; }
+		}
+
+		public bool Checked
+		{
+			get { return m_bChecked; }
+			set { m_bChecked = value; }
+		}
+
+		private string m_strSubLabel = string.Empty;
+
+		public string SubLabel
+		{
+			get { return m_strSubLabel; }
+			set { m_strSubLabel = value; }
+		}
+	}
+}
