@@ -13,6 +13,7 @@ namespace GARRETRA.EG.Tasks.Framework
 	{
 		private const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy;
 
+		private PropertyCodeFragment m_Owner;
 		private string m_strCode = string.Empty;
 		private int m_nParameterCount;
 		private object[] m_Targets = new object[0];
@@ -22,6 +23,12 @@ namespace GARRETRA.EG.Tasks.Framework
 		public CodeFragment(PropertyCodeFragment owner)
 			: base(string.Empty, owner == null ? null : owner.Model)
 		{
+			m_Owner = owner;
+		}
+
+		public PropertyCodeFragment Owner
+		{
+			get { return m_Owner; }
 		}
 
 		public string Code

@@ -176,6 +176,11 @@ namespace GARRETRA.EG.Tasks.Framework
 				m_RelatedObject = relatedObject;
 			}
 
+			public PropertyOptionList List
+			{
+				get { return m_List; }
+			}
+
 			public bool Selected
 			{
 				get { return m_bSelected; }

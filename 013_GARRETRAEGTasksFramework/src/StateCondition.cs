@@ -27,6 +27,14 @@ namespace GARRETRA.EG.Tasks.Framework
 			m_Model = model;
 		}
 
+		/// <summary>
+		/// The expression in parentheses, to be put into another expression.
+		/// </summary>
+		public override string ToString()
+		{
+			return m_strExpression.Trim().Length == 0 ? "true" : "(" + m_strExpression + ")";
+		}
+
 		public bool Value
 		{
 			get

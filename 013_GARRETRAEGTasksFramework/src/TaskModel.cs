@@ -176,7 +176,7 @@ namespace GARRETRA.EG.Tasks.Framework
 
 		/// <summary>
 		/// Connects the task to its data and builds its state. The host is the open name of the
-		/// active data (GARRETRA:\Dataset\server\libref\member), a Dataset, or null for none: then
+		/// active data (GARRETRA:\Dataset\server\library\member), a Dataset, or null for none: then
 		/// any column name asked for gives a variable, as a migration of old state needs.
 		/// </summary>
 		public void Connect(object host)
@@ -192,7 +192,7 @@ namespace GARRETRA.EG.Tasks.Framework
 					if (parts.Length != 4)
 						throw new ArgumentException("Not the open name of a dataset: " + openName, "host");
 					data.Server = parts[1];
-					data.Libref = parts[2];
+					data.Libref = GARRETRA.EG.SDS.Model.Library.LibrefFromName(parts[1], parts[2]);
 					data.Member = parts[3];
 					data.ReadColumns();
 				}

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Reflection;
 using System.Resources;
 using System.Runtime.CompilerServices;
@@ -25,6 +26,9 @@ namespace GARRETRA.EG.Tasks.Framework
 			StatutoryCommandFormLetterSection
 		}
 
+		// One resource manager for each assembly's table (null: the assembly has none).
+		private static Hashtable s_Tables = Hashtable.Synchronized(new Hashtable());
+
 		private Assembly m_Assembly;
 
 		/// <summary>
@@ -48,9 +52,10 @@ namespace GARRETRA.EG.Tasks.Framework
 		public string TaskString(string key)
 		{
 			string name = m_Assembly.GetName().Name + ".Strings";
-			string text = null;
-			if (m_Assembly.GetManifestResourceInfo(name + ".resources") != null)
-				text = new ResourceManager(name, m_Assembly).GetString(key);
+			if (!s_Tables.ContainsKey(m_Assembly))
+				s_Tables[m_Assembly] = m_Assembly.GetManifestResourceInfo(name + ".resources") == null ? null : new ResourceManager(name, m_Assembly);
+			ResourceManager table = (ResourceManager)s_Tables[m_Assembly];
+			string text = table == null ? null : table.GetString(key);
 			if (text == null)
 				throw new ArgumentException("No string " + key + " in " + name, "key");
 			return text;

@@ -1,10 +1,15 @@
 using System.Collections;
+using System.Text;
 using GARRETRA.EG.Tasks.Framework;
 
 namespace GARRETRA.EG.Tasks.CommonTaskClasses
 {
 	/// <summary>
-	/// One family of plots; GARRETRACode(0..2) are the pieces of one plot.
+	/// One family of plots, written inside the plotting step of PlotsPropertyGroups. A plot is
+	/// written in three pieces from VarX, VarY, VarZ, the labels and the Symbol fields:
+	/// GARRETRACode(0) the SYMBOL and AXIS statements, (1) the PLOT request VarY*VarX (VarZ:
+	/// further requests overlaid), (2) its options and semicolon; the places for custom code go
+	/// between them. The choices of plots are the bools in the sub-groups of the family.
 	/// </summary>
 	public class PlotsPropertyGroup : PropertyGroup
 	{
@@ -20,9 +25,9 @@ namespace GARRETRA.EG.Tasks.CommonTaskClasses
 		public bool ShowVrefOption;
 		public int SymbolIndex = 1;
 		public string PlotDescription = string.Empty;
-		public string SymbolColor = string.Empty;
-		public string SymbolInterpol = string.Empty;
-		public string SymbolValue = string.Empty;
+		public string SymbolColor = "BLUE";
+		public string SymbolInterpol = "NONE";
+		public string SymbolValue = "DOT";
 		public string VarX = string.Empty;
 		public string VarXLabel = string.Empty;
 		public string VarY = string.Empty;
@@ -32,14 +37,116 @@ namespace GARRETRA.EG.Tasks.CommonTaskClasses
 		public PlotsPropertyGroup(string name, TaskModel model)
 			: base(name, model)
 		{
+			PropertyBool vaxis = new PropertyBool("ShowVaxisStatement", this);
+			vaxis.Value = true;
+			Properties.Add(vaxis);
 		}
 
 		/// <summary>
-		/// A condition that holds when this family makes any plot.
+		/// A condition that holds when this family makes any plot: a choice of one of its
+		/// sub-groups is on.
 		/// </summary>
 		public virtual string AnyPlotsGeneratedConditionalSyntax
 		{
-			get { return "false"; }
+			get
+			{
+				StringBuilder sb = new StringBuilder();
+				foreach (Property p in Properties)
+					if (p is PropertyGroup)
+						sb.AppendFormat("{0}pGroup:{1}.pGroup:{2}.any(true)", sb.Length > 0 ? " | " : string.Empty, Name, p.Name);
+				return sb.Length > 0 ? "(" + sb.ToString() + ")" : "false";
+			}
+		}
+
+		/// <summary>
+		/// Piece index of the plot that VarX, VarY and the rest describe.
+		/// </summary>
+		public override string GARRETRACode(int index)
+		{
+			StringBuilder sb = new StringBuilder();
+			switch (index)
+			{
+				case 0:
+					sb.AppendFormat("SYMBOL{0} VALUE={1} COLOR={2} INTERPOL={3};\r\n", SymbolIndex, SymbolValue, SymbolColor, SymbolInterpol);
+					if (VarYLabel.Length > 0)
+						sb.AppendFormat("AXIS1 LABEL=(ANGLE=90 \"{0}\");\r\n", VarYLabel.Replace("\"", "\"\""));
+					else
+						sb.Append("AXIS1 LABEL=(ANGLE=90);\r\n");
+					if (VarXLabel.Length > 0)
+						sb.AppendFormat("AXIS2 LABEL=(\"{0}\");\r\n", VarXLabel.Replace("\"", "\"\""));
+					else
+						sb.Append("AXIS2;\r\n");
+					break;
+				case 1:
+					sb.AppendFormat("\tPLOT {0} * {1}", VarY, VarX);
+					if (VarZ.Length > 0)
+						sb.Append(' ').Append(VarZ);
+					break;
+				case 2:
+					sb.Append(" /");
+					if (VarZ.Length > 0)
+						sb.Append(" OVERLAY");
+					PropertyBool vaxis = GetPropertyBool("ShowVaxisStatement");
+					if (vaxis == null || vaxis.Value)
+						sb.Append(" VAXIS=AXIS1");
+					sb.Append(" HAXIS=AXIS2");
+					if (ShowVrefOption)
+						sb.Append(" VREF=0");
+					sb.Append(";\r\n");
+					break;
+			}
+			return sb.ToString();
+		}
+
+		/// <summary>
+		/// Adds a sub-group of plot choices, one bool Properties_&lt;kind&gt; for each kind, and
+		/// registers the custom-code places Plots_Before_&lt;prefix&gt;&lt;kind&gt; and
+		/// Plots_&lt;prefix&gt;&lt;kind&gt;_BeforeSemicolon of each.
+		/// </summary>
+		protected PropertyGroup AddPlotChoices(string groupName, string prefix, string[] kinds, string condition)
+		{
+			PropertyGroup group = new PropertyGroup(groupName, this);
+			group.Description = TaskString(groupName + ".Description");
+			foreach (string kind in kinds)
+			{
+				PropertyBool p = new PropertyBool("Properties_" + kind, group);
+				p.Description = TaskString(prefix + kind + ".Description");
+				p.FalseWhenDisabled = true;
+				if (condition != null)
+					p.Condition.SetExpression(condition, Model);
+				group.Properties.Add(p);
+				Model.State.CustomCode.Add(new CustomCodePiece("Plots_Before_" + prefix + kind, this));
+				Model.State.CustomCode.Add(new CustomCodePiece("Plots_" + prefix + kind + "_BeforeSemicolon", this));
+			}
+			Properties.Add(group);
+			return group;
+		}
+
+		/// <summary>
+		/// One plot with its custom-code places, for the fields as set.
+		/// </summary>
+		protected string OnePlot(string prefix, string kind)
+		{
+			_plotsDescriptions.Add(PlotDescription);
+			return GARRETRACode(0)
+				+ Model.State.CustomCode["Plots_Before_" + prefix + kind].Code
+				+ GARRETRACode(1)
+				+ Model.State.CustomCode["Plots_" + prefix + kind + "_BeforeSemicolon"].Code
+				+ GARRETRACode(2);
+		}
+
+		/// <summary>
+		/// The variables of a role, none when the task lacks the role.
+		/// </summary>
+		protected VariableCollection RoleVariables(string role)
+		{
+			Role r = Model.State.Roles[role];
+			return r == null ? new VariableCollection() : r.Variables;
+		}
+
+		protected string LabelOf(Variable v)
+		{
+			return DisplayVariableNameInsteadOfLabel ? v.Name : v.DisplayName;
 		}
 	}
 }

@@ -3,13 +3,15 @@ using GARRETRA.EG.Tasks.Framework;
 namespace GARRETRA.EG.Tasks.CommonTaskClasses
 {
 	/// <summary>
-	/// The plots of residuals (ordinary, standardized, studentized) against predicted values and the independent variables.
+	/// The plots of the ordinary, standardized and studentized residuals against the predicted
+	/// values and the independent variables, with a reference line at 0.
 	/// </summary>
-	public class ResidualPlotsPropertyGroup : PlotsPropertyGroup
+	public class ResidualPlotsPropertyGroup : DiagnosticPlotsPropertyGroup
 	{
 		public ResidualPlotsPropertyGroup(string name, TaskModel model)
-			: base(name, model)
+			: base(name, model, "Residual", new string[] { "Ord", "Stand", "Stud" }, new string[] { "_residual", "_student", "_rstudent" })
 		{
+			ShowVrefOption = true;
 		}
 	}
 }

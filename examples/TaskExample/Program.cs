@@ -1,0 +1,112 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+using GARRETRA.EG.Tasks.Framework;
+using GARRETRA.EG.Utilities;
+
+namespace TaskExample
+{
+	/// <summary>
+	/// Plays the host of a task plug-in: loads the task class from its assembly in the folder of
+	/// installed tasks, connects it to a member of the stand-in catalogue, fills its roles and
+	/// settings from the arguments (or loads a saved state), and prints whether its program can
+	/// run and the program.
+	/// </summary>
+	internal class Program
+	{
+		private const string DefaultTask = "GARRETRA.EG.Tasks.LinearRegression:GARRETRA.EG.Tasks.LinearRegression.LinearRegressionModel";
+		private const string DefaultData = "GARRETRA:\\Dataset\\localhost\\Sample\\FITNESS";
+
+		private static int Main(string[] args)
+		{
+			string task = DefaultTask;
+			string data = DefaultData;
+			string stateIn = null;
+			string stateOut = null;
+			int first = 0;
+			for (; first + 1 < args.Length && args[first].StartsWith("--"); first += 2)
+			{
+				switch (args[first])
+				{
+					case "--task": task = args[first + 1]; break;
+					case "--data": data = args[first + 1]; break;
+					case "--state": stateIn = args[first + 1]; break;
+					case "--save": stateOut = args[first + 1]; break;
+					default: return Usage();
+				}
+			}
+			try
+			{
+				string[] names = task.Split(':');
+				Assembly assembly = Assembly.LoadFrom(Path.Combine(EGEnvironment.BuiltInTasksFolder, names[0] + ".dll"));
+				TaskModel model = (TaskModel)Activator.CreateInstance(assembly.GetType(names[1], true));
+				model.Connect(data);
+				if (stateIn != null)
+					model.XmlState = File.ReadAllText(stateIn);
+				for (int i = first; i < args.Length; i++)
+					Apply(model, args[i]);
+				bool valid;
+				string reason;
+				model.GARRETRACodeValidity(out valid, out reason);
+				Console.WriteLine("Task: {0} on {1}", model.TaskName, model.ActiveData.ShortName);
+				Console.WriteLine("Valid: {0}{1}", valid, valid ? string.Empty : " (" + reason + ")");
+				Console.WriteLine();
+				Console.WriteLine(model.GARRETRACode());
+				if (stateOut != null)
+					File.WriteAllText(stateOut, model.XmlState);
+				return valid ? 0 : 1;
+			}
+			catch (Exception e)
+			{
+				Console.Error.WriteLine(e.Message);
+				return 2;
+			}
+		}
+
+		/// <summary>
+		/// NAME=VALUE: a role and its variables (RoleINDEP=Age,RunTime), or a property by its
+		/// path of names (PredictionsGroup/Properties_OriginalSample=true): a bool, a number, a
+		/// text, or the options to select of an option list.
+		/// </summary>
+		private static void Apply(TaskModel model, string arg)
+		{
+			int eq = arg.IndexOf('=');
+			if (eq < 0)
+				throw new ArgumentException("Not NAME=VALUE: " + arg);
+			string name = arg.Substring(0, eq);
+			string value = arg.Substring(eq + 1);
+			Role role = model.State.Roles[name];
+			if (role != null)
+			{
+				foreach (string v in value.Split(','))
+					role.Variables.Add(model.ActiveData.Columns[v]);
+				return;
+			}
+			Property p = null;
+			PropertyCollection properties = model.State.Properties;
+			foreach (string part in name.Split('/'))
+			{
+				p = properties == null ? null : properties[part];
+				properties = p is PropertyGroup ? ((PropertyGroup)p).Properties : null;
+			}
+			if (p is PropertyBool)
+				((PropertyBool)p).Value = bool.Parse(value);
+			else if (p is PropertyDouble)
+				((PropertyDouble)p).Value = double.Parse(value, CultureInfo.InvariantCulture);
+			else if (p is PropertyString)
+				((PropertyString)p).Value = value;
+			else if (p is PropertyOptionList)
+				foreach (string option in value.Split(','))
+					((PropertyOptionList)p).Options[option].Selected = true;
+			else
+				throw new ArgumentException("No role or setting " + name);
+		}
+
+		private static int Usage()
+		{
+			Console.Error.WriteLine("TaskExample [--task ASSEMBLY:CLASS] [--data OPENNAME] [--state FILE] [--save FILE] [NAME=VALUE ...]");
+			return 2;
+		}
+	}
+}
