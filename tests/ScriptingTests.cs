@@ -139,7 +139,9 @@ namespace GARRETRAEG.Tests
 
 			Assert.Equal("Sample project", prj.Name);
 			Assert.Equal("A sample project with one of each kind of element.", ((ISASEGNote)prj.Notes[0]).Text);
-			Assert.Equal("Linear Regression", Names(prj.Tasks));
+			// The one task of an add-in reads FITNESS, so it is reached through that data.
+			Assert.Equal("", Names(prj.Tasks));
+			Assert.Equal("Linear Regression", Names(((ISASEGData)prj.DataCollection["FITNESS"]).Tasks));
 			ISASEGData data = (ISASEGData)prj.DataCollection["STUDENTS"];
 			Assert.Equal(@"GARRETRA:\Dataset\localhost\Sample\STUDENTS", data.FileName);
 			Assert.Equal("Query for STUDENTS|Summary Statistics", Names(data.Tasks));
@@ -158,7 +160,7 @@ namespace GARRETRAEG.Tests
 			Assert.Equal("Process Flow", Names(prj.ProcessFlowCollection));
 			Assert.Equal("Monthly report", Names(prj.StoredProcessCollection));
 			Assert.Equal("Default", ((ISASEGDocumentBuilder)prj.DocumentBuilderCollection[0]).Style);
-			Assert.Equal("STUDENTS|Sales cube|Query for STUDENTS|Summary program|Process Flow|Monthly report|Report document", Names(prj.ProjectItems));
+			Assert.Equal("STUDENTS|FITNESS|Sales cube|Query for STUDENTS|Summary program|Process Flow|Monthly report|Report document", Names(prj.ProjectItems));
 			Fails(SASEGReturnCodes.EG_E_INVALIDINDEX, delegate { object o = prj.CodeCollection[1]; });
 			Fails(SASEGReturnCodes.EG_E_INVALIDINDEX, delegate { object o = prj.DataCollection["students"]; });
 		}

@@ -143,8 +143,13 @@ namespace GARRETRA.EG.Tasks.Framework
 			}
 		}
 
+		/// <summary>
+		/// Selects the options saved as selected, and no other, in the order saved.
+		/// </summary>
 		protected internal override void LoadState(XmlElement element)
 		{
+			foreach (Option o in m_Options)
+				o.SetSelected(false);
 			int position = 0;
 			foreach (XmlElement opt in element.SelectNodes("Option"))
 			{
