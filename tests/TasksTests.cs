@@ -292,7 +292,7 @@ namespace GARRETRAEG.Tests
 			// Slot 4 (the saved predictions) needs a sample to predict; slot 3 is always made.
 			Assert.Equal("WORK.TEMP", model.CurrentInputDataName);
 			Bool(model, "PredictionsGroup/Properties_AdditionalData").Value = true;
-			Assert.Equal("WORK.PREDFITNESS(WHERE=(NOT _AdditionalData))", model.CurrentInputDataNameWithOptions);
+			Assert.Equal("WORK.PREDFITNESS(WHERE=(NOT _FromActiveData))", model.CurrentInputDataNameWithOptions);
 		}
 
 		[Fact]

@@ -65,7 +65,9 @@ namespace TaskExample
 		}
 
 		/// <summary>
-		/// NAME=VALUE: a role and its variables (RoleINDEP=Age,RunTime), or a property by its
+		/// NAME=VALUE: a role and its variables (RoleINDEP=Age,RunTime), a dataset the task reads
+		/// or writes and the open name of its member (AdditionalDataToPredict=GARRETRA:\...), or a
+		/// property by its
 		/// path of names (PredictionsGroup/Properties_OriginalSample=true): a bool, a number, a
 		/// text, or the options to select of an option list.
 		/// </summary>
@@ -81,6 +83,15 @@ namespace TaskExample
 			{
 				foreach (string v in value.Split(','))
 					role.Variables.Add(model.ActiveData.Columns[v]);
+				return;
+			}
+			Dataset data = model.State.InputData[name] != null ? model.State.InputData[name] : model.State.OutputData[name];
+			if (data != null)
+			{
+				string[] parts = value.Split('\\');
+				data.Server = parts[parts.Length - 3];
+				data.Libref = GARRETRA.EG.SDS.Model.Library.LibrefFromName(data.Server, parts[parts.Length - 2]);
+				data.Member = parts[parts.Length - 1];
 				return;
 			}
 			Property p = null;

@@ -4,65 +4,91 @@ using GARRETRA.EG.Tasks.Framework;
 namespace GARRETRA.EG.Tasks.CommonTaskClasses
 {
 	/// <summary>
-	/// A family of plots of one statistic of each observation (a residual or an influence
-	/// measure, one output column per kind) against the predicted values (sub-group
-	/// Properties_&lt;family&gt;PredYPlots, kinds &lt;Kind&gt;VsPredY) and against each
-	/// independent variable (Properties_&lt;family&gt;IndepPlots, &lt;Kind&gt;VsIndep).
+	/// A family of plots of statistics of each observation (a residual or an influence
+	/// measure: one output column per kind) against the predicted values (&lt;Kind&gt;VsPredY),
+	/// each independent variable (&lt;Kind&gt;VsIndep) and, where asked for, the observation's
+	/// number (&lt;Kind&gt;VsCase). The choices are in one sub-group Properties_&lt;family&gt;Plots,
+	/// or in one sub-group for each axis (Properties_&lt;family&gt;PredYPlots, ...IndepPlots).
 	/// </summary>
 	public abstract class DiagnosticPlotsPropertyGroup : PlotsPropertyGroup
 	{
 		private string m_strFamily;
 		private string[] m_Kinds;
 		private string[] m_Columns;
+		private string[] m_Axes;
+		private bool m_bOneGroup;
 
-		protected DiagnosticPlotsPropertyGroup(string name, TaskModel model, string family, string[] kinds, string[] columns)
+		protected DiagnosticPlotsPropertyGroup(string name, TaskModel model, string family, string[] kinds, string[] columns, string[] axes, bool oneGroup)
 			: base(name, model)
 		{
 			m_strFamily = family;
 			m_Kinds = kinds;
 			m_Columns = columns;
-			AddPlotChoices("Properties_" + family + "PredYPlots", family, Suffixed("VsPredY"), null);
-			AddPlotChoices("Properties_" + family + "IndepPlots", family, Suffixed("VsIndep"), "roleCount:RoleINDEP > 0");
+			m_Axes = axes;
+			m_bOneGroup = oneGroup;
+			if (oneGroup)
+			{
+				string[] names = new string[kinds.Length * axes.Length];
+				for (int k = 0; k < kinds.Length; k++)
+					for (int a = 0; a < axes.Length; a++)
+						names[k * axes.Length + a] = kinds[k] + "Vs" + axes[a];
+				AddPlotChoices("Properties_" + family + "Plots", family, names, null);
+			}
+			else
+			{
+				foreach (string axis in axes)
+				{
+					string[] names = new string[kinds.Length];
+					for (int k = 0; k < kinds.Length; k++)
+						names[k] = kinds[k] + "Vs" + axis;
+					AddPlotChoices("Properties_" + family + axis + "Plots", family, names, null);
+				}
+			}
+			foreach (Property g in Properties)
+				if (g is PropertyGroup)
+					foreach (Property p in ((PropertyGroup)g).Properties)
+						if (p.Name.EndsWith("VsIndep"))
+							p.Condition.SetExpression("roleCount:RoleINDEP > 0", model);
 		}
 
-		private string[] Suffixed(string suffix)
+		/// <summary>
+		/// The columns to plot for a kind: its column for the dependent variable n.
+		/// </summary>
+		protected virtual string[] ColumnsOf(int kind, string n, int independent)
 		{
-			string[] names = new string[m_Kinds.Length];
-			for (int i = 0; i < names.Length; i++)
-				names[i] = m_Kinds[i] + suffix;
-			return names;
+			return new string[] { m_Columns[kind] + n };
 		}
 
 		public override string GARRETRACode()
 		{
 			if (!Condition.Value)
 				return string.Empty;
-			PropertyGroup predY = GetPropertyGroup("Properties_" + m_strFamily + "PredYPlots");
-			PropertyGroup indep = GetPropertyGroup("Properties_" + m_strFamily + "IndepPlots");
 			StringBuilder sb = new StringBuilder();
 			VariableCollection deps = RoleVariables("RoleDEP");
+			VariableCollection indeps = RoleVariables("RoleINDEP");
 			for (int d = 0; d < deps.Count; d++)
 			{
 				string n = (d + 1).ToString(System.Globalization.CultureInfo.InvariantCulture);
 				for (int k = 0; k < m_Kinds.Length; k++)
 				{
-					VarY = m_Columns[k] + n;
-					VarYLabel = TaskString("LABEL_" + m_Kinds[k].ToUpperInvariant());
-					if (predY.GetPropertyBool("Properties_" + m_Kinds[k] + "VsPredY").Value)
+					foreach (string axis in m_Axes)
 					{
-						VarX = "_predicted" + n;
-						VarXLabel = TaskString("LABEL_PREDICTED");
-						PlotDescription = VarYLabel + " * " + VarXLabel;
-						sb.Append(OnePlot(m_strFamily, m_Kinds[k] + "VsPredY"));
-					}
-					if (indep.GetPropertyBool("Properties_" + m_Kinds[k] + "VsIndep").Value)
-					{
-						foreach (Variable x in RoleVariables("RoleINDEP"))
+						PropertyGroup choices = GetPropertyGroup(m_bOneGroup ? "Properties_" + m_strFamily + "Plots" : "Properties_" + m_strFamily + axis + "Plots");
+						string kind = m_Kinds[k] + "Vs" + axis;
+						if (!choices.GetPropertyBool("Properties_" + kind).Value)
+							continue;
+						int xCount = axis == "Indep" ? indeps.Count : 1;
+						for (int x = 0; x < xCount; x++)
 						{
-							VarX = x.CodeName;
-							VarXLabel = LabelOf(x);
-							PlotDescription = VarYLabel + " * " + VarXLabel;
-							sb.Append(OnePlot(m_strFamily, m_Kinds[k] + "VsIndep"));
+							VarX = axis == "Indep" ? indeps[x].CodeName : axis == "Case" ? "_index_" : "_predicted" + n;
+							VarXLabel = axis == "Indep" ? LabelOf(indeps[x]) : TaskString(axis == "Case" ? "LABEL_CASE" : "LABEL_PREDICTED");
+							foreach (string column in ColumnsOf(k, n, axis == "Indep" ? x + 1 : -1))
+							{
+								VarY = column;
+								VarYLabel = TaskString("LABEL_" + m_Kinds[k].ToUpperInvariant());
+								PlotDescription = VarYLabel + " * " + VarXLabel;
+								sb.Append(OnePlot(m_strFamily, kind));
+							}
 						}
 					}
 				}

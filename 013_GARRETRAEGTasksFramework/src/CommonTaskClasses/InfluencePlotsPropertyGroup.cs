@@ -9,7 +9,7 @@ namespace GARRETRA.EG.Tasks.CommonTaskClasses
 	public class InfluencePlotsPropertyGroup : DiagnosticPlotsPropertyGroup
 	{
 		public InfluencePlotsPropertyGroup(string name, TaskModel model)
-			: base(name, model, "Influence", new string[] { "Dff", "Lev", "Cov" }, new string[] { "_dffits", "_h", "_covratio" })
+			: base(name, model, "Influence", new string[] { "Dff", "Lev", "Cov" }, new string[] { "_dffits", "_h", "_covratio" }, new string[] { "PredY", "Indep" }, false)
 		{
 		}
 	}

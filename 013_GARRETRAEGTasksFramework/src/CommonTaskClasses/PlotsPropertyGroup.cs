@@ -54,8 +54,17 @@ namespace GARRETRA.EG.Tasks.CommonTaskClasses
 				foreach (Property p in Properties)
 					if (p is PropertyGroup)
 						sb.AppendFormat("{0}pGroup:{1}.pGroup:{2}.any(true)", sb.Length > 0 ? " | " : string.Empty, Name, p.Name);
-				return sb.Length > 0 ? "(" + sb.ToString() + ")" : "false";
+				return sb.Length > 0 ? "(" + Condition + " & (" + sb.ToString() + "))" : "false";
 			}
+		}
+
+		/// <summary>
+		/// True for a family that writes a plotting step of its own (on other data), after the
+		/// step of the others.
+		/// </summary>
+		public virtual bool OwnStep
+		{
+			get { return false; }
 		}
 
 		/// <summary>

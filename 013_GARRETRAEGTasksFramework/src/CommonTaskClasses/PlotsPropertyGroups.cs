@@ -7,7 +7,8 @@ namespace GARRETRA.EG.Tasks.CommonTaskClasses
 	/// <summary>
 	/// The plot families of a task (AddPlotGroup), written as one plotting step over the
 	/// current input data, BY the variables of ByRole (its condition ByRoleGARRETRACodeIndex),
-	/// under the title GPlotTitle ("TitlePlots").
+	/// under the title GPlotTitle ("TitlePlots"); a family with a step of its own (OwnStep)
+	/// follows it.
 	/// </summary>
 	public class PlotsPropertyGroups : PropertyGroup
 	{
@@ -103,13 +104,14 @@ namespace GARRETRA.EG.Tasks.CommonTaskClasses
 			if (!Condition.Value)
 				return string.Empty;
 			StringBuilder plots = new StringBuilder();
+			StringBuilder ownSteps = new StringBuilder();
 			foreach (PlotsPropertyGroup g in PlotGroups)
 			{
 				g._plotsDescriptions.Clear();
-				plots.Append(g.GARRETRACode());
+				(g.OwnStep ? ownSteps : plots).Append(g.GARRETRACode());
 			}
 			if (plots.Length == 0)
-				return string.Empty;
+				return ownSteps.Length == 0 ? string.Empty : m_GPlotTitle.GARRETRACode() + ownSteps.ToString();
 			PropertyCodeFragment code = GetPropertyCodeFragment("ProcGplotCode");
 			StringBuilder sb = new StringBuilder();
 			sb.Append(Model.State.CustomCode["Plots_Before_ProcGPLOT"].Code);
@@ -121,6 +123,7 @@ namespace GARRETRA.EG.Tasks.CommonTaskClasses
 				sb.Append(m_ByRole.GARRETRACode(Model, m_nByRoleGARRETRACodeIndex));
 			sb.Append(plots.ToString());
 			sb.Append(code.GARRETRACode(2));
+			sb.Append(ownSteps.ToString());
 			return sb.ToString();
 		}
 	}

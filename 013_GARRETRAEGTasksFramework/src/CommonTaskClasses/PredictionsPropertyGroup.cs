@@ -35,7 +35,7 @@ namespace GARRETRA.EG.Tasks.CommonTaskClasses
 			AddBool("Properties_SavePredictions", false);
 			AddBool("Properties_SaveDiagnosticStats", false);
 			AddBool("Properties_DisplayOutput", true);
-			AddString("Properties_AdditionalDataFlagName", "_AdditionalData");
+			AddString("Properties_AdditionalDataFlagName", "_FromActiveData");
 			AddString("Properties_AdditionalDataFlag", "_InActiveData");
 			AddString("Properties_TempDependentVarName", "_DependentValue");
 
@@ -84,9 +84,24 @@ namespace GARRETRA.EG.Tasks.CommonTaskClasses
 			get { return On("Properties_DisplayOutput") && On("Properties_ShowPredictions") && (On("Properties_OriginalSample") || On("Properties_AdditionalData")); }
 		}
 
+		/// <summary>
+		/// Nothing: the tasks ask for the pieces by index, each at its place in the program.
+		/// </summary>
 		public override string GARRETRACode()
 		{
 			return string.Empty;
+		}
+
+		/// <summary>
+		/// True when the additional data is joined to the active data.
+		/// </summary>
+		private bool Joins
+		{
+			get
+			{
+				Dataset additional = Model.State.InputData["AdditionalDataToPredict"];
+				return On("Properties_AdditionalData") && Model.State.OutputData["WithAdditionalDataToPredict"] != null && additional != null && additional.Member.Length > 0;
+			}
 		}
 
 		public override string GARRETRACode(int index)
@@ -112,26 +127,27 @@ namespace GARRETRA.EG.Tasks.CommonTaskClasses
 
 		/// <summary>
 		/// The active data (the current input) and the additional data in one dataset; a flag
-		/// column tells the additional rows, whose dependent value is kept aside and left
-		/// missing so that they do not take part in the fit.
+		/// column is true for the rows of the active data (the tasks keep the additional rows
+		/// with WHERE=(NOT flag)). The dependent value of an additional row is kept aside and
+		/// left missing, so that the row does not take part in the fit.
 		/// </summary>
 		private string CreateToPredict()
 		{
+			if (!Joins)
+				return string.Empty;
 			Dataset joined = Model.State.OutputData["WithAdditionalDataToPredict"];
 			Dataset additional = Model.State.InputData["AdditionalDataToPredict"];
-			if (!On("Properties_AdditionalData") || joined == null || additional == null || additional.Member.Length == 0)
-				return string.Empty;
 			string flagName = GetPropertyString("Properties_AdditionalDataFlagName").Value;
 			string flag = GetPropertyString("Properties_AdditionalDataFlag").Value;
 			StringBuilder sb = new StringBuilder();
 			sb.AppendFormat("DATA {0};\r\n", joined.ShortName);
 			sb.AppendFormat("\tSET {0}(IN={1}) {2};\r\n", Model.CurrentInputDataName, flag, additional.ShortName);
-			sb.AppendFormat("\t{0} = NOT {1};\r\n", flagName, flag);
+			sb.AppendFormat("\t{0} = {1};\r\n", flagName, flag);
 			Role dep = Model.State.Roles["RoleDEP"];
 			if (dep != null && dep.Variables.Count == 1)
 			{
 				string y = dep.Variables[0].CodeName;
-				sb.AppendFormat("\tIF {0} THEN DO;\r\n\t\t{1} = {2};\r\n\t\t{2} = .;\r\n\tEND;\r\n", flagName, GetPropertyString("Properties_TempDependentVarName").Value, y);
+				sb.AppendFormat("\tIF NOT {0} THEN DO;\r\n\t\t{1} = {2};\r\n\t\t{2} = .;\r\n\tEND;\r\n", flagName, GetPropertyString("Properties_TempDependentVarName").Value, y);
 			}
 			sb.Append("RUN;\r\n\r\n");
 			return sb.ToString();
@@ -161,10 +177,9 @@ namespace GARRETRA.EG.Tasks.CommonTaskClasses
 			StringBuilder sb = new StringBuilder();
 			if (Printed)
 				sb.Append("RUN;\r\n\r\n");
-			Dataset joined = Model.State.OutputData["WithAdditionalDataToPredict"];
-			if (joined != null && CreateToPredict().Length > 0)
+			if (Joins)
 			{
-				string name = joined.ShortName;
+				string name = Model.State.OutputData["WithAdditionalDataToPredict"].ShortName;
 				sb.AppendFormat("PROC DATASETS LIBRARY={0} NOLIST;\r\n\tDELETE {1};\r\nQUIT;\r\n\r\n", name.Substring(0, name.IndexOf('.')), name.Substring(name.IndexOf('.') + 1));
 			}
 			return sb.ToString();

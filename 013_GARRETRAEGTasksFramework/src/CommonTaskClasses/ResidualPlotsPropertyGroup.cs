@@ -9,7 +9,7 @@ namespace GARRETRA.EG.Tasks.CommonTaskClasses
 	public class ResidualPlotsPropertyGroup : DiagnosticPlotsPropertyGroup
 	{
 		public ResidualPlotsPropertyGroup(string name, TaskModel model)
-			: base(name, model, "Residual", new string[] { "Ord", "Stand", "Stud" }, new string[] { "_residual", "_student", "_rstudent" })
+			: base(name, model, "Residual", new string[] { "Ord", "Stand", "Stud" }, new string[] { "_residual", "_student", "_rstudent" }, new string[] { "PredY", "Indep" }, false)
 		{
 			ShowVrefOption = true;
 		}
