@@ -296,6 +296,30 @@ namespace GARRETRAEG.Tests
 		}
 
 		[Fact]
+		public void DataComesFromTheCatalogueMember()
+		{
+			LinearRegressionModel model = NewModel("Oxygen");
+			Variable age = model.ActiveData.Columns["AGE"];
+			Assert.Equal("Age in years", age.DisplayName);
+			Assert.False(age.IsCharacter);
+			Assert.True(model.ActiveData.Columns["Name"].IsCharacter);
+			StateChangedEventArgs told = null;
+			age.StateChanged += delegate(object sender, StateChangedEventArgs e) { told = e; };
+			age.GenerateDiscreteValues(true);
+			Assert.Equal("38 40 42 43 44 45 47", string.Join(" ", Array.ConvertAll(age.DiscreteValues.ToArray(), System.Convert.ToString)));
+			Assert.Same(age, ((VariableChangedEventArgs)told).Variable);
+			Assert.Equal(EventTypes.DiscreteValuesChanged, told.EventType);
+
+			Dataset extra = model.State.InputData["AdditionalDataToPredict"];
+			extra.Server = "localhost";
+			extra.Libref = "SAMPLE";
+			extra.Member = "STUDENTS";
+			Assert.True(extra.Exists);
+			extra.Member = "NOSUCH";
+			Assert.False(extra.Exists);
+		}
+
+		[Fact]
 		public void OptionListsFollowTheirRoleAndRoleEventsTellTheVariable()
 		{
 			LinearRegressionModel model = NewModel("Oxygen", "RunTime", "Age");
