@@ -1,33 +1,67 @@
+using System;
 using System.Windows.Forms;
 
 namespace GARRETRA.EG.Tasks.Framework.SmartControls
 {
 	/// <summary>
-	/// A group box with a check box that enables its controls.
+	/// A group box whose caption is a check box bound to a PropertyBool; its controls are
+	/// enabled while it is checked, and the whole box by the property's condition.
 	/// </summary>
-	public class GARRETRACheckedGroupBox : UserControl
+	public class GARRETRACheckedGroupBox : GARRETRA.EG.Controls.GARRETRAGroupBox
 	{
 		private Property m_Property;
+		private StateWatcher m_Watcher;
+		private bool m_bUpdating;
+
+		public GARRETRACheckedGroupBox()
+		{
+			m_Watcher = new StateWatcher(new EventHandler(OnStateChanged));
+			AutoEnableDisable = true;
+		}
 
 		public Property Property
 		{
 			get { return m_Property; }
-			set { m_Property = value; }
+			set
+			{
+				m_Property = value;
+				m_Watcher.Watch(value);
+				OnStateChanged(this, EventArgs.Empty);
+			}
 		}
 
-		private bool m_bAutoEnableDisable;
-		private bool m_bChecked;
-
-		public bool AutoEnableDisable
+		protected override void OnCheckedChanged(EventArgs e)
 		{
-			get { return m_bAutoEnableDisable; }
-			set { m_bAutoEnableDisable = value; }
+			base.OnCheckedChanged(e);
+			PropertyBool p = m_Property as PropertyBool;
+			if (!m_bUpdating && p != null)
+				p.Value = Checked;
 		}
 
-		public bool Checked
+		private void OnStateChanged(object sender, EventArgs e)
 		{
-			get { return m_bChecked; }
-			set { m_bChecked = value; }
+			if (m_Property == null)
+				return;
+			m_bUpdating = true;
+			try
+			{
+				SmartControlHelper.ApplyText(this, m_Property);
+				PropertyBool p = m_Property as PropertyBool;
+				if (p != null)
+					Checked = p.Value;
+				SmartControlHelper.ApplyCondition(this, m_Property, false);
+			}
+			finally
+			{
+				m_bUpdating = false;
+			}
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+				m_Watcher.Unwatch();
+			base.Dispose(disposing);
 		}
 	}
 }

@@ -3,39 +3,14 @@ using System.Windows.Forms;
 namespace GARRETRA.EG.Tasks.Framework.SmartControls
 {
 	/// <summary>
-	/// Radio buttons bound to an option list.
+	/// Radio buttons bound to an option list: one for each option, the one selected checked;
+	/// choosing one selects its option alone.
 	/// </summary>
-	public class GARRETRARadioButtonGroup : UserControl
+	public class GARRETRARadioButtonGroup : GARRETRACheckBoxGroup
 	{
-		private Property m_Property;
-
-		public Property Property
+		protected override ButtonBase CreateOptionButton()
 		{
-			get { return m_Property; }
-			set { m_Property = value; }
-		}
-
-		private bool m_bAutoEnableDisable;
-		private bool m_bChecked;
-
-		public bool AutoEnableDisable
-		{
-			get { return m_bAutoEnableDisable; }
-			set { m_bAutoEnableDisable = value; }
-		}
-
-		public bool Checked
-		{
-			get { return m_bChecked; }
-			set { m_bChecked = value; }
-		}
-
-		private string m_strSubLabel = string.Empty;
-
-		public string SubLabel
-		{
-			get { return m_strSubLabel; }
-			set { m_strSubLabel = value; }
+			return new RadioButton();
 		}
 	}
 }

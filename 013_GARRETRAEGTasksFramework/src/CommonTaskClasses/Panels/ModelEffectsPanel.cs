@@ -3,9 +3,10 @@ using GARRETRA.EG.Tasks.Framework;
 namespace GARRETRA.EG.Tasks.CommonTaskClasses
 {
 	/// <summary>
-	/// The panel of the model's effects of a logistic model.
+	/// The panel of the model's effects of a logistic model (the model panel's effects
+	/// builder).
 	/// </summary>
-	public class ModelEffectsPanel : TaskPanel
+	public class ModelEffectsPanel : ModelPanel
 	{
 	}
 }

@@ -1,18 +1,53 @@
+using System.Drawing;
+using System.Windows.Forms;
 using GARRETRA.EG.Tasks.Framework;
+using GARRETRA.EG.Tasks.Framework.SmartControls;
 
 namespace GARRETRA.EG.Tasks.CommonTaskClasses
 {
 	/// <summary>
-	/// The panel of one family of plots.
+	/// The panel of one family of plots: an editor of the properties of its group, titled
+	/// with the group's description. A task's own plots panel lays out its controls instead.
 	/// </summary>
 	public class PlotsPanel : TaskPanel
 	{
 		private PropertyGroup m_Property;
+		private GARRETRAPropertyGrid m_Grid;
+
+		public PlotsPanel()
+		{
+			Size = new Size(460, 400);
+		}
 
 		public PropertyGroup Property
 		{
 			get { return m_Property; }
 			set { m_Property = value; }
+		}
+
+		/// <summary>
+		/// The title of the panel, or of its group when it has none.
+		/// </summary>
+		internal string ShownTitle
+		{
+			get
+			{
+				if (Title.Length > 0 || m_Property == null)
+					return Title;
+				return m_Property.Description.Length > 0 ? m_Property.Description : m_Property.Name;
+			}
+		}
+
+		protected override void UpdateControlProperties()
+		{
+			Title = ShownTitle;
+			if (m_Grid == null)
+			{
+				m_Grid = new GARRETRAPropertyGrid();
+				m_Grid.Dock = DockStyle.Fill;
+				Controls.Add(m_Grid);
+			}
+			m_Grid.Property = m_Property;
 		}
 	}
 }
