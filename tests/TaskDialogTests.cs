@@ -89,7 +89,7 @@ namespace GARRETRAEG.Tests
 			method.SelectedItem = m_Model.GetPropertyOptionListOption("Properties_ModelSelectionMethod", "FORWARD");
 			Find("SLECtl").Text = "0.25";
 			foreach (Control c in Find("diagnosticsCtl").Controls)
-				if (c is CheckBox && ((PropertyOptionList.Option)c.Tag).Name == "VIF")
+				if (c.Tag is PropertyOptionList.Option && ((PropertyOptionList.Option)c.Tag).Name == "VIF")
 					((CheckBox)c).Checked = true;
 
 			string code = m_Model.GARRETRACode();

@@ -11,28 +11,38 @@ namespace TaskExample
 	/// Plays the host of a task plug-in: loads the task class from its assembly in the folder of
 	/// installed tasks, connects it to a member of the stand-in catalogue, fills its roles and
 	/// settings from the arguments (or loads a saved state), and prints whether its program can
-	/// run and the program.
+	/// run and the program. With --dialog it first opens the task's dialog, and goes on after
+	/// OK.
 	/// </summary>
 	internal class Program
 	{
 		private const string DefaultTask = "GARRETRA.EG.Tasks.LinearRegression:GARRETRA.EG.Tasks.LinearRegression.LinearRegressionModel";
 		private const string DefaultData = "GARRETRA:\\Dataset\\localhost\\Sample\\FITNESS";
 
+		[STAThread]
 		private static int Main(string[] args)
 		{
 			string task = DefaultTask;
 			string data = DefaultData;
 			string stateIn = null;
 			string stateOut = null;
+			bool dialog = false;
 			int first = 0;
-			for (; first + 1 < args.Length && args[first].StartsWith("--"); first += 2)
+			for (; first < args.Length && args[first].StartsWith("--"); first++)
 			{
+				if (args[first] == "--dialog")
+				{
+					dialog = true;
+					continue;
+				}
+				if (first + 1 >= args.Length)
+					return Usage();
 				switch (args[first])
 				{
-					case "--task": task = args[first + 1]; break;
-					case "--data": data = args[first + 1]; break;
-					case "--state": stateIn = args[first + 1]; break;
-					case "--save": stateOut = args[first + 1]; break;
+					case "--task": task = args[++first]; break;
+					case "--data": data = args[++first]; break;
+					case "--state": stateIn = args[++first]; break;
+					case "--save": stateOut = args[++first]; break;
 					default: return Usage();
 				}
 			}
@@ -46,6 +56,13 @@ namespace TaskExample
 					model.XmlState = File.ReadAllText(stateIn);
 				for (int i = first; i < args.Length; i++)
 					Apply(model, args[i]);
+				if (dialog)
+					using (TaskDialog form = new TaskDialog(model))
+						if (form.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+						{
+							Console.WriteLine("Cancelled.");
+							return 1;
+						}
 				bool valid;
 				string reason;
 				model.GARRETRACodeValidity(out valid, out reason);
@@ -105,7 +122,7 @@ namespace TaskExample
 
 		private static int Usage()
 		{
-			Console.Error.WriteLine("TaskExample [--task ASSEMBLY:CLASS] [--data OPENNAME] [--state FILE] [--save FILE] [NAME=VALUE ...]");
+			Console.Error.WriteLine("TaskExample [--task ASSEMBLY:CLASS] [--data OPENNAME] [--state FILE] [--save FILE] [--dialog] [NAME=VALUE ...]");
 			return 2;
 		}
 	}
