@@ -14,10 +14,13 @@ namespace GARRETRA.EG.Tasks.Framework.SmartControls
 
 		/// <summary>
 		/// Adds to made the controls for p, placed from (left, top) in the width given, bound
-		/// to p; returns the top of the next row. Code fragments get no control.
+		/// to p; returns the top of the next row. Code fragments, and settings without a
+		/// description (the task's own switches), get no control.
 		/// </summary>
 		public static int AddControls(IList made, Property p, int left, int top, int width)
 		{
+			if (!(p is PropertyGroup) && (p.Description == null || p.Description.Length == 0))
+				return top;
 			if (p is PropertyBool)
 			{
 				GARRETRACheckBox box = new GARRETRACheckBox();

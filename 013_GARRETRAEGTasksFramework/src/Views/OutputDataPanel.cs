@@ -5,8 +5,8 @@ using GARRETRA.EG.Tasks.Framework.SmartControls;
 namespace GARRETRA.EG.Tasks.Framework
 {
 	/// <summary>
-	/// The standard panel of the output data: for each dataset the task writes, its
-	/// description and where it goes.
+	/// The standard panel of the output data: for each dataset the task writes for the user
+	/// (one with a description that is not temporary), its description and where it goes.
 	/// </summary>
 	public class OutputDataPanel : TaskPanel
 	{
@@ -28,8 +28,10 @@ namespace GARRETRA.EG.Tasks.Framework
 			int top = 4;
 			foreach (Dataset d in Model.State.OutputData)
 			{
+				if (d.Description == null || d.Description.Length == 0 || d.DatasetType == Dataset.DatasetTypes.Temporary)
+					continue;
 				Label label = new Label();
-				label.Text = d.Description != null && d.Description.Length > 0 ? d.Description : d.Name;
+				label.Text = d.Description;
 				label.Bounds = new Rectangle(4, top, 440, 16);
 				GARRETRADatasetSel chooser = new GARRETRADatasetSel();
 				chooser.Bounds = new Rectangle(4, top + 18, 440, 24);
