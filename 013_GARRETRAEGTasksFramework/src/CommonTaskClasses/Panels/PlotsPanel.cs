@@ -7,7 +7,8 @@ namespace GARRETRA.EG.Tasks.CommonTaskClasses
 {
 	/// <summary>
 	/// The panel of one family of plots: an editor of the properties of its group, titled
-	/// with the group's description. A task's own plots panel lays out its controls instead.
+	/// (unless it has a title) with the group's description. A task's own plots panel lays out
+	/// its controls instead.
 	/// </summary>
 	public class PlotsPanel : TaskPanel
 	{
@@ -22,25 +23,16 @@ namespace GARRETRA.EG.Tasks.CommonTaskClasses
 		public PropertyGroup Property
 		{
 			get { return m_Property; }
-			set { m_Property = value; }
-		}
-
-		/// <summary>
-		/// The title of the panel, or of its group when it has none.
-		/// </summary>
-		internal string ShownTitle
-		{
-			get
+			set
 			{
-				if (Title.Length > 0 || m_Property == null)
-					return Title;
-				return m_Property.Description.Length > 0 ? m_Property.Description : m_Property.Name;
+				m_Property = value;
+				if ((Title == null || Title.Length == 0) && value != null)
+					Title = value.Description.Length > 0 ? value.Description : value.Name;
 			}
 		}
 
 		protected override void UpdateControlProperties()
 		{
-			Title = ShownTitle;
 			if (m_Grid == null)
 			{
 				m_Grid = new GARRETRAPropertyGrid();

@@ -30,7 +30,7 @@ namespace GARRETRA.EG.Tasks.CommonTaskClasses
 			foreach (TaskPanel panel in m_lstPanels)
 			{
 				Label label = new Label();
-				label.Text = panel is PlotsPanel ? ((PlotsPanel)panel).ShownTitle : panel.Title;
+				label.Text = panel.Title;
 				label.Bounds = new Rectangle(8, top, 440, 18);
 				Controls.Add(label);
 				top += 22;

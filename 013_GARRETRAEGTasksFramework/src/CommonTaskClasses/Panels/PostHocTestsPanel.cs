@@ -25,6 +25,7 @@ namespace GARRETRA.EG.Tasks.CommonTaskClasses
 
 		public PostHocTestsPanel()
 		{
+			Title = TaskString("PostHocTestsPanel.Title");
 			Size = new Size(460, 400);
 			m_Tests.Bounds = new Rectangle(4, 4, 360, 96);
 			m_Tests.DisplayMember = "Name";
