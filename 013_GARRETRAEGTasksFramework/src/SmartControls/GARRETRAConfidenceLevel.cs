@@ -41,7 +41,9 @@ namespace GARRETRA.EG.Tasks.Framework.SmartControls
 			{
 				if (level != null)
 				{
-					DropDownStyle = level.OnlyAllowValuesInList ? ComboBoxStyle.DropDownList : ComboBoxStyle.DropDown;
+					ComboBoxStyle style = level.OnlyAllowValuesInList ? ComboBoxStyle.DropDownList : ComboBoxStyle.DropDown;
+					if (DropDownStyle != style)
+						DropDownStyle = style;
 					if (Items.Count != level.Values.Count)
 					{
 						Items.Clear();
