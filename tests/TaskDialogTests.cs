@@ -100,6 +100,39 @@ namespace GARRETRAEG.Tests
 		}
 
 		[Fact]
+		public void TheRolesPanelAssignsTheColumnsChosen()
+		{
+			LinearRegressionModel model = new LinearRegressionModel();
+			model.Connect("GARRETRA:\\Dataset\\localhost\\Sample\\FITNESS");
+			TaskView view = new TaskView(model);
+			view.AddPanel(TaskView.StandardPanels.RolesAndProperties);
+			view.BindPanels();
+			TaskRolesPanel panel = (TaskRolesPanel)view.Panels[0];
+			m_Form.Controls.Add(panel);
+			ListBox columns = (ListBox)panel.Controls.Find("columnsCtl", true)[0];
+			Assert.Equal(5, columns.Items.Count);
+
+			// The dependent role takes one variable: the second column chosen is left out.
+			panel.SelectedRole = model.State.Roles["RoleDEP"];
+			columns.SetSelected(4, true);
+			columns.SetSelected(1, true);
+			panel.AddSelectedColumns();
+			panel.SelectedRole = model.State.Roles["RoleINDEP"];
+			columns.ClearSelected();
+			columns.SetSelected(3, true);
+			panel.AddSelectedColumns();
+
+			Assert.Single(model.State.Roles["RoleDEP"].Variables);
+			ListBox assigned = (ListBox)panel.Controls.Find("roleVariablesCtl", true)[0];
+			Assert.Single(assigned.Items);
+			Assert.Contains("MODEL Age = RunTime", model.GARRETRACode());
+			assigned.SelectedIndex = 0;
+			panel.RemoveSelectedVariable();
+			Assert.Empty(model.State.Roles["RoleINDEP"].Variables);
+			Assert.Empty(assigned.Items);
+		}
+
+		[Fact]
 		public void AControlDisabledByItsConditionFollowsTheState()
 		{
 			Control sls = Find("SLSCtl");

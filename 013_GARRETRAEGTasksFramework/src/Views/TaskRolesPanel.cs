@@ -33,6 +33,7 @@ namespace GARRETRA.EG.Tasks.Framework
 			m_ColumnsLabel.Bounds = new Rectangle(4, 4, 170, 16);
 			m_Columns.Bounds = new Rectangle(4, 22, 170, 200);
 			m_Columns.SelectionMode = SelectionMode.MultiExtended;
+			m_Columns.Name = "columnsCtl";
 			m_AddButton.Bounds = new Rectangle(180, 70, 40, 24);
 			m_AddButton.Text = ">";
 			m_AddButton.Click += new EventHandler(OnAddClick);
@@ -45,6 +46,7 @@ namespace GARRETRA.EG.Tasks.Framework
 			m_Roles.FormattingEnabled = true;
 			m_Roles.Format += new ListControlConvertEventHandler(OnFormatRole);
 			m_Variables.Bounds = new Rectangle(226, 122, 230, 100);
+			m_Variables.Name = "roleVariablesCtl";
 			m_Variables.SelectedIndexChanged += new EventHandler(OnVariableChosen);
 			m_RolePanelHost.Bounds = new Rectangle(4, 228, 452, 168);
 			m_RolePanelHost.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
