@@ -7,9 +7,10 @@ namespace GARRETRA.EG.Tasks.Framework.SmartControls
 {
 	/// <summary>
 	/// A group of check boxes bound to a group of bools or a multiple-choice option list: a
-	/// check box for each bool or option (and the editor of any other property of the group),
-	/// below the controls the designer put in. With AutoEnableDisable and a CheckBoxProperty,
-	/// its caption is a check box bound to that bool.
+	/// check box for each bool or option (and the editor of any other property of the group)
+	/// in a column from the top, below the SubLabel; the controls the designer put in keep
+	/// their places. With AutoEnableDisable and a CheckBoxProperty, its caption is a check box
+	/// bound to that bool.
 	/// </summary>
 	public class GARRETRACheckBoxGroup : GARRETRA.EG.Controls.GARRETRAGroupBox
 	{
@@ -150,7 +151,7 @@ namespace GARRETRA.EG.Tasks.Framework.SmartControls
 		}
 
 		/// <summary>
-		/// Makes the controls of the items anew, in a column below the designer's controls.
+		/// Makes the controls of the items anew, in a column from the top.
 		/// </summary>
 		private void BuildItems()
 		{
