@@ -100,6 +100,26 @@ namespace GARRETRAEG.Tests
 		}
 
 		[Fact]
+		public void ACheckedGroupBoxEnablesItsControlsWithItsBool()
+		{
+			PropertyBool additional = m_Model.GetPropertyGroup("PredictionsGroup").GetPropertyBool("Properties_AdditionalData");
+			GARRETRACheckedGroupBox box = new GARRETRACheckedGroupBox();
+			TextBox inside = new TextBox();
+			box.Controls.Add(inside);
+			m_Form.Controls.Add(box);
+			box.Property = additional;
+			Assert.False(box.Checked);
+			Assert.False(inside.Enabled);
+
+			box.Checked = true;
+			Assert.True(additional.Value);
+			Assert.True(inside.Enabled);
+			additional.Value = false;
+			Assert.False(box.Checked);
+			Assert.False(inside.Enabled);
+		}
+
+		[Fact]
 		public void TheRolesPanelAssignsTheColumnsChosen()
 		{
 			LinearRegressionModel model = new LinearRegressionModel();
