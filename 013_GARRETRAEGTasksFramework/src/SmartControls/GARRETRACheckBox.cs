@@ -52,7 +52,7 @@ namespace GARRETRA.EG.Tasks.Framework.SmartControls
 		/// <summary>
 		/// Shows the property's value, description and condition.
 		/// </summary>
-		public void RefreshFromState()
+		private void RefreshFromState()
 		{
 			if (m_Property == null)
 				return;

@@ -163,7 +163,7 @@ namespace GARRETRA.EG.Tasks.Framework.SmartControls
 			m_lstItemControls.Clear();
 			m_strItemNames = ItemNames();
 			int top = DisplayRectangle.Top + 2;
-			if (m_SubLabel.Visible)
+			if (SubLabel != null && SubLabel.Length > 0)
 			{
 				m_SubLabel.Location = new Point(ItemLeft, top);
 				top += m_SubLabel.Height + 2;

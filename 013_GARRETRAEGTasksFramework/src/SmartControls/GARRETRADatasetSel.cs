@@ -65,15 +65,6 @@ namespace GARRETRA.EG.Tasks.Framework.SmartControls
 			}
 		}
 
-		/// <summary>
-		/// The name shown, LIBREF.MEMBER.
-		/// </summary>
-		public string DatasetName
-		{
-			get { return m_NameBox.Text; }
-			set { m_NameBox.Text = value; }
-		}
-
 		private void OnStateChanged(object sender, EventArgs e)
 		{
 			if (m_Dataset == null)

@@ -33,7 +33,7 @@ namespace GARRETRA.EG.Tasks.Framework.SmartControls
 		/// <summary>
 		/// Moves the option at index by offset places (when the list allows reordering).
 		/// </summary>
-		public void MoveOption(int index, int offset)
+		private void MoveOption(int index, int offset)
 		{
 			PropertyOptionList list = Property as PropertyOptionList;
 			int target = index + offset;

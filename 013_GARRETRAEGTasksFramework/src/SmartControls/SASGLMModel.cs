@@ -53,7 +53,7 @@ namespace GARRETRA.EG.Tasks.Framework.SmartControls
 		/// <summary>
 		/// Adds each variable chosen as a main effect that the model lacks.
 		/// </summary>
-		public void AddMainEffects()
+		private void AddMainEffects()
 		{
 			foreach (Variable v in SelectedVariables())
 				AddEffect(v.Name, IsClassVariable(v.Name));
@@ -62,7 +62,7 @@ namespace GARRETRA.EG.Tasks.Framework.SmartControls
 		/// <summary>
 		/// Adds the crossing of the variables chosen (two or more).
 		/// </summary>
-		public void AddCrossedEffect()
+		private void AddCrossedEffect()
 		{
 			ArrayList vars = SelectedVariables();
 			if (vars.Count < 2)
@@ -80,7 +80,7 @@ namespace GARRETRA.EG.Tasks.Framework.SmartControls
 		/// <summary>
 		/// Removes the effect chosen.
 		/// </summary>
-		public void RemoveSelectedEffect()
+		private void RemoveSelectedEffect()
 		{
 			PropertyGLMEffects effects = Effects;
 			int index = m_Effects.SelectedIndex;

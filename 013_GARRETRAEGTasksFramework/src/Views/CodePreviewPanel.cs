@@ -27,14 +27,6 @@ namespace GARRETRA.EG.Tasks.Framework
 			Controls.Add(m_Code);
 		}
 
-		/// <summary>
-		/// The program shown.
-		/// </summary>
-		public string Code
-		{
-			get { return m_Code.Text; }
-		}
-
 		protected override void UpdateControlProperties()
 		{
 			m_Watcher.WatchTask(Model);

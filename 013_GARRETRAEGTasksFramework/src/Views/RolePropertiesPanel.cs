@@ -38,12 +38,12 @@ namespace GARRETRA.EG.Tasks.Framework
 			set { m_Property = value; }
 		}
 
-		public string RoleName
+		protected string RoleName
 		{
 			get { return m_strRoleName; }
 		}
 
-		public string VariableName
+		protected string VariableName
 		{
 			get { return m_strVariableName; }
 		}

@@ -71,7 +71,7 @@ namespace GARRETRA.EG.Tasks.CommonTaskClasses
 		/// <summary>
 		/// Adds a new test (a group of the panel's type named obj and the first free number).
 		/// </summary>
-		public PropertyGroup AddTest()
+		private PropertyGroup AddTest()
 		{
 			PropertyGroup container = Container;
 			if (container == null || m_GroupType == null)
@@ -89,7 +89,7 @@ namespace GARRETRA.EG.Tasks.CommonTaskClasses
 		/// <summary>
 		/// Removes the test chosen.
 		/// </summary>
-		public void RemoveSelectedTest()
+		private void RemoveSelectedTest()
 		{
 			PropertyGroup container = Container;
 			Property test = m_Tests.SelectedItem as Property;
