@@ -1548,7 +1548,7 @@ namespace GARRETRA.EG.Tasks.LinearModels
 													break;
 
 												case "3":
-													cMeansOptList.Value = cMeansOptList.Options["LEVENESQR"];
+													cMeansOptList.Value = cMeansOptList.Options["LEVENESQ"];
 													break;
 
 												case "4":
