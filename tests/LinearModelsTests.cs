@@ -1,0 +1,268 @@
+using System;
+using System.Windows.Forms;
+using GARRETRA.EG.Tasks.Framework;
+using GARRETRA.EG.Tasks.LinearModels;
+using Xunit;
+
+namespace GARRETRAEG.Tests
+{
+	public class LinearModelsTests
+	{
+		private const string Fitness = "GARRETRA:\\Dataset\\localhost\\Sample\\FITNESS";
+
+		/// <summary>
+		/// The task as the host connects it, to the stand-in catalogue's FITNESS: Oxygen by Age
+		/// (as a class column) and RunTime.
+		/// </summary>
+		private static LinearModelsModel NewTask()
+		{
+			LinearModelsModel task = new LinearModelsModel();
+			task.Connect(Fitness);
+			Assign(task, "RoleDEP", "Oxygen");
+			Assign(task, "RoleINDEP", "RunTime");
+			Assign(task, "RoleCLASS", "Age");
+			PropertyGLMEffects effects = task.GetPropertyGLMEffects("GLMEffects");
+			effects.Effects.Add("Age", "Age", true);
+			effects.Effects.Add("RunTime", "RunTime", false);
+			return task;
+		}
+
+		private static void Assign(TaskModel task, string role, string column)
+		{
+			task.State.Roles[role].Variables.Add(task.ActiveData.Columns[column]);
+		}
+
+		/// <summary>
+		/// A new LSMEANS (or MEANS) statement, as the post-hoc panel adds it, for the effect Age.
+		/// </summary>
+		private static PropertyGroup AddStatement(LinearModelsModel task, string container, PropertyGroup statement)
+		{
+			task.GetPropertyGroup(container).Properties.Add(statement);
+			PropertyOptionList effects = statement.GetPropertyGroup("ClassEffectsCategory").GetPropertyOptionList("Effects");
+			effects.Options["Age"].Selected = true;
+			return statement;
+		}
+
+		private static string Reason(LinearModelsModel task)
+		{
+			bool valid;
+			string reason;
+			task.GARRETRACodeValidity(out valid, out reason);
+			return valid ? null : reason;
+		}
+
+		private static string Code(LinearModelsModel task)
+		{
+			Assert.Null(Reason(task));
+			return task.GARRETRACode();
+		}
+
+		[Fact]
+		public void ProgramFromRolesAndOptions()
+		{
+			LinearModelsModel task = NewTask();
+			task.GetPropertyBool("Intercept").Value = true;
+			task.GetPropertyGroup("SSGroup").GetPropertyBool("SS2").Value = true;
+			PropertyGroup lsmeans = AddStatement(task, "LSMeansEffectsSettings", new LSMeansEffectsPropertyGroup("obj0", task));
+			lsmeans.GetPropertyGroup("Comparisons").GetPropertyOptionList("PDIFF").Value = lsmeans.GetPropertyGroup("Comparisons").GetPropertyOptionList("PDIFF").Options["ALL"];
+			lsmeans.GetPropertyGroup("Comparisons").GetPropertyOptionList("ADJUST").Value = lsmeans.GetPropertyGroup("Comparisons").GetPropertyOptionList("ADJUST").Options["T"];
+			lsmeans.GetPropertyGroup("ConfidenceLimits").GetPropertyBool("CL").Value = true;
+			lsmeans.GetPropertyGroup("ConfidenceLimits").GetPropertyDouble("ALPHA").Value = 90;
+			PropertyGroup means = AddStatement(task, "MeansEffectsSettings", new MeansEffectsPropertyGroup("obj0", task));
+			means.GetPropertyGroup("Homogeneity").GetPropertyOptionList("HOVTEST").Value = means.GetPropertyGroup("Homogeneity").GetPropertyOptionList("HOVTEST").Options["BARTLETT"];
+
+			string code = Code(task);
+
+			Assert.Contains("PROC GLM DATA=", code);
+			Assert.Contains("CLASS Age", code);
+			Assert.Contains("MODEL Oxygen=Age RunTime", code);
+			Assert.Matches(@"INTERCEPT\s+SS1\s+SS2\s+SS3\s+SOLUTION", code);
+			Assert.Contains("LSMEANS Age / PDIFF=ALL ADJUST=T CL ALPHA=0.1;", code);
+			Assert.Matches(@"MEANS Age / .*HOVTEST=BARTLETT;", code);
+			Assert.True(code.IndexOf("QUIT;") > code.IndexOf("MEANS Age"), code);
+		}
+
+		[Fact]
+		public void Pre3StateMigrates()
+		{
+			string pre3 =
+				"<LinearModels>" +
+				"<m_listDepVars><Item><m_strVarname Value=\"Oxygen\"/></Item></m_listDepVars>" +
+				"<m_listIndepVars><Item><m_strVarname Value=\"RunTime\"/></Item></m_listIndepVars>" +
+				"<m_listClassVars><Item Value=\"Age\"/></m_listClassVars>" +
+				"<m_listEffects>" +
+				"<Item><m_strEffect Value=\"Age\"/><m_strFriendlyEffect Value=\"Age\"/><m_bIsClassEffect Value=\"1\"/><m_lEffectID Value=\"7\"/></Item>" +
+				"<Item><m_strEffect Value=\"RunTime\"/><m_strFriendlyEffect Value=\"RunTime\"/><m_bIsClassEffect Value=\"0\"/><m_lEffectID Value=\"8\"/></Item>" +
+				"</m_listEffects>" +
+				"<m_mapCodeStatements>" +
+				"<Item><m_lResID Value=\"8400\"/><m_aryCodePieces><m_aryCodePieces_0><m_lstrCode Value=\"* before glm;\"/></m_aryCodePieces_0></m_aryCodePieces></Item>" +
+				"<Item><m_lResID Value=\"8402\"/><m_aryCodePieces><m_aryCodePieces_1><m_lstrCode Value=\" E\"/></m_aryCodePieces_1></m_aryCodePieces></Item>" +
+				"<Item><m_lResID Value=\"8408\"/><m_aryCodePieces><m_aryCodePieces_0><m_lstrCode Value=\"* plots;\"/></m_aryCodePieces_0><m_aryCodePieces_1><m_lstrCode Value=\" \"/></m_aryCodePieces_1></m_aryCodePieces></Item>" +
+				"<Item><m_lResID Value=\"8406\"/><m_aryCodePieces><m_aryCodePieces_0><m_lstrCode Value=\"* means plot;\"/></m_aryCodePieces_0></m_aryCodePieces></Item>" +
+				"<Item><m_lResID Value=\"8404\"/><m_aryCodePieces><m_aryCodePieces_0><m_lstrCode Value=\"* lsmeans plot;\"/></m_aryCodePieces_0></m_aryCodePieces></Item>" +
+				"<Item><m_lResID Value=\"8405\"/><m_aryCodePieces><m_aryCodePieces_0><m_lstrCode Value=\"* predicted plot;\"/></m_aryCodePieces_0></m_aryCodePieces></Item>" +
+				"<Item><m_lResID Value=\"8407\"/><m_aryCodePieces><m_aryCodePieces_0><m_lstrCode Value=\"* gplot;\"/></m_aryCodePieces_0></m_aryCodePieces></Item>" +
+				"<Item><m_lResID Value=\"8409\"/><m_aryCodePieces><m_aryCodePieces_0><m_lstrCode Value=\"* print;\"/></m_aryCodePieces_0></m_aryCodePieces></Item>" +
+				"<Item><m_lResID Value=\"28035\"/><m_aryCodePieces><m_aryCodePieces_1><m_lstrCode Value=\"* after;\"/></m_aryCodePieces_1></m_aryCodePieces></Item>" +
+				"</m_mapCodeStatements>" +
+				"<m_fSumOfSquares Value=\"12\"/>" +
+				"<m_arrayLSMeans><Item><m_arrayEffectIDs><Key Value=\"7\"/></m_arrayEffectIDs><m_lAdjust Value=\"7\"/><m_strAt Value=\"(RunTime) = (1.5)\"/></Item></m_arrayLSMeans>" +
+				"<m_arrayMeans><Item><m_arrayEffectIDs><Key Value=\"7\"/></m_arrayEffectIDs><m_lHovtest Value=\"3\"/></Item></m_arrayMeans>" +
+				"</LinearModels>";
+			string guid = string.Empty;
+			string xml;
+			LinearModelsModel old = new LinearModelsModel();
+			old.ProcessPre3TaskStateXML(pre3, ref guid, out xml);
+
+			LinearModelsModel task = new LinearModelsModel();
+			task.Connect(Fitness);
+			task.XmlState = xml;
+			string code = Code(task);
+
+			Assert.Contains("* before glm;", code);
+			Assert.Contains("MODEL Oxygen=Age RunTime", code);
+			Assert.Matches(@"SS3\s+SS4", code);
+			Assert.DoesNotContain("SS1", code);
+			Assert.Contains("CLASS Age", code);
+			Assert.Matches(@"LSMEANS Age / ADJUST=T AT \(RunTime\)=\(1.5\) E\s*;", code);
+			Assert.Contains("HOVTEST=LEVENE (TYPE=SQUARE)", code);
+			Assert.Equal("* after;", task.State.CustomCode["Framework_AfterTaskCode"].UserCode);
+		}
+
+		[Fact]
+		public void StateRoundTrip()
+		{
+			LinearModelsModel task = NewTask();
+			task.GetPropertyGroup("EGroup").GetPropertyBool("EType3").Value = true;
+			PropertyGroup lsmeans = AddStatement(task, "LSMeansEffectsSettings", new LSMeansEffectsPropertyGroup("obj0", task));
+			PropertyOptionList covariates = lsmeans.GetPropertyGroup("PropCovariates").GetPropertyOptionList("PropCovariatesOptions");
+			covariates.Value = covariates.Options["PERVAR"];
+			lsmeans.GetPropertyGroup("PropPerVarGroup").GetPropertyDouble("RunTime").Value = 60;
+			lsmeans.GetPropertyGroup("PropPerVarGroup").GetPropertyDouble("RunTime").ValueIsUndefined = false;
+			task.State.CustomCode["InLSMeansEffectsStmtBeforeSemicolon_obj0"].UserCode = " E";
+			string code = Code(task);
+			Assert.Matches(@"LSMEANS Age / AT \(RunTime\)=\(60\) E\s*;", code);
+
+			LinearModelsModel restored = new LinearModelsModel();
+			restored.Connect(Fitness);
+			restored.XmlState = task.XmlState;
+
+			Assert.Equal(code, Code(restored));
+			Assert.IsType<LSMeansEffectsPropertyGroup>(restored.GetPropertyGroup("LSMeansEffectsSettings").Properties[0]);
+		}
+
+		[Fact]
+		public void PanelsOpenBoundToTheState()
+		{
+			LinearModelsModel task = NewTask();
+			task.DefineViews();
+			int opened = 0;
+			foreach (TaskPanel panel in new TaskPanel[] { new ModelOptionsPanel(), new AdvancedModelPanel() })
+			{
+				using (Form form = new Form())
+				{
+					panel.Model = task;
+					panel.Dock = DockStyle.Fill;
+					form.Controls.Add(panel);
+					form.Show();
+					Application.DoEvents();
+					if (panel is AdvancedModelPanel)
+					{
+						Assert.Same(task.State.Properties["Zeta"], ((GARRETRA.EG.Tasks.Framework.SmartControls.GARRETRANumericEdit)Dialogs.Find(form, "zetaCtl")).Property);
+						Assert.Equal(new System.Drawing.Point(196, 20), Dialogs.Find(form, "zetaCtl").Location);
+					}
+					if (panel is ModelOptionsPanel)
+						Assert.Same(task.State.Properties["SSGroup"], ((GARRETRA.EG.Tasks.Framework.SmartControls.GARRETRACheckBoxGroup)Dialogs.Find(form, "sumsOfSquaresCtl")).Property);
+					opened++;
+				}
+			}
+			Assert.Equal(2, opened);
+		}
+
+		[Fact]
+		public void ConditionsSwitchModelOptions()
+		{
+			LinearModelsModel task = NewTask();
+			task.GetPropertyBool("CLPARM").Value = true;
+			task.State.Properties.GetPropertyConfidenceLevel("ConfidenceLevel").SetPercentValue(90);
+			string code = Code(task);
+			Assert.Contains("CLPARM", code);
+			Assert.Contains("ALPHA=0.1", code);
+			Assert.DoesNotContain("ZETA=", code);
+
+			// With class columns, SOLUTION is the user's choice; without CLPARM's condition the limits go too.
+			task.GetPropertyBool("ShowParameterEstimates").Value = false;
+			task.GetPropertyGroup("EGroup").GetPropertyBool("EType4").Value = true;
+			code = Code(task);
+			Assert.DoesNotContain("SOLUTION", code);
+			Assert.DoesNotContain("CLPARM", code);
+			Assert.Contains("ZETA=", code);
+
+			// Without class columns SOLUTION is always written.
+			task.State.Roles["RoleCLASS"].Variables.RemoveAt(0);
+			Assert.Contains("SOLUTION", Code(task));
+		}
+
+		[Fact]
+		public void IndependentColumnsFollowTheLSMeansCovariates()
+		{
+			LinearModelsModel task = NewTask();
+			PropertyGroup lsmeans = AddStatement(task, "LSMeansEffectsSettings", new LSMeansEffectsPropertyGroup("obj0", task));
+			PropertyGroup perVar = lsmeans.GetPropertyGroup("PropPerVarGroup");
+			Assert.NotNull(perVar.GetPropertyDouble("RunTime"));
+
+			Assign(task, "RoleINDEP", "Weight");
+			Assert.NotNull(perVar.GetPropertyDouble("Weight"));
+			task.State.Roles["RoleINDEP"].Variables.RemoveAt(0);
+			Assert.Null(perVar.GetPropertyDouble("RunTime"));
+
+			// No covariate value set: no AT clause.
+			PropertyOptionList covariates = lsmeans.GetPropertyGroup("PropCovariates").GetPropertyOptionList("PropCovariatesOptions");
+			covariates.Value = covariates.Options["PERVAR"];
+			Assert.Contains("LSMEANS Age /;", Code(task));
+			covariates.Value = covariates.Options["ADJUSTED"];
+			Assert.Contains("LSMEANS Age / AT MEANS;", Code(task));
+		}
+
+		[Fact]
+		public void ValidityFailures()
+		{
+			LinearModelsModel task = NewTask();
+			task.GetPropertyGroup("PredictionsGroup").GetPropertyBool("Properties_DisplayOutput").Value = false;
+			Assert.Equal(task.TaskString("GARRETRACodeInvalid_DoSomething"), Reason(task));
+			task.GetPropertyGroup("PredictionsGroup").GetPropertyBool("Properties_DisplayOutput").Value = true;
+
+			PropertyGroup lsmeans = new LSMeansEffectsPropertyGroup("obj0", task);
+			task.GetPropertyGroup("LSMeansEffectsSettings").Properties.Add(lsmeans);
+			Assert.Equal(task.TaskString("NOTVALID_LSMEANS_EFFECT_NOTDEFINED"), Reason(task));
+			lsmeans.GetPropertyGroup("ClassEffectsCategory").GetPropertyOptionList("Effects").Options["Age"].Selected = true;
+
+			PropertyGroup means = new MeansEffectsPropertyGroup("obj0", task);
+			task.GetPropertyGroup("MeansEffectsSettings").Properties.Add(means);
+			Assert.Equal(task.TaskString("NOTVALID_ARITHMETIC_EFFECT_NOTDEFINED"), Reason(task));
+
+			task.GetPropertyGLMEffects("GLMEffects").Effects.Clear();
+			Assert.Equal(task.TaskString("NOTVALID_LSMEANS_EFFECT_NOTASSIGNED"), Reason(task));
+			task.GetPropertyGroup("LSMeansEffectsSettings").Properties.RemoveAt(0);
+			Assert.Equal(task.TaskString("NOTVALID_ARITHMETIC_EFFECT_NOTASSIGNED"), Reason(task));
+
+			task.GetPropertyGroup("MeansEffectsSettings").Properties.RemoveAt(0);
+			task.GetPropertyGroup("PredictionsGroup").GetPropertyBool("Properties_AdditionalData").Value = true;
+			Assert.Equal(task.TaskString("GARRETRACodeInvalid_MustSupplyAdditionalData"), Reason(task));
+		}
+
+		[Fact]
+		public void SecondDependentColumnInStateIsRefused()
+		{
+			LinearModelsModel task = NewTask();
+			task.State.Roles["RoleDEP"].MaxNumVars = 2;
+			Assign(task, "RoleDEP", "Weight");
+			string xml = task.XmlState;
+
+			LinearModelsModel restored = new LinearModelsModel();
+			restored.Connect(Fitness);
+			Dialogs.Answer(delegate { restored.XmlState = xml; }, delegate(Form box) { box.Close(); });
+			Assert.Equal(0, restored.State.Roles["RoleDEP"].Variables.Count);
+		}
+	}
+}
