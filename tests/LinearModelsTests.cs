@@ -1,12 +1,17 @@
 using System;
+using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
+using Application = GARRETRA.EG.Scripting.Application;
+using GARRETRA.EG.DataAccess.Credentials;
+using GARRETRA.EG.Scripting;
 using GARRETRA.EG.Tasks.Framework;
 using GARRETRA.EG.Tasks.LinearModels;
 using Xunit;
 
 namespace GARRETRAEG.Tests
 {
-	public class LinearModelsTests
+	public class LinearModelsTests : TemporaryFolderTests
 	{
 		private const string Fitness = "GARRETRA:\\Dataset\\localhost\\Sample\\FITNESS";
 
@@ -165,7 +170,7 @@ namespace GARRETRAEG.Tests
 					panel.Dock = DockStyle.Fill;
 					form.Controls.Add(panel);
 					form.Show();
-					Application.DoEvents();
+					System.Windows.Forms.Application.DoEvents();
 					if (panel is AdvancedModelPanel)
 					{
 						Assert.Same(task.State.Properties["Zeta"], ((GARRETRA.EG.Tasks.Framework.SmartControls.GARRETRANumericEdit)Dialogs.Find(form, "zetaCtl")).Property);
@@ -177,6 +182,38 @@ namespace GARRETRAEG.Tests
 				}
 			}
 			Assert.Equal(2, opened);
+		}
+
+		[Fact]
+		public void TaskOfAProjectRunsThroughItsPlugIn()
+		{
+			LinearModelsModel model = NewTask();
+			AddStatement(model, "LSMeansEffectsSettings", new LSMeansEffectsPropertyGroup("obj0", model));
+			string file = Path.Combine(m_strFolder, "models.egp");
+			File.WriteAllText(file, "<Project Label=\"Models\" DefaultServer=\"localhost\">" +
+				"<Element Id=\"F1\" Type=\"Data\" Label=\"FITNESS\"><OpenName>" + Fitness + "</OpenName><Server>localhost</Server></Element>" +
+				"<Element Id=\"S1\" Type=\"ShortCutToData\" Label=\"FITNESS\"><Reference>F1</Reference></Element>" +
+				"<Element Id=\"M1\" Type=\"Task\" Label=\"Linear Models\"><Server>localhost</Server><Input>S1</Input>" +
+				"<ClassID>" + model.CLSID + "</ClassID><State>" + model.XmlState + "</State></Element></Project>");
+			Application app = new Application();
+			try
+			{
+				app.PromptForCredentials = false;
+				ISASEGProject prj = ((ISASEGApplication)app).Open(file);
+				ISASEGTask task = (ISASEGTask)((ISASEGData)prj.DataCollection["FITNESS"]).Tasks[0];
+				task.Run();
+				Assert.Contains("PROC GLM DATA=SAMPLE.FITNESS", task.TaskCode.Text);
+				Assert.Contains("LSMEANS Age /;", task.TaskCode.Text);
+				Assert.Contains("NOTE:", task.Log.Text);
+			}
+			finally
+			{
+				MethodInfo prompt = typeof(Application).GetMethod("PromptUserForCredentials", BindingFlags.NonPublic | BindingFlags.Instance);
+				CredentialManager.Prompt -= (PromptEventHandler)Delegate.CreateDelegate(typeof(PromptEventHandler), app, prompt);
+				prompt = typeof(Application).GetMethod("PromptUserForDatasetCredentials", BindingFlags.NonPublic | BindingFlags.Instance);
+				CredentialManager.DatasetPrompt -= (DatasetPromptEventHandler)Delegate.CreateDelegate(typeof(DatasetPromptEventHandler), app, prompt);
+				app.Quit();
+			}
 		}
 
 		[Fact]
