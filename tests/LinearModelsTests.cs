@@ -262,6 +262,21 @@ namespace GARRETRAEG.Tests
 		}
 
 		[Fact]
+		public void NewDataRenamesClashingHelperColumns()
+		{
+			LinearModelsModel task = NewTask();
+			PropertyString flag = task.GetPropertyGroup("PredictionsGroup").GetPropertyString("Properties_AdditionalDataFlagName");
+			flag.Value = "Sex";
+			Dataset students = new Dataset("ActiveData", task);
+			students.Server = "localhost";
+			students.Libref = "Sample";
+			students.Member = "STUDENTS";
+			students.ReadColumns();
+			task.ActiveData = students;
+			Assert.Equal("Sex1", flag.Value);
+		}
+
+		[Fact]
 		public void ValidityFailures()
 		{
 			LinearModelsModel task = NewTask();
