@@ -5,12 +5,13 @@ using GARRETRA.EG.Tasks.Framework;
 namespace GARRETRA.EG.Tasks.CommonTaskClasses
 {
 	/// <summary>
-	/// The plots of dependent means for the class effects of GLMEffects that cross one
-	/// (DependentMeansForMainEffects) or two (DependentMeansForTwoWayEffects) variables, with
-	/// bars of StandardErrorBarHeight standard errors. Observed means are plotted in the task's
-	/// plotting step from the data (GARRETRACode); predicted means are the least-squares means
-	/// that LSMeansForPredictedMeansPlots asks of the model into TempMeansOutput, plotted by
-	/// LSMeansDataStepGARRETRACode after the model's step.
+	/// The plots of the means of the dependent variable for the class effects of the model
+	/// (GLMEffects): for each one-way effect (DependentMeansForMainEffects) and each two-way
+	/// effect (DependentMeansForTwoWayEffects), with bars StandardErrorBarHeight standard
+	/// errors high. Observed means are plotted in the shared plotting step; predicted means come
+	/// from the least-squares means that the model writes to TempMeansOutput
+	/// (LSMeansForPredictedMeansPlots) and are plotted in a step of their own
+	/// (LSMeansDataStepGARRETRACode).
 	/// </summary>
 	public class MeansPlotsPropertyGroup : PlotsPropertyGroup
 	{
@@ -20,38 +21,39 @@ namespace GARRETRA.EG.Tasks.CommonTaskClasses
 		public MeansPlotsPropertyGroup(string name, TaskModel model)
 			: base(name, model)
 		{
-			string[] plots = new string[] { "DependentMeansForMainEffects", "DependentMeansForTwoWayEffects" };
-			foreach (string plot in plots)
-			{
-				PropertyBool p = new PropertyBool(plot, this);
-				p.Description = TaskString(plot + ".Description");
-				Properties.Add(p);
-			}
-			Properties.Add(new PropertyInt("OneWayClassificationEffectsCount", this));
-			Properties.Add(new PropertyInt("TwoWayClassificationEffectsCount", this));
+			AddBool("DependentMeansForMainEffects");
+			AddBool("DependentMeansForTwoWayEffects");
 			PropertyOptionList what = new PropertyOptionList("WhatToPlot", this);
 			what.Description = TaskString("WhatToPlot.Description");
-			what.Options.Add("ObservedMeans", string.Empty, TaskString("ObservedMeans"));
-			what.Options.Add("PredictedMeans", string.Empty, TaskString("PredictedMeans"));
+			what.Options.Add("ObservedMeans", string.Empty, TaskString("WhatToPlot_ObservedMeans"));
+			what.Options.Add("PredictedMeans", string.Empty, TaskString("WhatToPlot_PredictedMeans"));
 			what.Value = what.Options["ObservedMeans"];
 			Properties.Add(what);
 			PropertyOptionList bars = new PropertyOptionList("StandardErrorBarHeight", this);
 			bars.Description = TaskString("StandardErrorBarHeight.Description");
-			for (int i = 1; i <= 3; i++)
-			{
-				string n = i.ToString(CultureInfo.InvariantCulture);
-				bars.Options.Add(n, n, n);
-			}
+			foreach (string height in new string[] { "1", "2", "3" })
+				bars.Options.Add(height, height, height);
 			bars.Value = bars.Options["1"];
 			Properties.Add(bars);
-			string[] places = new string[] { "Plots_Before_MeansDepVsClass", "Plots_MeansDepVsClass_BeforeSemicolon",
+			Properties.Add(new PropertyInt("OneWayClassificationEffectsCount", this));
+			Properties.Add(new PropertyInt("TwoWayClassificationEffectsCount", this));
+			foreach (string piece in new string[] { "Plots_Before_MeansDepVsClass", "Plots_MeansDepVsClass_BeforeSemicolon",
 				"Plots_Before_MeansDepVsClassTwoWay", "Plots_MeansDepVsClassTwoWay_BeforeSemicolon",
 				"BeforeLSMeansPredictedEffectsStmt", "InLSMeansPredictedEffectsStmtBeforeSemicolon",
-				"Plots_Before_PredictedProcGPLOT", "Plots_PredictedProcGPLOT_BeforeSemicolon" };
-			foreach (string place in places)
-				model.State.CustomCode.Add(new CustomCodePiece(place, this));
+				"Plots_Before_PredictedProcGPLOT", "Plots_PredictedProcGPLOT_BeforeSemicolon" })
+				model.State.CustomCode.Add(new CustomCodePiece(piece, this));
 		}
 
+		private void AddBool(string name)
+		{
+			PropertyBool p = new PropertyBool(name, this);
+			p.Description = TaskString(name + ".Description");
+			Properties.Add(p);
+		}
+
+		/// <summary>
+		/// The dataset the least-squares means are written to.
+		/// </summary>
 		public Dataset TempMeansOutput
 		{
 			get { return m_TempMeansOutput; }
@@ -59,7 +61,7 @@ namespace GARRETRA.EG.Tasks.CommonTaskClasses
 		}
 
 		/// <summary>
-		/// The model's effects; the counts of its one- and two-way class effects follow them.
+		/// The model's effects; the counts of one-way and two-way class effects follow them.
 		/// </summary>
 		public PropertyGLMEffects GLMEffects
 		{
@@ -67,43 +69,51 @@ namespace GARRETRA.EG.Tasks.CommonTaskClasses
 			set
 			{
 				m_GLMEffects = value;
-				m_GLMEffects.StateChanged += new StateChangedEventHandler(EffectsChanged);
-				EffectsChanged(this, null);
+				if (value != null)
+					value.StateChanged += delegate { CountEffects(); };
+				CountEffects();
 			}
 		}
 
-		private void EffectsChanged(object sender, StateChangedEventArgs e)
+		private void CountEffects()
 		{
-			((PropertyInt)Properties["OneWayClassificationEffectsCount"]).Value = PlottedEffects(1).Length;
-			((PropertyInt)Properties["TwoWayClassificationEffectsCount"]).Value = PlottedEffects(2).Length;
-		}
-
-		/// <summary>
-		/// The class effects of so many ways.
-		/// </summary>
-		private PropertyGLMEffects.Effect[] PlottedEffects(int ways)
-		{
-			System.Collections.ArrayList found = new System.Collections.ArrayList();
+			int oneWay = 0;
+			int twoWay = 0;
 			if (m_GLMEffects != null)
 				foreach (PropertyGLMEffects.Effect e in m_GLMEffects.Effects)
-					if (e.ClassOnly && e.Ways == ways)
-						found.Add(e);
-			return (PropertyGLMEffects.Effect[])found.ToArray(typeof(PropertyGLMEffects.Effect));
+					if (e.ClassOnly && e.Ways == 1)
+						oneWay++;
+					else if (e.ClassOnly && e.Ways == 2)
+						twoWay++;
+			((PropertyInt)Properties["OneWayClassificationEffectsCount"]).Value = oneWay;
+			((PropertyInt)Properties["TwoWayClassificationEffectsCount"]).Value = twoWay;
+		}
+
+		private bool Predicted
+		{
+			get { return GetPropertyOptionList("WhatToPlot").Options["PredictedMeans"].Selected; }
+		}
+
+		private string BarHeight
+		{
+			get
+			{
+				PropertyOptionList.Option o = GetPropertyOptionList("StandardErrorBarHeight").Value;
+				return o == null ? "1" : o.GARRETRAOption;
+			}
 		}
 
 		/// <summary>
-		/// The effects to plot for the means chosen (observed or predicted), one-way first.
+		/// The class effects to plot: one-way or two-way ones, as far as they are asked for.
 		/// </summary>
-		private System.Collections.ArrayList EffectsToPlot(string what)
+		private System.Collections.ArrayList Effects(int ways)
 		{
 			System.Collections.ArrayList effects = new System.Collections.ArrayList();
-			PropertyOptionList.Option chosen = GetPropertyOptionList("WhatToPlot").Value;
-			if (!Condition.Value || chosen == null || chosen.Name != what)
-				return effects;
-			if (GetPropertyBool("DependentMeansForMainEffects").Value)
-				effects.AddRange(PlottedEffects(1));
-			if (GetPropertyBool("DependentMeansForTwoWayEffects").Value)
-				effects.AddRange(PlottedEffects(2));
+			string wanted = ways == 1 ? "DependentMeansForMainEffects" : "DependentMeansForTwoWayEffects";
+			if (m_GLMEffects != null && GetPropertyBool(wanted).Value)
+				foreach (PropertyGLMEffects.Effect e in m_GLMEffects.Effects)
+					if (e.ClassOnly && e.Ways == ways)
+						effects.Add(e);
 			return effects;
 		}
 
@@ -111,107 +121,87 @@ namespace GARRETRA.EG.Tasks.CommonTaskClasses
 		{
 			get
 			{
-				return string.Format("(((pGroup:{0}.pInt:OneWayClassificationEffectsCount > 0 & pGroup:{0}.pBool:DependentMeansForMainEffects) | (pGroup:{0}.pInt:TwoWayClassificationEffectsCount > 0 & pGroup:{0}.pBool:DependentMeansForTwoWayEffects)) & pGroup:{0}.pOpList:WhatToPlot.ObservedMeans)", Name);
-			}
-		}
-
-		private string Bars
-		{
-			get
-			{
-				PropertyOptionList.Option bars = GetPropertyOptionList("StandardErrorBarHeight").Value;
-				return bars == null ? "1" : bars.GARRETRAOption;
+				return string.Format("({0} & ((pGroup:{1}.pInt:OneWayClassificationEffectsCount > 0 & pGroup:{1}.pBool:DependentMeansForMainEffects) | (pGroup:{1}.pInt:TwoWayClassificationEffectsCount > 0 & pGroup:{1}.pBool:DependentMeansForTwoWayEffects)) & pGroup:{1}.pOpList:WhatToPlot.ObservedMeans)", Condition, Name);
 			}
 		}
 
 		/// <summary>
-		/// One plot of means for an effect: over its variable, or over its first variable by its
-		/// second.
-		/// </summary>
-		private string MeansPlot(PropertyGLMEffects.Effect effect)
-		{
-			VarX = effect.GetVariableAt(0);
-			Variable x = RoleVariables("RoleCLASS")[VarX];
-			VarXLabel = x == null ? VarX : LabelOf(x);
-			if (effect.Ways == 2)
-				VarX = VarX + "=" + effect.GetVariableAt(1);
-			PlotDescription = VarYLabel + " * " + effect.FriendlyName;
-			return OnePlot("Means", effect.Ways == 2 ? "DepVsClassTwoWay" : "DepVsClass");
-		}
-
-		/// <summary>
-		/// The plots of observed means in the task's plotting step: the mean of each group of the
-		/// data with its standard-error bars.
+		/// The plots of the observed means, in the shared plotting step.
 		/// </summary>
 		public override string GARRETRACode()
 		{
+			if (!Condition.Value || Predicted)
+				return string.Empty;
 			StringBuilder sb = new StringBuilder();
-			System.Collections.ArrayList effects = EffectsToPlot("ObservedMeans");
 			foreach (Variable dep in RoleVariables("RoleDEP"))
-			{
-				VarY = dep.CodeName;
-				VarYLabel = LabelOf(dep);
-				SymbolInterpol = "STD" + Bars + "MJT";
-				foreach (PropertyGLMEffects.Effect effect in effects)
-					sb.Append(MeansPlot(effect));
-			}
+				sb.Append(MeansPlots(dep.CodeName, LabelOf(dep), "STD" + BarHeight + "MJT"));
 			SymbolInterpol = "NONE";
 			return sb.ToString();
 		}
 
+		private string MeansPlots(string y, string yLabel, string interpol)
+		{
+			StringBuilder sb = new StringBuilder();
+			VarY = y;
+			VarYLabel = yLabel;
+			SymbolInterpol = interpol;
+			foreach (PropertyGLMEffects.Effect e in Effects(1))
+			{
+				VarX = e.GetVariableAt(0);
+				VarXLabel = e.FriendlyName;
+				PlotDescription = VarYLabel + " * " + VarXLabel;
+				sb.Append(OnePlot("Means", "DepVsClass"));
+			}
+			foreach (PropertyGLMEffects.Effect e in Effects(2))
+			{
+				VarX = e.GetVariableAt(0) + "=" + e.GetVariableAt(1);
+				VarXLabel = e.GetVariableAt(0);
+				PlotDescription = VarYLabel + " * " + e.FriendlyName;
+				sb.Append(OnePlot("Means", "DepVsClassTwoWay"));
+			}
+			return sb.ToString();
+		}
+
 		/// <summary>
-		/// The LSMEANS statement (inside the model's step) that writes the predicted means of the
-		/// effects to plot, with their standard errors, to TempMeansOutput.
+		/// The LSMEANS statement (in the model's procedure) that writes the least-squares means
+		/// of the effects to plot to TempMeansOutput, when predicted means are plotted.
 		/// </summary>
 		public string LSMeansForPredictedMeansPlots()
 		{
-			System.Collections.ArrayList effects = EffectsToPlot("PredictedMeans");
-			if (effects.Count == 0)
+			if (!Condition.Value || !Predicted || m_TempMeansOutput == null)
 				return string.Empty;
-			StringBuilder sb = new StringBuilder();
-			sb.Append(Model.State.CustomCode["BeforeLSMeansPredictedEffectsStmt"].Code);
-			sb.Append("\tLSMEANS");
-			foreach (PropertyGLMEffects.Effect effect in effects)
-				sb.Append(' ').Append(effect.Name);
-			sb.Append(" / STDERR OUT=").Append(m_TempMeansOutput.ShortName);
-			sb.Append(Model.State.CustomCode["InLSMeansPredictedEffectsStmtBeforeSemicolon"].Code);
-			sb.Append(";\r\n");
-			return sb.ToString();
+			StringBuilder effects = new StringBuilder();
+			foreach (PropertyGLMEffects.Effect e in Effects(1))
+				effects.Append(' ').Append(e.Name);
+			foreach (PropertyGLMEffects.Effect e in Effects(2))
+				effects.Append(' ').Append(e.Name);
+			if (effects.Length == 0)
+				return string.Empty;
+			return Model.State.CustomCode["BeforeLSMeansPredictedEffectsStmt"].Code
+				+ "\tLSMEANS" + effects.ToString() + " / STDERR OUT=" + m_TempMeansOutput.ShortName + "\r\n"
+				+ Model.State.CustomCode["InLSMeansPredictedEffectsStmtBeforeSemicolon"].Code
+				+ "\t;\r\n";
 		}
 
 		/// <summary>
-		/// After the model's step: each predicted mean of TempMeansOutput as three points (the
-		/// mean and the ends of its bar), and a plotting step for each effect that joins the
-		/// means and draws the bars.
+		/// The plots of the predicted (least-squares) means: a data step that adds the bars
+		/// (_LSMeanBar, LSMEAN less and plus the bar height of standard errors, one row each)
+		/// to the means, and their plotting step.
 		/// </summary>
 		public string LSMeansDataStepGARRETRACode()
 		{
-			System.Collections.ArrayList effects = EffectsToPlot("PredictedMeans");
-			if (effects.Count == 0)
+			if (LSMeansForPredictedMeansPlots().Length == 0)
 				return string.Empty;
 			string means = m_TempMeansOutput.ShortName;
 			StringBuilder sb = new StringBuilder();
-			sb.AppendFormat("DATA {0};\r\n\tSET {0};\r\n", means);
-			sb.Append("\t_LSMPLOT = LSMEAN; OUTPUT;\r\n");
-			sb.AppendFormat("\t_LSMPLOT = LSMEAN - {0} * STDERR; OUTPUT;\r\n", Bars);
-			sb.AppendFormat("\t_LSMPLOT = LSMEAN + {0} * STDERR; OUTPUT;\r\nRUN;\r\n\r\n", Bars);
-			VarY = "_LSMPLOT";
-			Variable dep = RoleVariables("RoleDEP").Count > 0 ? RoleVariables("RoleDEP")[0] : null;
-			VarYLabel = dep == null ? string.Empty : LabelOf(dep);
-			SymbolInterpol = "HILOTJ";
-			string by = RoleVariables("RoleBY").GetVars();
-			foreach (PropertyGLMEffects.Effect effect in effects)
-			{
-				sb.Append(Model.State.CustomCode["Plots_Before_PredictedProcGPLOT"].Code);
-				sb.AppendFormat("PROC GPLOT DATA={0}(WHERE=(_EFFECT_=\"{1}\"))\r\n", means, effect.Name.Replace("\"", "\"\""));
-				sb.Append(Model.State.CustomCode["Plots_PredictedProcGPLOT_BeforeSemicolon"].Code);
-				sb.Append("\t;\r\n");
-				if (by.Length > 0)
-					sb.AppendFormat("\tBY {0};\r\n", by);
-				sb.Append(MeansPlot(effect));
-				sb.Append("RUN;\r\nQUIT;\r\n\r\n");
-			}
+			sb.AppendFormat("DATA {0};\r\n\tSET {0};\r\n\t_LSMeanBar = LSMEAN - {1} * STDERR;\r\n\tOUTPUT;\r\n\t_LSMeanBar = LSMEAN + {1} * STDERR;\r\n\tOUTPUT;\r\nRUN;\r\n\r\n", means, BarHeight);
+			sb.Append(Model.State.CustomCode["Plots_Before_PredictedProcGPLOT"].Code);
+			sb.AppendFormat("PROC GPLOT DATA={0}\r\n", means);
+			sb.Append(Model.State.CustomCode["Plots_PredictedProcGPLOT_BeforeSemicolon"].Code);
+			sb.Append("\t;\r\n");
+			sb.Append(MeansPlots("_LSMeanBar", TaskString("LABEL_LSMEAN"), "HILOTJ"));
 			SymbolInterpol = "NONE";
+			sb.Append("RUN;\r\nQUIT;\r\n\r\n");
 			return sb.ToString();
 		}
 	}
