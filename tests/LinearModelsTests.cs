@@ -6,6 +6,7 @@ using Application = GARRETRA.EG.Scripting.Application;
 using GARRETRA.EG.DataAccess.Credentials;
 using GARRETRA.EG.Scripting;
 using GARRETRA.EG.Tasks.Framework;
+using GARRETRA.EG.Tasks.Framework.SmartControls;
 using GARRETRA.EG.Tasks.LinearModels;
 using Xunit;
 
@@ -161,27 +162,29 @@ namespace GARRETRAEG.Tests
 		{
 			LinearModelsModel task = NewTask();
 			task.DefineViews();
-			int opened = 0;
-			foreach (TaskPanel panel in new TaskPanel[] { new ModelOptionsPanel(), new AdvancedModelPanel() })
+			TaskView view = task.Views[0];
+			view.BindPanels();
+			using (Form form = new Form())
 			{
-				using (Form form = new Form())
+				Control zeta = null, sumsOfSquares = null;
+				foreach (TaskPanel panel in view.Panels)
 				{
-					panel.Model = task;
+					form.Controls.Clear();
 					panel.Dock = DockStyle.Fill;
 					form.Controls.Add(panel);
 					form.Show();
 					System.Windows.Forms.Application.DoEvents();
+					Assert.Same(task, panel.Model);
+					Assert.NotEqual(string.Empty, panel.Title);
 					if (panel is AdvancedModelPanel)
-					{
-						Assert.Same(task.State.Properties["Zeta"], ((GARRETRA.EG.Tasks.Framework.SmartControls.GARRETRANumericEdit)Dialogs.Find(form, "zetaCtl")).Property);
-						Assert.Equal(new System.Drawing.Point(196, 20), Dialogs.Find(form, "zetaCtl").Location);
-					}
+						zeta = Dialogs.Find(form, "zetaCtl");
 					if (panel is ModelOptionsPanel)
-						Assert.Same(task.State.Properties["SSGroup"], ((GARRETRA.EG.Tasks.Framework.SmartControls.GARRETRACheckBoxGroup)Dialogs.Find(form, "sumsOfSquaresCtl")).Property);
-					opened++;
+						sumsOfSquares = Dialogs.Find(form, "sumsOfSquaresCtl");
 				}
+				Assert.Same(task.State.Properties["Zeta"], ((GARRETRANumericEdit)zeta).Property);
+				Assert.Equal(new System.Drawing.Point(196, 20), zeta.Location);
+				Assert.Same(task.State.Properties["SSGroup"], ((GARRETRACheckBoxGroup)sumsOfSquares).Property);
 			}
-			Assert.Equal(2, opened);
 		}
 
 		[Fact]

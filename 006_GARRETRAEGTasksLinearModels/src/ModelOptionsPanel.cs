@@ -49,33 +49,33 @@ namespace GARRETRA.EG.Tasks.LinearModels
 			// 
 			this.sumsOfSquaresCtl.Location = new System.Drawing.Point(8, 36);
 			this.sumsOfSquaresCtl.Name = "sumsOfSquaresCtl";
-			this.sumsOfSquaresCtl.Size = new System.Drawing.Size(384, 100);
+			this.sumsOfSquaresCtl.Size = new System.Drawing.Size(384, 120);
 			this.sumsOfSquaresCtl.TabIndex = 1;
 			// 
 			// parameterEstimatesCtl
 			// 
-			this.parameterEstimatesCtl.Location = new System.Drawing.Point(8, 144);
+			this.parameterEstimatesCtl.Location = new System.Drawing.Point(8, 164);
 			this.parameterEstimatesCtl.Name = "parameterEstimatesCtl";
 			this.parameterEstimatesCtl.Size = new System.Drawing.Size(384, 20);
 			this.parameterEstimatesCtl.TabIndex = 2;
 			// 
 			// confidenceLimitsCtl
 			// 
-			this.confidenceLimitsCtl.Location = new System.Drawing.Point(24, 170);
+			this.confidenceLimitsCtl.Location = new System.Drawing.Point(24, 190);
 			this.confidenceLimitsCtl.Name = "confidenceLimitsCtl";
 			this.confidenceLimitsCtl.Size = new System.Drawing.Size(368, 20);
 			this.confidenceLimitsCtl.TabIndex = 3;
 			// 
 			// confidenceLevelLabelCtl
 			// 
-			this.confidenceLevelLabelCtl.Location = new System.Drawing.Point(40, 198);
+			this.confidenceLevelLabelCtl.Location = new System.Drawing.Point(40, 218);
 			this.confidenceLevelLabelCtl.Name = "confidenceLevelLabelCtl";
 			this.confidenceLevelLabelCtl.Size = new System.Drawing.Size(180, 20);
 			this.confidenceLevelLabelCtl.TabIndex = 4;
 			// 
 			// confidenceLevelCtl
 			// 
-			this.confidenceLevelCtl.Location = new System.Drawing.Point(228, 196);
+			this.confidenceLevelCtl.Location = new System.Drawing.Point(228, 216);
 			this.confidenceLevelCtl.Name = "confidenceLevelCtl";
 			this.confidenceLevelCtl.Size = new System.Drawing.Size(80, 21);
 			this.confidenceLevelCtl.TabIndex = 5;
@@ -90,7 +90,7 @@ namespace GARRETRA.EG.Tasks.LinearModels
 																			this.confidenceLevelLabelCtl,
 																			this.confidenceLevelCtl});
 			this.Name = "ModelOptionsPanel";
-			this.Size = new System.Drawing.Size(400, 230);
+			this.Size = new System.Drawing.Size(400, 250);
 			this.ResumeLayout(false);
 		}
 		#endregion
