@@ -185,6 +185,19 @@ namespace GARRETRAEG.Tests
 				Assert.Equal(new System.Drawing.Point(196, 20), zeta.Location);
 				Assert.Same(task.State.Properties["SSGroup"], ((GARRETRACheckBoxGroup)sumsOfSquares).Property);
 			}
+
+			// The first post-hoc panel adds LSMEANS statements.
+			foreach (TaskPanel panel in view.Panels)
+			{
+				if (panel is GARRETRA.EG.Tasks.CommonTaskClasses.PostHocTestsPanel)
+				{
+					PropertyGroup test = ((GARRETRA.EG.Tasks.CommonTaskClasses.PostHocTestsPanel)panel).AddTest();
+					Assert.IsType<LSMeansEffectsPropertyGroup>(test);
+					test.GetPropertyGroup("ClassEffectsCategory").GetPropertyOptionList("Effects").Options["Age"].Selected = true;
+					break;
+				}
+			}
+			Assert.Contains("LSMEANS Age /;", Code(task));
 		}
 
 		[Fact]
