@@ -88,6 +88,20 @@ namespace GARRETRAEG.Tests
 			Assert.True(code.IndexOf("QUIT;") > code.IndexOf("MEANS Age"), code);
 		}
 
+		/// <summary>
+		/// Old custom code: for each place the task knows, a piece before its statement
+		/// ("* id;") and one inside it ("/*id*/").
+		/// </summary>
+		private static string CodeStatements()
+		{
+			string xml = "<m_mapCodeStatements>";
+			foreach (string id in new string[] { "8400", "8401", "8402", "8403", "8404", "8405", "8406", "8407", "8408", "8409", "28035" })
+				xml += "<Item><m_lResID Value=\"" + id + "\"/><m_aryCodePieces>" +
+					"<m_aryCodePieces_0><m_lstrCode Value=\"* " + id + ";\"/></m_aryCodePieces_0>" +
+					"<m_aryCodePieces_1><m_lstrCode Value=\" /*" + id + "*/\"/></m_aryCodePieces_1></m_aryCodePieces></Item>";
+			return xml + "</m_mapCodeStatements>";
+		}
+
 		[Fact]
 		public void Pre3StateMigrates()
 		{
@@ -100,17 +114,7 @@ namespace GARRETRAEG.Tests
 				"<Item><m_strEffect Value=\"Age\"/><m_strFriendlyEffect Value=\"Age\"/><m_bIsClassEffect Value=\"1\"/><m_lEffectID Value=\"7\"/></Item>" +
 				"<Item><m_strEffect Value=\"RunTime\"/><m_strFriendlyEffect Value=\"RunTime\"/><m_bIsClassEffect Value=\"0\"/><m_lEffectID Value=\"8\"/></Item>" +
 				"</m_listEffects>" +
-				"<m_mapCodeStatements>" +
-				"<Item><m_lResID Value=\"8400\"/><m_aryCodePieces><m_aryCodePieces_0><m_lstrCode Value=\"* before glm;\"/></m_aryCodePieces_0></m_aryCodePieces></Item>" +
-				"<Item><m_lResID Value=\"8402\"/><m_aryCodePieces><m_aryCodePieces_1><m_lstrCode Value=\" E\"/></m_aryCodePieces_1></m_aryCodePieces></Item>" +
-				"<Item><m_lResID Value=\"8408\"/><m_aryCodePieces><m_aryCodePieces_0><m_lstrCode Value=\"* plots;\"/></m_aryCodePieces_0><m_aryCodePieces_1><m_lstrCode Value=\" \"/></m_aryCodePieces_1></m_aryCodePieces></Item>" +
-				"<Item><m_lResID Value=\"8406\"/><m_aryCodePieces><m_aryCodePieces_0><m_lstrCode Value=\"* means plot;\"/></m_aryCodePieces_0></m_aryCodePieces></Item>" +
-				"<Item><m_lResID Value=\"8404\"/><m_aryCodePieces><m_aryCodePieces_0><m_lstrCode Value=\"* lsmeans plot;\"/></m_aryCodePieces_0></m_aryCodePieces></Item>" +
-				"<Item><m_lResID Value=\"8405\"/><m_aryCodePieces><m_aryCodePieces_0><m_lstrCode Value=\"* predicted plot;\"/></m_aryCodePieces_0></m_aryCodePieces></Item>" +
-				"<Item><m_lResID Value=\"8407\"/><m_aryCodePieces><m_aryCodePieces_0><m_lstrCode Value=\"* gplot;\"/></m_aryCodePieces_0></m_aryCodePieces></Item>" +
-				"<Item><m_lResID Value=\"8409\"/><m_aryCodePieces><m_aryCodePieces_0><m_lstrCode Value=\"* print;\"/></m_aryCodePieces_0></m_aryCodePieces></Item>" +
-				"<Item><m_lResID Value=\"28035\"/><m_aryCodePieces><m_aryCodePieces_1><m_lstrCode Value=\"* after;\"/></m_aryCodePieces_1></m_aryCodePieces></Item>" +
-				"</m_mapCodeStatements>" +
+				CodeStatements() +
 				"<m_fSumOfSquares Value=\"12\"/>" +
 				"<m_arrayLSMeans><Item><m_arrayEffectIDs><Key Value=\"7\"/></m_arrayEffectIDs><m_lAdjust Value=\"7\"/><m_strAt Value=\"(RunTime) = (1.5)\"/></Item></m_arrayLSMeans>" +
 				"<m_arrayMeans><Item><m_arrayEffectIDs><Key Value=\"7\"/></m_arrayEffectIDs><m_lHovtest Value=\"3\"/></Item></m_arrayMeans>" +
@@ -125,14 +129,14 @@ namespace GARRETRAEG.Tests
 			task.XmlState = xml;
 			string code = Code(task);
 
-			Assert.Contains("* before glm;", code);
+			Assert.True(code.IndexOf("* 8400;") < code.IndexOf("PROC GLM"), code);
 			Assert.Contains("MODEL Oxygen=Age RunTime", code);
 			Assert.Matches(@"SS3\s+SS4", code);
 			Assert.DoesNotContain("SS1", code);
 			Assert.Contains("CLASS Age", code);
-			Assert.Matches(@"LSMEANS Age / ADJUST=T AT \(RunTime\)=\(1.5\) E\s*;", code);
-			Assert.Contains("HOVTEST=LEVENE (TYPE=SQUARE)", code);
-			Assert.Equal("* after;", task.State.CustomCode["Framework_AfterTaskCode"].UserCode);
+			Assert.Matches(@"LSMEANS Age / ADJUST=T AT \(RunTime\)=\(1.5\) /\*8402\*/\s*;", code);
+			Assert.Matches(@"HOVTEST=LEVENE \(TYPE=SQUARE\) /\*8403\*/\s*;", code);
+			Assert.Equal(" /*28035*/", task.State.CustomCode["Framework_AfterTaskCode"].UserCode);
 		}
 
 		[Fact]
