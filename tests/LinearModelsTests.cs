@@ -297,6 +297,21 @@ namespace GARRETRAEG.Tests
 		}
 
 		[Fact]
+		public void PredictionSourceSetsThePredictionDatasetOptions()
+		{
+			LinearModelsModel task = NewTask();
+			PropertyGroup predictions = task.GetPropertyGroup("PredictionsGroup");
+			Dataset predicted = task.State.OutputData["OutDatasets_PredOut"];
+			string flag = predictions.GetPropertyString("Properties_AdditionalDataFlagName").Value;
+			predictions.GetPropertyBool("Properties_AdditionalData").Value = true;
+			Assert.Equal("WHERE=(NOT " + flag + ")", predicted.Options);
+			predictions.GetPropertyBool("Properties_OriginalSample").Value = true;
+			Assert.Equal("DROP=" + flag, predicted.Options);
+			predictions.GetPropertyBool("Properties_AdditionalData").Value = false;
+			Assert.Equal(string.Empty, task.State.OutputData["OutDatasets_TempPredOut"].Options);
+		}
+
+		[Fact]
 		public void ValidityFailures()
 		{
 			LinearModelsModel task = NewTask();
