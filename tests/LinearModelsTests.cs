@@ -2,16 +2,19 @@ using System;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
-using Application = GARRETRA.EG.Scripting.Application;
 using GARRETRA.EG.DataAccess.Credentials;
 using GARRETRA.EG.Scripting;
 using GARRETRA.EG.Tasks.Framework;
 using GARRETRA.EG.Tasks.Framework.SmartControls;
 using GARRETRA.EG.Tasks.LinearModels;
 using Xunit;
+using Application = GARRETRA.EG.Scripting.Application;
 
 namespace GARRETRAEG.Tests
 {
+	/// <summary>
+	/// The linear models task (006) as a host runs it, on the task framework.
+	/// </summary>
 	public class LinearModelsTests : TemporaryFolderTests
 	{
 		private const string Fitness = "GARRETRA:\\Dataset\\localhost\\Sample\\FITNESS";
