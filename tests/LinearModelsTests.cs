@@ -125,7 +125,16 @@ namespace GARRETRAEG.Tests
 			string guid = string.Empty;
 			string xml;
 			LinearModelsModel old = new LinearModelsModel();
-			old.ProcessPre3TaskStateXML(pre3, ref guid, out xml);
+			System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+			System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+			try
+			{
+				old.ProcessPre3TaskStateXML(pre3, ref guid, out xml);
+			}
+			finally
+			{
+				System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+			}
 
 			LinearModelsModel task = new LinearModelsModel();
 			task.Connect(Fitness);

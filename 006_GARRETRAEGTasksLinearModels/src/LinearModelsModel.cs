@@ -2241,9 +2241,7 @@ namespace GARRETRA.EG.Tasks.LinearModels
 				PropertyDouble avDouble1 = perVarGroup.GetPropertyDouble(tmp1);
 				avDouble1.ValueIsUndefined = false;
 
-				// This uses the current culture, unlike the other numeric conversions here, which
-				// use InvariantCulture.
-				avDouble1.Value = Convert.ToDouble(tmp2);
+				avDouble1.Value = Convert.ToDouble(tmp2, CultureInfo.InvariantCulture.NumberFormat);
 			}
 		}
 
