@@ -202,17 +202,20 @@ namespace GARRETRAEG.Tests
 				Assert.Same(task.State.Properties["SSGroup"], ((GARRETRACheckBoxGroup)sumsOfSquares).Property);
 			}
 
-			// The first post-hoc panel adds LSMEANS statements.
+			// The Add button of the first post-hoc panel adds an LSMEANS statement.
 			foreach (TaskPanel panel in view.Panels)
 			{
 				if (panel is GARRETRA.EG.Tasks.CommonTaskClasses.PostHocTestsPanel)
 				{
-					PropertyGroup test = ((GARRETRA.EG.Tasks.CommonTaskClasses.PostHocTestsPanel)panel).AddTest();
-					Assert.IsType<LSMeansEffectsPropertyGroup>(test);
-					test.GetPropertyGroup("ClassEffectsCategory").GetPropertyOptionList("Effects").Options["Age"].Selected = true;
+					foreach (Control c in panel.Controls)
+						if (c is Button && c.Text == "Add")
+							((Button)c).PerformClick();
 					break;
 				}
 			}
+			PropertyGroup test = (PropertyGroup)task.GetPropertyGroup("LSMeansEffectsSettings").Properties[0];
+			Assert.IsType<LSMeansEffectsPropertyGroup>(test);
+			test.GetPropertyGroup("ClassEffectsCategory").GetPropertyOptionList("Effects").Options["Age"].Selected = true;
 			Assert.Contains("LSMEANS Age /;", Code(task));
 		}
 
