@@ -300,7 +300,7 @@ namespace GARRETRA.EG.Tasks.GeneralizedLinearModels {
 		/// and the rest from PropModelOptionsGroup.
 		/// </summary>
 		protected override void UpdateControlProperties() {
-			PropertyCollection properties = Model.State.Properties;
+			GARRETRA.EG.Tasks.Framework.PropertyCollection properties = Model.State.Properties;
 			// The state must hold this key as a PropertyGroup, or the cast gives null and the
 			// first group lookup throws.
 			PropertyGroup group = properties["PropModelOptionsGroup"] as PropertyGroup;
