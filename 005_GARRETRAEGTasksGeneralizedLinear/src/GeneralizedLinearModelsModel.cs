@@ -167,10 +167,10 @@ namespace GARRETRA.EG.Tasks.GeneralizedLinearModels
 							// map.
 							if (strEffect != string.Empty) {
 								geffects.Effects.Add(strEffect, strFriendlyEffect, fIsCategoryEffect);
-								// Each old effect ID maps to the index the effect receives in the
-								// new effects list. LS-means selections are later set by that
-								// index.
-								effectsHash.Add(strOld, geffects.Effects.Count - 1);
+								// Each old effect ID maps to the effect's text. LS-means
+								// selections are later set by that name, since their list holds
+								// only the single-word effects.
+								effectsHash.Add(strOld, strEffect);
 							}
 						}
 						break;
@@ -604,14 +604,16 @@ namespace GARRETRA.EG.Tasks.GeneralizedLinearModels
 													// Safety check
 													if(effectsHash.Count > 0) {
 														// Now find out if we can find the corresponding value in the effects hash
-														int nIntEffID = (int) effectsHash[strEffID];
+														string strEffName = (string) effectsHash[strEffID];
 						
 														// Set the selected effect to the correct index
 														PropertyGroup effectsCategoryGroup = group.GetPropertyGroup("ClassEffectsCategory");
 														PropertyOptionList list = effectsCategoryGroup.GetPropertyOptionList("Effects");
 
-														// Now set the index
-														list.SelectedIndex = nIntEffID;
+														// Now select the effect, next to those already selected
+														PropertyOptionList.Option option = list.Options[strEffName];
+														if (option != null)
+															option.Selected = true;
 													}
 												}
 												break;
@@ -798,9 +800,9 @@ namespace GARRETRA.EG.Tasks.GeneralizedLinearModels
 			}
 	
 	
-			// The plot OUTPUT statement writes to the state 4 dataset. The prediction OUTPUT
-			// statement below writes to state 5.
-			CurrentInputData.State = 4;
+			// The plot OUTPUT statement writes to the state 5 dataset, as the prediction OUTPUT
+			// statement below does, because the plots and the predictions listing read state 5.
+			CurrentInputData.State = 5;
 			// Fragments 0 to 7 must all be emitted in order. Fragment 7 supplies the terminating
 			// semicolon.
 			code.Append(properties["OutputStmtForPlot"].GARRETRACode( 0 ));

@@ -67,7 +67,8 @@ namespace TaskExample
 		/// <summary>
 		/// NAME=VALUE: a role and its variables (RoleINDEP=Age,RunTime), or a property by its
 		/// path of names (PredictionsGroup/Properties_OriginalSample=true): a bool, a number, a
-		/// text, or the options to select of an option list.
+		/// text, the options to select of an option list, or the effects of a model
+		/// (GLMEffects=Age,Sex).
 		/// </summary>
 		private static void Apply(TaskModel model, string arg)
 		{
@@ -96,6 +97,9 @@ namespace TaskExample
 				((PropertyDouble)p).Value = double.Parse(value, CultureInfo.InvariantCulture);
 			else if (p is PropertyString)
 				((PropertyString)p).Value = value;
+			else if (p is PropertyGLMEffects)
+				foreach (string effect in value.Split(','))
+					((PropertyGLMEffects)p).Effects.Add(effect, effect, model.State.Roles["RoleCLASS"].Variables.Contains(effect));
 			else if (p is PropertyOptionList)
 				foreach (string option in value.Split(','))
 					((PropertyOptionList)p).Options[option].Selected = true;
