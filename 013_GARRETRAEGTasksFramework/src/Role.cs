@@ -210,9 +210,7 @@ namespace GARRETRA.EG.Tasks.Framework
 		private string Statement(string vars)
 		{
 			StringBuilder sb = new StringBuilder("\t");
-			sb.Append(m_strGARRETRAOption).Append(' ').Append(vars);
-			if (m_bShowEquals)
-				sb.Append(" =");
+			sb.Append(m_strGARRETRAOption).Append(m_bShowEquals ? '=' : ' ').Append(vars);
 			if (m_bAppendSlash)
 				sb.Append(" /");
 			if (m_bAppendSemicolon)
