@@ -1,4 +1,11 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Security;
 using System.Windows.Forms;
+using Application = GARRETRA.EG.Scripting.Application;
+using GARRETRA.EG.DataAccess.Credentials;
+using GARRETRA.EG.Scripting;
 using GARRETRA.EG.Tasks.Framework;
 using GARRETRA.EG.Tasks.Framework.SmartControls;
 using GARRETRA.EG.Tasks.GeneralizedLinearModels;
@@ -11,7 +18,7 @@ namespace GARRETRAEG.Tests
 	/// a member of the stand-in catalogue, given roles and settings, asked for its program, its
 	/// validity and its state, and its panels shown.
 	/// </summary>
-	public class GeneralizedLinearTests
+	public class GeneralizedLinearTests : TemporaryFolderTests
 	{
 		private const string FITNESS = "GARRETRA:\\Dataset\\localhost\\Sample\\FITNESS";
 
@@ -246,6 +253,37 @@ namespace GARRETRAEG.Tests
 		}
 
 		[Fact]
+		public void TaskOfAProjectRunsThroughItsPlugIn()
+		{
+			GeneralizedLinearModelsModel model = Connected("Oxygen", "Age", "RunTime");
+			model.GetPropertyOptionList("PropDist").Value = model.GetPropertyOptionList("PropDist").Options["GAMMA"];
+			string file = Path.Combine(m_strFolder, "glm.egp");
+			File.WriteAllText(file, "<Project Label=\"GLM\" DefaultServer=\"localhost\">" +
+				"<Element Id=\"F1\" Type=\"Data\" Label=\"FITNESS\"><OpenName>" + SecurityElement.Escape(FITNESS) + "</OpenName><Server>localhost</Server></Element>" +
+				"<Element Id=\"S1\" Type=\"ShortCutToData\" Label=\"FITNESS\"><Reference>F1</Reference></Element>" +
+				"<Element Id=\"T1\" Type=\"Task\" Label=\"GLM\"><Server>localhost</Server><Input>S1</Input><ClassID>" + model.CLSID + "</ClassID>" +
+				"<State>" + model.XmlState + "</State></Element></Project>");
+			Application app = new Application();
+			try
+			{
+				app.PromptForCredentials = false;
+				ISASEGTask task = (ISASEGTask)((ISASEGData)((ISASEGApplication)app).Open(file).DataCollection["FITNESS"]).Tasks[0];
+				task.Run();
+				Assert.Equal(model.GARRETRACode(), task.TaskCode.Text);
+				Assert.Contains("DIST=GAMMA", task.TaskCode.Text);
+				Assert.Contains("NOTE:", task.Log.Text);
+			}
+			finally
+			{
+				MethodInfo prompt = typeof(Application).GetMethod("PromptUserForCredentials", BindingFlags.NonPublic | BindingFlags.Instance);
+				CredentialManager.Prompt -= (PromptEventHandler)Delegate.CreateDelegate(typeof(PromptEventHandler), app, prompt);
+				prompt = typeof(Application).GetMethod("PromptUserForDatasetCredentials", BindingFlags.NonPublic | BindingFlags.Instance);
+				CredentialManager.DatasetPrompt -= (DatasetPromptEventHandler)Delegate.CreateDelegate(typeof(DatasetPromptEventHandler), app, prompt);
+				app.Quit();
+			}
+		}
+
+		[Fact]
 		public void PanelsOpenBoundToTheState()
 		{
 			GeneralizedLinearModelsModel model = Connected("Oxygen", "Age");
@@ -262,7 +300,7 @@ namespace GARRETRAEG.Tests
 					form.Controls.Add(panel);
 				}
 				form.Show();
-				Application.DoEvents();
+				System.Windows.Forms.Application.DoEvents();
 				Assert.Equal("ModelOptionsPanel.Title", options.Title);
 				Assert.Same(model.GetPropertyOptionList("PropLink"), Find<GARRETRAComboBox>(options, "linkFunctionsComboCtl").Property);
 				Assert.Same(model.GetPropertyGroup("PropModelOptionsGroup").Properties["ConfidenceLevel"], Find<GARRETRAConfidenceLevel>(options, "confidenceLevelComboCtl").Property);
