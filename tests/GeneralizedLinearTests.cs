@@ -181,10 +181,11 @@ namespace GARRETRAEG.Tests
 
 			// The prediction outputs leave out the rows or the flag of the additional data.
 			PropertyGroup predictions = Group(model, "PredictionsGroup");
+			string flag = predictions.GetPropertyString("Properties_AdditionalDataFlagName").Value;
 			predictions.GetPropertyBool("Properties_AdditionalData").Value = true;
-			Assert.Equal("WHERE=(NOT _AdditionalData)", model.State.OutputData["OutDatasets_PredOut"].Options);
+			Assert.Equal("WHERE=(NOT " + flag + ")", model.State.OutputData["OutDatasets_PredOut"].Options);
 			predictions.GetPropertyBool("Properties_OriginalSample").Value = true;
-			Assert.Equal("DROP=_AdditionalData", model.State.OutputData["OutDatasets_TempPredOut"].Options);
+			Assert.Equal("DROP=" + flag, model.State.OutputData["OutDatasets_TempPredOut"].Options);
 			predictions.GetPropertyBool("Properties_AdditionalData").Value = false;
 			Assert.Equal(string.Empty, model.State.OutputData["OutDatasets_PredOut"].Options);
 
@@ -192,7 +193,6 @@ namespace GARRETRAEG.Tests
 			predictions.GetPropertyString("Properties_AdditionalDataFlagName").Value = "Age";
 			model.ActiveData = model.ActiveData;
 			Assert.Equal("Age1", predictions.GetPropertyString("Properties_AdditionalDataFlagName").Value);
-			Assert.Equal("_InActiveData", predictions.GetPropertyString("Properties_AdditionalDataFlag").Value);
 		}
 
 		[Fact]

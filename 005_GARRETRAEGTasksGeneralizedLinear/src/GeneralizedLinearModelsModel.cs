@@ -1414,7 +1414,7 @@ namespace GARRETRA.EG.Tasks.GeneralizedLinearModels
 		// Add panels
 		view.AddPanel(new ModelPanel());
 		view.AddPanel(new ModelOptionsPanel());
-		view.AddPanel(new PostHocTestsPanel());
+		view.AddPanel(new PostHocTestsPanel(typeof(LSMeansEffectsPropertyGroup), "LSMEffectsSettings", TaskString("LSMEANS.Title")));
 
 		// GR properties	
 		PlotsParentPanel plotsParent = new PlotsParentPanel();
