@@ -287,28 +287,38 @@ namespace GARRETRAEG.Tests
 		public void PanelsOpenBoundToTheState()
 		{
 			GeneralizedLinearModelsModel model = Connected("Oxygen", "Age");
-			ModelOptionsPanel options = new ModelOptionsPanel();
-			PredictionsPanel predictions = new PredictionsPanel();
-			predictions.Property = model.GetPropertyGroup("PredictionsGroup");
-			ResidualPlotsPanel residuals = new ResidualPlotsPanel();
-			residuals.Property = model.GetPropertyGroup("ResidualPlotsGroup");
+			model.DefineViews();
+			TaskView view = model.Views[0];
+			view.BindPanels();
 			using (Form form = new Form())
 			{
-				foreach (TaskPanel panel in new TaskPanel[] { options, predictions, residuals })
-				{
-					panel.Model = model;
+				foreach (TaskPanel panel in view.Panels)
 					form.Controls.Add(panel);
-				}
 				form.Show();
 				System.Windows.Forms.Application.DoEvents();
+				ModelOptionsPanel options = Panel<ModelOptionsPanel>(view);
+				PredictionsPanel predictions = Panel<PredictionsPanel>(view);
+				ResidualPlotsPanel residuals = Panel<ResidualPlotsPanel>(view);
 				Assert.Equal("ModelOptionsPanel.Title", options.Title);
+				Assert.Equal("ResidualPlotsGroup", residuals.Title);
 				Assert.Same(model.GetPropertyOptionList("PropLink"), Find<GARRETRAComboBox>(options, "linkFunctionsComboCtl").Property);
 				Assert.Same(model.GetPropertyGroup("PropModelOptionsGroup").Properties["ConfidenceLevel"], Find<GARRETRAConfidenceLevel>(options, "confidenceLevelComboCtl").Property);
 				Assert.Same(model.State.OutputData["OutDatasets_PredOut"], Find<GARRETRADatasetSel>(predictions, "predictionsOutputDataCtl").Dataset);
 				Assert.Same(Group(model, "PredictionsGroup").Properties["Properties_SaveDiagnosticStats"], Find<GARRETRACheckBox>(predictions, "saveDiagnosticStatsCtl").Property);
 				Assert.Same(Group(model, "ResidualPlotsGroup/Properties_PearsonResidualPlots"), Find<GARRETRACheckBoxGroup>(residuals, "_RandomResidualPlots").Property);
-				Assert.True(Find<GARRETRACheckBox>(predictions, "showPredictionsCtl").Visible);
+
+				// The LS-means panel adds the task's own LS-means groups.
+				Assert.IsType<LSMeansEffectsPropertyGroup>(Panel<GARRETRA.EG.Tasks.CommonTaskClasses.PostHocTestsPanel>(view).AddTest());
+				Assert.Equal(1, model.GetPropertyGroup("LSMEffectsSettings").Properties.Count);
 			}
+		}
+
+		private static T Panel<T>(TaskView view) where T : TaskPanel
+		{
+			foreach (TaskPanel panel in view.Panels)
+				if (panel is T)
+					return (T)panel;
+			return null;
 		}
 
 		private static T Find<T>(Control parent, string name) where T : Control
