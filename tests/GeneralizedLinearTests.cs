@@ -225,6 +225,7 @@ namespace GARRETRAEG.Tests
 				"<e><m_strEffect Value=\"Age\"/><m_bIsClassEffect Value=\"0\"/><m_lEffectID Value=\"8\"/></e>" +
 				"<e><m_strEffect Value=\"RunTime\"/><m_bIsClassEffect Value=\"0\"/><m_lEffectID Value=\"9\"/></e>" +
 				"</m_listEffects>" +
+				"<m_mapCodeStatements><c><m_lResID Value=\"99999\"/><m_aryCodePieces><m_aryCodePieces_0><m_lstrCode Value=\"x\"/><m_strLabel Value=\"\"/></m_aryCodePieces_0></m_aryCodePieces></c></m_mapCodeStatements>" +
 				"<m_strDependentVar Value=\"Oxygen\"/>" +
 				"<m_listQuantVars><v Value=\"Age\"/><v Value=\"RunTime\"/></m_listQuantVars>" +
 				"<m_lDistribution Value=\"4\"/>" +
@@ -237,8 +238,13 @@ namespace GARRETRAEG.Tests
 				"<m_mapCodeStatements><c><m_lResID Value=\"11006\"/><m_aryCodePieces><m_aryCodePieces_0><m_lstrCode Value=\"* before model;\"/><m_strLabel Value=\"\"/></m_aryCodePieces_0></m_aryCodePieces></c></m_mapCodeStatements>" +
 				"</GenMod>";
 			string guid = string.Empty;
-			string xml3;
-			new GeneralizedLinearModelsModel().ProcessPre3TaskStateXML(pre3, ref guid, out xml3);
+			string xml3 = null;
+			string message = null;
+			// An entry that can't be migrated is reported, and the others still are.
+			Dialogs.Answer(delegate { new GeneralizedLinearModelsModel().ProcessPre3TaskStateXML(pre3, ref guid, out xml3); },
+				delegate(Form box) { message = box.Text; Dialogs.Press(box, "OK"); });
+
+			Assert.Equal("Task Migration", message);
 
 			GeneralizedLinearModelsModel model = new GeneralizedLinearModelsModel();
 			model.Connect(FITNESS);
