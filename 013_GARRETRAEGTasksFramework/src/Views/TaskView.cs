@@ -112,20 +112,14 @@ namespace GARRETRA.EG.Tasks.Framework
 		}
 
 		/// <summary>
-		/// Binds every panel, and every panel of a role, to the task; a plots panel without a
-		/// title takes its group's.
+		/// Binds every panel, and every panel of a role, to the task.
 		/// </summary>
 		public void BindPanels()
 		{
 			foreach (RolePropertiesPanel panel in m_RolePanels.Values)
 				panel.Model = m_Model;
 			foreach (TaskPanel panel in m_lstPanels)
-			{
 				panel.Model = m_Model;
-				// A task's own plots panel that binds its controls itself is titled as its group.
-				if (panel is CommonTaskClasses.PlotsPanel)
-					panel.Title = ((CommonTaskClasses.PlotsPanel)panel).ShownTitle;
-			}
 		}
 	}
 }
