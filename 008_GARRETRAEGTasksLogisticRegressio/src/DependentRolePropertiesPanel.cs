@@ -126,7 +126,7 @@ namespace GARRETRA.EG.Tasks.LogisticRegression
 
         private void InitializeComponent()
         {
-            System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(DependentRolePropertiesPanel));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(DependentRolePropertiesPanel));
             this.garretraPropertyGrid1 = new GARRETRA.EG.Tasks.Framework.SmartControls.GARRETRAPropertyGrid();
             this.garretraLabel1 = new GARRETRA.EG.Tasks.Framework.SmartControls.GARRETRALabel();
             this.listBox1 = new System.Windows.Forms.ListBox();

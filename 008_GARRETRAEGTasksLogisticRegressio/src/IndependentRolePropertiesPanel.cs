@@ -93,7 +93,7 @@ namespace GARRETRA.EG.Tasks.LogisticRegression
 
         private void InitializeComponent()
         {
-            System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(IndependentRolePropertiesPanel));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(IndependentRolePropertiesPanel));
             this.garretraPropertyGrid1 = new GARRETRA.EG.Tasks.Framework.SmartControls.GARRETRAPropertyGrid();
             this.label1 = new System.Windows.Forms.Label();
             this.SuspendLayout();

@@ -962,6 +962,7 @@ namespace GARRETRA.EG.Tasks.LogisticRegression
 			prIncludeIntercept.FalseCode = "NOINT";
 			prIncludeIntercept.Value = true;
 			prIncludeIntercept.TabCount = 2;
+			prIncludeIntercept.StateChanged += new StateChangedEventHandler(PropIncludeIntercept_StateChanged);
 			State.Properties.Add(prIncludeIntercept);
 
 			PropertyGroup prPropertiesStatistics = new PropertyGroup("Properties_Statistics", this);
