@@ -59,6 +59,14 @@ namespace GARRETRA.EG.Tasks.CommonTaskClasses
 		}
 
 		/// <summary>
+		/// A plotting step of the family's own, on other data, written after the common one.
+		/// </summary>
+		public virtual string GARRETRAStepCode()
+		{
+			return string.Empty;
+		}
+
+		/// <summary>
 		/// Piece index of the plot that VarX, VarY and the rest describe.
 		/// </summary>
 		public override string GARRETRACode(int index)

@@ -103,13 +103,15 @@ namespace GARRETRA.EG.Tasks.CommonTaskClasses
 			if (!Condition.Value)
 				return string.Empty;
 			StringBuilder plots = new StringBuilder();
+			StringBuilder steps = new StringBuilder();
 			foreach (PlotsPropertyGroup g in PlotGroups)
 			{
 				g._plotsDescriptions.Clear();
 				plots.Append(g.GARRETRACode());
+				steps.Append(g.GARRETRAStepCode());
 			}
 			if (plots.Length == 0)
-				return string.Empty;
+				return steps.ToString();
 			PropertyCodeFragment code = GetPropertyCodeFragment("ProcGplotCode");
 			StringBuilder sb = new StringBuilder();
 			sb.Append(Model.State.CustomCode["Plots_Before_ProcGPLOT"].Code);
@@ -121,6 +123,7 @@ namespace GARRETRA.EG.Tasks.CommonTaskClasses
 				sb.Append(m_ByRole.GARRETRACode(Model, m_nByRoleGARRETRACodeIndex));
 			sb.Append(plots.ToString());
 			sb.Append(code.GARRETRACode(2));
+			sb.Append(steps.ToString());
 			return sb.ToString();
 		}
 	}
