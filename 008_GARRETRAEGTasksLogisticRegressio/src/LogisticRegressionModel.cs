@@ -1412,17 +1412,14 @@ namespace GARRETRA.EG.Tasks.LogisticRegression
 				VariableChangedEventArgs vce = (VariableChangedEventArgs)e;
 				vce.Variable.StateChanged -= new StateChangedEventHandler(VariableStateChanged);
 				
-				if (_dependentRolePropertiesPanel != null)
+				if (_dependentRolePropertiesPanel != null && _dependentRolePropertiesPanel.InvokeRequired)
 				{
-					if (_dependentRolePropertiesPanel.InvokeRequired)
-					{
-						_dependentRolePropertiesPanel.BeginInvoke(new SetDiscreteCountDelegate(SetDiscreteCount),
-							vce.Variable.DiscreteValues != null ? vce.Variable.DiscreteValues.Count : 0);
-					}
-					else
-					{
-						GetPropertyInt("DiscreteValuesCount").Value = vce.Variable.DiscreteValues != null ? vce.Variable.DiscreteValues.Count : 0;
-					}
+					_dependentRolePropertiesPanel.BeginInvoke(new SetDiscreteCountDelegate(SetDiscreteCount),
+						vce.Variable.DiscreteValues != null ? vce.Variable.DiscreteValues.Count : 0);
+				}
+				else
+				{
+					GetPropertyInt("DiscreteValuesCount").Value = vce.Variable.DiscreteValues != null ? vce.Variable.DiscreteValues.Count : 0;
 				}
 
 				if (_dependentRolePropertiesPanel != null)
