@@ -54,7 +54,12 @@ namespace GARRETRA.EG.Tasks.Framework
 				sb.Append(p.GARRETRACode());
 			if (sb.Length == 0)
 				return string.Empty;
-			return Decorate(OptionPrefix() + sb.ToString());
+			// A group of a variable's settings with no option of its own gives the variable its
+			// values (UNITS Age=2) when it shows the equals sign.
+			string prefix = OptionPrefix();
+			if (prefix.Length == 0 && ShowEquals && Owner is VariableProperties)
+				prefix = "=";
+			return Decorate(prefix + sb.ToString());
 		}
 
 		public PropertyBool GetPropertyBool(string name) { return m_Properties.GetPropertyBool(name); }

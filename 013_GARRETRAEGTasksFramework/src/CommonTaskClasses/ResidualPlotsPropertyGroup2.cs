@@ -42,9 +42,11 @@ namespace GARRETRA.EG.Tasks.CommonTaskClasses
 				choices[3 * k + 1] = kinds[k] + "VsIndep";
 				choices[3 * k + 2] = kinds[k] + "VsCase";
 			}
-			PropertyGroup group = AddPlotChoices(groupName, prefix, choices, null);
+			// A choice is off while the family is (its condition), the plots against the
+			// independent variables also while there is none.
+			PropertyGroup group = AddPlotChoices(groupName, prefix, choices, "pGroup:" + name);
 			foreach (string kind in kinds)
-				group.GetPropertyBool("Properties_" + kind + "VsIndep").Condition.SetExpression("role:RoleINDEP.count > 0", model);
+				group.GetPropertyBool("Properties_" + kind + "VsIndep").Condition.SetExpression("pGroup:" + name + " & role:RoleINDEP.count > 0", model);
 		}
 
 		public override string GARRETRACode()

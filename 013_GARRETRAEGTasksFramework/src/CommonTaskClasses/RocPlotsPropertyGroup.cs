@@ -6,7 +6,8 @@ namespace GARRETRA.EG.Tasks.CommonTaskClasses
 	/// <summary>
 	/// The ROC curve of a logistic model (PlotRocCurve): the model writes the curve's points
 	/// into WORK.EGOUTROC (OUTROC=, with the tolerance ROCEPS), and a plotting step of its own
-	/// plots the sensitivity against 1 - specificity, BY the task's BY variables.
+	/// plots the sensitivity against 1 - specificity, BY the task's BY variables. The curve is
+	/// off while the group is (its condition).
 	/// </summary>
 	public class RocPlotsPropertyGroup : PlotsPropertyGroup
 	{
@@ -16,6 +17,8 @@ namespace GARRETRA.EG.Tasks.CommonTaskClasses
 			PropertyBool roc = new PropertyBool("PlotRocCurve", this);
 			roc.Description = TaskString("PlotRocCurve.Description");
 			roc.Value = false;
+			roc.FalseWhenDisabled = true;
+			roc.Condition.SetExpression("pGroup:container", model);
 			Properties.Add(roc);
 			PropertyDouble eps = new PropertyDouble("ROCEPS", this);
 			eps.Description = TaskString("ROCEPS.Description");
@@ -41,7 +44,7 @@ namespace GARRETRA.EG.Tasks.CommonTaskClasses
 
 		public override string GARRETRAStepCode()
 		{
-			if (!Condition.Value || !GetPropertyBool("PlotRocCurve").Value)
+			if (!GetPropertyBool("PlotRocCurve").Value)
 				return string.Empty;
 			CustomCodeCollection custom = Model.State.CustomCode;
 			VarY = "_SENSIT_";
