@@ -356,10 +356,10 @@ namespace GARRETRA.EG.Tasks.LogisticRegression
 															switch(node3.Name)
 														{
 															case "m_aryCodePieces_0":
-																CustomCode["Predictions_Before_ProcPrint"].UserCode = result0;
+																CustomCode["PredictionsPropertyGroup_BeforeProcPrint"].UserCode = result0;
 																break;
 															case "m_aryCodePieces_1":
-																CustomCode["Predictions_ProcPrint_BeforeSemicolon"].UserCode = result0;
+																CustomCode["PredictionsPropertyGroup_InProcPrint"].UserCode = result0;
 																break;
 														}
 															break;
