@@ -69,7 +69,7 @@ namespace GARRETRAEG.Tests
 			Assert.Null(Reason(m));
 			Assert.Equal(2, m.GetPropertyInt("DiscreteValuesCount").Value);
 			string code = Code(m);
-			Assert.Contains("PROC LOGISTIC DATA=SAMPLE.STUDENTS\nDESCENDING\n\t;\n\tCLASS Name (PARAM=REF REF=LAST);\n* model follows;\n\tMODEL Sex=Age Name\t\t/\n", code);
+			Assert.Contains("PROC LOGISTIC DATA=SAMPLE.STUDENTS\nDESCENDING\n\t;\n\tCLASS Name (PARAM=REF);\n* model follows;\n\tMODEL Sex=Age Name\t\t/\n", code);
 			Assert.Contains("\t\tCTABLE\n\t\tPPROB=(0.3)\n\t\tLINK=LOGIT\n\t\tOUTROC=WORK.EGOUTROC ROCEPS=0.0001\n\t;\n", code);
 			// The plots read the output of the model (_index_ added), then the ROC curve its own data.
 			Assert.Contains("\tOUTPUT OUT=WORK.TEMP PREDPROBS=INDIVIDUAL", code);
@@ -147,10 +147,10 @@ namespace GARRETRAEG.Tests
 
 			Dataset predictions = m.State.OutputData["OutDatasets_PredOut"];
 			Bool(m, "PredictionsGroup", "Properties_AdditionalData").Value = true;
-			Assert.Equal("WHERE=(NOT _AdditionalData)", predictions.Options);
+			Assert.Equal("WHERE=(NOT _FromActiveData)", predictions.Options);
 			Bool(m, "PredictionsGroup", "Properties_OriginalSample").Value = true;
-			Assert.Equal("DROP=_AdditionalData", predictions.Options);
-			Assert.Equal("DROP=_AdditionalData", m.State.OutputData["OutDatasets_TempPredOut"].Options);
+			Assert.Equal("DROP=_FromActiveData", predictions.Options);
+			Assert.Equal("DROP=_FromActiveData", m.State.OutputData["OutDatasets_TempPredOut"].Options);
 			Bool(m, "PredictionsGroup", "Properties_AdditionalData").Value = false;
 			Assert.Equal(string.Empty, predictions.Options);
 		}
@@ -234,7 +234,7 @@ namespace GARRETRAEG.Tests
 			Assert.False(Bool(m, "ResidualPlotsGroup", "Properties_ResidualPlots", "Properties_DevVsPredY").Value);
 			string code = Code(m);
 			Assert.Contains("* mine;\nPROC LOGISTIC DATA=SAMPLE.STUDENTS\n", code);
-			Assert.Contains("\tCLASS Name (PARAM=REF REF=LAST);\n", code);
+			Assert.Contains("\tCLASS Name (PARAM=REF);\n", code);
 			Assert.Contains("\tMODEL Sex=Name Age\t\t/\n\t\tSELECTION=STEPWISE\n\t\tSLE=0.2\n\t\tSLS=0.1\n\t\tINCLUDE=1\n", code);
 			Assert.Contains("\t\tLINK=CLOGLOG\n\t\tCLODDS=WALD\n", code);
 			Assert.Contains("\tUNITS Age =5;\n", code);
