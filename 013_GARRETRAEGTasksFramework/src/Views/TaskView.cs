@@ -112,10 +112,13 @@ namespace GARRETRA.EG.Tasks.Framework
 		}
 
 		/// <summary>
-		/// Binds every panel, and every panel of a role, to the task.
+		/// Binds every panel, and every panel of a role, to the task; a view that has no panel
+		/// of the roles gets one first.
 		/// </summary>
 		public void BindPanels()
 		{
+			if (m_lstPanels.Count == 0 || !(m_lstPanels[0] is TaskRolesPanel))
+				AddPanel(StandardPanels.Roles);
 			foreach (RolePropertiesPanel panel in m_RolePanels.Values)
 				panel.Model = m_Model;
 			foreach (TaskPanel panel in m_lstPanels)
