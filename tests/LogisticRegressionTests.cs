@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using System.Windows.Forms;
 using GARRETRA.EG.Tasks.Framework;
 using GARRETRA.EG.Tasks.LogisticRegression;
@@ -240,61 +239,75 @@ namespace GARRETRAEG.Tests
 			Assert.Contains("\tUNITS Age =5;\n", code);
 		}
 
-		/// <summary>
-		/// The controls of a panel (and of its children) bound to a property, by the property.
-		/// </summary>
-		private static List<object> Bound(Control c)
+		private static Control Find(Form host, string name)
 		{
-			List<object> bound = new List<object>();
-			PropertyInfo p = c.GetType().GetProperty("Property");
-			if (p != null && p.GetValue(c, null) != null)
-				bound.Add(p.GetValue(c, null));
-			foreach (Control child in c.Controls)
-				bound.AddRange(Bound(child));
-			return bound;
+			Control[] found = host.Controls.Find(name, true);
+			Assert.Single(found);
+			return found[0];
+		}
+
+		private static Property Bound(Form host, string name)
+		{
+			return (Property)Find(host, name).GetType().GetProperty("Property").GetValue(Find(host, name), null);
+		}
+
+		/// <summary>
+		/// Chooses the first variable of a role on the roles panel (its last list), as the user
+		/// does to see the variable's settings.
+		/// </summary>
+		private static void Choose(TaskRolesPanel roles, Role role)
+		{
+			roles.SelectedRole = role;
+			ListBox variables = null;
+			foreach (Control c in roles.Controls)
+				if (c is ListBox)
+					variables = (ListBox)c;
+			variables.SelectedIndex = 0;
 		}
 
 		[Fact]
 		public void PanelsOpenBoundToTheState()
 		{
-			LogisticRegressionModel m = Connected("Sex");
+			LogisticRegressionModel m = new LogisticRegressionModel();
+			m.Connect(@"GARRETRA:\Dataset\localhost\Sample\STUDENTS");
 			m.DefineViews();
-			Assert.Equal(1, m.Views.Count);
-			PropertyCollection p = m.State.Properties;
+			TaskView view = m.Views[0];
+			view.BindPanels();
 			using (Form host = new Form())
 			{
-				ModelSelectionPanel selection = new ModelSelectionPanel();
-				ModelOptionsPanel options = new ModelOptionsPanel();
-				host.Controls.Add(selection);
-				host.Controls.Add(options);
-				selection.Model = m;
-				options.Model = m;
-				List<object> bound = Bound(selection);
-				Assert.Contains((object)p["Properties_ModelSelectionMethod"], bound);
-				Assert.Contains((object)p["Properties_SLE"], bound);
-				Assert.Contains((object)p["PropIncludeIntercept"], bound);
-				bound = Bound(options);
-				Assert.Contains((object)p["Properties_Statistics"], bound);
-				Assert.Contains((object)p["Properties_PPROB"], bound);
-				Assert.Contains((object)p["Properties_ConfidenceLevel"], bound);
+				List<string> types = new List<string>();
+				TaskRolesPanel roles = null;
+				foreach (TaskPanel panel in view.Panels)
+				{
+					types.Add(panel.GetType().Name);
+					if (panel is TaskRolesPanel)
+						roles = (TaskRolesPanel)panel;
+					host.Controls.Add(panel);
+				}
+				host.Show();
+				foreach (string type in new string[] { "ModelEffectsPanel", "ModelSelectionPanel", "ModelOptionsPanel", "ResidualPlotsPanel2", "InfluencePlotsPanel2", "RocPlotsPanel", "PredictionsPanel" })
+					Assert.Contains(type, types);
+				PropertyCollection p = m.State.Properties;
+				Assert.Same(p["Properties_ModelSelectionMethod"], Bound(host, "modelSelectionMethodCtl"));
+				Assert.Same(p["Properties_SLE"], Bound(host, "SLECtl"));
+				Assert.Same(p["PropIncludeIntercept"], Bound(host, "includeInterceptCtl"));
+				Assert.Same(p["Properties_Statistics"], Bound(host, "statisticsCtl"));
+				Assert.Same(p["Properties_PPROB"], Bound(host, "pprobsCtl"));
+				Assert.Same(p["Properties_ConfidenceLevel"], Bound(host, "confidenceLevelCtl"));
 
-				DependentRolePropertiesPanel dependent = new DependentRolePropertiesPanel(m);
-				IndependentRolePropertiesPanel independent = new IndependentRolePropertiesPanel(m);
-				WeightRolePropertiesPanel weight = new WeightRolePropertiesPanel(m);
-				host.Controls.Add(dependent);
-				host.Controls.Add(independent);
-				host.Controls.Add(weight);
+				// The panels of the roles, as the roles panel shows them for a variable chosen.
+				m.State.Roles["RoleDEP"].Variables.Add(m.ActiveData.Columns["Sex"]);
+				m.State.Roles["RoleINDEP"].Variables.Add(m.ActiveData.Columns["Age"]);
 				m.State.Roles["RoleWEIGHT"].Variables.Add(m.ActiveData.Columns["ID"]);
-				independent.Property = m.State.Roles["RoleINDEP"].VariableProperties["Age"];
-				independent.SetRoleAndVariable("RoleINDEP", "Age");
-				independent.UpdateControlProperties();
-				Assert.Contains((object)independent.Property, Bound(independent));
-				Assert.Equal("UnitsSettings.Description Age", ((PropertyGroup)independent.Property).GetPropertyGroup("UnitsSettings").Description);
-				weight.Property = m.State.Roles["RoleWEIGHT"].VariableProperties["ID"];
-				weight.UpdateControlProperties();
-				Assert.Contains((object)((PropertyGroup)weight.Property).GetPropertyBool("Normalize"), Bound(weight));
-				Assert.True(dependent.PopulateDiscreteValues(m.State.Roles["RoleDEP"].Variables[0]));
-				Assert.Equal("ResponseLevelsLabel 2 Sex", dependent.Controls[1].Text);
+				Choose(roles, m.State.Roles["RoleDEP"]);
+				Assert.Equal(2, ((ListBox)Find(host, "listBox1")).Items.Count);
+				Assert.Equal("ResponseLevelsLabel 2 Sex", Find(host, "garretraLabel1").Text);
+				Choose(roles, m.State.Roles["RoleINDEP"]);
+				PropertyGroup units = m.State.Roles["RoleINDEP"].VariableProperties["Age"];
+				Assert.Same(units, Bound(host, "garretraPropertyGrid1"));
+				Assert.Equal("UnitsSettings.Description Age", units.GetPropertyGroup("UnitsSettings").Description);
+				Choose(roles, m.State.Roles["RoleWEIGHT"]);
+				Assert.Same(m.State.Roles["RoleWEIGHT"].VariableProperties["ID"].GetPropertyBool("Normalize"), Bound(host, "normalizeCtl"));
 			}
 		}
 	}
