@@ -127,6 +127,9 @@ namespace TaskExample
 			else if (p is PropertyOptionList)
 				foreach (string option in value.Split(','))
 					((PropertyOptionList)p).Options[option].Selected = true;
+			else if (p is PropertyGLMEffects)
+				foreach (string effect in value.Split(','))
+					((PropertyGLMEffects)p).Effects.Add(effect, effect, model.State.Roles["RoleCLASS"] != null && model.State.Roles["RoleCLASS"].Variables.Contains(effect));
 			else
 				throw new ArgumentException("No role or setting " + name);
 		}
