@@ -1,6 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
+using GARRETRA.EG.DataAccess.Credentials;
+using GARRETRA.EG.Scripting;
+using Application = GARRETRA.EG.Scripting.Application;
 using GARRETRA.EG.Tasks.Framework;
 using GARRETRA.EG.Tasks.LogisticRegression;
 using Xunit;
@@ -11,9 +16,9 @@ namespace GARRETRAEG.Tests
 	/// The logistic regression task (008) as its host drives it: connected to the stand-in
 	/// catalogue's STUDENTS (Sex has two levels), given roles and settings, asked whether its
 	/// program can run and for the program, its state saved and loaded, old state migrated, and
-	/// its panels opened on the state.
+	/// its panels opened on the state; and a task of a project that runs through the plug-in.
 	/// </summary>
-	public class LogisticRegressionTests
+	public class LogisticRegressionTests : TemporaryFolderTests
 	{
 		private static LogisticRegressionModel Connected(string response)
 		{
@@ -308,6 +313,38 @@ namespace GARRETRAEG.Tests
 				Assert.Equal("UnitsSettings.Description Age", units.GetPropertyGroup("UnitsSettings").Description);
 				Choose(roles, m.State.Roles["RoleWEIGHT"]);
 				Assert.Same(m.State.Roles["RoleWEIGHT"].VariableProperties["ID"].GetPropertyBool("Normalize"), Bound(host, "normalizeCtl"));
+			}
+		}
+
+		[Fact]
+		public void TaskOfAProjectRunsThroughItsPlugIn()
+		{
+			LogisticRegressionModel m = Connected("Sex");
+			Bool(m, "Properties_CTABLE").Value = true;
+			string file = Path.Combine(m_strFolder, "logistic.egp");
+			File.WriteAllText(file, "<Project Label=\"Logistic\" DefaultServer=\"localhost\">"
+				+ "<Element Id=\"D1\" Type=\"Data\" Label=\"STUDENTS\"><OpenName>GARRETRA:\\Dataset\\localhost\\Sample\\STUDENTS</OpenName></Element>"
+				+ "<Element Id=\"S1\" Type=\"ShortCutToData\" Label=\"STUDENTS\"><Reference>D1</Reference></Element>"
+				+ "<Element Id=\"L1\" Type=\"Task\" Label=\"Logistic Regression\"><Input>S1</Input><ClassID>" + m.CLSID + "</ClassID>"
+				+ "<State>" + m.XmlState + "</State></Element></Project>");
+			Application app = new Application();
+			try
+			{
+				app.PromptForCredentials = false;
+				ISASEGProject prj = ((ISASEGApplication)app).Open(file);
+				ISASEGTask task = (ISASEGTask)((ISASEGData)prj.DataCollection["STUDENTS"]).Tasks[0];
+				task.Run();
+				Assert.Equal(Code(m), task.TaskCode.Text.Replace("\r\n", "\n"));
+				Assert.Contains("\t\tCTABLE\n", Code(m));
+				Assert.Contains("NOTE:", task.Log.Text);
+			}
+			finally
+			{
+				MethodInfo prompt = typeof(Application).GetMethod("PromptUserForCredentials", BindingFlags.NonPublic | BindingFlags.Instance);
+				CredentialManager.Prompt -= (PromptEventHandler)Delegate.CreateDelegate(typeof(PromptEventHandler), app, prompt);
+				prompt = typeof(Application).GetMethod("PromptUserForDatasetCredentials", BindingFlags.NonPublic | BindingFlags.Instance);
+				CredentialManager.DatasetPrompt -= (DatasetPromptEventHandler)Delegate.CreateDelegate(typeof(DatasetPromptEventHandler), app, prompt);
+				app.Quit();
 			}
 		}
 	}
