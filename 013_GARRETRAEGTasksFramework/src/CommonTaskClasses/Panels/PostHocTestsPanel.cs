@@ -25,6 +25,7 @@ namespace GARRETRA.EG.Tasks.CommonTaskClasses
 
 		public PostHocTestsPanel()
 		{
+			Title = TaskString("PostHocTestsPanel.Title");
 			Size = new Size(460, 400);
 			m_Tests.Bounds = new Rectangle(4, 4, 360, 96);
 			m_Tests.DisplayMember = "Name";
@@ -70,7 +71,7 @@ namespace GARRETRA.EG.Tasks.CommonTaskClasses
 		/// <summary>
 		/// Adds a new test (a group of the panel's type named obj and the first free number).
 		/// </summary>
-		public PropertyGroup AddTest()
+		private PropertyGroup AddTest()
 		{
 			PropertyGroup container = Container;
 			if (container == null || m_GroupType == null)
@@ -88,7 +89,7 @@ namespace GARRETRA.EG.Tasks.CommonTaskClasses
 		/// <summary>
 		/// Removes the test chosen.
 		/// </summary>
-		public void RemoveSelectedTest()
+		private void RemoveSelectedTest()
 		{
 			PropertyGroup container = Container;
 			Property test = m_Tests.SelectedItem as Property;
