@@ -275,6 +275,7 @@ namespace GARRETRAEG.Tests
 		{
 			LogisticRegressionModel m = new LogisticRegressionModel();
 			m.Connect(@"GARRETRA:\Dataset\localhost\Sample\STUDENTS");
+			m.State.Roles["RoleDEP"].Variables.Add(m.ActiveData.Columns["Sex"]);
 			m.DefineViews();
 			TaskView view = m.Views[0];
 			view.BindPanels();
@@ -300,8 +301,8 @@ namespace GARRETRAEG.Tests
 				Assert.Same(p["Properties_PPROB"], Bound(host, "pprobsCtl"));
 				Assert.Same(p["Properties_ConfidenceLevel"], Bound(host, "confidenceLevelCtl"));
 
-				// The panels of the roles, as the roles panel shows them for a variable chosen.
-				m.State.Roles["RoleDEP"].Variables.Add(m.ActiveData.Columns["Sex"]);
+				// The panels of the roles, as the roles panel shows them for a variable chosen (the
+				// response was chosen before the dialog was built).
 				m.State.Roles["RoleINDEP"].Variables.Add(m.ActiveData.Columns["Age"]);
 				m.State.Roles["RoleWEIGHT"].Variables.Add(m.ActiveData.Columns["ID"]);
 				Choose(roles, m.State.Roles["RoleDEP"]);

@@ -1663,6 +1663,8 @@ namespace GARRETRA.EG.Tasks.LogisticRegression
 			view.AddPanel(TaskView.StandardPanels.OutputData, HelpIDs.CommonODSOutputPanel);
 			// The panel is kept so that discrete-value results can be sent to it.
 			_dependentRolePropertiesPanel = new DependentRolePropertiesPanel(this);
+			// A response chosen before the dialog is built has its levels listed too.
+			UpdateDiscreteValues();
 			view.SetPropertyControlForRole(State.Roles["RoleDEP"], _dependentRolePropertiesPanel);
 			view.SetPropertyControlForRole(State.Roles["RoleINDEP"], new IndependentRolePropertiesPanel(this));
 			view.SetPropertyControlForRole(State.Roles["RoleCLASS"], new LogisticClassPropertiesPanel(this));
