@@ -160,6 +160,25 @@ namespace GARRETRAEG.Tests
 		}
 
 		[Fact]
+		public void NewDataKeepsTheHelperColumnsApart()
+		{
+			LogisticRegressionModel m = Connected("Sex");
+			Dataset data = new Dataset("ActiveData", m);
+			data.Server = "localhost";
+			data.Libref = "SAMPLE";
+			data.Member = "STUDENTS";
+			data.ReadColumns();
+			data.Columns.Add(new Variable("_FromActiveData", data, m));
+			data.Columns.Add(new Variable("_FromActiveData1", data, m));
+			m.ActiveData = data;
+			PropertyGroup predictions = m.GetPropertyGroup("PredictionsGroup");
+			Assert.Equal("_FromActiveData12", predictions.GetPropertyString("Properties_AdditionalDataFlagName").Value);
+			Assert.Equal("_InActiveData", predictions.GetPropertyString("Properties_AdditionalDataFlag").Value);
+			Bool(m, "PredictionsGroup", "Properties_AdditionalData").Value = true;
+			Assert.Equal("WHERE=(NOT _FromActiveData12)", m.State.OutputData["OutDatasets_PredOut"].Options);
+		}
+
+		[Fact]
 		public void InvalidSettingsGiveTheirReason()
 		{
 			LogisticRegressionModel m = Connected("Sex");
