@@ -356,10 +356,10 @@ namespace GARRETRA.EG.Tasks.LogisticRegression
 															switch(node3.Name)
 														{
 															case "m_aryCodePieces_0":
-																CustomCode["Predictions_Before_ProcPrint"].UserCode = result0;
+																CustomCode["PredictionsPropertyGroup_BeforeProcPrint"].UserCode = result0;
 																break;
 															case "m_aryCodePieces_1":
-																CustomCode["Predictions_ProcPrint_BeforeSemicolon"].UserCode = result0;
+																CustomCode["PredictionsPropertyGroup_InProcPrint"].UserCode = result0;
 																break;
 														}
 															break;
@@ -962,6 +962,7 @@ namespace GARRETRA.EG.Tasks.LogisticRegression
 			prIncludeIntercept.FalseCode = "NOINT";
 			prIncludeIntercept.Value = true;
 			prIncludeIntercept.TabCount = 2;
+			prIncludeIntercept.StateChanged += new StateChangedEventHandler(PropIncludeIntercept_StateChanged);
 			State.Properties.Add(prIncludeIntercept);
 
 			PropertyGroup prPropertiesStatistics = new PropertyGroup("Properties_Statistics", this);
@@ -1411,17 +1412,14 @@ namespace GARRETRA.EG.Tasks.LogisticRegression
 				VariableChangedEventArgs vce = (VariableChangedEventArgs)e;
 				vce.Variable.StateChanged -= new StateChangedEventHandler(VariableStateChanged);
 				
-				if (_dependentRolePropertiesPanel != null)
+				if (_dependentRolePropertiesPanel != null && _dependentRolePropertiesPanel.InvokeRequired)
 				{
-					if (_dependentRolePropertiesPanel.InvokeRequired)
-					{
-						_dependentRolePropertiesPanel.BeginInvoke(new SetDiscreteCountDelegate(SetDiscreteCount),
-							vce.Variable.DiscreteValues != null ? vce.Variable.DiscreteValues.Count : 0);
-					}
-					else
-					{
-						GetPropertyInt("DiscreteValuesCount").Value = vce.Variable.DiscreteValues != null ? vce.Variable.DiscreteValues.Count : 0;
-					}
+					_dependentRolePropertiesPanel.BeginInvoke(new SetDiscreteCountDelegate(SetDiscreteCount),
+						vce.Variable.DiscreteValues != null ? vce.Variable.DiscreteValues.Count : 0);
+				}
+				else
+				{
+					GetPropertyInt("DiscreteValuesCount").Value = vce.Variable.DiscreteValues != null ? vce.Variable.DiscreteValues.Count : 0;
 				}
 
 				if (_dependentRolePropertiesPanel != null)
@@ -1665,6 +1663,8 @@ namespace GARRETRA.EG.Tasks.LogisticRegression
 			view.AddPanel(TaskView.StandardPanels.OutputData, HelpIDs.CommonODSOutputPanel);
 			// The panel is kept so that discrete-value results can be sent to it.
 			_dependentRolePropertiesPanel = new DependentRolePropertiesPanel(this);
+			// A response chosen before the dialog is built has its levels listed too.
+			UpdateDiscreteValues();
 			view.SetPropertyControlForRole(State.Roles["RoleDEP"], _dependentRolePropertiesPanel);
 			view.SetPropertyControlForRole(State.Roles["RoleINDEP"], new IndependentRolePropertiesPanel(this));
 			view.SetPropertyControlForRole(State.Roles["RoleCLASS"], new LogisticClassPropertiesPanel(this));
