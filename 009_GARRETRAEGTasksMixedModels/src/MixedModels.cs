@@ -1995,7 +1995,7 @@ namespace GARRETRA.EG.Tasks.MixedModels
 
 		public override string GARRETRACode()
 		{
-			PropertyCollection properties = State.Properties;
+			GARRETRA.EG.Tasks.Framework.PropertyCollection properties = State.Properties;
 			RoleCollection roles = State.Roles;
 			CustomCodeCollection cc = State.CustomCode;
 			StringBuilder code = new StringBuilder();
