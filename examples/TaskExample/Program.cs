@@ -67,7 +67,7 @@ namespace TaskExample
 		/// <summary>
 		/// NAME=VALUE: a role and its variables (RoleINDEP=Age,RunTime), or a property by its
 		/// path of names (PredictionsGroup/Properties_OriginalSample=true): a bool, a number, a
-		/// text, or the options to select of an option list.
+		/// text, the options to select of an option list, or the effects of a model (GLMEffects=A,A*B).
 		/// </summary>
 		private static void Apply(TaskModel model, string arg)
 		{
@@ -99,8 +99,24 @@ namespace TaskExample
 			else if (p is PropertyOptionList)
 				foreach (string option in value.Split(','))
 					((PropertyOptionList)p).Options[option].Selected = true;
+			else if (p is PropertyGLMEffects)
+				foreach (string effect in value.Split(','))
+					((PropertyGLMEffects)p).Effects.Add(effect, effect, IsClassEffect(model, effect));
 			else
 				throw new ArgumentException("No role or setting " + name);
+		}
+
+		/// <summary>
+		/// An effect (variables crossed with '*') is a class effect when each of its variables is
+		/// in the task's RoleCLASS.
+		/// </summary>
+		private static bool IsClassEffect(TaskModel model, string effect)
+		{
+			Role classes = model.State.Roles["RoleCLASS"];
+			foreach (string v in effect.Split('*'))
+				if (classes == null || !classes.Variables.Contains(v))
+					return false;
+			return true;
 		}
 
 		private static int Usage()
