@@ -47,7 +47,7 @@ namespace GARRETRA.EG.Tasks.Framework
 			if (m_Owner != null)
 				p.Owner = m_Owner;
 			m_lstProperties.Insert(index, p);
-			Changed(StateChangedEventType.CollectionModified);
+			Changed(StateChangedEventType.PropertyAdded);
 		}
 
 		public void Remove(Property p)

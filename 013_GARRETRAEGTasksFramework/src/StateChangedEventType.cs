@@ -18,6 +18,7 @@ namespace GARRETRA.EG.Tasks.Framework
 		OptionChanged,
 		NewPropertyOptionList = OptionChanged,
 		CollectionModified = OptionChanged,
+		PropertyAdded,
 		PropertyDeleted,
 		DataChanged,
 		VariableTypesChanged,
