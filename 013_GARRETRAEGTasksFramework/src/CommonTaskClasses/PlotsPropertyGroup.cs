@@ -7,8 +7,8 @@ namespace GARRETRA.EG.Tasks.CommonTaskClasses
 	/// <summary>
 	/// One family of plots, written inside the plotting step of PlotsPropertyGroups. A plot is
 	/// written in three pieces from VarX, VarY, VarZ, the labels and the Symbol fields:
-	/// GARRETRACode(0) the SYMBOL and AXIS statements, (1) the PLOT request VarY*VarX (VarZ:
-	/// further requests overlaid), (2) its options and semicolon; the places for custom code go
+	/// GARRETRACode(0) the SYMBOL and AXIS statements, (1) the PLOT request VarY*VarX (VarZ: the
+	/// symbol's number, or further requests overlaid), (2) its options and semicolon; the places for custom code go
 	/// between them. The choices of plots are the bools in the sub-groups of the family.
 	/// </summary>
 	public class PlotsPropertyGroup : PropertyGroup
@@ -40,6 +40,36 @@ namespace GARRETRA.EG.Tasks.CommonTaskClasses
 			PropertyBool vaxis = new PropertyBool("ShowVaxisStatement", this);
 			vaxis.Value = true;
 			Properties.Add(vaxis);
+
+			// The pieces of a plot statement that a family writes itself: 0 the axes, 1 the
+			// SYMBOL statement of SymbolIndex from the Symbol fields, 8 the options that end the
+			// PLOT statement after its slash, 9 its semicolon.
+			PropertyCodeFragment statement = new PropertyCodeFragment("PlotStatement", this);
+			statement.Parameterizable = false;
+			statement.Fragments[0].Code = "AXIS1 LABEL=(ANGLE=90);\r\nAXIS2;\r\n";
+			statement.Fragments[1].Code = "{0}";
+			statement.Fragments[1].SetParameter(0, this, "SymbolStatement");
+			statement.Fragments[8].Code = "\t\tVAXIS=AXIS1 HAXIS=AXIS2\r\n";
+			statement.Fragments[9].Code = "\t;\r\n";
+			Properties.Add(statement);
+		}
+
+		private string SymbolStatement()
+		{
+			return string.Format("SYMBOL{0} VALUE={1} COLOR={2} INTERPOL={3};\r\n", SymbolIndex, SymbolValue, SymbolColor, SymbolInterpol);
+		}
+
+		/// <summary>
+		/// True when VarZ is the number of the symbol the plot takes (PLOT y * x = n), not further
+		/// requests.
+		/// </summary>
+		private bool VarZIsSymbol
+		{
+			get
+			{
+				int n;
+				return int.TryParse(VarZ, out n);
+			}
 		}
 
 		/// <summary>
@@ -67,7 +97,7 @@ namespace GARRETRA.EG.Tasks.CommonTaskClasses
 			switch (index)
 			{
 				case 0:
-					sb.AppendFormat("SYMBOL{0} VALUE={1} COLOR={2} INTERPOL={3};\r\n", SymbolIndex, SymbolValue, SymbolColor, SymbolInterpol);
+					sb.Append(SymbolStatement());
 					if (VarYLabel.Length > 0)
 						sb.AppendFormat("AXIS1 LABEL=(ANGLE=90 \"{0}\");\r\n", VarYLabel.Replace("\"", "\"\""));
 					else
@@ -79,12 +109,14 @@ namespace GARRETRA.EG.Tasks.CommonTaskClasses
 					break;
 				case 1:
 					sb.AppendFormat("\tPLOT {0} * {1}", VarY, VarX);
-					if (VarZ.Length > 0)
+					if (VarZIsSymbol)
+						sb.Append(" = ").Append(VarZ);
+					else if (VarZ.Length > 0)
 						sb.Append(' ').Append(VarZ);
 					break;
 				case 2:
 					sb.Append(" /");
-					if (VarZ.Length > 0)
+					if (VarZ.Length > 0 && !VarZIsSymbol)
 						sb.Append(" OVERLAY");
 					PropertyBool vaxis = GetPropertyBool("ShowVaxisStatement");
 					if (vaxis == null || vaxis.Value)

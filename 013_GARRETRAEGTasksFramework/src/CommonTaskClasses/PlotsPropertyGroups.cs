@@ -25,10 +25,12 @@ namespace GARRETRA.EG.Tasks.CommonTaskClasses
 			m_GPlotTitle.GARRETRAOption = "TITLE";
 			model.State.CustomCode.Add(new CustomCodePiece("Plots_Before_ProcGPLOT", this));
 			model.State.CustomCode.Add(new CustomCodePiece("Plots_ProcGPLOT_BeforeSemicolon", this));
+			// Fragment 8 is the step's first line; a task may read another dataset there (its
+			// parameter), under a condition, and write an alternative first line as fragment 11.
 			PropertyCodeFragment code = new PropertyCodeFragment("ProcGplotCode", this);
-			code.Fragments[0].Code = "PROC GPLOT DATA={0}\r\n";
-			code.Fragments[0].ParameterCount = 1;
-			code.Fragments[0].SetParameter(0, model, "CurrentInputDataName");
+			code.Fragments[8].Code = "PROC GPLOT DATA={0}\r\n";
+			code.Fragments[8].ParameterCount = 1;
+			code.Fragments[8].SetParameter(0, model, "CurrentInputDataName");
 			code.Fragments[1].Code = "\t;\r\n";
 			code.Fragments[2].Code = "RUN;\r\nQUIT;\r\n\r\n";
 			Properties.Add(code);
@@ -114,7 +116,8 @@ namespace GARRETRA.EG.Tasks.CommonTaskClasses
 			StringBuilder sb = new StringBuilder();
 			sb.Append(Model.State.CustomCode["Plots_Before_ProcGPLOT"].Code);
 			sb.Append(m_GPlotTitle.GARRETRACode());
-			sb.Append(code.GARRETRACode(0));
+			sb.Append(code.GARRETRACode(8));
+			sb.Append(code.GARRETRACode(11));
 			sb.Append(Model.State.CustomCode["Plots_ProcGPLOT_BeforeSemicolon"].Code);
 			sb.Append(code.GARRETRACode(1));
 			if (m_ByRole != null)
