@@ -150,7 +150,7 @@ namespace GARRETRA.EG.Tasks.MixedModels
 			sb.Append( "=" );
 			// Example: a level of 97.5 gives (100-97.5)/100 = 0.025, written as "ALPHA=0.025".
 			double temp = (100 - alphaVar.Value)/100;
-			sb.Append( temp );
+			sb.Append( temp.ToString( System.Globalization.CultureInfo.InvariantCulture ) );
 			return sb.ToString();
 		}
 

@@ -143,6 +143,10 @@ namespace GARRETRA.EG.Tasks.MixedModels
 			Property procGplotCode = procGPlot.Properties["ProcGplotCode"];
 			PropertyCodeFragment pcPlotStatement = Properties["PlotStatement"] as PropertyCodeFragment;
 			PropertyCodeFragment pcLSMeansPlot = Model.State.Properties["LSMeansPlot"] as PropertyCodeFragment;
+			// The two-way plots change the symbol number and colour; they are put back at the end,
+			// so the next call starts from the same symbol.
+			int symbolIndex = SymbolIndex;
+			string symbolColor = SymbolColor;
 			
 			switch( index )
 			{
@@ -277,7 +281,7 @@ namespace GARRETRA.EG.Tasks.MixedModels
                                 // interactions with continuous variables are left out.
                                 if (glmEffects.Effects[i].ClassOnly && glmEffects.Effects[i].Ways == 2)
                                 {
-                                    VarX = DisplayVariableNameInsteadOfLabel ? roleVarDep.DisplayName : roleVarDep.Label;
+                                    VarX = roleVarDep.Name;
                                     VarY = glmEffects.Effects[i].GetVariableAt(0);
                                     string classLabel = glmEffects.Effects[i].Name;
                                     PlotDescription = String.Format(Model.TaskString("PropMixedMainPredMeans_Label"),
@@ -306,7 +310,7 @@ namespace GARRETRA.EG.Tasks.MixedModels
                                     sb.Append(Model.State.CustomCode["Plots_Before_MeansPLOT"].Code);
 
                                     sb.AppendFormat("\tPLOT {0} * {1} = {2} /\r\n",
-                                        DisplayVariableNameInsteadOfLabel ? roleVarDep.DisplayName : roleVarDep.Label, glmEffects.Effects[i].GetVariableAt(0), glmEffects.Effects[i].GetVariableAt(1));
+                                        roleVarDep.Name, glmEffects.Effects[i].GetVariableAt(0), glmEffects.Effects[i].GetVariableAt(1));
                                     sb.Append(pcPlotStatement.GARRETRACode(8));  // optionsend
 
 
@@ -541,12 +545,15 @@ namespace GARRETRA.EG.Tasks.MixedModels
 					break;
 			}
 
+			SymbolIndex = symbolIndex;
+			SymbolColor = symbolColor;
 			return sb.ToString();
 		}
 
 		/// <summary>
 		/// Sets the symbol number and colour that the options-start fragment reads, then returns
-		/// that fragment. It overwrites SymbolIndex and SymbolColor for any code written later.
+		/// that fragment. It overwrites SymbolIndex and SymbolColor for the code written later in the
+		/// same call of GARRETRACode.
 		/// </summary>
 		protected string IterativePlotCode( int i, string color, PropertyCodeFragment pFrag )
 		{

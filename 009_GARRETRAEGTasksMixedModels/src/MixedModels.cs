@@ -2045,10 +2045,11 @@ namespace GARRETRA.EG.Tasks.MixedModels
 			{
 				code.Append(cc["BeforeCLASS"].Code);
 				code.Append(SigmaCode);
-				code.Append(this.State.Roles.FormatLabelCode());
 				code.Append(cc["InCLASSBeforeSemicolon"].Code);
 				code.Append("\t;\r\n");
 			}
+			// The task's labels and formats are statements of their own, after the CLASS statement.
+			code.Append(this.State.Roles.FormatLabelCode());
 
 			// BY <DESCENDING> variable-1 <... <DESCENDING> variable-n>
 			code.Append(roles["RoleBY"].GARRETRACode(this));

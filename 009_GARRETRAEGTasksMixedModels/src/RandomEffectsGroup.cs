@@ -387,8 +387,8 @@ namespace GARRETRA.EG.Tasks.MixedModels
 			// Confidence level in percent becomes alpha, e.g. 95 gives (100 - 95) / 100 = 0.05, so
 			// the output is ALPHA=0.05.
 			double alpha=(100.0-PD.Value)/100.0;
-			// The double is appended using the current culture's number format.
-			sb.Append(alpha);
+			// The program takes a decimal point whatever the user's culture.
+			sb.Append(alpha.ToString(System.Globalization.CultureInfo.InvariantCulture));
     
 			return sb.ToString();
 		}
