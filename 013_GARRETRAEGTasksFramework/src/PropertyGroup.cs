@@ -3,7 +3,8 @@ using System.Text;
 namespace GARRETRA.EG.Tasks.Framework
 {
 	/// <summary>
-	/// A named group of properties; its code is its children's code in order.
+	/// A named group of properties; its code is its children's code in order, parted by a space
+	/// where one ends on the line the next begins.
 	/// </summary>
 	public class PropertyGroup : Property
 	{
@@ -51,7 +52,13 @@ namespace GARRETRA.EG.Tasks.Framework
 				return string.Empty;
 			StringBuilder sb = new StringBuilder();
 			foreach (Property p in m_Properties)
-				sb.Append(p.GARRETRACode());
+			{
+				string code = p.GARRETRACode();
+				// Codes that end on the same line are parted by a space (HTYPE=1 3).
+				if (sb.Length > 0 && code.Length > 0 && !char.IsWhiteSpace(sb[sb.Length - 1]) && !char.IsWhiteSpace(code[0]))
+					sb.Append(' ');
+				sb.Append(code);
+			}
 			if (sb.Length == 0)
 				return string.Empty;
 			return Decorate(OptionPrefix() + sb.ToString());
