@@ -160,14 +160,15 @@ namespace GARRETRA.EG.Tasks.Framework
 		}
 
 		/// <summary>
-		/// " OPTION=LIB.MEMBER" while the condition holds; the space parts it from what goes before
-		/// in the statement.
+		/// " OPTION=LIB.MEMBER(OPTIONS)" while the condition holds; the space parts it from what
+		/// goes before in the statement.
 		/// </summary>
 		public string GARRETRACode()
 		{
 			if (!Condition.Value)
 				return string.Empty;
-			return " " + (m_strGARRETRAOption.Length > 0 ? m_strGARRETRAOption + "=" : string.Empty) + ShortName;
+			return " " + (m_strGARRETRAOption.Length > 0 ? m_strGARRETRAOption + "=" : string.Empty) + ShortName
+				+ (m_strOptions.Length > 0 ? "(" + m_strOptions + ")" : string.Empty);
 		}
 
 		/// <summary>
