@@ -162,32 +162,37 @@ namespace GARRETRAEG.Tests
 			return c.GetType().GetProperty("Property").GetValue(c, null);
 		}
 
+		private static T PanelOf<T>(TaskView view) where T : TaskPanel
+		{
+			foreach (TaskPanel panel in view.Panels)
+				if (panel is T)
+					return (T)panel;
+			throw new InvalidOperationException("No " + typeof(T).Name);
+		}
+
 		[Fact]
 		public void PanelsOpenBoundToTheState()
 		{
 			MixedModels task = NewTask("Subject", "Subject");
 			task.DefineViews();
-			Assert.Equal(1, task.Views.Count);
+			TaskView view = task.Views[0];
+			view.BindPanels();
 			PropertyGroup options = task.GetPropertyGroup("PropModelOptionsGroup");
-
-			ModelPanel model = new ModelPanel();
-			ModelOptionsPanel modelOptions = new ModelOptionsPanel();
-			MeansPlotsPanel means = new MeansPlotsPanel();
-			means.Property = task.GetPropertyGroup("MeansPlotsGroup");
-			ResidualPlotsPanel residuals = new ResidualPlotsPanel();
-			residuals.Property = task.GetPropertyGroup("ResidualPlotsGroup");
-			PredictionsPanel predictions = new PredictionsPanel();
-			predictions.Property = task.GetPropertyGroup("PredictionsGroup");
-			TaskPanel[] panels = new TaskPanel[] { model, modelOptions, means, residuals, predictions };
+			ModelPanel model = PanelOf<ModelPanel>(view);
+			ModelOptionsPanel modelOptions = PanelOf<ModelOptionsPanel>(view);
+			MeansPlotsPanel means = PanelOf<MeansPlotsPanel>(view);
+			ResidualPlotsPanel residuals = PanelOf<ResidualPlotsPanel>(view);
+			PredictionsPanel predictions = PanelOf<PredictionsPanel>(view);
 			using (Form form = new Form())
 			{
-				foreach (TaskPanel panel in panels)
+				foreach (TaskPanel panel in view.Panels)
 				{
-					panel.Model = task;
 					form.Controls.Add(panel);
+					form.Show();
+					Application.DoEvents();
+					Assert.True(panel.Visible && panel.Width > 0, panel.GetType().Name);
+					form.Controls.Remove(panel);
 				}
-				form.Show();
-				Application.DoEvents();
 				Assert.Same(task.State.Properties["GLMEffects"], Bound(model, "glmModelCtl"));
 				Assert.Same(task.State.Properties["PropIncludeIntercept"], Bound(model, "_Intercept"));
 				Assert.Same(task.State.Properties["PropMethod"], Bound(modelOptions, "methodCtl"));
@@ -195,12 +200,11 @@ namespace GARRETRAEG.Tests
 				Assert.Same(task.State.Properties["HypothesisGroup"], Bound(modelOptions, "hypothesisCtl"));
 				Assert.Same(options.Properties["ConfidenceLevel"], Bound(modelOptions, "confidenceLevelCtl"));
 				Assert.Same(task.GetPropertyGroup("PropAdvancedOptions").Properties["PropZeta"], Bound(modelOptions, "zetaCtl"));
-				Assert.Same(means.Property.Properties["StandardErrorBarHeight"], Bound(means, "errorBarHeightCtl"));
-				Assert.Same(residuals.Property.Properties["PropRandomResidualPlots"], Bound(residuals, "_RandomResidualPlots"));
-				Assert.Same(predictions.Property.Properties["Properties_SavePredictedMeans"], Bound(predictions, "savePredictedMeansCtl"));
-				Assert.Same(task.State.OutputData["OutDatasets_PredMeansOut"], predictions.Controls.Find("_OUTPMDataset", true)[0].GetType().GetProperty("Dataset").GetValue(predictions.Controls.Find("_OUTPMDataset", true)[0], null));
-				foreach (TaskPanel panel in panels)
-					Assert.True(panel.Visible && panel.Width > 0);
+				Assert.Same(task.GetPropertyGroup("MeansPlotsGroup").Properties["StandardErrorBarHeight"], Bound(means, "errorBarHeightCtl"));
+				Assert.Same(task.GetPropertyGroup("ResidualPlotsGroup").Properties["PropRandomResidualPlots"], Bound(residuals, "_RandomResidualPlots"));
+				Assert.Same(task.GetPropertyGroup("PredictionsGroup").Properties["Properties_SavePredictedMeans"], Bound(predictions, "savePredictedMeansCtl"));
+				Control outpm = predictions.Controls.Find("_OUTPMDataset", true)[0];
+				Assert.Same(task.State.OutputData["OutDatasets_PredMeansOut"], outpm.GetType().GetProperty("Dataset").GetValue(outpm, null));
 			}
 		}
 

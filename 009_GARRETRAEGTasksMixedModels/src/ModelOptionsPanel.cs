@@ -128,40 +128,40 @@ namespace GARRETRA.EG.Tasks.MixedModels
 			// 
 			this.hypothesisCtl.Location = new System.Drawing.Point(8, 90);
 			this.hypothesisCtl.Name = "hypothesisCtl";
-			this.hypothesisCtl.Size = new System.Drawing.Size(440, 60);
+			this.hypothesisCtl.Size = new System.Drawing.Size(440, 84);
 			this.hypothesisCtl.TabIndex = 5;
 			// 
 			// showParameterEstimatesCtl
 			// 
-			this.showParameterEstimatesCtl.Location = new System.Drawing.Point(8, 156);
+			this.showParameterEstimatesCtl.Location = new System.Drawing.Point(8, 180);
 			this.showParameterEstimatesCtl.Name = "showParameterEstimatesCtl";
 			this.showParameterEstimatesCtl.Size = new System.Drawing.Size(440, 22);
 			this.showParameterEstimatesCtl.TabIndex = 6;
 			// 
 			// confidenceLimitsCtl
 			// 
-			this.confidenceLimitsCtl.Location = new System.Drawing.Point(24, 180);
+			this.confidenceLimitsCtl.Location = new System.Drawing.Point(24, 204);
 			this.confidenceLimitsCtl.Name = "confidenceLimitsCtl";
 			this.confidenceLimitsCtl.Size = new System.Drawing.Size(200, 22);
 			this.confidenceLimitsCtl.TabIndex = 7;
 			// 
 			// confidenceLevelCtl
 			// 
-			this.confidenceLevelCtl.Location = new System.Drawing.Point(232, 180);
+			this.confidenceLevelCtl.Location = new System.Drawing.Point(232, 204);
 			this.confidenceLevelCtl.Name = "confidenceLevelCtl";
 			this.confidenceLevelCtl.Size = new System.Drawing.Size(96, 21);
 			this.confidenceLevelCtl.TabIndex = 8;
 			// 
 			// interceptCtl
 			// 
-			this.interceptCtl.Location = new System.Drawing.Point(8, 206);
+			this.interceptCtl.Location = new System.Drawing.Point(8, 230);
 			this.interceptCtl.Name = "interceptCtl";
 			this.interceptCtl.Size = new System.Drawing.Size(440, 22);
 			this.interceptCtl.TabIndex = 9;
 			// 
 			// estimableFunctionsLabel
 			// 
-			this.estimableFunctionsLabel.Location = new System.Drawing.Point(8, 236);
+			this.estimableFunctionsLabel.Location = new System.Drawing.Point(8, 260);
 			this.estimableFunctionsLabel.Name = "estimableFunctionsLabel";
 			this.estimableFunctionsLabel.Size = new System.Drawing.Size(440, 20);
 			this.estimableFunctionsLabel.TabIndex = 10;
@@ -169,35 +169,35 @@ namespace GARRETRA.EG.Tasks.MixedModels
 			// 
 			// estimableFunctionsCtl
 			// 
-			this.estimableFunctionsCtl.Location = new System.Drawing.Point(8, 258);
+			this.estimableFunctionsCtl.Location = new System.Drawing.Point(8, 282);
 			this.estimableFunctionsCtl.Name = "estimableFunctionsCtl";
-			this.estimableFunctionsCtl.Size = new System.Drawing.Size(440, 76);
+			this.estimableFunctionsCtl.Size = new System.Drawing.Size(440, 108);
 			this.estimableFunctionsCtl.TabIndex = 11;
 			// 
 			// tuningParametersCtl
 			// 
-			this.tuningParametersCtl.Location = new System.Drawing.Point(8, 340);
+			this.tuningParametersCtl.Location = new System.Drawing.Point(8, 396);
 			this.tuningParametersCtl.Name = "tuningParametersCtl";
 			this.tuningParametersCtl.Size = new System.Drawing.Size(440, 22);
 			this.tuningParametersCtl.TabIndex = 12;
 			// 
 			// zetaLabel
 			// 
-			this.zetaLabel.Location = new System.Drawing.Point(24, 368);
+			this.zetaLabel.Location = new System.Drawing.Point(24, 424);
 			this.zetaLabel.Name = "zetaLabel";
 			this.zetaLabel.Size = new System.Drawing.Size(200, 20);
 			this.zetaLabel.TabIndex = 13;
 			// 
 			// zetaCtl
 			// 
-			this.zetaCtl.Location = new System.Drawing.Point(232, 366);
+			this.zetaCtl.Location = new System.Drawing.Point(232, 422);
 			this.zetaCtl.Name = "zetaCtl";
 			this.zetaCtl.Size = new System.Drawing.Size(120, 20);
 			this.zetaCtl.TabIndex = 14;
 			// 
 			// singularLabel
 			// 
-			this.singularLabel.Location = new System.Drawing.Point(24, 394);
+			this.singularLabel.Location = new System.Drawing.Point(24, 450);
 			this.singularLabel.Name = "singularLabel";
 			this.singularLabel.Size = new System.Drawing.Size(200, 20);
 			this.singularLabel.TabIndex = 15;
@@ -205,7 +205,7 @@ namespace GARRETRA.EG.Tasks.MixedModels
 			// 
 			// singularCtl
 			// 
-			this.singularCtl.Location = new System.Drawing.Point(232, 392);
+			this.singularCtl.Location = new System.Drawing.Point(232, 448);
 			this.singularCtl.Name = "singularCtl";
 			this.singularCtl.Size = new System.Drawing.Size(120, 20);
 			this.singularCtl.TabIndex = 16;
@@ -231,7 +231,7 @@ namespace GARRETRA.EG.Tasks.MixedModels
 						this.singularLabel,
 						this.singularCtl});
 			this.Name = "ModelOptionsPanel";
-			this.Size = new System.Drawing.Size(460, 420);
+			this.Size = new System.Drawing.Size(460, 476);
 			this.ResumeLayout(false);
 		}
 		#endregion
