@@ -1,8 +1,11 @@
 using System;
 using System.Globalization;
+using System.IO;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using GARRETRA.EG.AddIns.Management;
+using GARRETRA.EG.ProjectElements;
 using GARRETRA.EG.Tasks.Framework;
 using GARRETRA.EG.Tasks.MixedModels;
 using Xunit;
@@ -13,7 +16,7 @@ namespace GARRETRAEG.Tests
 	/// The mixed models task as its host drives it, on the stand-in catalogue's SCORES (ID,
 	/// Subject, Score, Taken).
 	/// </summary>
-	public class MixedModelsTests
+	public class MixedModelsTests : TemporaryFolderTests
 	{
 		private const string Scores = "GARRETRA:\\Dataset\\localhost\\Sample\\SCORES";
 
@@ -88,6 +91,35 @@ namespace GARRETRAEG.Tests
 			Assert.Contains("REPEATED Subject / TYPE=AR(1);\r\n", code);
 			Assert.Contains("LSMEANS Subject / PDIFF=ALL ADJUST=TUKEY CL ALPHA=0.05;\r\nRUN;\r\nQUIT;\r\n", code);
 			Assert.DoesNotContain("GPLOT", code);
+		}
+
+		[Fact]
+		public void TaskOfAProjectRunsThroughItsPlugIn()
+		{
+			MixedModels model = NewTask("Subject", "Subject");
+			string file = Path.Combine(m_strFolder, "mixed.egp");
+			File.WriteAllText(file, "<Project Label=\"Mixed\">"
+				+ "<Element Id=\"D1\" Type=\"Data\" Label=\"SCORES\"><OpenName>" + Scores + "</OpenName></Element>"
+				+ "<Element Id=\"T1\" Type=\"Task\" Label=\"Mixed Models\"><Server>localhost</Server><Input>D1</Input>"
+				+ "<ClassID>" + GARRETRA.EG.Tasks.CommonTaskClasses.TaskGlobals.TaskGUID(GARRETRA.EG.Tasks.CommonTaskClasses.TaskGlobals.Tasks.MixedModels) + "</ClassID><State>" + model.XmlState + "</State></Element>"
+				+ "</Project>");
+			AddInRegistry.SharedLocation = GARRETRA.EG.Utilities.EGEnvironment.BuiltInTasksFolder;
+			AddInRegistry installed = new AddInRegistry();
+			installed.Read();
+			AddInRegistry before = ProjectCollection.AddInReg;
+			ProjectCollection.AddInReg = installed;
+			try
+			{
+				ProjectCollection project = new ProjectCollection();
+				project.OpenProjectViaAutomation(file);
+				EGTask task = (EGTask)project.GetElement("T1");
+				Assert.Equal(model.GARRETRACode(), task.SubmitString);
+				Assert.Contains("PROC MIXED DATA = SAMPLE.SCORES", task.SubmitString);
+			}
+			finally
+			{
+				ProjectCollection.AddInReg = before;
+			}
 		}
 
 		[Fact]
