@@ -40,19 +40,31 @@ namespace GARRETRA.EG.Tasks.Framework
 		public string Server
 		{
 			get { return m_strServer; }
-			set { m_strServer = value == null ? string.Empty : value; }
+			set { SetLocation(ref m_strServer, value); }
 		}
 
 		public string Libref
 		{
 			get { return m_strLibref; }
-			set { m_strLibref = value == null ? string.Empty : value; }
+			set { SetLocation(ref m_strLibref, value); }
 		}
 
 		public string Member
 		{
 			get { return m_strMember; }
-			set { m_strMember = value == null ? string.Empty : value; }
+			set { SetLocation(ref m_strMember, value); }
+		}
+
+		/// <summary>
+		/// Sets a part of where the dataset is, and tells the listeners when it changes.
+		/// </summary>
+		private void SetLocation(ref string part, string value)
+		{
+			value = value == null ? string.Empty : value;
+			if (part == value)
+				return;
+			part = value;
+			OnStateChanged(new StateChangedEventArgs(StateChangedEventType.DataChanged));
 		}
 
 		public string RootName
