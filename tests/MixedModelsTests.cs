@@ -315,6 +315,31 @@ namespace GARRETRAEG.Tests
 		}
 
 		[Fact]
+		public void HelperColumnsAvoidTheColumnsOfTheData()
+		{
+			MixedModels task = NewTask("Subject", "Subject");
+			Dataset data = new Dataset("ActiveData", task);
+			data.Libref = "SAMPLE";
+			data.Member = "SCORES2";
+			foreach (string column in new string[] { "Score", "Subject", "PropAdditionalDataFlag", "PropTempDependentVarName", "PropTempDependentVarName1" })
+				data.Columns.Add(new Variable(column, data, task));
+			task.ActiveData = data;
+			PropertyGroup predictions = task.GetPropertyGroup("PredictionsGroup");
+			predictions.GetPropertyBool("Properties_AdditionalData").Value = true;
+			Dataset more = task.State.InputData["AdditionalDataToPredict"];
+			more.Server = "localhost";
+			more.Libref = "SAMPLE";
+			more.Member = "SCORES";
+			Assert.Contains("\tSET SAMPLE.SCORES2(IN=PropAdditionalDataFlag1) SAMPLE.SCORES;\r\n\tPropAdditionalDataFlagName=PropAdditionalDataFlag1;\r\n\tPropTempDependentVarName12=Score;\r\n", task.GARRETRACode());
+
+			// Choosing the data to predict again renames a name that clashes.
+			PropertyString flag = predictions.GetPropertyString("Properties_AdditionalDataFlag");
+			flag.Value = "Subject";
+			more.Member = "STUDENTS";
+			Assert.Equal("Subject1", flag.Value);
+		}
+
+		[Fact]
 		public void ModelOptionsFollowTheirConditions()
 		{
 			MixedModels task = NewTask("Subject", "Subject");
