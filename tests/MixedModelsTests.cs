@@ -159,6 +159,29 @@ namespace GARRETRAEG.Tests
 		}
 
 		[Fact]
+		public void ANodeThatFailsToMigrateIsReportedAndTheRestMigrates()
+		{
+			string pre3 = "<MixedModels><m_strDependentVar Value=\"Score\"/>"
+				+ "<m_mapCodeStatements><s><m_lResID Value=\"99999\"/><m_aryCodePieces><m_aryCodePieces_0><m_lstrCode Value=\"x\"/><m_strLabel Value=\"x\"/></m_aryCodePieces_0></m_aryCodePieces></s></m_mapCodeStatements>"
+				+ "<m_lEstMethod Value=\"2\"/></MixedModels>";
+			string guid = "guid";
+			string xml3 = null;
+			string message = null;
+			Dialogs.Answer(delegate { new MixedModels().ProcessPre3TaskStateXML(pre3, ref guid, out xml3); },
+				delegate(Form box)
+				{
+					message = box.Text;
+					Dialogs.Press(box, "OK");
+				});
+			Assert.Equal("Task Migration", message);
+			MixedModels task = new MixedModels();
+			task.Connect(Scores);
+			task.XmlState = xml3;
+			Assert.Equal("Score", task.State.Roles["RoleDEP"].Variables[0].Name);
+			Assert.Contains("METHOD=MIVQUE0", task.GARRETRACode());
+		}
+
+		[Fact]
 		public void StateRoundTrips()
 		{
 			MixedModels task = NewTask("Subject", "Subject", "Taken");
