@@ -84,6 +84,8 @@ namespace GARRETRAEG.Tests
 
 			Assert.Null(Reason(task));
 			string code = task.GARRETRACode();
+			// The title names the dependent variable once there is one.
+			Assert.Contains("TITLE1 \"TitleProcReg_Default2 Score\";", code);
 			Assert.Contains("PROC MIXED DATA = SAMPLE.SCORES\r\nMETHOD=ML\r\n;\r\n\tCLASS Subject ID\r\n\t;\r\n\tMODEL Score=Subject\t\t/\r\n", code);
 			Assert.Contains("\t\tHTYPE=1 3\r\n", code);
 			Assert.Contains("DDFM=SATTERTH\r\n OUTPM=WORK.PREDM OUTP=WORK.PRED;\r\n", code);
