@@ -314,8 +314,10 @@ namespace GARRETRAEG.Tests
 				Assert.Same(Group(model, "ResidualPlotsGroup/Properties_PearsonResidualPlots"), Find<GARRETRACheckBoxGroup>(residuals, "_RandomResidualPlots").Property);
 
 				// The LS-means panel adds the task's own LS-means groups.
-				Assert.IsType<LSMeansEffectsPropertyGroup>(Panel<GARRETRA.EG.Tasks.CommonTaskClasses.PostHocTestsPanel>(view).AddTest());
-				Assert.Equal(1, model.GetPropertyGroup("LSMEffectsSettings").Properties.Count);
+				foreach (Control c in Panel<GARRETRA.EG.Tasks.CommonTaskClasses.PostHocTestsPanel>(view).Controls)
+					if (c is Button && c.Text == "Add")
+						((Button)c).PerformClick();
+				Assert.IsType<LSMeansEffectsPropertyGroup>(model.GetPropertyGroup("LSMEffectsSettings").Properties[0]);
 			}
 		}
 
