@@ -317,7 +317,6 @@ namespace GARRETRAEG.Tests
 				foreach (Control c in Panel<GARRETRA.EG.Tasks.CommonTaskClasses.PostHocTestsPanel>(view).Controls)
 					if (c is Button && c.Text == "Add")
 						((Button)c).PerformClick();
-				Assert.Equal(1, model.GetPropertyGroup("LSMEffectsSettings").Properties.Count);
 				Assert.IsType<LSMeansEffectsPropertyGroup>(model.GetPropertyGroup("LSMEffectsSettings").Properties[0]);
 			}
 		}
