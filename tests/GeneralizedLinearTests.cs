@@ -1,10 +1,8 @@
 using System;
 using System.IO;
-using System.Reflection;
 using System.Security;
 using System.Windows.Forms;
 using Application = GARRETRA.EG.Scripting.Application;
-using GARRETRA.EG.DataAccess.Credentials;
 using GARRETRA.EG.Scripting;
 using GARRETRA.EG.Tasks.Framework;
 using GARRETRA.EG.Tasks.Framework.SmartControls;
@@ -53,14 +51,6 @@ namespace GARRETRAEG.Tests
 			return g;
 		}
 
-		private static string Reason(TaskModel model)
-		{
-			bool valid;
-			string reason;
-			model.GARRETRACodeValidity(out valid, out reason);
-			return valid ? null : reason;
-		}
-
 		[Fact]
 		public void RolesAndOptionsMakeTheProgram()
 		{
@@ -77,7 +67,7 @@ namespace GARRETRAEG.Tests
 			lsmeans.GetPropertyGroup("Comparisons").GetPropertyBool("DIFF").Value = true;
 			lsmeans.GetPropertyGroup("ConfidenceLimits").GetPropertyDouble("ALPHA2").Value = 90;
 
-			Assert.Null(Reason(model));
+			Assert.Null(TaskHost.Reason(model));
 			string code = model.GARRETRACode();
 			Assert.Contains("PROC GENMOD DATA=SAMPLE.FITNESS", code);
 			Assert.Contains("CLASS Name", code);
@@ -142,28 +132,28 @@ namespace GARRETRAEG.Tests
 		public void ValidityFailsWithItsReason()
 		{
 			GeneralizedLinearModelsModel model = Connected("Oxygen");
-			Assert.Null(Reason(model));
+			Assert.Null(TaskHost.Reason(model));
 			model.GetPropertyBool("PropIncludeIntercept").Value = false;
-			Assert.Equal("GARRETRACodeInvalid_NeedAdditionalVariable", Reason(model));
+			Assert.Equal("GARRETRACodeInvalid_NeedAdditionalVariable", TaskHost.Reason(model));
 
 			model.State.Roles["RoleINDEP"].Variables.Add(model.ActiveData.Columns["Age"]);
-			Assert.Equal("GARRETRACodeInvalid_NeedAtLeastOneEffect", Reason(model));
+			Assert.Equal("GARRETRACodeInvalid_NeedAtLeastOneEffect", TaskHost.Reason(model));
 			model.GetPropertyGLMEffects("GLMEffects").Effects.Add("Age", "Age", false);
-			Assert.Null(Reason(model));
+			Assert.Null(TaskHost.Reason(model));
 
 			Group(model, "PredictionsGroup").GetPropertyBool("Properties_AdditionalData").Value = true;
-			Assert.Equal("GARRETRACodeInvalid_MustSupplyAdditionalData", Reason(model));
+			Assert.Equal("GARRETRACodeInvalid_MustSupplyAdditionalData", TaskHost.Reason(model));
 			Group(model, "PredictionsGroup").GetPropertyBool("Properties_AdditionalData").Value = false;
 
 			LSMeansEffectsPropertyGroup lsmeans = AddLSMeans(model);
-			Assert.Equal("NOTVALID_LSMEANS_EFFECT_NOTDEFINED", Reason(model));
+			Assert.Equal("NOTVALID_LSMEANS_EFFECT_NOTDEFINED", TaskHost.Reason(model));
 			lsmeans.GetPropertyGroup("ClassEffectsCategory").GetPropertyOptionList("Effects").Options["Age"].Selected = true;
-			Assert.Null(Reason(model));
+			Assert.Null(TaskHost.Reason(model));
 
 			GeneralizedLinearModelsModel interactions = Connected("Oxygen");
 			interactions.GetPropertyGLMEffects("GLMEffects").Effects.Add("Age*RunTime", "Age*RunTime", false);
 			AddLSMeans(interactions);
-			Assert.Equal("NOTVALID_LSMEANS_EFFECT_NOTASSIGNED", Reason(interactions));
+			Assert.Equal("NOTVALID_LSMEANS_EFFECT_NOTASSIGNED", TaskHost.Reason(interactions));
 		}
 
 		[Fact]
@@ -281,11 +271,7 @@ namespace GARRETRAEG.Tests
 			}
 			finally
 			{
-				MethodInfo prompt = typeof(Application).GetMethod("PromptUserForCredentials", BindingFlags.NonPublic | BindingFlags.Instance);
-				CredentialManager.Prompt -= (PromptEventHandler)Delegate.CreateDelegate(typeof(PromptEventHandler), app, prompt);
-				prompt = typeof(Application).GetMethod("PromptUserForDatasetCredentials", BindingFlags.NonPublic | BindingFlags.Instance);
-				CredentialManager.DatasetPrompt -= (DatasetPromptEventHandler)Delegate.CreateDelegate(typeof(DatasetPromptEventHandler), app, prompt);
-				app.Quit();
+				TaskHost.Quit(app);
 			}
 		}
 

@@ -1,8 +1,6 @@
 using System;
 using System.IO;
-using System.Reflection;
 using System.Windows.Forms;
-using GARRETRA.EG.DataAccess.Credentials;
 using GARRETRA.EG.Scripting;
 using GARRETRA.EG.Tasks.Framework;
 using GARRETRA.EG.Tasks.Framework.SmartControls;
@@ -52,17 +50,9 @@ namespace GARRETRAEG.Tests
 			return statement;
 		}
 
-		private static string Reason(LinearModelsModel task)
-		{
-			bool valid;
-			string reason;
-			task.GARRETRACodeValidity(out valid, out reason);
-			return valid ? null : reason;
-		}
-
 		private static string Code(LinearModelsModel task)
 		{
-			Assert.Null(Reason(task));
+			Assert.Null(TaskHost.Reason(task));
 			return task.GARRETRACode();
 		}
 
@@ -243,11 +233,7 @@ namespace GARRETRAEG.Tests
 			}
 			finally
 			{
-				MethodInfo prompt = typeof(Application).GetMethod("PromptUserForCredentials", BindingFlags.NonPublic | BindingFlags.Instance);
-				CredentialManager.Prompt -= (PromptEventHandler)Delegate.CreateDelegate(typeof(PromptEventHandler), app, prompt);
-				prompt = typeof(Application).GetMethod("PromptUserForDatasetCredentials", BindingFlags.NonPublic | BindingFlags.Instance);
-				CredentialManager.DatasetPrompt -= (DatasetPromptEventHandler)Delegate.CreateDelegate(typeof(DatasetPromptEventHandler), app, prompt);
-				app.Quit();
+				TaskHost.Quit(app);
 			}
 		}
 
@@ -331,26 +317,26 @@ namespace GARRETRAEG.Tests
 		{
 			LinearModelsModel task = NewTask();
 			task.GetPropertyGroup("PredictionsGroup").GetPropertyBool("Properties_DisplayOutput").Value = false;
-			Assert.Equal(task.TaskString("GARRETRACodeInvalid_DoSomething"), Reason(task));
+			Assert.Equal(task.TaskString("GARRETRACodeInvalid_DoSomething"), TaskHost.Reason(task));
 			task.GetPropertyGroup("PredictionsGroup").GetPropertyBool("Properties_DisplayOutput").Value = true;
 
 			PropertyGroup lsmeans = new LSMeansEffectsPropertyGroup("obj0", task);
 			task.GetPropertyGroup("LSMeansEffectsSettings").Properties.Add(lsmeans);
-			Assert.Equal(task.TaskString("NOTVALID_LSMEANS_EFFECT_NOTDEFINED"), Reason(task));
+			Assert.Equal(task.TaskString("NOTVALID_LSMEANS_EFFECT_NOTDEFINED"), TaskHost.Reason(task));
 			lsmeans.GetPropertyGroup("ClassEffectsCategory").GetPropertyOptionList("Effects").Options["Age"].Selected = true;
 
 			PropertyGroup means = new MeansEffectsPropertyGroup("obj0", task);
 			task.GetPropertyGroup("MeansEffectsSettings").Properties.Add(means);
-			Assert.Equal(task.TaskString("NOTVALID_ARITHMETIC_EFFECT_NOTDEFINED"), Reason(task));
+			Assert.Equal(task.TaskString("NOTVALID_ARITHMETIC_EFFECT_NOTDEFINED"), TaskHost.Reason(task));
 
 			task.GetPropertyGLMEffects("GLMEffects").Effects.Clear();
-			Assert.Equal(task.TaskString("NOTVALID_LSMEANS_EFFECT_NOTASSIGNED"), Reason(task));
+			Assert.Equal(task.TaskString("NOTVALID_LSMEANS_EFFECT_NOTASSIGNED"), TaskHost.Reason(task));
 			task.GetPropertyGroup("LSMeansEffectsSettings").Properties.RemoveAt(0);
-			Assert.Equal(task.TaskString("NOTVALID_ARITHMETIC_EFFECT_NOTASSIGNED"), Reason(task));
+			Assert.Equal(task.TaskString("NOTVALID_ARITHMETIC_EFFECT_NOTASSIGNED"), TaskHost.Reason(task));
 
 			task.GetPropertyGroup("MeansEffectsSettings").Properties.RemoveAt(0);
 			task.GetPropertyGroup("PredictionsGroup").GetPropertyBool("Properties_AdditionalData").Value = true;
-			Assert.Equal(task.TaskString("GARRETRACodeInvalid_MustSupplyAdditionalData"), Reason(task));
+			Assert.Equal(task.TaskString("GARRETRACodeInvalid_MustSupplyAdditionalData"), TaskHost.Reason(task));
 		}
 
 		[Fact]

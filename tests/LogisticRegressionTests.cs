@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using System.Windows.Forms;
-using GARRETRA.EG.DataAccess.Credentials;
 using GARRETRA.EG.Scripting;
 using Application = GARRETRA.EG.Scripting.Application;
 using GARRETRA.EG.Tasks.Framework;
@@ -38,14 +36,6 @@ namespace GARRETRAEG.Tests
 			return g == null ? m.GetPropertyBool(path[path.Length - 1]) : g.GetPropertyBool(path[path.Length - 1]);
 		}
 
-		private static string Reason(TaskModel m)
-		{
-			bool valid;
-			string reason;
-			m.GARRETRACodeValidity(out valid, out reason);
-			return valid ? null : reason;
-		}
-
 		/// <summary>
 		/// The program with its line ends as "\n" (the task's own lines end in the platform's).
 		/// </summary>
@@ -70,7 +60,7 @@ namespace GARRETRAEG.Tests
 			Bool(m, "RocPlotsGroup", "PlotRocCurve").Value = true;
 			m.CustomCode["BeforeModelStmt"].UserCode = "* model follows;";
 
-			Assert.Null(Reason(m));
+			Assert.Null(TaskHost.Reason(m));
 			Assert.Equal(2, m.GetPropertyInt("DiscreteValuesCount").Value);
 			string code = Code(m);
 			Assert.Contains("PROC LOGISTIC DATA=SAMPLE.STUDENTS\nDESCENDING\n\t;\n\tCLASS Name (PARAM=REF);\n* model follows;\n\tMODEL Sex=Age Name\t\t/\n", code);
@@ -184,20 +174,20 @@ namespace GARRETRAEG.Tests
 			LogisticRegressionModel m = Connected("Sex");
 			Bool(m, "PropIncludeIntercept").Value = false;
 			m.State.Roles["RoleINDEP"].Variables.RemoveAt(0);
-			Assert.Equal("GARRETRACodeInvalid_NeedAdditionalVariable", Reason(m));
+			Assert.Equal("GARRETRACodeInvalid_NeedAdditionalVariable", TaskHost.Reason(m));
 			m.State.Roles["RoleINDEP"].Variables.Add(m.ActiveData.Columns["Age"]);
 			m.GetPropertyGLMEffects("GLMEffects").Effects.Clear();
-			Assert.Equal("GARRETRACodeInvalid_NeedAtLeastOneEffect", Reason(m));
+			Assert.Equal("GARRETRACodeInvalid_NeedAtLeastOneEffect", TaskHost.Reason(m));
 			Bool(m, "PropIncludeIntercept").Value = true;
-			Assert.Null(Reason(m));
+			Assert.Null(TaskHost.Reason(m));
 
 			Bool(m, "PredictionsGroup", "Properties_AdditionalData").Value = true;
-			Assert.Equal("GARRETRACodeInvalid_MustSupplyAdditionalData", Reason(m));
+			Assert.Equal("GARRETRACodeInvalid_MustSupplyAdditionalData", TaskHost.Reason(m));
 			Bool(m, "PredictionsGroup", "Properties_AdditionalData").Value = false;
 			Bool(m, "PredictionsGroup", "Properties_DisplayOutput").Value = false;
-			Assert.Equal("GARRETRACodeInvalid_DoSomething", Reason(m));
+			Assert.Equal("GARRETRACodeInvalid_DoSomething", TaskHost.Reason(m));
 			Bool(m, "InfluencePlotsGroup", "Properties_InfluencePlots", "Properties_LevVsPredY").Value = true;
-			Assert.Null(Reason(m));
+			Assert.Null(TaskHost.Reason(m));
 		}
 
 		[Fact]
@@ -360,11 +350,7 @@ namespace GARRETRAEG.Tests
 			}
 			finally
 			{
-				MethodInfo prompt = typeof(Application).GetMethod("PromptUserForCredentials", BindingFlags.NonPublic | BindingFlags.Instance);
-				CredentialManager.Prompt -= (PromptEventHandler)Delegate.CreateDelegate(typeof(PromptEventHandler), app, prompt);
-				prompt = typeof(Application).GetMethod("PromptUserForDatasetCredentials", BindingFlags.NonPublic | BindingFlags.Instance);
-				CredentialManager.DatasetPrompt -= (DatasetPromptEventHandler)Delegate.CreateDelegate(typeof(DatasetPromptEventHandler), app, prompt);
-				app.Quit();
+				TaskHost.Quit(app);
 			}
 		}
 	}

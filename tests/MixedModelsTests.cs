@@ -54,14 +54,6 @@ namespace GARRETRAEG.Tests
 			list.Value = list.Options[option];
 		}
 
-		private static string Reason(MixedModels task)
-		{
-			bool valid;
-			string reason;
-			task.GARRETRACodeValidity(out valid, out reason);
-			return valid ? null : reason;
-		}
-
 		[Fact]
 		public void ProgramFromRolesAndOptions()
 		{
@@ -82,7 +74,7 @@ namespace GARRETRAEG.Tests
 			lsmeans.GetPropertyGroup("ConfidenceLimits").GetPropertyBool("CL").Value = true;
 			task.GetPropertyGroup("PredictionsGroup").GetPropertyBool("Properties_OriginalSample").Value = true;
 
-			Assert.Null(Reason(task));
+			Assert.Null(TaskHost.Reason(task));
 			string code = task.GARRETRACode();
 			// The title names the dependent variable once there is one.
 			Assert.Contains("TITLE1 \"TitleProcReg_Default2 Score\";", code);
@@ -271,13 +263,13 @@ namespace GARRETRAEG.Tests
 			MixedModels task = NewTask(string.Empty);
 			Assert.Equal(1, task.State.Roles["RoleCLASS"].MinNumVars);
 			task.GetPropertyBool("PropIncludeIntercept").Value = false;
-			Assert.Equal("GARRETRACodeInvalid_NeedAdditionalVariable", Reason(task));
+			Assert.Equal("GARRETRACodeInvalid_NeedAdditionalVariable", TaskHost.Reason(task));
 			task.State.Roles["RoleINDEP"].Variables.Add(task.ActiveData.Columns["Taken"]);
 			Assert.Equal(0, task.State.Roles["RoleCLASS"].MinNumVars);
 			Assert.Equal(1, task.State.Roles["RoleINDEP"].MinNumVars);
-			Assert.Equal("GARRETRACodeInvalid_NeedAtLeastOneEffect", Reason(task));
+			Assert.Equal("GARRETRACodeInvalid_NeedAtLeastOneEffect", TaskHost.Reason(task));
 			task.GetPropertyGLMEffects("GLMEffects").Effects.Add("Taken", "Taken", false);
-			Assert.Null(Reason(task));
+			Assert.Null(TaskHost.Reason(task));
 			Assert.Contains("\tMODEL Score=Taken\t\t/\r\n\t\tNOINT\r\n", task.GARRETRACode());
 			task.GetPropertyBool("PropIncludeIntercept").Value = true;
 			Assert.Equal(0, task.State.Roles["RoleINDEP"].MinNumVars);
@@ -289,23 +281,23 @@ namespace GARRETRAEG.Tests
 		{
 			MixedModels task = NewTask("Subject", "Taken");
 			LeastSquaresEffectsPropertyGroup lsmeans = AddRequest<LeastSquaresEffectsPropertyGroup>(task, "LeastSquaresEffectsSettings");
-			Assert.Equal("NOTVALID_LSMEANS_EFFECT_NOTASSIGNED", Reason(task));
+			Assert.Equal("NOTVALID_LSMEANS_EFFECT_NOTASSIGNED", TaskHost.Reason(task));
 			task.GetPropertyGLMEffects("GLMEffects").Effects.Add("Subject", "Subject", true);
-			Assert.Equal("NOTVALID_LSMEANS_EFFECT_NOTDEFINED", Reason(task));
+			Assert.Equal("NOTVALID_LSMEANS_EFFECT_NOTDEFINED", TaskHost.Reason(task));
 			Effects(lsmeans).Options["Subject"].Selected = true;
-			Assert.Null(Reason(task));
+			Assert.Null(TaskHost.Reason(task));
 
 			RandomEffectsPropertyGroup random = AddRequest<RandomEffectsPropertyGroup>(task, "RandomEffectsSettings");
-			Assert.Equal("NOTVALID_RANDOM_EFFECT_NOTDEFINED", Reason(task));
+			Assert.Equal("NOTVALID_RANDOM_EFFECT_NOTDEFINED", TaskHost.Reason(task));
 			Effects(random).Options["Subject"].Selected = true;
-			Assert.Null(Reason(task));
+			Assert.Null(TaskHost.Reason(task));
 
 			task.State.Roles["RoleCLASS"].Variables.Clear();
 			task.State.Roles["RoleINDEP"].Variables.Add(task.ActiveData.Columns["Taken"]);
 			task.GetPropertyGroup("LeastSquaresEffectsSettings").Properties.Remove(lsmeans);
 			task.GetPropertyGroup("RandomEffectsSettings").Properties.Remove(random);
 			AddRequest<RepeatedEffectsPropertyGroup>(task, "RepeatedEffectsSettings");
-			Assert.Equal("NOTVALID_REPEATED_EFFECT_NOTASSIGNED", Reason(task));
+			Assert.Equal("NOTVALID_REPEATED_EFFECT_NOTASSIGNED", TaskHost.Reason(task));
 		}
 
 		[Fact]
@@ -314,12 +306,12 @@ namespace GARRETRAEG.Tests
 			MixedModels task = NewTask("Subject", "Subject");
 			PropertyGroup predictions = task.GetPropertyGroup("PredictionsGroup");
 			predictions.GetPropertyBool("Properties_AdditionalData").Value = true;
-			Assert.Equal("GARRETRACodeInvalid_MustSupplyAdditionalData", Reason(task));
+			Assert.Equal("GARRETRACodeInvalid_MustSupplyAdditionalData", TaskHost.Reason(task));
 			Dataset more = task.State.InputData["AdditionalDataToPredict"];
 			more.Server = "localhost";
 			more.Libref = "SAMPLE";
 			more.Member = "SCORES";
-			Assert.Null(Reason(task));
+			Assert.Null(TaskHost.Reason(task));
 
 			string code = task.GARRETRACode();
 			Assert.Contains("DATA WORK._PS;\r\n\tSET SAMPLE.SCORES(IN=PropAdditionalDataFlag) SAMPLE.SCORES;\r\n", code);

@@ -1,13 +1,11 @@
 using System;
 using System.Collections;
 using System.IO;
-using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
 using System.Xml;
-using GARRETRA.EG.DataAccess.Credentials;
 using GARRETRA.EG.DataAccess.DmBridgeToCom;
 using GARRETRA.EG.JobManagement;
 using GARRETRA.EG.Scripting;
@@ -28,11 +26,7 @@ namespace GARRETRAEG.Tests
 		{
 			foreach (Application app in m_lstApps)
 			{
-				MethodInfo prompt = typeof(Application).GetMethod("PromptUserForCredentials", BindingFlags.NonPublic | BindingFlags.Instance);
-				CredentialManager.Prompt -= (PromptEventHandler)Delegate.CreateDelegate(typeof(PromptEventHandler), app, prompt);
-				prompt = typeof(Application).GetMethod("PromptUserForDatasetCredentials", BindingFlags.NonPublic | BindingFlags.Instance);
-				CredentialManager.DatasetPrompt -= (DatasetPromptEventHandler)Delegate.CreateDelegate(typeof(DatasetPromptEventHandler), app, prompt);
-				app.Quit();
+				TaskHost.Quit(app);
 			}
 			base.Dispose();
 		}

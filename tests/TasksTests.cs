@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
-using GARRETRA.EG.DataAccess.Credentials;
 using GARRETRA.EG.Scripting;
 using GARRETRA.EG.Tasks.CommonTaskClasses;
 using GARRETRA.EG.Tasks.Framework;
@@ -189,11 +187,7 @@ namespace GARRETRAEG.Tests
 			}
 			finally
 			{
-				MethodInfo prompt = typeof(Application).GetMethod("PromptUserForCredentials", BindingFlags.NonPublic | BindingFlags.Instance);
-				CredentialManager.Prompt -= (PromptEventHandler)Delegate.CreateDelegate(typeof(PromptEventHandler), app, prompt);
-				prompt = typeof(Application).GetMethod("PromptUserForDatasetCredentials", BindingFlags.NonPublic | BindingFlags.Instance);
-				CredentialManager.DatasetPrompt -= (DatasetPromptEventHandler)Delegate.CreateDelegate(typeof(DatasetPromptEventHandler), app, prompt);
-				app.Quit();
+				TaskHost.Quit(app);
 			}
 		}
 
