@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using GARRETRA.EG.AddIns.Management;
+using GARRETRA.EG.ProjectElements;
 using GARRETRA.EG.Scripting;
 using GARRETRA.EG.Tasks.CommonTaskClasses;
 using GARRETRA.EG.Tasks.Framework;
@@ -188,6 +190,37 @@ namespace GARRETRAEG.Tests
 			finally
 			{
 				TaskHost.Quit(app);
+			}
+		}
+
+		[Fact]
+		public void TaskOfAProjectWithAnOldStateRunsConverted()
+		{
+			string file = Path.Combine(m_strFolder, "old.egp");
+			File.WriteAllText(file, "<Project Label=\"Old\">"
+				+ "<Element Id=\"D1\" Type=\"Data\" Label=\"FITNESS\"><OpenName>" + FITNESS + "</OpenName></Element>"
+				+ "<Element Id=\"T1\" Type=\"Task\" Label=\"Linear Regression\"><Server>localhost</Server><Input>D1</Input>"
+				+ "<ClassID>" + new LinearRegressionModel().CLSID + "</ClassID><State><LinearRegression>"
+				+ "<m_listRegressorVars><Item Value=\"RunTime\" /><Item Value=\"Age\" /></m_listRegressorVars>"
+				+ "<m_listDepVars><Item Value=\"Oxygen\" /></m_listDepVars>"
+				+ "<m_strSLE_1 Value=\"0.3\" /><m_strSLS_1 Value=\"0.1\" /><m_lSelectionMethod Value=\"3\" />"
+				+ "</LinearRegression></State></Element></Project>");
+			AddInRegistry.SharedLocation = GARRETRA.EG.Utilities.EGEnvironment.BuiltInTasksFolder;
+			AddInRegistry installed = new AddInRegistry();
+			installed.Read();
+			AddInRegistry before = ProjectCollection.AddInReg;
+			ProjectCollection.AddInReg = installed;
+			try
+			{
+				ProjectCollection project = new ProjectCollection();
+				project.OpenProjectViaAutomation(file);
+				string code = ((EGTask)project.GetElement("T1")).SubmitString;
+				Assert.Contains("PROC REG DATA=SAMPLE.FITNESS", code);
+				Assert.Contains("MODEL Oxygen = RunTime Age\r\n\t\t/\t\tSELECTION=STEPWISE\r\n\t\tSLE=0.3\r\n\t\tSLS=0.1\r\n", code);
+			}
+			finally
+			{
+				ProjectCollection.AddInReg = before;
 			}
 		}
 

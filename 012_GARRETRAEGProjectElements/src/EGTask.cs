@@ -108,7 +108,7 @@ namespace GARRETRA.EG.ProjectElements
 			task.Connect(null == input ? null : input.ActiveDataSource);
 			if (m_strState.Length > 0)
 			{
-				task.XmlState = m_strState;
+				task.LoadXmlState(m_strState);
 			}
 			return task;
 		}

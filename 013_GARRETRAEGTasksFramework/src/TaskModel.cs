@@ -558,6 +558,25 @@ namespace GARRETRA.EG.Tasks.Framework
 			}
 		}
 
+		/// <summary>
+		/// Loads a saved state as the host does: a state of the form before version 3 (its root
+		/// is not TaskState) is first converted by the task's ProcessPre3TaskStateXML, on a new
+		/// model of the task so that this one keeps its data, and the state it returns is loaded.
+		/// </summary>
+		public void LoadXmlState(string xml)
+		{
+			XmlDocument doc = new XmlDocument();
+			doc.LoadXml(xml);
+			MethodInfo convert = GetType().GetMethod("ProcessPre3TaskStateXML");
+			if (doc.DocumentElement.Name != "TaskState" && convert != null)
+			{
+				object[] args = new object[] { xml, null, null };
+				convert.Invoke(Activator.CreateInstance(GetType()), args);
+				xml = (string)args[2];
+			}
+			XmlState = xml;
+		}
+
 		private static XmlElement Append(XmlElement parent, string name)
 		{
 			return (XmlElement)parent.AppendChild(parent.OwnerDocument.CreateElement(name));

@@ -53,7 +53,7 @@ namespace TaskExample
 				TaskModel model = (TaskModel)Activator.CreateInstance(assembly.GetType(names[1], true));
 				model.Connect(data);
 				if (stateIn != null)
-					model.XmlState = File.ReadAllText(stateIn);
+					model.LoadXmlState(File.ReadAllText(stateIn));
 				for (int i = first; i < args.Length; i++)
 					Apply(model, args[i]);
 				if (dialog)
