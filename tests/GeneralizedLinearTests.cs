@@ -104,11 +104,13 @@ namespace GARRETRAEG.Tests
 
 			// A plot: the plot OUTPUT statement writes the data the plot and the listing read.
 			Group(model, "ResidualPlotsGroup/Properties_PearsonResidualPlots").GetPropertyBool("Properties_PearsonVsIndep").Value = true;
+			Group(model, "ResidualPlotsGroup/Properties_PredictedResidualPlots").GetPropertyBool("Properties_DevVsPred").Value = true;
 			code = model.GARRETRACode();
 			Assert.Matches(@"OUTPUT OUT=WORK\._PRED\s+PREDICTED=_predicted1\s+RESDEV=_resdev1\s+RESCHI=_reschi1;", code);
 			Assert.Contains("PROC GPLOT DATA=WORK._PRED", code);
-			Assert.Contains("PLOT Age * _reschi1", code);
-			Assert.Contains("PLOT RunTime * _reschi1", code);
+			Assert.Contains("PLOT _reschi1 * Age", code);
+			Assert.Contains("PLOT _reschi1 * RunTime", code);
+			Assert.Contains("\tPLOT _resdev1 * _predicted1 / VAXIS=AXIS1 HAXIS=AXIS2 VREF=0;", code);
 			Assert.Contains("PROC PRINT DATA=WORK._PRED", code);
 			Assert.Equal(1, Count(code, "OUTPUT OUT="));
 

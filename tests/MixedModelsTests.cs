@@ -430,6 +430,7 @@ namespace GARRETRAEG.Tests
 			MixedModels task = NewTask("Subject ID", "Subject", "Subject*ID");
 			PropertyGroup means = task.GetPropertyGroup("MeansPlotsGroup");
 			means.GetPropertyGroup("PropMainEffectsGroup").GetPropertyBool("PropMainPredMeans").Value = true;
+			means.GetPropertyGroup("PropMainEffectsGroup").GetPropertyBool("PropMainObsMeans").Value = true;
 			means.GetPropertyGroup("PropTwoWayEffectsGroup").GetPropertyBool("PropTwoWayObsMeans").Value = true;
 			string code = task.GARRETRACode();
 			Assert.StartsWith("ODS OUTPUT LSMEANS=WORK._LSM;\r\nPROC MIXED", code.Substring(code.IndexOf("ODS OUTPUT")));
@@ -439,6 +440,8 @@ namespace GARRETRAEG.Tests
 			// The observed two-way means are plotted from the predictions, by the variable's name.
 			Assert.Contains("PROC GPLOT DATA=WORK._PRED\r\n", code);
 			Assert.Contains("SYMBOL10 VALUE=NONE COLOR=CX000080 INTERPOL=STD2MTJ;\r\n\tPLOT Score * Subject = ID /\r\n", code);
+			// The observed means of a main effect put the dependent variable first (the vertical axis).
+			Assert.Contains("\tPLOT Score * Subject = 1 / VAXIS=AXIS1 HAXIS=AXIS2;\r\n", code);
 			Assert.Equal(code, task.GARRETRACode());
 		}
 	}

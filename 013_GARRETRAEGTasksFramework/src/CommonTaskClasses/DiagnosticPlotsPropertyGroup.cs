@@ -80,13 +80,13 @@ namespace GARRETRA.EG.Tasks.CommonTaskClasses
 						int xCount = axis == "Indep" ? indeps.Count : 1;
 						for (int x = 0; x < xCount; x++)
 						{
-							VarX = axis == "Indep" ? indeps[x].CodeName : axis == "Case" ? "_index_" : "_predicted" + n;
-							VarXLabel = axis == "Indep" ? LabelOf(indeps[x]) : TaskString(axis == "Case" ? "LABEL_CASE" : "LABEL_PREDICTED");
+							VarY = axis == "Indep" ? indeps[x].CodeName : axis == "Case" ? "_index_" : "_predicted" + n;
+							VarYLabel = axis == "Indep" ? LabelOf(indeps[x]) : TaskString(axis == "Case" ? "LABEL_CASE" : "LABEL_PREDICTED");
 							foreach (string column in ColumnsOf(k, n, axis == "Indep" ? x + 1 : -1))
 							{
-								VarY = column;
-								VarYLabel = TaskString("LABEL_" + m_Kinds[k].ToUpperInvariant());
-								PlotDescription = VarYLabel + " * " + VarXLabel;
+								VarX = column;
+								VarXLabel = TaskString("LABEL_" + m_Kinds[k].ToUpperInvariant());
+								PlotDescription = VarXLabel + " * " + VarYLabel;
 								sb.Append(OnePlot(m_strFamily, kind));
 							}
 						}

@@ -142,21 +142,21 @@ namespace GARRETRA.EG.Tasks.CommonTaskClasses
 		private string MeansPlots(string y, string yLabel, string interpol)
 		{
 			StringBuilder sb = new StringBuilder();
-			VarY = y;
-			VarYLabel = yLabel;
+			VarX = y;
+			VarXLabel = yLabel;
 			SymbolInterpol = interpol;
 			foreach (PropertyGLMEffects.Effect e in Effects(1))
 			{
-				VarX = e.GetVariableAt(0);
-				VarXLabel = e.FriendlyName;
-				PlotDescription = VarYLabel + " * " + VarXLabel;
+				VarY = e.GetVariableAt(0);
+				VarYLabel = e.FriendlyName;
+				PlotDescription = VarXLabel + " * " + VarYLabel;
 				sb.Append(OnePlot("Means", "DepVsClass"));
 			}
 			foreach (PropertyGLMEffects.Effect e in Effects(2))
 			{
-				VarX = e.GetVariableAt(0) + "=" + e.GetVariableAt(1);
-				VarXLabel = e.GetVariableAt(0);
-				PlotDescription = VarYLabel + " * " + e.FriendlyName;
+				VarY = e.GetVariableAt(0) + "=" + e.GetVariableAt(1);
+				VarYLabel = e.GetVariableAt(0);
+				PlotDescription = VarXLabel + " * " + e.FriendlyName;
 				sb.Append(OnePlot("Means", "DepVsClassTwoWay"));
 			}
 			return sb.ToString();

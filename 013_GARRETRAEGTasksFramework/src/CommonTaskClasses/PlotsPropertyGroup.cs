@@ -7,8 +7,9 @@ namespace GARRETRA.EG.Tasks.CommonTaskClasses
 	/// <summary>
 	/// One family of plots, written inside the plotting step of PlotsPropertyGroups. A plot is
 	/// written in three pieces from VarX, VarY, VarZ, the labels and the Symbol fields:
-	/// GARRETRACode(0) the SYMBOL and AXIS statements, (1) the PLOT request VarY*VarX (VarZ: the
-	/// symbol's number, or further requests overlaid), (2) its options and semicolon; the places for custom code go
+	/// GARRETRACode(0) the SYMBOL and AXIS statements, (1) the PLOT request VarX*VarY (VarX on the
+	/// vertical axis, VarY on the horizontal one; VarZ: the symbol's number, or further requests
+	/// overlaid), (2) its options and semicolon; the places for custom code go
 	/// between them. The choices of plots are the bools in the sub-groups of the family.
 	/// </summary>
 	public class PlotsPropertyGroup : PropertyGroup
@@ -107,17 +108,17 @@ namespace GARRETRA.EG.Tasks.CommonTaskClasses
 			{
 				case 0:
 					sb.Append(SymbolStatement());
-					if (VarYLabel.Length > 0)
-						sb.AppendFormat("AXIS1 LABEL=(ANGLE=90 \"{0}\");\r\n", VarYLabel.Replace("\"", "\"\""));
+					if (VarXLabel.Length > 0)
+						sb.AppendFormat("AXIS1 LABEL=(ANGLE=90 \"{0}\");\r\n", VarXLabel.Replace("\"", "\"\""));
 					else
 						sb.Append("AXIS1 LABEL=(ANGLE=90);\r\n");
-					if (VarXLabel.Length > 0)
-						sb.AppendFormat("AXIS2 LABEL=(\"{0}\");\r\n", VarXLabel.Replace("\"", "\"\""));
+					if (VarYLabel.Length > 0)
+						sb.AppendFormat("AXIS2 LABEL=(\"{0}\");\r\n", VarYLabel.Replace("\"", "\"\""));
 					else
 						sb.Append("AXIS2;\r\n");
 					break;
 				case 1:
-					sb.AppendFormat("\tPLOT {0} * {1}", VarY, VarX);
+					sb.AppendFormat("\tPLOT {0} * {1}", VarX, VarY);
 					if (VarZIsSymbol)
 						sb.Append(" = ").Append(VarZ);
 					else if (VarZ.Length > 0)

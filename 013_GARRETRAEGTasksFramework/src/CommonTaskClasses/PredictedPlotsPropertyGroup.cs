@@ -55,16 +55,16 @@ namespace GARRETRA.EG.Tasks.CommonTaskClasses
 			{
 				string n = (i + 1).ToString(System.Globalization.CultureInfo.InvariantCulture);
 				Variable dep = deps[i];
-				VarY = dep.CodeName;
-				VarYLabel = LabelOf(dep);
+				VarX = dep.CodeName;
+				VarXLabel = LabelOf(dep);
 				if (plots.GetPropertyBool("Properties_ObsVsPred").Value)
 				{
-					VarX = "_predicted" + n;
-					VarXLabel = TaskString("LABEL_PREDICTED");
+					VarY = "_predicted" + n;
+					VarYLabel = TaskString("LABEL_PREDICTED");
 					VarZ = limit == "CLM" ? string.Format("_lclm{0} * _predicted{0} _uclm{0} * _predicted{0}", n)
 						: limit == "CLI" ? string.Format("_lcl{0} * _predicted{0} _ucl{0} * _predicted{0}", n) : string.Empty;
 					SymbolInterpol = "NONE";
-					PlotDescription = VarYLabel + " * " + VarXLabel;
+					PlotDescription = VarXLabel + " * " + VarYLabel;
 					sb.Append(OnePlot("Predicted", "ObsVsPred"));
 				}
 				VarZ = string.Empty;
@@ -72,10 +72,10 @@ namespace GARRETRA.EG.Tasks.CommonTaskClasses
 				{
 					foreach (Variable x in RoleVariables("RoleINDEP"))
 					{
-						VarX = x.CodeName;
-						VarXLabel = LabelOf(x);
+						VarY = x.CodeName;
+						VarYLabel = LabelOf(x);
 						SymbolInterpol = _GetInterpol ? "RL" + (m_IncludeIntercept != null && !m_IncludeIntercept.Value ? "0" : string.Empty) + (limit.Length > 0 ? limit + "95" : string.Empty) : "NONE";
-						PlotDescription = VarYLabel + " * " + VarXLabel;
+						PlotDescription = VarXLabel + " * " + VarYLabel;
 						sb.Append(OnePlot("Predicted", "ObsVsIndep"));
 					}
 				}

@@ -40,12 +40,12 @@ namespace GARRETRA.EG.Tasks.CommonTaskClasses
 			if (!Condition.Value || !GetPropertyBool("PlotRocCurve").Value)
 				return string.Empty;
 			CustomCodeCollection custom = Model.State.CustomCode;
-			VarY = "_SENSIT_";
-			VarYLabel = TaskString("LABEL_SENSITIVITY");
-			VarX = "_1MSPEC_";
-			VarXLabel = TaskString("LABEL_1MSPECIFICITY");
+			VarX = "_SENSIT_";
+			VarXLabel = TaskString("LABEL_SENSITIVITY");
+			VarY = "_1MSPEC_";
+			VarYLabel = TaskString("LABEL_1MSPECIFICITY");
 			SymbolInterpol = "JOIN";
-			PlotDescription = VarYLabel + " * " + VarXLabel;
+			PlotDescription = VarXLabel + " * " + VarYLabel;
 			_plotsDescriptions.Add(PlotDescription);
 			string code = custom["Plots_Before_ProcGPLOT_RocCurve"].Code
 				+ "PROC GPLOT DATA=WORK.EGOUTROC\r\n"
