@@ -142,6 +142,14 @@ namespace GARRETRAEG.Tests
 		}
 
 		[Fact]
+		public void CustomCodeWithBracesIsWrittenAsGiven()
+		{
+			LinearModelsModel task = NewTask();
+			task.State.CustomCode["BeforeModelStmt"].UserCode = "%put Region {levels};";
+			Assert.Contains("%put Region {levels};\r\n", Code(task));
+		}
+
+		[Fact]
 		public void StateRoundTrip()
 		{
 			LinearModelsModel task = NewTask();

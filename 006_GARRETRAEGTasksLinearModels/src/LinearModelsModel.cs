@@ -2066,9 +2066,6 @@ namespace GARRETRA.EG.Tasks.LinearModels
 			modelSb.Append(cc["BeforeProcGLM"].Code);
 			modelSb.Append(properties["ProcGLM"].GARRETRACode(0));
 
-			// "{0}" is a placeholder filled in twice below. The main step gets the predictions
-			// code and the additional step gets NOPRINT. Any literal braces in the accumulated
-			// code would break string.Format.
 			modelSb.Append("{0}");
 																						
 
@@ -2120,9 +2117,9 @@ namespace GARRETRA.EG.Tasks.LinearModels
 
 			// Setup the model code. The additional proc runs without printed output.
 			GetPropertyCodeFragment("additionalProcGLM").Fragments[0].Code = "\r\n" +
-				string.Format(modelSb.ToString(), "\tNOPRINT");
+				modelSb.ToString().Replace("{0}", "\tNOPRINT");
 
-			sb.Append(string.Format(modelSb.ToString(), properties["PredictionsGroup"].GARRETRACode(0)));
+			sb.Append(modelSb.ToString().Replace("{0}", properties["PredictionsGroup"].GARRETRACode(0)));
 
 			PropertyGroup LSGroup = GetPropertyGroup("LSMeansEffectsSettings");
 			sb.Append(LSGroup.GARRETRACode());	
