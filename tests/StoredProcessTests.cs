@@ -620,6 +620,8 @@ namespace GARRETRAEG.Tests
 			Assert.Equal("class, list", loaded.Keywords);
 			Assert.Equal("M", Parameter(loaded, "sex").DefaultValue);
 			Assert.Equal("class_list.code", loaded.SPSourceCodeFileName);
+			Hashtable listing = repository.GetStoredProcesses((NodeWrapper)repository.TreeNodesLookupTable["//Foundation/Samples/Drafts"], false, false);
+			Assert.Equal(new string[] { "Class list" }, new ArrayList(listing.Keys).ToArray());
 		}
 
 		[Fact]

@@ -24,6 +24,7 @@ namespace GARRETRAMetadata
 		/// </summary>
 		public EntityClass() : base(new XmlDocument().CreateElement("ClassifierMap"))
 		{
+			Element.SetAttribute("TransformRole", "StoredProcess");
 		}
 
 		/// <summary>
