@@ -98,7 +98,11 @@ namespace TaskExample
 			if (role != null)
 			{
 				foreach (string v in value.Split(','))
+				{
+					if (model.ActiveData.Columns[v] == null)
+						throw new ArgumentException("No column " + v + " for role " + name);
 					role.Variables.Add(model.ActiveData.Columns[v]);
+				}
 				return;
 			}
 			Dataset data = model.State.InputData[name] != null ? model.State.InputData[name] : model.State.OutputData[name];
@@ -125,7 +129,11 @@ namespace TaskExample
 				((PropertyString)p).Value = value;
 			else if (p is PropertyOptionList)
 				foreach (string option in value.Split(','))
+				{
+					if (((PropertyOptionList)p).Options[option] == null)
+						throw new ArgumentException("No option " + option + " of setting " + name);
 					((PropertyOptionList)p).Options[option].Selected = true;
+				}
 			else if (p is PropertyGLMEffects)
 				foreach (string effect in value.Split(','))
 					((PropertyGLMEffects)p).Effects.Add(effect, effect, IsClassEffect(model, effect));
