@@ -4,8 +4,6 @@ using System.IO;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
-using GARRETRA.EG.AddIns.Management;
-using GARRETRA.EG.ProjectElements;
 using GARRETRA.EG.Tasks.Framework;
 using GARRETRA.EG.Tasks.MixedModels;
 using Xunit;
@@ -97,23 +95,9 @@ namespace GARRETRAEG.Tests
 				+ "<Element Id=\"T1\" Type=\"Task\" Label=\"Mixed Models\"><Server>localhost</Server><Input>D1</Input>"
 				+ "<ClassID>" + GARRETRA.EG.Tasks.CommonTaskClasses.TaskGlobals.TaskGUID(GARRETRA.EG.Tasks.CommonTaskClasses.TaskGlobals.Tasks.MixedModels) + "</ClassID><State>" + model.XmlState + "</State></Element>"
 				+ "</Project>");
-			AddInRegistry.SharedLocation = GARRETRA.EG.Utilities.EGEnvironment.BuiltInTasksFolder;
-			AddInRegistry installed = new AddInRegistry();
-			installed.Read();
-			AddInRegistry before = ProjectCollection.AddInReg;
-			ProjectCollection.AddInReg = installed;
-			try
-			{
-				ProjectCollection project = new ProjectCollection();
-				project.OpenProjectViaAutomation(file);
-				EGTask task = (EGTask)project.GetElement("T1");
-				Assert.Equal(model.GARRETRACode(), task.SubmitString);
-				Assert.Contains("PROC MIXED DATA = SAMPLE.SCORES", task.SubmitString);
-			}
-			finally
-			{
-				ProjectCollection.AddInReg = before;
-			}
+			string code = TaskHost.SubmitString(file);
+			Assert.Equal(model.GARRETRACode(), code);
+			Assert.Contains("PROC MIXED DATA = SAMPLE.SCORES", code);
 		}
 
 		[Fact]

@@ -1,6 +1,8 @@
 using System;
 using System.Reflection;
+using GARRETRA.EG.AddIns.Management;
 using GARRETRA.EG.DataAccess.Credentials;
+using GARRETRA.EG.ProjectElements;
 using GARRETRA.EG.Scripting;
 using GARRETRA.EG.Tasks.Framework;
 
@@ -20,6 +22,29 @@ namespace GARRETRAEG.Tests
 			string reason;
 			model.GARRETRACodeValidity(out valid, out reason);
 			return valid ? null : reason;
+		}
+
+		/// <summary>
+		/// The program of the task T1 of a project file, opened with the task plug-ins installed
+		/// in the Tasks folder; the add-in registry is put back after.
+		/// </summary>
+		public static string SubmitString(string file)
+		{
+			AddInRegistry.SharedLocation = GARRETRA.EG.Utilities.EGEnvironment.BuiltInTasksFolder;
+			AddInRegistry installed = new AddInRegistry();
+			installed.Read();
+			AddInRegistry before = ProjectCollection.AddInReg;
+			ProjectCollection.AddInReg = installed;
+			try
+			{
+				ProjectCollection project = new ProjectCollection();
+				project.OpenProjectViaAutomation(file);
+				return ((EGTask)project.GetElement("T1")).SubmitString;
+			}
+			finally
+			{
+				ProjectCollection.AddInReg = before;
+			}
 		}
 
 		/// <summary>

@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using GARRETRA.EG.AddIns.Management;
-using GARRETRA.EG.ProjectElements;
 using GARRETRA.EG.Scripting;
 using GARRETRA.EG.Tasks.CommonTaskClasses;
 using GARRETRA.EG.Tasks.Framework;
@@ -205,23 +203,9 @@ namespace GARRETRAEG.Tests
 				+ "<m_listDepVars><Item Value=\"Oxygen\" /></m_listDepVars>"
 				+ "<m_strSLE_1 Value=\"0.3\" /><m_strSLS_1 Value=\"0.1\" /><m_lSelectionMethod Value=\"3\" />"
 				+ "</LinearRegression></State></Element></Project>");
-			AddInRegistry.SharedLocation = GARRETRA.EG.Utilities.EGEnvironment.BuiltInTasksFolder;
-			AddInRegistry installed = new AddInRegistry();
-			installed.Read();
-			AddInRegistry before = ProjectCollection.AddInReg;
-			ProjectCollection.AddInReg = installed;
-			try
-			{
-				ProjectCollection project = new ProjectCollection();
-				project.OpenProjectViaAutomation(file);
-				string code = ((EGTask)project.GetElement("T1")).SubmitString;
-				Assert.Contains("PROC REG DATA=SAMPLE.FITNESS", code);
-				Assert.Contains("MODEL Oxygen = RunTime Age\r\n\t\t/\t\tSELECTION=STEPWISE\r\n\t\tSLE=0.3\r\n\t\tSLS=0.1\r\n", code);
-			}
-			finally
-			{
-				ProjectCollection.AddInReg = before;
-			}
+			string code = TaskHost.SubmitString(file);
+			Assert.Contains("PROC REG DATA=SAMPLE.FITNESS", code);
+			Assert.Contains("MODEL Oxygen = RunTime Age\r\n\t\t/\t\tSELECTION=STEPWISE\r\n\t\tSLE=0.3\r\n\t\tSLS=0.1\r\n", code);
 		}
 
 		[Fact]
