@@ -523,7 +523,7 @@ namespace GARRETRA.EG.QueryModel
                         s = sa.SQLXLHSString;
 						if ( s.IndexOf('.') >= 0 ){
 							String s1 = s.Substring(s.IndexOf('.'));
-							sa.SQLXLHSString = t.Alias + s1;
+							sa.SQLXLHSString = (t.Alias.Length > 0 ? t.Alias : t.TableName) + s1;
 						}
 					}
 					if ( sa.SQLXRHSType == RHS_TYPE.RHS_COLUMN){
