@@ -290,7 +290,15 @@ namespace GARRETRA.EG.QueryModel
                     if (nCurLoc != nPos)
                     {
                         m_lstJoins.RemoveAt(nCurLoc);
-                        m_lstJoins.Insert(nPos, join);
+                        try
+                        {
+                            m_lstJoins.Insert(nPos, join);
+                        }
+                        catch (Exception)
+                        {
+                            m_lstJoins.Insert(nCurLoc, join);
+                            throw;
+                        }
                     }
                     bRet = true;
                 }
