@@ -27,6 +27,7 @@ namespace GARRETRA.EG.QueryModel
 			for(int iLoop = 0; iLoop < iItemCount; iLoop++)
 			{
 				ResultItem ri = new ResultItem(xNode.ChildNodes[iLoop], qm);
+				ri.OnAliasChanged += new ResultItem.AliasChangeRequestHandler(ResultItemAliasChangeRequestHandler);
 				m_lstResults.Add(ri);
 			}
 		}
@@ -41,7 +42,7 @@ namespace GARRETRA.EG.QueryModel
 			bool wasConflict;
 			if(CheckForUniqueAlias(ri, ref curAlias, out wasConflict))
 			{
-				if(wasConflict)
+				if(wasConflict || ri.Alias.Length > m_nAliasLengthLimit)
 				{
 					ri.InternalSetAlias(curAlias);
 				}
@@ -308,7 +309,7 @@ namespace GARRETRA.EG.QueryModel
 				if(CheckForUniqueAlias(sender as ResultItem, ref newAlias, out bWasConflict))
 				{
 					ea.CancelChange = false;
-					if(bWasConflict)
+					if(bWasConflict || ea.strNewAlias.Length > m_nAliasLengthLimit)
 					{
 						ea.strNewAlias = newAlias;
 					}
