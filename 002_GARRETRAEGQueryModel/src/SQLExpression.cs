@@ -271,7 +271,7 @@ namespace GARRETRA.EG.QueryModel
 								}
 								else if (m_strColumnInFormat[0]=='$' && sConstant.Length >= 2)
 								{
-									m_strColumnInFormat = String.Format("${0}.", m_strColumnInFormat.Substring(sConstant.Length-2));
+									m_strColumnInFormat = String.Format("${0}.", sConstant.Length-2);
 								}
 								resultSQL.AppendFormat("input({0}, {1})", sConstant, m_strColumnInFormat);
 							}
