@@ -355,7 +355,7 @@ namespace GARRETRA.EG.QueryModel
                 {
                     try
                     {
-                        if (m_strDVLibRef.Length > 0) 
+                        if (m_strDVLibRef.Length > 0 && !(m_InputData is QueryModelResultTable)) 
                         {
                             DmBridge d = m_InputData.DataModel as DmBridge;
                             if (null != d)
