@@ -83,8 +83,19 @@ namespace GARRETRA.EG.Controls
 			}
 			set
 			{
-				// Swapping an item through the indexer does not update GraphicMap or the item's
-				// Container.
+				// Swapping an item through the indexer updates GraphicMap and the item's Container.
+				GraphicObject old = (GraphicObject)this.List[index];
+				this.m_MapIDToGraphic.Remove(old.ID);
+				try
+				{
+					this.m_MapIDToGraphic.Add(value.ID, value);
+				}
+				catch
+				{
+					this.m_MapIDToGraphic.Add(old.ID, old);
+					throw;
+				}
+				value.Container = this;
 				this.List[index] = value;
 			}
 		}
@@ -131,7 +142,9 @@ namespace GARRETRA.EG.Controls
 		/// </param>
 		public void Insert(int index, GraphicObject Value)
 		{
-			// Insert does not add the item to GraphicMap or set its Container, unlike Add.
+			// Insert adds the item to GraphicMap and sets its Container, like Add.
+			Value.Container = this;
+			this.m_MapIDToGraphic.Add(Value.ID, Value);
 			this.List.Insert(index, Value);
 		}
 
