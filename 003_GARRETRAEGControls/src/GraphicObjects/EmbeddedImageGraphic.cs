@@ -31,16 +31,15 @@ namespace GARRETRA.EG.Controls.GraphicObjects
 		public EmbeddedImageGraphic(Point graphicPosition, Image startingImage)
 		{
 			SetPosition(graphicPosition);
-			// Assigning the field directly skips the DefaultImage setter, so SelectedImage stays
-			// null and nothing is drawn while selected.
-			m_DefaultImage = startingImage;
+			// Assigning through the DefaultImage setter also builds SelectedImage.
+			if (startingImage != null) DefaultImage = startingImage;
 			m_Type = GraphicType.EmbeddedImage;
 		}
 
 		public EmbeddedImageGraphic(int posX, int posY, Image startingImage)
 		{
 			SetPosition(new Point(posX, posY));
-			m_DefaultImage = startingImage;
+			if (startingImage != null) DefaultImage = startingImage;
 			m_Type = GraphicType.EmbeddedImage;
 		}
 
@@ -48,7 +47,7 @@ namespace GARRETRA.EG.Controls.GraphicObjects
 		{
 			SetPosition(graphicPosition);
 			SetSize(graphicSize);
-			m_DefaultImage = startingImage;
+			if (startingImage != null) DefaultImage = startingImage;
 			AutoSize = false;
 			m_Type = GraphicType.EmbeddedImage;
 		}
@@ -57,7 +56,7 @@ namespace GARRETRA.EG.Controls.GraphicObjects
 		{
 			SetPosition(new Point(posX, posY));
 			SetSize(graphicSize);
-			m_DefaultImage = startingImage;
+			if (startingImage != null) DefaultImage = startingImage;
 			AutoSize = false;
 			m_Type = GraphicType.EmbeddedImage;
 		}
@@ -71,7 +70,7 @@ namespace GARRETRA.EG.Controls.GraphicObjects
 		{
 			SetPosition(new Point(posX, posY));
 			SetSize(new Size(width, height));
-			m_DefaultImage = startingImage;
+			if (startingImage != null) DefaultImage = startingImage;
 			AutoSize = false;
 			m_Type = GraphicType.EmbeddedImage;
 		}
@@ -79,7 +78,7 @@ namespace GARRETRA.EG.Controls.GraphicObjects
 		{
 			SetPosition(grahicPosition);
 			this.Rotation = Rotation;
-			m_DefaultImage = startingImage;
+			if (startingImage != null) DefaultImage = startingImage;
 			AutoSize = false;
 			m_Type = GraphicType.EmbeddedImage;
 
@@ -89,7 +88,7 @@ namespace GARRETRA.EG.Controls.GraphicObjects
 		{
 			SetPosition(new Point(posX, posY));
 			this.Rotation = Rotation;
-			m_DefaultImage = startingImage;
+			if (startingImage != null) DefaultImage = startingImage;
 			AutoSize = false;
 			m_Type = GraphicType.EmbeddedImage;
 
@@ -99,7 +98,7 @@ namespace GARRETRA.EG.Controls.GraphicObjects
 			SetPosition(grahicPosition);
 			SetSize(graphicSize);
 			this.Rotation = Rotation;
-			m_DefaultImage = startingImage;
+			if (startingImage != null) DefaultImage = startingImage;
 			AutoSize = false;
 			m_Type = GraphicType.EmbeddedImage;
 		}
@@ -109,7 +108,7 @@ namespace GARRETRA.EG.Controls.GraphicObjects
 			SetPosition(new Point(posX, posY));
 			SetSize(graphicSize);
 			this.Rotation = Rotation;
-			m_DefaultImage = startingImage;
+			if (startingImage != null) DefaultImage = startingImage;
 			AutoSize = false;
 			m_Type = GraphicType.EmbeddedImage;
 		}
@@ -119,7 +118,7 @@ namespace GARRETRA.EG.Controls.GraphicObjects
 			SetPosition(new Point(posX, posY));
 			SetSize(new Size(width, height));
 			this.Rotation = Rotation;
-			m_DefaultImage = startingImage;
+			if (startingImage != null) DefaultImage = startingImage;
 			AutoSize = false;
 			m_Type = GraphicType.EmbeddedImage;
 		}
