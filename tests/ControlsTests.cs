@@ -280,6 +280,20 @@ namespace GARRETRAEG.Tests
 			view.AutoArrange();
 			Assert.Equal(6, System.Math.Abs(e.X - f.X));
 			Assert.Equal(6, System.Math.Abs(e.Y - f.Y));
+
+			// Arrows that loop between two children end the search for descendants.
+			TaskGraphic g = new TaskGraphic(20, 20, 40, 40);
+			TaskGraphic h = new TaskGraphic(120, 20, 40, 40);
+			TaskGraphic i = new TaskGraphic(220, 20, 40, 40);
+			g.ConnectTo(h);
+			h.ConnectTo(i);
+			i.ConnectTo(h);
+			Assert.True(g.IsDescendent(i));
+			Assert.False(g.IsDescendent(e));
+			Assert.False(e.IsCircular(i));
+			view = Show(g, h, i);
+			view.AutoAlign = AutoAlignType.AlignTop;
+			view.AutoArrange();
 		}
 
 		[Fact]

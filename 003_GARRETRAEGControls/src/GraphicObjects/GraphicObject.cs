@@ -1066,6 +1066,14 @@ namespace GARRETRA.EG.Controls.GraphicObjects
 		/// </param>
 		internal void InCircularGraph(GraphicObject Source, GraphicObject Target, ref bool Result)
 		{
+			InCircularGraph(Source, Target, ref Result, new Hashtable());
+		}
+
+		private void InCircularGraph(GraphicObject Source, GraphicObject Target, ref bool Result, Hashtable visited)
+		{
+			if(visited.Contains(Target))
+				return;
+			visited.Add(Target, null);
 			// get all parents of the startNode - not only the direct parents
 			// but all parents up the chain...
 			GraphicObject parenter;
@@ -1085,9 +1093,9 @@ namespace GARRETRA.EG.Controls.GraphicObjects
 					return;
 				}
 				
-				// A parent chain that loops without going through Source recurses with no end.
+				// Each ancestor is searched once, so a parent chain that loops still ends.
 				if(parenter.HasParents())
-					InCircularGraph(Source, parenter, ref Result);
+					InCircularGraph(Source, parenter, ref Result, visited);
 			}
 		}
 		/// <summary>
@@ -1103,15 +1111,21 @@ namespace GARRETRA.EG.Controls.GraphicObjects
 		/// </returns>
 		public bool IsDescendent(GraphicObject Graphic)
 		{
-			if(Graphic != null)
+			return(IsDescendent(Graphic, new Hashtable()));
+		}
+
+		private bool IsDescendent(GraphicObject Graphic, Hashtable visited)
+		{
+			if(Graphic != null && !visited.Contains(this))
 			{
+				visited.Add(this, null);
 				ArrayList children = GetChildren();
 				// Depth first: the grandchildren are searched before each direct child is
 				// compared.
 				foreach(GraphicObject child in children)
 				{
 					if(child.HasChildren())
-						if(child.IsDescendent(Graphic))
+						if(child.IsDescendent(Graphic, visited))
 							return(true);
 
 					if(child == Graphic)
