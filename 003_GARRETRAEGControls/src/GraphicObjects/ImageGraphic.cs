@@ -401,11 +401,11 @@ namespace GARRETRA.EG.Controls.GraphicObjects
 					
 				
 				// This copy of the transform has the collection's zoom scale in it, so the
-				// rotation is added after the scale.
+				// rotation is prepended and applied before the scale.
 				Matrix mat = g.Transform;
 				if(m_Rotation != 0)
 				{					
-					mat.RotateAt(m_Rotation, Center, MatrixOrder.Append);			
+					mat.RotateAt(m_Rotation, Center, MatrixOrder.Prepend);			
 					g.Transform = mat;
 				}
 
