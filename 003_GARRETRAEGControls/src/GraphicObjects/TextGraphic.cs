@@ -319,9 +319,19 @@ namespace GARRETRA.EG.Controls.GraphicObjects
         int x = 0;
         int y = 0;
 
-        // Top and Right fall through, and the label is placed at (0, 0).
+        // Each position places the label beside the owner.
         switch (position)
         {
+          // Centred above the owner with a 3 pixel gap.
+          case LabelPosition.Top:
+            x = owner.Center.X - (maxWidth / 2);
+            y = owner.Y - totalHeight - 3;
+            break;
+          // To the right with a 3 pixel gap, centred vertically on the owner.
+          case LabelPosition.Right:
+            x = owner.X + owner.Width + 3;
+            y = owner.Y + owner.Height / 2 - totalHeight / 2;
+            break;
           // Centred under the owner with a 3 pixel gap.
           case LabelPosition.Bottom:
             x = owner.Center.X - (maxWidth / 2);
