@@ -1403,10 +1403,10 @@ namespace GARRETRA.EG.Controls
 				marginPen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dot;
 				marginPen.Width = (float)m_MarginLineWidth;
 
-				// The number of pages across and down is found by integer division. Zero margin
+				// The number of pages across and down is found by integer division. Zero page
 				// sizes throw.
-				int tempPhysCol = m_SurfaceBounds.Width / m_SurfaceMargins.Width;
-				int tempPhysRow = m_SurfaceBounds.Height / m_SurfaceMargins.Height;
+				int tempPhysCol = m_SurfaceBounds.Width / m_PageSize.Width;
+				int tempPhysRow = m_SurfaceBounds.Height / m_PageSize.Height;
 
 				// Margin offsets go from hundredths of an inch to zoomed pixels. Example: X 50 at
 				// 96 DPI and zoom 1 gives 48.
