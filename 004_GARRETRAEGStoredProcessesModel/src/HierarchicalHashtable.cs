@@ -186,7 +186,7 @@ namespace GARRETRA.EG.StoredProcesses.Model
 		public void Add(HierarchicalHashtableElement h, HierarchicalHashtableElement parent, HierarchicalHashtableElement.EInsertLocation location)
 		{
 			// The element enters the key table before it is linked into the tree; a duplicate key
-			// only asserts, and the element is still attached under the parent.
+			// throws, and the element is not attached under the parent.
 			AddToBase(h.Key, h);
 			parent.AddChild(h, this, location);
 		}
@@ -196,13 +196,14 @@ namespace GARRETRA.EG.StoredProcesses.Model
 		{
 			try
 			{
-				// Duplicate keys make Hashtable.Add throw ArgumentException, which is turned into
-				// an assertion so the caller continues.
+				// Duplicate keys make Hashtable.Add throw ArgumentException, which is asserted
+				// and then passed on to the caller.
 				base.Add(Key, val);
 			}
 			catch (System.ArgumentException ex)
 			{
 				Trace.Assert(false, ex.Message, ex.StackTrace);
+				throw;
 			}
 		}
 
