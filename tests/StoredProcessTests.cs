@@ -342,6 +342,9 @@ namespace GARRETRAEG.Tests
 			Assert.False(second.PromoteMe());
 			Assert.True(second.DemoteMe());
 			Assert.Same(first, app.RootGroup.FirstChild);
+			// A group dropped onto itself stays where it is.
+			second.AddChild(second, app.ParameterGroups);
+			Assert.Same(app.RootGroup, second.Parent);
 
 			app.ParameterGroups.Remove(app.RootGroup);
 			Assert.Equal(0, app.ParameterGroups.Count);

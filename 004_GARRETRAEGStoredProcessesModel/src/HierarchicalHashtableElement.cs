@@ -361,6 +361,10 @@ namespace GARRETRA.EG.StoredProcesses.Model
 			// make sure that the child trying to be added is not an ancestor of
 			// this element.  if it is an ancestor, we have to move the ancestor down
 			// first and THEN move the child to new location
+			if (child == this)
+			{
+				return;
+			}
 			HierarchicalHashtableElement parent = this;
 			// Walking from this element up to the root finds whether the child is one of its
 			// ancestors; moving an ancestor below its own descendant would make a cycle.
@@ -423,6 +427,10 @@ namespace GARRETRA.EG.StoredProcesses.Model
 			// make sure that the child trying to be added is not an ancestor of
 			// this element.  if it is an ancestor, we have to move the ancestor down
 			// first and THEN move the child to new location
+			if (child == this)
+			{
+				return;
+			}
 			HierarchicalHashtableElement parent = this;
 			while (parent != null)
 			{
@@ -449,16 +457,16 @@ namespace GARRETRA.EG.StoredProcesses.Model
 				table.AddToBase(child.Key, child);
 			}
             
-			int newIndex = 0;
+			int newIndex = -1;
 			if (referenceElement != null)
 			{
 				// A reference element that is not among these children, or a null one, places the
-				// child around position 0.
+				// child at the start or end of the list according to the location.
 				newIndex = this.Children.IndexOf(referenceElement);
-				if (newIndex < 0)
-				{
-					newIndex = 0;
-				}
+			}
+			if (newIndex < 0 && location != EInsertLocation.StartOfList)
+			{
+				newIndex = (location == EInsertLocation.BeforeElement) ? 0 : this.Children.Count - 1;
 			}
             
             if (location == EInsertLocation.BeforeElement)
@@ -469,8 +477,7 @@ namespace GARRETRA.EG.StoredProcesses.Model
             else
             {
                 // Any location other than BeforeElement inserts after the reference; with a
-                // missing reference the child goes to index 1 if the list is non-empty, and an
-                // empty list makes Insert(1) throw.
+                // missing reference the child goes to the start or the end of the list.
                 this.Children.Insert(newIndex + 1, child);
  
             }
