@@ -196,11 +196,12 @@ namespace GARRETRA.EG.StoredProcesses.Model
 			// The list is replaced before the lookup, so on failure it is left empty rather than
 			// holding the previous context's entries.
 			m_basePathCollection = new DirectoryWrapperCollection();
+			if(m_serverContext == null)
+				return;
 
 			try
 			{
-                // If m_serverContext is null this throws NullReferenceException, which the
-                // ArgumentException handler below does not catch.
+                // A null m_serverContext has already returned above, leaving the list empty.
                 GARRETRAMetadata.IMetadataCollection dataPackages = (GARRETRAMetadata.IMetadataCollection)m_serverContext.GetAssociation("DataPackages");
 				foreach(GARRETRAMetadata.IMetadataObject dataPackage in dataPackages)
 				{
