@@ -214,7 +214,7 @@ namespace GARRETRA.EG.StoredProcesses.Model
                 }
             }
             
-            // Only Cancel stops here; both Yes and No fall through and the file is overwritten.
+            // Cancel stops here; No keeps the existing file and skips the write; Yes falls through and the file is overwritten.
             if (m_garretraOverwriteCheck && System.IO.File.Exists(outFileName)) 
             {
                 // file exists - check to see if we're allows to overwrite it
@@ -225,6 +225,10 @@ namespace GARRETRA.EG.StoredProcesses.Model
                 if (result2 == GARRETRAUtilities.UtilErrorDialog.EDialogResult.Cancel)
                 {
                     throw new ApplicationUserCancelException("");
+                }
+                if (result2 == GARRETRAUtilities.UtilErrorDialog.EDialogResult.No)
+                {
+                    return result;
                 }
             }
 
