@@ -134,11 +134,14 @@ namespace GARRETRA.EG.StoredProcesses.Model
         /// <param name="status">bool</param>
         public void SetIncludeLibrefStatus(bool status)
         {
-            // Throws if LibrefData is null, and an item that is not a LibrefWrapper fails the
+            // A null LibrefData is skipped, and an item that is not a LibrefWrapper fails the
             // cast.
-            foreach (LibrefWrapper libref in this.LibrefData)
+            if (this.LibrefData != null)
             {
-                libref.IncludeLibref = status;
+                foreach (LibrefWrapper libref in this.LibrefData)
+                {
+                    libref.IncludeLibref = status;
+                }
             }
 
             // this also controls the value sent as a web parameter.
