@@ -656,6 +656,16 @@ namespace GARRETRAEG.Tests
 			Assert.Equal("15", Parameter(loaded, "maxage").DefaultValue);
 			Assert.Equal(11, Parameter(loaded, "maxage").IntegerRangeMinimum);
 			Assert.DoesNotContain("PR000003", File.ReadAllText(Path.Combine(m_strFolder, Path.Combine("metadata", "repository.xml"))));
+
+			// Saved as a new stored process, the copy gets its keywords and the original keeps its own.
+			loaded.disassociateFromExistingStoredProcess();
+			loaded.Name = "Copy";
+			loaded.Keywords = "monthly, copy";
+			loaded.SPTree = ((NodeWrapper)repository.TreeNodesLookupTable["//Foundation/Samples/Drafts"]).MetadataObject;
+			loaded.SPSourceCodeFileName = "copy.code";
+			Assert.Equal(ESaveStoredProcessResult.Successful, loaded.saveToOMS());
+			Assert.Equal("monthly, copy", Open(repository, loaded.Id).Keywords);
+			Assert.Equal("students, monthly", Open(repository, "SP000001").Keywords);
 		}
 
 		[Fact]

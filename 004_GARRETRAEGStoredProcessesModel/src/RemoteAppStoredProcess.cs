@@ -1216,16 +1216,12 @@ namespace GARRETRA.EG.StoredProcesses.Model {
 		private void flushLines (StringCollection stringCollection, ITextStream iTextStream) {
 			if (stringCollection.Count > 0) {
 				// WriteLines takes its argument by ref as an Array, so the collection is copied
-				// into a string[] first. COM write errors are swallowed, and the batch is cleared
-				// either way.
+				// into a string[] first. COM write errors are passed on to the caller, and the
+				// batch is cleared only after a successful write.
 				Array lines = new string [stringCollection.Count]; 
 				stringCollection.CopyTo ((string[])lines, 0);
-				try {
-					Array linesActuallyWritten;
-					iTextStream.WriteLines (ref lines, out linesActuallyWritten);
-					}
-				catch (COMException) {
-					}
+				Array linesActuallyWritten;
+				iTextStream.WriteLines (ref lines, out linesActuallyWritten);
 				stringCollection.Clear ();
 				}
 			}
@@ -1439,6 +1435,10 @@ namespace GARRETRA.EG.StoredProcesses.Model {
 			// "sales" and "east". The field keeps this comma after the method returns.
 			m_keywords += ",";			// done to simplify the algorithm
 			bool updatedRepositoryWithKeywords = false;
+			if (newStoredProcess) {
+				m_originalKeywords = new Hashtable ();
+				m_originalDuplicateKeywords = new ArrayList ();
+				}
 			do {
 				commaPosition = m_keywords.IndexOf (",", startingPosition);
 				if (commaPosition != -1) {
