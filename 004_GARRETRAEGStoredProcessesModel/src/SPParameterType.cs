@@ -306,9 +306,8 @@ namespace GARRETRA.EG.StoredProcesses.Model
 		{
 			bool retVal = true;
 
-			// Throws if either type has no metadata object, because Id is read on both without a
-			// null check.
-			if ((type.OmsObject.Id != this.OmsObject.Id)
+			// A type with no metadata object compares by an empty id, as OmsId reports it.
+			if ((type.OmsId != this.OmsId)
 				|| (type.OriginalName != this.OriginalName)
 				|| (type.OriginalSqlType != this.OriginalSqlType))
 			{
