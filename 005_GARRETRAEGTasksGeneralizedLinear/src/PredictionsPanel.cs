@@ -146,7 +146,7 @@ namespace GARRETRA.EG.Tasks.GeneralizedLinearModels
 			this.additionalDataToPredictCtl.ImeMode = ((System.Windows.Forms.ImeMode)(resources.GetObject("additionalDataToPredictCtl.ImeMode")));
 			this.additionalDataToPredictCtl.Location = ((System.Drawing.Point)(resources.GetObject("additionalDataToPredictCtl.Location")));
 			this.additionalDataToPredictCtl.Name = "additionalDataToPredictCtl";
-			this.additionalDataToPredictCtl.Output = true;
+			this.additionalDataToPredictCtl.Output = false;
 			this.additionalDataToPredictCtl.OutputMember = "";
 			this.additionalDataToPredictCtl.Property = null;
 			this.additionalDataToPredictCtl.ResetButtonText = resources.GetString("additionalDataToPredictCtl.ResetButtonText");
