@@ -83,6 +83,15 @@ namespace GARRETRAEG.Tests
 			Assert.Contains("REPEATED Subject / TYPE=AR(1);\r\n", code);
 			Assert.Contains("LSMEANS Subject / PDIFF=ALL ADJUST=TUKEY CL ALPHA=0.05;\r\nRUN;\r\nQUIT;\r\n", code);
 			Assert.DoesNotContain("GPLOT", code);
+
+			// The random-effect residuals are plotted against the predicted values also after the
+			// plots against the grouping variables.
+			PropertyGroup residuals = task.GetPropertyGroup("ResidualPlotsGroup");
+			residuals.GetPropertyGroup("PropResidualPlots").GetPropertyBool("PropResVsIndep").Value = true;
+			residuals.GetPropertyGroup("PropRandomResidualPlots").GetPropertyBool("PropRandResVsPred").Value = true;
+			code = task.GARRETRACode();
+			Assert.Contains("\tPLOT RESID * ID = 1 / VAXIS=AXIS1 HAXIS=AXIS2 VREF=0;\r\n", code);
+			Assert.Contains("AXIS2 LABEL=(\"LABEL_PREDICTED Score out of 100\");\r\n\tPLOT RESID * PRED = 1 / VAXIS=AXIS1 HAXIS=AXIS2 VREF=0;\r\n", code);
 		}
 
 		[Fact]

@@ -129,7 +129,8 @@ namespace GARRETRA.EG.Tasks.GeneralizedLinearModels
 					// here to build plots.
 					independentVars.AllowedEvents.Clear();
 					independentVars.Add(Model.State.Roles["RoleINDEP"].Variables);
-					independentVars.Add(Model.State.Roles["RoleCLASS"].Variables);
+					if (Model.State.Roles.Contains("RoleCLASS"))
+						independentVars.Add(Model.State.Roles["RoleCLASS"].Variables);
 
 					if (Model.GetPropertyBoolValue(resDevPropGrp, "Properties_DevVsIndep"))
 					{
@@ -179,7 +180,8 @@ namespace GARRETRA.EG.Tasks.GeneralizedLinearModels
 					VariableCollection independentVars = new VariableCollection();
 					independentVars.AllowedEvents.Clear();
 					independentVars.Add(Model.State.Roles["RoleINDEP"].Variables);
-					independentVars.Add(Model.State.Roles["RoleCLASS"].Variables);
+					if (Model.State.Roles.Contains("RoleCLASS"))
+						independentVars.Add(Model.State.Roles["RoleCLASS"].Variables);
 
 					if (Model.GetPropertyBoolValue(resDevPropGrp, "Properties_PearsonVsIndep"))
 					{
