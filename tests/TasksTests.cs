@@ -94,6 +94,20 @@ namespace GARRETRAEG.Tests
 			Assert.False(valid);
 			Assert.Equal("GARRETRACodeInvalid_DoSomething", reason);
 
+			// Predicting on additional data that exists is something to do; a member that does
+			// not exist is not.
+			Dataset additional = model.State.InputData["AdditionalDataToPredict"];
+			Bool(model, "PredictionsGroup/Properties_AdditionalData").Value = true;
+			additional.Server = model.ActiveData.Server;
+			additional.Libref = model.ActiveData.Libref;
+			additional.Member = "FITNESS";
+			model.GARRETRACodeValidity(out valid, out reason);
+			Assert.True(valid, reason);
+			additional.Member = "NOPE";
+			model.GARRETRACodeValidity(out valid, out reason);
+			Assert.Equal("GARRETRACodeInvalid_DoSomething", reason);
+			Bool(model, "PredictionsGroup/Properties_AdditionalData").Value = false;
+
 			model.GetPropertyOptionList("Properties_ModelSelectionMethod").Value = model.GetPropertyOptionListOption("Properties_ModelSelectionMethod", "FORWARD");
 			model.State.Properties.GetPropertyDouble("Properties_SLE").Value = 1.5;
 			Bool(model, "PredictionsGroup/Properties_DisplayOutput").Value = true;

@@ -1091,7 +1091,7 @@ namespace GARRETRA.EG.Tasks.LinearRegression
             if (base.GetPropertyGroup("PredictionsGroup").GetPropertyBool(
                 "Properties_DisplayOutput").Value
                 || (base.GetPropertyGroup("PredictionsGroup").GetPropertyBool(
-                "Properties_AdditionalData").Value && base.State.InputData["AdditionalDataToPredict"].Exists == false)
+                "Properties_AdditionalData").Value && base.State.InputData["AdditionalDataToPredict"].Exists)
                 || (base.GetPropertyGroup("PredictionsGroup").GetPropertyBool(
                 "Properties_OriginalSample").Value && base.GetPropertyGroup("PredictionsGroup").GetPropertyBool("Properties_SavePredictions").Value))
                 fSomethingToDo = true;
