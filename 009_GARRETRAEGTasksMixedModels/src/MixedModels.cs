@@ -2619,9 +2619,8 @@ namespace GARRETRA.EG.Tasks.MixedModels
 				// returns no property.
 				PropertyDouble pdCov = pgCov.GetPropertyDouble(cov_name);
 				pdCov.ValueIsUndefined = false;
-				// The current culture is used for parsing here, unlike the invariant parsing used
-				// elsewhere in migration.
-				pdCov.Value = Convert.ToDouble(cov_value);
+				// The invariant culture is used for parsing here, as elsewhere in migration.
+				pdCov.Value = Convert.ToDouble(cov_value, NumberFormatInfo.InvariantInfo);
 			}
 		}
 
