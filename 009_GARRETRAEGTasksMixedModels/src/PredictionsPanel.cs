@@ -95,7 +95,7 @@ namespace GARRETRA.EG.Tasks.MixedModels
 			this.additionalDataToPredictCtl.ImeMode = ((System.Windows.Forms.ImeMode)(resources.GetObject("additionalDataToPredictCtl.ImeMode")));
 			this.additionalDataToPredictCtl.Location = ((System.Drawing.Point)(resources.GetObject("additionalDataToPredictCtl.Location")));
 			this.additionalDataToPredictCtl.Name = "additionalDataToPredictCtl";
-			this.additionalDataToPredictCtl.Output = true;
+			this.additionalDataToPredictCtl.Output = false;
 			this.additionalDataToPredictCtl.OutputMember = "";
 			this.additionalDataToPredictCtl.Property = null;
 			this.additionalDataToPredictCtl.ResetButtonText = resources.GetString("additionalDataToPredictCtl.ResetButtonText");
