@@ -416,7 +416,7 @@ namespace GARRETRA.EG.Tasks.MixedModels
             if (dsOutTemp == null)
                 return string.Empty;
 
-            return "dsOutP1.ShortName()+dsOutP2.ShortName()";
+            return dsOutPred.ShortName + dsOutTemp.ShortName;
         }
 
         public string GetOutDatasetsMeansShortName()
@@ -436,7 +436,7 @@ namespace GARRETRA.EG.Tasks.MixedModels
             if (dsOutTemp == null)
                 return string.Empty;
 
-            return "dsOutP1.ShortName()+dsOutP2.ShortName()";
+            return dsOutPred.ShortName + dsOutTemp.ShortName;
         }
 
         /// <summary>
