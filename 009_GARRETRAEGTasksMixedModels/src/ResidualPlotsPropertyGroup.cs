@@ -129,8 +129,8 @@ namespace GARRETRA.EG.Tasks.MixedModels
                     if (this.Model.GetPropertyBoolValue(pg, "PropResVsIndep"))
                     {
                         // The axis labels are changed here and are not reset. The next dependent
-                        // variable's pass sets them back, but the random-effect pass that follows
-                        // may inherit them.
+                        // variable's pass sets them back, and so does the random-effect pass that
+                        // follows.
                         this.VarXLabel = string.Format(strResidualLabel, headVariable.DisplayName);
                         this.VarYLabel = string.Empty;
                         foreach (Variable indepVariable in this.Model.State.Roles["RoleINDEP"].Variables)
@@ -182,17 +182,22 @@ namespace GARRETRA.EG.Tasks.MixedModels
                 
                 
                 
-                // The random-effect pass reads VarX, VarY, VarZ and the axis labels as the
-                // ordinary pass left them. Its plots of residuals against predicted values
-                // therefore depend on which ordinary options were chosen.
+                // The random-effect pass sets VarX, VarY, VarZ and the axis labels again for
+                // each dependent variable. Its plots of residuals against predicted values
+                // therefore do not depend on which ordinary options were chosen.
                 pg = GetPropertyGroup("PropRandomResidualPlots");
 
                 foreach (Variable headVariable in this.Model.State.Roles["RoleDEP"].Variables)
                 {
                     //for RESID vs PRED
                     string varAxisText = this.DisplayVariableNameInsteadOfLabel ? headVariable.DisplayName : headVariable.Label;
-                    // Unlike the ordinary pass, VarX, VarY and the labels are not reset here
+                    // As in the ordinary pass, VarX, VarY, VarZ and the labels are reset here
                     // before emitting.
+                    this.VarX = varX;
+                    this.VarY = varY;
+                    this.VarZ = varZ;
+                    this.VarXLabel = string.Format(this.Model.TaskString("ResidualPlotX"), varAxisText);
+                    this.VarYLabel = string.Format(strPredictedLabel, varAxisText);
                     if (this.Model.GetPropertyBoolValue(pg, "PropRandResVsPred"))
                     {
                         this.PlotDescription = string.Format(this.Model.TaskString("PropRandResVsPred_Label"), varAxisText);
