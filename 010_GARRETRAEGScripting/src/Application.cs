@@ -61,11 +61,6 @@ namespace GARRETRA.EG.Scripting {
 		// Constructor - AutomationObject 
 		// ---------------------------------------------------------------
 		public Application() {
-            // A failure in any step is shown in a dialog instead of being thrown, so the object is
-            // still created, and every field from the failing step onward stays null.
-            try
-            {
-            
 			_options = new EGOptions();
 			// Load must come before the credential settings below, which read from the loaded
 			// options.
@@ -95,14 +90,6 @@ namespace GARRETRA.EG.Scripting {
 			ProjectCollection.AppOptions = _options;
 			ProjectCollection.JobManager = _jobManager;
 
-            }
-            catch (Exception e)
-            {
-                MessageBox.Show(e.ToString());
-            }
-
-			// This runs outside the try, so Version and Name are still filled in when the setup
-			// above fails.
 			AssemblyAttributes aa = new AssemblyAttributes(this.GetType());
 			_product = aa.Product;
 			_version = aa.Version;        
@@ -288,8 +275,10 @@ namespace GARRETRA.EG.Scripting {
 
 				try {
 					element.SendToMailRecipient(profile, password, toStringList, copyStringList, subject, text, false);
+					retVal = true;
 				}
 				catch (MapiException me) {
+					retVal = (me.MapiError == 0);
 					// A MAPI error of 0 counts as success. Code 7 and any unlisted code keep the
 					// generic EG_E_SENDMAILFAILED. Exceptions other than MapiException pass
 					// through unchanged.
