@@ -444,6 +444,12 @@ namespace GARRETRAEG.Tests
 			qm.SuspendEvents(false);
 			Assert.Equal(1, nCodeChanges);
 			Assert.Contains("SELECT S.Born FORMAT=DATE9., S.ID", qm.GetSubmitString(false));
+
+			// Without an alias the columns are qualified by the table's name.
+			s.Alias = string.Empty;
+			strCode = qm.GetSubmitString(false);
+			Assert.Contains("SELECT STUDENTS.Born FORMAT=DATE9., STUDENTS.ID", strCode);
+			Assert.Contains(".STUDENTS WHERE STUDENTS.Age > 12;", strCode);
 		}
 
 		[Fact]

@@ -531,7 +531,7 @@ namespace GARRETRA.EG.QueryModel
 						if ( s.IndexOf('.') >= 0 ){
 							String s1 = s.Substring(0, s.IndexOf('.'));
 							if ( s1.Equals(tea.OldAlias)){
-								sa.RightHandSideStringOne =  t.Alias + s.Substring(s.IndexOf('.'));
+								sa.RightHandSideStringOne =  (t.Alias.Length > 0 ? t.Alias : t.TableName) + s.Substring(s.IndexOf('.'));
 							}
 						}
 					}

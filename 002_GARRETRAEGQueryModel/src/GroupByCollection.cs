@@ -149,7 +149,7 @@ namespace GARRETRA.EG.QueryModel
 						s = se.SQLXLHSString;
 						if ( s.IndexOf('.') >= 0){
 							String s1 = s.Substring(s.IndexOf('.'));
-							se.SQLXLHSString = t.Alias + s1;
+							se.SQLXLHSString = (t.Alias.Length > 0 ? t.Alias : t.TableName) + s1;
 						}
 					}
 

@@ -150,7 +150,7 @@ namespace GARRETRA.EG.QueryModel
                             {
                                 // replace prefix with table alias
                                 string strSuffix = strVal.Substring(strVal.IndexOf('.'));
-                                exp.SQLXLHSString = t.Alias + strSuffix;
+                                exp.SQLXLHSString = (t.Alias.Length > 0 ? t.Alias : t.TableName) + strSuffix;
                             }
                         }
                     }

@@ -152,7 +152,7 @@ namespace GARRETRA.EG.QueryModel
 					{
 						string curString = exp.SQLXLHSString;
 						string sub_str = curString.Substring(curString.IndexOf('.'));
-						exp.SQLXLHSString = t.Alias + sub_str;
+						exp.SQLXLHSString = (t.Alias.Length > 0 ? t.Alias : t.TableName) + sub_str;
 					}
 				}
 			}
