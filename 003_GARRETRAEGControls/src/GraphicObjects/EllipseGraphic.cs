@@ -207,7 +207,7 @@ namespace GARRETRA.EG.Controls.GraphicObjects
 				// captions all turn together around Center.
 				if (m_Rotation != 0.0F) 
 				{
-	                transform.RotateAt(Rotation, Center, MatrixOrder.Append );
+	                transform.RotateAt(Rotation, Center, MatrixOrder.Prepend );
 					g.Transform = transform;
 				}
 				// Handles are drawn before the fill, so the fill covers the half of each handle

@@ -174,9 +174,9 @@ namespace GARRETRA.EG.Controls.GraphicObjects
 				Matrix imageTransform = g.Transform;
 				if (m_Rotation!= 0)
 				{
-					// Rotation is appended about Center, so it applies after any transform already
+					// Rotation is prepended about Center, so it applies before any transform already
 					// on the surface.
-					imageTransform.RotateAt(m_Rotation , Center, MatrixOrder.Append);
+					imageTransform.RotateAt(m_Rotation , Center, MatrixOrder.Prepend);
 					g.Transform = imageTransform;
 				}
 				Image img = GetImage();

@@ -303,9 +303,9 @@ namespace GARRETRA.EG.Controls.GraphicObjects
                 // The angle of the line in degrees. Width 101 and Height 0 give 0, pointing right.
                 // Width 1 and Height 50 give 90, pointing down.
                 float fAngle = (float)(Math.Atan2(Height, Width-1) * 180 / Math.PI);
-                // The rotation is appended to the current transform and pivots on the tip, so the
-                // head turns to follow the line direction.
-                transform.RotateAt(fAngle, pt, MatrixOrder.Append);
+                // The rotation is prepended to the current transform and pivots on the tip, so the
+                // head turns to follow the line direction before the zoom scale applies.
+                transform.RotateAt(fAngle, pt, MatrixOrder.Prepend);
                 g.Transform = transform;
 
                 // The triangle is defined pointing along +X: the tip, then two base corners 7.5 px

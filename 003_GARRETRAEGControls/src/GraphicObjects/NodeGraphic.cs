@@ -141,7 +141,7 @@ namespace GARRETRA.EG.Controls.GraphicObjects
 				Matrix rotMatrix = g.Transform;
 				if(m_Rotation != 0)
 				{
-					rotMatrix.RotateAt(Rotation, this.Center, MatrixOrder.Append);
+					rotMatrix.RotateAt(Rotation, this.Center, MatrixOrder.Prepend);
 					g.Transform = rotMatrix;
 				}
 

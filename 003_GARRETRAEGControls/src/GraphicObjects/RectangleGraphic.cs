@@ -267,12 +267,12 @@ namespace GARRETRA.EG.Controls.GraphicObjects
 				// The container limits the rotation to this shape; EndContainer restores the
 				// caller's transform.
 				GraphicsContainer container = g.BeginContainer();
-				// Rotation is appended to the current transform so any existing scroll or zoom
-				// still applies.
+				// Rotation is prepended to the current transform, so it turns the shape about its
+				// centre before any existing scroll or zoom applies.
 				Matrix rotMatrix = g.Transform;
 				if(m_Rotation != 0)
 				{
-					rotMatrix.RotateAt(Rotation, this.Center, MatrixOrder.Append);
+					rotMatrix.RotateAt(Rotation, this.Center, MatrixOrder.Prepend);
 					g.Transform = rotMatrix;
 				}
 

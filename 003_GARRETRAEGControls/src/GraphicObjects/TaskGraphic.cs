@@ -175,7 +175,7 @@ namespace GARRETRA.EG.Controls.GraphicObjects
 				Matrix rotMatrix = g.Transform;
 				if(m_Rotation != 0)
 				{
-					rotMatrix.RotateAt(Rotation, this.Center, MatrixOrder.Append);
+					rotMatrix.RotateAt(Rotation, this.Center, MatrixOrder.Prepend);
 					g.Transform = rotMatrix;
 				}
 				// Selection and focus are drawn before the fill, so the body is painted over any

@@ -158,11 +158,11 @@ namespace GARRETRA.EG.Controls.GraphicObjects
       {
         GraphicsContainer gContainer = g.BeginContainer();
         Matrix mRotation = g.Transform;
-        // Rotation turns about Center and is added after the current transform. The container
-        // restores the original transform at EndContainer.
+        // Rotation turns about Center and is applied before the current transform, so before
+        // the zoom scale. The container restores the original transform at EndContainer.
         if (m_Rotation != 0)
         {
-          mRotation.RotateAt(m_Rotation, Center, MatrixOrder.Append);
+          mRotation.RotateAt(m_Rotation, Center, MatrixOrder.Prepend);
           g.Transform = mRotation;
         }
         // Highlight and outline come before the text, so the text is painted over them.
