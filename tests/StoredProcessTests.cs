@@ -216,6 +216,16 @@ namespace GARRETRAEG.Tests
 			Assert.Equal("Filters", loadedFilters.Name);
 			Assert.Equal("MaxAge", Order(reloaded, loadedFilters));
 			Assert.Equal(app.OriginalSAScode, reloaded.RAMSettings.OriginalSAScode);
+
+			// No to the questions whether to overwrite keeps both files as they are.
+			File.WriteAllText(Path.Combine(strFolder, "listing.code"), "kept");
+			File.WriteAllText(Path.Combine(strFolder, "listing.html"), "kept");
+			app = NewApp(strFolder, UtilErrorDialog.EDialogResult.No, questions);
+			app.UpdateGeneratedGARRETRACode();
+			app.saveToDisk();
+			Assert.Equal(3, questions.Count);
+			Assert.Equal("kept", File.ReadAllText(Path.Combine(strFolder, "listing.code")));
+			Assert.Equal("kept", File.ReadAllText(Path.Combine(strFolder, "listing.html")));
 		}
 
 		[Fact]

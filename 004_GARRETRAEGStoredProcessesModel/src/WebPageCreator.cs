@@ -112,7 +112,8 @@ namespace GARRETRA.EG.StoredProcesses.Model
         }
         /// <summary>
         /// Builds the whole page before any prompt, then writes it to HTMLFilePath\HTMLFileName.
-        /// Cancel on either prompt throws ApplicationUserCancelException and writes nothing.
+        /// Cancel on either prompt throws ApplicationUserCancelException and writes nothing; No on
+        /// the overwrite prompt keeps the existing file.
         /// </summary>
         public void generateWebPage(WebPageType wpType, bool CheckForOverwrite) {
             string wp = BuildPage(wpType);
@@ -150,8 +151,8 @@ namespace GARRETRA.EG.StoredProcesses.Model
                         throw new ApplicationUserCancelException(r("Directory does not exist"));
                 }
 
-                // Only a Cancel answer stops the write here. Any other answer continues to the
-                // write.
+                // Cancel stops here; No keeps the existing file and skips the write; Yes continues
+                // to the write.
                 if (CheckForOverwrite) {
                     if (File.Exists(absFilename)) {
                         string quest_title = r("Overwrite Existing HTML File?");
@@ -166,6 +167,8 @@ namespace GARRETRA.EG.StoredProcesses.Model
 
                         if (result == UtilErrorDialog.EDialogResult.Cancel)
                             throw new ApplicationUserCancelException(r("File already exists"));
+                        if (result == UtilErrorDialog.EDialogResult.No)
+                            return;
                     }
                 }
 
