@@ -1820,7 +1820,7 @@ namespace GARRETRA.EG.Tasks.LinearModels
 			// work, saved predictions from the original sample, or one of the plots. Otherwise it
 			// is rejected as having nothing to do.
 			if (GetPropertyGroup("PredictionsGroup").GetPropertyBool("Properties_DisplayOutput").Value || 
-				(GetPropertyGroup("PredictionsGroup").GetPropertyBool("Properties_AdditionalData").Value && !State.InputData["AdditionalDataToPredict"].Exists) ||
+				(GetPropertyGroup("PredictionsGroup").GetPropertyBool("Properties_AdditionalData").Value && State.InputData["AdditionalDataToPredict"].Exists) ||
 				(GetPropertyGroup("PredictionsGroup").GetPropertyBool("Properties_OriginalSample").Value && GetPropertyGroup("PredictionsGroup").GetPropertyBool("Properties_SavePredictions").Value)) 
 				somethingToDo = true;
 

@@ -1565,10 +1565,10 @@ namespace GARRETRA.EG.Tasks.LogisticRegression
 			bool ds = false;
 			
 			// The `&&` terms bind tighter than `||`, so this reads as: display on, OR (additional
-			// data AND the input does not exist), OR (original sample AND save).
+			// data AND the input exists), OR (original sample AND save).
 			if (GetPropertyGroup("PredictionsGroup").GetPropertyBool("Properties_DisplayOutput").Value ||
 				GetPropertyGroup("PredictionsGroup").GetPropertyBool("Properties_AdditionalData").Value &&
-				!State.InputData["AdditionalDataToPredict"].Exists ||
+				State.InputData["AdditionalDataToPredict"].Exists ||
 				GetPropertyGroup("PredictionsGroup").GetPropertyBool("Properties_OriginalSample").Value &&
 				GetPropertyGroup("PredictionsGroup").GetPropertyBool("Properties_SavePredictions").Value)
 			{
