@@ -44,7 +44,7 @@ namespace GARRETRA.EG.QueryModel
         private const string RESULT_ITEMS_TAG = "ResultItems";
         private const string ALLOWDUPS_TAG = "AllowDuplicates";
         private const string TABLES_TAG = "InputTables";
-        private const string PARAMETERS_TAB = "Parameters";
+        private const string PARAMETERS_TAG = "Parameters";
 
         // events
         private QMEventHandler m_evQMEvent;
@@ -346,7 +346,7 @@ namespace GARRETRA.EG.QueryModel
             }
 
             // parameters
-            node = queryNode[PARAMETERS_TAB];
+            node = queryNode[PARAMETERS_TAG];
             if (node != null)
             {
                 m_Params = new QueryModelParamList(node);
@@ -395,7 +395,6 @@ namespace GARRETRA.EG.QueryModel
                     }
 
                     // first we see if this object should go on a new page.
-                    int newTabPanel = 0;
                     // Each flag is turned into 1 or 0 as a short because the dialog API takes
                     // short values.
                     short shNewPage = (parm.ParameterFlags & CSQLPARM_FLAGS.CSQLPARM_FLAG_NEWPAGE) ==
@@ -421,9 +420,7 @@ namespace GARRETRA.EG.QueryModel
                     if (shNewPage == (short)1)
                     {
                         // always setup a new panel when we start a new page.
-                        newTabPanel = pgui.addTabPanel(tabControl, parm.ParameterName);
-
-                        tabPanel = newTabPanel;
+                        tabPanel = pgui.addTabPanel(tabControl, parm.ParameterName);
                         if (tabPanel == 0)
                         {
                             bSuccess = false;
@@ -1247,11 +1244,8 @@ namespace GARRETRA.EG.QueryModel
                     bool bLeft = (foundleft == -1);
                     int pos = (bLeft ? foundright : foundleft);
 
-                    // so le pos tells us where to get the join...
-                    int _pos = pos;
-
                     // grab the entry, add tables etc...
-                    string old = joinStrings[_pos];
+                    string old = joinStrings[pos];
                     StringBuilder sbJoin =
                         new StringBuilder();
 
@@ -1281,7 +1275,7 @@ namespace GARRETRA.EG.QueryModel
                     sbJoin.AppendFormat(" ON ({0})", strCond);
 
                     // remove the old join text, add in new text
-                    ArrayList myal = (ArrayList)allJoins[_pos];
+                    ArrayList myal = (ArrayList)allJoins[pos];
                     // The missing table is added to the same ArrayList instance. The
                     // RemoveAt/Insert pair below puts that same object back at the same index.
                     if (bLeft)
@@ -1293,10 +1287,10 @@ namespace GARRETRA.EG.QueryModel
                         myal.Add(right);
                     }
 
-                    allJoins.RemoveAt(_pos);
-                    allJoins.Insert(_pos, myal);
-                    joinStrings.RemoveAt(_pos);
-                    joinStrings.Insert(_pos, sbJoin.ToString());
+                    allJoins.RemoveAt(pos);
+                    allJoins.Insert(pos, myal);
+                    joinStrings.RemoveAt(pos);
+                    joinStrings.Insert(pos, sbJoin.ToString());
 
                 }
                 else // know they can't be equal and not -1 here...
@@ -1316,15 +1310,15 @@ namespace GARRETRA.EG.QueryModel
                     sbStatement.AppendFormat("({0})", strRight);
                     sbStatement.AppendFormat(" ON ({0})", strCond);
 
-                    ArrayList joinR = (ArrayList)allJoins[primary];
-                    ArrayList joinL = (ArrayList)allJoins[secondary];
+                    ArrayList leftGroup = (ArrayList)allJoins[primary];
+                    ArrayList rightGroup = (ArrayList)allJoins[secondary];
 
                     // The merged table set has to include both groups, or a later join naming a
                     // table from the second group would not find it.
-                    joinR.AddRange(joinL);
+                    leftGroup.AddRange(rightGroup);
 
                     allJoins.RemoveAt(primary);
-                    allJoins.Insert(primary, joinR);
+                    allJoins.Insert(primary, leftGroup);
 
                     // now, remove second from both lists and add new text in place of old text
                     joinStrings.RemoveAt(primary);
@@ -1613,8 +1607,7 @@ namespace GARRETRA.EG.QueryModel
             string strRetVal = "WORK";
 
             // split up the output list and walk thru it
-            string strTemp = m_strOutputLibraryList;
-            string[] arrOutputLibs = strTemp.Split(new char[] { ',' });
+            string[] arrOutputLibs = m_strOutputLibraryList.Split(new char[] { ',' });
             if (arrOutputLibs != null)
             {
                 if (arrOutputLibs.GetLength(0) > 0)
@@ -1843,8 +1836,7 @@ namespace GARRETRA.EG.QueryModel
                 {
                     dmb.SqlCount = false;
                     dmb.Server = m_strServer;
-                    String GarretraCode = GetSelectStatement();
-                    dmb.Command = GarretraCode;
+                    dmb.Command = GetSelectStatement();
                     dmb.SqlCommandSource = (int)EDmSqlCommandSource.idmQueryOwner;
                 }
                 catch (Exception)
@@ -2133,7 +2125,7 @@ namespace GARRETRA.EG.QueryModel
 
 
             // Parameters
-            xWriter.WriteStartElement(PARAMETERS_TAB);
+            xWriter.WriteStartElement(PARAMETERS_TAG);
             m_Params.WriteSerializationString(xWriter);
             xWriter.WriteEndElement();
 

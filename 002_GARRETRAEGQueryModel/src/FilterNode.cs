@@ -273,7 +273,7 @@ namespace GARRETRA.EG.QueryModel
 
 		public IFilterNode AndParent
 		{
-			get{return (IFilterNode)m_LeftAnd;}
+			get{return m_LeftAnd;}
 		}
 
 		public IFilterNode AndNode

@@ -197,8 +197,6 @@ namespace GARRETRA.EG.QueryModel
         {
             get
             {
-                string strLName = LeftTable.TableName;
-                string strRName = RightTable.TableName;
                 string strOp = String.Empty;
 
                 switch (m_joOperator)

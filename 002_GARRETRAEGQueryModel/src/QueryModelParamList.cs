@@ -60,8 +60,7 @@ namespace GARRETRA.EG.QueryModel
 			StringBuilder sBld = new StringBuilder();
 			// These five characters get a "%" prefix, which marks them as literal inside
 			// %STR/%NRSTR. Q1 and Q2 are appended outside the loop and are never prefixed.
-			char[] escChars = "'\"()%".ToCharArray();
-			string escString = new string(escChars);;
+			string escString = "'\"()%";
 			int nLength;
 
 			//if expression is blank, return expression
@@ -207,9 +206,8 @@ namespace GARRETRA.EG.QueryModel
                     strPrompt = SASESCAPE(strPrompt, false, false, System.String.Empty, System.String.Empty);
 
                     StringBuilder retStr = new StringBuilder();
-                    bool bAppendResult = true;
-                    // bAppendResult stays true, and the check at the end emits output only when it
-                    // is false.
+                    bool bSkipResult = true;
+                    // bSkipResult stays true only for DISPLAY parameters, which emit nothing.
                     if (lParamType == CSQLPARM_PARAMTYPES.CSQLPARM_PARAMTYPE_DISPLAY)
                     {
                         //Don't add anything
@@ -217,7 +215,7 @@ namespace GARRETRA.EG.QueryModel
                     else if (lParamType == CSQLPARM_PARAMTYPES.CSQLPARM_PARAMTYPE_COMMENT)
                     {
                         //Add a comment
-                        bAppendResult = false;
+                        bSkipResult = false;
                         if (strName.Length > 0)
                             retStr.Append(strName + strAssign);
                         retStr.Append(SASESCAPE(strValue, false, false, System.String.Empty, System.String.Empty));
@@ -234,7 +232,7 @@ namespace GARRETRA.EG.QueryModel
                     }
                     else
                     {
-                        bAppendResult = false;
+                        bSkipResult = false;
                         bool bFromEnv = (lFlags & CSQLPARM_FLAGS.CSQLPARM_FLAG_FROMENV) == CSQLPARM_FLAGS.CSQLPARM_FLAG_FROMENV;
                         // Every value is wrapped in %STR or %NRSTR unless the quote style is
                         // EXPRESSION.
@@ -332,15 +330,14 @@ namespace GARRETRA.EG.QueryModel
                                     retStr.Append("<Multiple Selection Prompt> */");
                                     break;
                                 default:
-                                    String sztmp = String.Format("<Unknown Prompt Type: {0} > */", lParamType);
-                                    retStr.Append(sztmp);
+                                    retStr.AppendFormat("<Unknown Prompt Type: {0} > */", lParamType);
                                     break;
                             }
                         }
                     }
 
                     // Each emitted entry ends with Environment.NewLine.
-                    if (!bAppendResult && retStr.Length > 0)
+                    if (!bSkipResult && retStr.Length > 0)
                         strCmd += retStr.ToString() + strNewLine;
                 }
             }

@@ -91,7 +91,7 @@ namespace GARRETRA.EG.QueryModel
 			else
                 this.m_ptType = CSQLPARM_PARAMTYPES.CSQLPARM_PARAMTYPE_COMMENT;
 
-			xTemp = xNode[QUERYSTYLE_TAG];
+			xTemp = xNode[QUOTESTYLE_TAG];
 			if (xTemp != null)
                 this.m_qtStyle = (CSQLPARM_QUOTESTYLES) System.Enum.Parse(typeof(CSQLPARM_QUOTESTYLES), xTemp.InnerText);
 			else
@@ -288,14 +288,14 @@ namespace GARRETRA.EG.QueryModel
 		/// </summary>
 		internal void WriteSerializationString(XmlTextWriter xWriter)
 		{
-            xWriter.WriteElementString(VALIDTYPE_TAG, ((CSQLPARM_VALIDATIONTYPES)this.m_vtType).ToString());
+            xWriter.WriteElementString(VALIDTYPE_TAG, this.m_vtType.ToString());
             xWriter.WriteElementString(PARAMRULE_TAG, this.m_strValidRule);
-            xWriter.WriteElementString(PARAMTYPE_TAG, ((CSQLPARM_PARAMTYPES)this.m_ptType).ToString());
+            xWriter.WriteElementString(PARAMTYPE_TAG, this.m_ptType.ToString());
             xWriter.WriteElementString(SEP_TAG, this.m_strSep);
-            xWriter.WriteElementString(QUERYSTYLE_TAG, ((CSQLPARM_QUOTESTYLES)this.m_qtStyle).ToString());
+            xWriter.WriteElementString(QUOTESTYLE_TAG, this.m_qtStyle.ToString());
             xWriter.WriteElementString(PROMPT_TAG, this.m_strPrompt);
             xWriter.WriteElementString(PARAMNAME_TAG, this.m_strPName);
-            xWriter.WriteElementString(PARAMFLAGS_TAG, ((CSQLPARM_FLAGS)this.m_Flags).ToString());
+            xWriter.WriteElementString(PARAMFLAGS_TAG, this.m_Flags.ToString());
             xWriter.WriteElementString(DEFAULT_TAG, this.m_strPDefault);
             xWriter.WriteElementString(DATAWIDTH_TAG, this.m_nDataWidth.ToString());
             return;
@@ -337,7 +337,7 @@ namespace GARRETRA.EG.QueryModel
         private const string PARAMRULE_TAG = "Rule";
         private const string PARAMTYPE_TAG = "ParameterType";
         private const string SEP_TAG = "Seperator";
-        private const string QUERYSTYLE_TAG = "QuoteStyle";
+        private const string QUOTESTYLE_TAG = "QuoteStyle";
         private const string PROMPT_TAG = "Prompt";
         private const string PARAMNAME_TAG = "Name";
         private const string PARAMFLAGS_TAG = "Flags";

@@ -166,9 +166,9 @@ namespace GARRETRA.EG.QueryModel
                             //Before we open the accessor, we need to protect the accessors on all the inputtables so they aren't closed as
                             //we open this one
                             ProtectTableAccessors();
-                            m_DataAcc.DataBind = 3;
-                            // The open mode is always set to 1, whatever JAZZ_OPENMODE holds.
-                            m_DataAcc.OpenMode = 1;
+                            m_DataAcc.DataBind = (int)BIND_TYPE.BOTH;
+                            // The open mode is always READ, whatever JAZZ_OPENMODE holds.
+                            m_DataAcc.OpenMode = (int)OPEN_MODE.READ;
                             m_DataAcc.Open();
                         }
                         retObject = m_DataAcc;

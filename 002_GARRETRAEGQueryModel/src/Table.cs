@@ -888,7 +888,7 @@ namespace GARRETRA.EG.QueryModel
 
 								// At this point, the library Ref can be on a datasource
 								// which requires the Data Model to have navigated.  For example
-								// in CR 11230, the Activesource is a FILE that requires navigation
+								// when the Activesource is a FILE, it requires navigation
 								// to determine where the data resides.  Before this service call
 								// The Grand Dammit model had already navigated.  Thus there is no
 								// reason to pass in the Datasource member again.  Instead pass in NULL
@@ -1828,7 +1828,6 @@ namespace GARRETRA.EG.QueryModel
 		/// </summary>
 		/// <param name="ColumnName"></param>
 		/// <param name="cb"></param>
-		///  ///<requirement  id="1421"  status="A">Query API allows the query to return a list of distinct values that are in a particular column.</requirement>
 		/// <returns></returns>
 		public bool GetDistinctValuesAsync(string ColumnName, IDistinctValueCallback cb)
 		{
