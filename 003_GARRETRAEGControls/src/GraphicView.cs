@@ -1332,9 +1332,9 @@ namespace GARRETRA.EG.Controls
 			// DPI. Example: a width of 850 at 96 DPI gives 8.5 * 96 = 816 pixels.
 			Rectangle result = new Rectangle(
 				(int)ConvertToHPixels((rect.X/100f)),
-				(int)ConvertToVPixels((float)(rect.Y/100f)),
-				(int)ConvertToHPixels((float)(rect.Width/100f)),
-				(int)ConvertToVPixels((float)(rect.Height/100f)));
+				(int)ConvertToVPixels(rect.Y/100f),
+				(int)ConvertToHPixels(rect.Width/100f),
+				(int)ConvertToVPixels(rect.Height/100f));
 
 			return result;
 		}
@@ -1378,8 +1378,8 @@ namespace GARRETRA.EG.Controls
 			// colour.
 			g.Clear(m_NonPrintingAreaColor);
 
-			using(SolidBrush busBrush = new SolidBrush(BackColor))
-				g.FillRectangle(busBrush,pageBounds);
+			using(SolidBrush backBrush = new SolidBrush(BackColor))
+				g.FillRectangle(backBrush,pageBounds);
 
 			using ( Pen gridPen = new Pen(GridColor, m_GridLineWidth))
 			{
@@ -1554,7 +1554,7 @@ namespace GARRETRA.EG.Controls
 				graphic.Focus = true;
 				using(Graphics g = CreateGraphics())
 				{
-					((GraphicObject)graphic).Calculate(g);
+					graphic.Calculate(g);
 				}				
 				graphic.Focus = focused;
 
@@ -1654,13 +1654,13 @@ namespace GARRETRA.EG.Controls
 				int objectBoundsHeight = Bounds.Height - scrollBarHeight;
 				Rectangle drawBounds = new Rectangle(HScrollBar.Value,VScrollBar.Value,objectBoundsWidth,objectBoundsHeight);
 			
-				bool changedVert = false;
+				bool fitsVert = false;
 				if( rect.Top >= drawBounds.Top && rect.Bottom <= drawBounds.Bottom)
 				{
-					changedVert = true;
+					fitsVert = true;
 				}
 
-				if(!changedVert)
+				if(!fitsVert)
 				{
 					int scrollAmt = 0;
 					if(rect.Top < drawBounds.Top)
@@ -1678,13 +1678,13 @@ namespace GARRETRA.EG.Controls
 					ScrollVertical(scrollAmt);
 				}
 
-				bool changedHoriz = false;
+				bool fitsHoriz = false;
 				if(rect.Left >= drawBounds.Left && rect.Right <= drawBounds.Right)
 				{
-					changedHoriz = true;
+					fitsHoriz = true;
 				}
 
-				if(!changedHoriz)
+				if(!fitsHoriz)
 				{
 					int scrollAmt = 0;
 					if(rect.Left < drawBounds.Left)
@@ -1969,7 +1969,7 @@ namespace GARRETRA.EG.Controls
 				// Delta is counted in notches of 120. Integer division means partial deltas below
 				// 120 scroll nothing. Example: delta 120 with a grid spacing of 9 pixels scrolls
 				// up by 18.
-				int distup = e.Delta / 120 * Math.Max(1,(int)(vertSpacing*2));
+				int distup = e.Delta / 120 * Math.Max(1,vertSpacing*2);
 
 				ScrollVertical(distup);
 			}
@@ -2472,10 +2472,8 @@ namespace GARRETRA.EG.Controls
 		/// </summary>
 		private void AutoArrange(GraphicObject graphic, ref Int32 startX, ref Int32 startY)
 		{			
-			// hSpace is used as the vertical step between siblings, and vSpace as the horizontal
-			// gap between levels.
-			int hSpace = this.SNAP2GRIDX(75);
-			int vSpace = this.SNAP2GRIDY(65);
+			int siblingStep = this.SNAP2GRIDX(75);
+			int levelGap = this.SNAP2GRIDY(65);
 
 			ArrayList childrenList = graphic.GetChildren();
 			childrenList.Sort();												
@@ -2513,7 +2511,7 @@ namespace GARRETRA.EG.Controls
 					Point mp = GetMaxDependencyPosition(graphic);
 					if(mp.Y >= graphic.Y)
 					{
-						newY = SNAP2GRIDY(System.Math.Max(graphic.Y,startY+hSpace));
+						newY = SNAP2GRIDY(System.Math.Max(graphic.Y,startY+siblingStep));
 					
 					}
 					startY = newY;
@@ -2523,7 +2521,7 @@ namespace GARRETRA.EG.Controls
 				Point mp3 = this.GetMaxParentPosition(obj);
 				// Example: right-most parent X 15 with this graphic 100 wide gives 15 + 100 + 65 =
 				// 180, then snapped.
-				startX = SNAP2GRIDX((mp3.X + graphic.Width) + vSpace);
+				startX = SNAP2GRIDX((mp3.X + graphic.Width) + levelGap);
 				AutoArrange(obj,ref startX,ref startY);
 
 				//if this is the last child then reset the start position
@@ -2631,18 +2629,18 @@ namespace GARRETRA.EG.Controls
 			if(items.Count > 0)
 			{
 				GraphicObject go = items[0] as GraphicObject;
-				Point minValue = new Point(go.X,go.Y);
+				Point maxValue = new Point(go.X,go.Y);
 				foreach(GraphicObject go2 in items)
 				{
 					if(m_DrawingObjects.Contains(go2))
 					{
-						minValue.X = System.Math.Max(go2.X,minValue.X);
-						minValue.Y = System.Math.Max(go2.Y,minValue.Y);
+						maxValue.X = System.Math.Max(go2.X,maxValue.X);
+						maxValue.Y = System.Math.Max(go2.Y,maxValue.Y);
 					}
 				}
 
-				ret.X = SNAP2GRIDX(minValue.X);
-				ret.Y = SNAP2GRIDY(minValue.Y);
+				ret.X = SNAP2GRIDX(maxValue.X);
+				ret.Y = SNAP2GRIDY(maxValue.Y);
 			}
 
 			return ret;
@@ -2655,18 +2653,18 @@ namespace GARRETRA.EG.Controls
 			if(items.Count > 0)
 			{
 				GraphicObject go = items[0] as GraphicObject;
-				Point minValue = new Point(go.X,go.Y);
+				Point maxValue = new Point(go.X,go.Y);
 				foreach(GraphicObject go2 in items)
 				{
 					if(m_DrawingObjects.Contains(go2))
 					{
-						minValue.X = System.Math.Max(go2.X,minValue.X);
-						minValue.Y = System.Math.Max(go2.Y,minValue.Y);
+						maxValue.X = System.Math.Max(go2.X,maxValue.X);
+						maxValue.Y = System.Math.Max(go2.Y,maxValue.Y);
 					}
 				}
 
-				ret.X = SNAP2GRIDX(minValue.X);
-				ret.Y = SNAP2GRIDY(minValue.Y);
+				ret.X = SNAP2GRIDX(maxValue.X);
+				ret.Y = SNAP2GRIDY(maxValue.Y);
 			}
 
 			return ret;
@@ -2703,18 +2701,18 @@ namespace GARRETRA.EG.Controls
 			if(items.Count > 0)
 			{
 				GraphicObject go = items[0] as GraphicObject;
-				Point minValue = new Point(go.X,go.Y);
+				Point maxValue = new Point(go.X,go.Y);
 				foreach(GraphicObject go2 in items)
 				{
 					if(m_DrawingObjects.Contains(go2))
 					{
-						minValue.X = System.Math.Max(go2.X,minValue.X);
-						minValue.Y = System.Math.Max(go2.Y,minValue.Y);
+						maxValue.X = System.Math.Max(go2.X,maxValue.X);
+						maxValue.Y = System.Math.Max(go2.Y,maxValue.Y);
 					}
 				}
 
-				ret.X = SNAP2GRIDX(minValue.X);
-				ret.Y = SNAP2GRIDY(minValue.Y);
+				ret.X = SNAP2GRIDX(maxValue.X);
+				ret.Y = SNAP2GRIDY(maxValue.Y);
 			}
 
 			return ret;
@@ -2784,8 +2782,8 @@ namespace GARRETRA.EG.Controls
 				}
 
 				// Midpoint of the children's Y range. Example: children at 100 and 300 give 200.
-				int diffY = (maxValue.Y - minValue.Y)/2 + minValue.Y;
-				ret.Y = SNAP2GRIDY(diffY);
+				int midY = (maxValue.Y - minValue.Y)/2 + minValue.Y;
+				ret.Y = SNAP2GRIDY(midY);
 			}
 
 			return ret;
@@ -2835,7 +2833,7 @@ namespace GARRETRA.EG.Controls
 				int retx = calx * (int)this.GridOffset;
 
 				//check rounding
-				float diffx = ((float)x / (float)this.GridOffset) - (float)calx;
+				float diffx = ((float)x / this.GridOffset) - (float)calx;
 				// Rounds to the nearest grid line, and an exact half rounds down. With a grid of
 				// 10: 14 and 15 give 10, and 16 gives 20. Negative values truncate toward zero, so
 				// -16 gives -10.
@@ -2860,7 +2858,7 @@ namespace GARRETRA.EG.Controls
 				int rety = caly * (int)this.GridOffset;
 
 				//check rounding
-				float diffy = ((float)y / (float)this.GridOffset) - (float)caly;
+				float diffy = ((float)y / this.GridOffset) - (float)caly;
 				if(diffy > 0.5f)
 				{
 					rety = rety + (int)this.GridOffset;
@@ -2890,7 +2888,7 @@ namespace GARRETRA.EG.Controls
 
 				using(Graphics g = CreateGraphics())
 				{
-					((GraphicObject)graphic).Calculate(g);
+					graphic.Calculate(g);
 				}				
 				graphic.Focus = focused;
 

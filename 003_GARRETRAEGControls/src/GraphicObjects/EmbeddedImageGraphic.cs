@@ -187,8 +187,8 @@ namespace GARRETRA.EG.Controls.GraphicObjects
 						// Converts pixel size to surface pixels through inches, e.g. a 300 px wide
 						// picture at 150 dpi is 2 in, so on a 96 dpi surface it draws 192 px wide;
 						// the cast truncates.
-						int width = (int)((float)img.Width / (float)img.HorizontalResolution * Container.HorizontalResolution);
-						int height = (int)((float)img.Height / (float)img.VerticalResolution * Container.VerticalResolution);
+						int width = (int)((float)img.Width / img.HorizontalResolution * Container.HorizontalResolution);
+						int height = (int)((float)img.Height / img.VerticalResolution * Container.VerticalResolution);
 						// AutoSize writes back into Height and Width on every draw, so any size
 						// set earlier is overwritten while AutoSize is on.
 						this.Height = height;

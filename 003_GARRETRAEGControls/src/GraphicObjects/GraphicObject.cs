@@ -729,8 +729,8 @@ namespace GARRETRA.EG.Controls.GraphicObjects
 			{
 				int newX = X + Width;
 				int newY = Y + Height;
-				Point newTopRight = new Point(newX,newY);
-				return(newTopRight);
+				Point newBottomRight = new Point(newX,newY);
+				return(newBottomRight);
 			}
 		}
 		/// <value>

@@ -254,8 +254,8 @@ namespace GARRETRA.EG.Controls.GraphicObjects
         {
           // This covers 2 pixels above and below the text box and one pixel to the right, so
           // descenders stay inside the highlight.
-          Rectangle ellipse = new Rectangle(X, Y - 2, Width + 1, Height + 4);
-          g.FillRectangle(bHighlight, ellipse);
+          Rectangle highlightRect = new Rectangle(X, Y - 2, Width + 1, Height + 4);
+          g.FillRectangle(bHighlight, highlightRect);
         }
       }
     }
