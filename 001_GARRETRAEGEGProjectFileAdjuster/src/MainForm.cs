@@ -521,8 +521,7 @@ namespace GARRETRA.EG.EGProjectFileAdjuster
 
             if (dr == DialogResult.OK)
             {
-                string repo = Dlg.SelectedRepo;
-                ChangeRepository(repo);
+                ChangeRepository(Dlg.SelectedRepo);
             }
 
             this.UpdateButtons();
@@ -1068,8 +1067,7 @@ namespace GARRETRA.EG.EGProjectFileAdjuster
                         // table.
                         foreach (GARRETRA.EG.ProjectElements.Cube ele in affectedElements)
                         {
-                            OpenName oldOpenName = ele.OpenName;
-                            EGAOpenName openName = new EGAOpenName(oldOpenName.ToString());
+                            EGAOpenName openName = new EGAOpenName(ele.OpenName.ToString());
 
                             LogEvent(string.Format("\tChanging \"{0}\"", ele.Label));
                             openName.Server = newName;
@@ -1164,15 +1162,15 @@ namespace GARRETRA.EG.EGProjectFileAdjuster
                     // The referenced element, not the shortcut, is filed, because cmdRename_Click
                     // works on the Data element itself. Several shortcuts to one element are
                     // stored once.
-                    elements.Add(((GARRETRA.EG.ProjectElements.ShortCutToElement)shortcut).ReferenceElement);
+                    elements.Add(shortcut.ReferenceElement);
                     this.m_htServerElement.Add(serv, elements);
                 }
                 else
                 {
                     ArrayList oldList = this.m_htServerElement[serv] as ArrayList;
-                    if (oldList != null && !oldList.Contains(((GARRETRA.EG.ProjectElements.ShortCutToElement)shortcut).ReferenceElement))
+                    if (oldList != null && !oldList.Contains(shortcut.ReferenceElement))
                     {
-                        oldList.Add(((GARRETRA.EG.ProjectElements.ShortCutToElement)shortcut).ReferenceElement);
+                        oldList.Add(shortcut.ReferenceElement);
                     }
                 }
             }
@@ -1303,8 +1301,8 @@ namespace GARRETRA.EG.EGProjectFileAdjuster
                                 GARRETRA.EG.Utilities.OpenName.eNamespace.GARRETRA_SERVER_NAMESPACE
                                 )
                             {
-                                GARRETRA.EG.SDS.Model.OpenName server = new GARRETRA.EG.SDS.Model.OpenName(extf.FilePath);
-                                string svname = server.ServerName;
+                                GARRETRA.EG.SDS.Model.OpenName openName = new GARRETRA.EG.SDS.Model.OpenName(extf.FilePath);
+                                string svname = openName.ServerName;
                                 if (!servers.Contains(svname))
                                 {
                                     servers.Add(svname);
@@ -1388,7 +1386,7 @@ namespace GARRETRA.EG.EGProjectFileAdjuster
 
                     this.m_View = new GARRETRA.EG.SDS.Views.TreeView();
                     this.m_View.Dock = DockStyle.Fill;
-                    ((System.Windows.Forms.Control)this.PanelForSDSServerView).Controls.Add(this.m_View);
+                    this.PanelForSDSServerView.Controls.Add(this.m_View);
 
                     this.m_View.SelectionChanged +=
     new GARRETRA.EG.SDS.Views.ViewEventHandler(this.m_View_SelectionChanged);
@@ -1498,16 +1496,9 @@ namespace GARRETRA.EG.EGProjectFileAdjuster
                 ex = (Exception)args.ExceptionObject;
             }
 
-            string errMsgTitle = "";
-            string errMsgText = "";
-
-            // if no error specified, use our default
-            if (errMsgTitle == null || errMsgTitle == string.Empty)
-            {
-                errMsgTitle = "Application Error";
-                errMsgText = "The Project Adjuster has encountered an unexpected error; " +
-                                    "click Show Details for more information.";
-            }
+            string errMsgTitle = "Application Error";
+            string errMsgText = "The Project Adjuster has encountered an unexpected error; " +
+                                "click Show Details for more information.";
 
             string errorType = string.Empty;
             string errorData = string.Empty;
