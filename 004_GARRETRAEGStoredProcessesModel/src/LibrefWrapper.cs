@@ -123,9 +123,7 @@ namespace GARRETRA.EG.StoredProcesses.Model
 						if(m_password != null)
 							passwordLength = m_password.Length;
 						string asterisks = string.Empty.PadRight(passwordLength, '*');
-						string strippedLibnameStatement = m_systemLibnameStatement.Replace("{0}",m_username).Replace("{1}",  asterisks);
-
-						return strippedLibnameStatement;
+						return m_systemLibnameStatement.Replace("{0}",m_username).Replace("{1}",  asterisks);
 					}
 					else 
 					{
@@ -148,8 +146,7 @@ namespace GARRETRA.EG.StoredProcesses.Model
 				// statement is set.
 				if (m_systemLibnameStatement.IndexOf("{0}") >= 0)
 				{
-					string strippedLibnameStatement = m_systemLibnameStatement.Replace("{0}",m_username).Replace("{1}",  m_password);
-					return strippedLibnameStatement;
+					return m_systemLibnameStatement.Replace("{0}",m_username).Replace("{1}",  m_password);
 				}
 				else 
 				{

@@ -102,8 +102,6 @@ namespace GARRETRA.EG.StoredProcesses.Model
 		internal ObjectManagerErrorInfo(string xml, EServerType serverType)
 		{
 			m_xml = xml;
-			StringBuilder errorMsg = new StringBuilder();
-			errorMsg.Length = 0;
 			m_dataIsValid = false;
 			m_serverType = serverType;
 			try

@@ -551,9 +551,8 @@ namespace GARRETRA.EG.StoredProcesses.Model {
 					PermanentOutputOptions.NewInstance = true;
 					}
 				else {
-					IMetadataObject archiveResult = (IMetadataObject)archiveFile;
-					PermanentOutputOptions.ArchiveName = archiveResult.GetAttribute ("FileName");
-					PermanentOutputOptions.ArchivePath = (IMetadataObject)archiveResult.GetAssociationMemberByIndex ("Directories", 0);		// display partial path
+					PermanentOutputOptions.ArchiveName = archiveFile.GetAttribute ("FileName");
+					PermanentOutputOptions.ArchivePath = (IMetadataObject)archiveFile.GetAssociationMemberByIndex ("Directories", 0);		// display partial path
 					}
 				}
 			catch (ArgumentException) {
@@ -802,7 +801,7 @@ namespace GARRETRA.EG.StoredProcesses.Model {
 			// Each stream follows one of three cases: deleted existing streams are removed, new
 			// streams get a Report/Stream pair, and changed streams are updated in place. A stream
 			// that is both new and deleted is never written.
-			foreach (InputStreamWrapper isw in (ICollection) m_inputStreams.Values) {
+			foreach (InputStreamWrapper isw in m_inputStreams.Values) {
 				if (!isw.IsNewStream && isw.IsDeleted) {
 					isw.MetadataObject.DeleteFromRepository ();
 					}
@@ -971,18 +970,18 @@ namespace GARRETRA.EG.StoredProcesses.Model {
 			}
 
         private void uglyUpdateParameters() {
-            int status = 0;
+            int propertyCount = 0;
             IMetadataObject metadataObject = null;
             IMetadataObject omsPrimaryPropertyGroup = null;
             try {
                 metadataObject = (IMetadataObject)m_SPEntity.GetAssociationMemberByIndex ("Properties", 0);
                 omsPrimaryPropertyGroup = (IMetadataObject)metadataObject.GetAssociationMemberByIndex ("PrimaryPropertyGroup", 0);
-                countRecursiveProperties (omsPrimaryPropertyGroup, ref status);
+                countRecursiveProperties (omsPrimaryPropertyGroup, ref propertyCount);
                 }
             catch (ArgumentException) {
                 }
             // The bar total estimates the deletes plus the adds, with 8 extra steps of slack.
-            Notification.SendSPNotification(r("Saving stored process parameters..."), "", status + Parameters.Count + ParameterGroups.Count + 8, 1, EApplicationNotification.BeginNotification);
+            Notification.SendSPNotification(r("Saving stored process parameters..."), "", propertyCount + Parameters.Count + ParameterGroups.Count + 8, 1, EApplicationNotification.BeginNotification);
 
             if (omsPrimaryPropertyGroup != null) {
                 deleteRecursiveProperties (this, omsPrimaryPropertyGroup);
@@ -1778,11 +1777,11 @@ namespace GARRETRA.EG.StoredProcesses.Model {
 				}
 			SPParameterGroup rootGroup = (SPParameterGroup)ParameterGroups [RootGroup.Id];
 			if (rootGroup.HasChildren) {
-				addRecurisveGroups (rootGroup, (PropertyGroup)omsStoredProcess);
+				addRecursiveGroups (rootGroup, (PropertyGroup)omsStoredProcess);
 				}
 			}
 
-		private void addRecurisveGroups (SPParameterGroup parentGroup, PropertyGroup parentOmsGroup) {
+		private void addRecursiveGroups (SPParameterGroup parentGroup, PropertyGroup parentOmsGroup) {
 			for (SPParameterGroup childGroup = (SPParameterGroup)parentGroup.FirstChild; childGroup != null; childGroup = (SPParameterGroup)childGroup.NextSibling) {
 				Trace.WriteLine ("=====================");
 				Trace.WriteLine (childGroup.Name);
@@ -1797,7 +1796,7 @@ namespace GARRETRA.EG.StoredProcesses.Model {
 					addParametersToList (childGroup, omsGroup);
 					}
 				if (childGroup.HasChildren) {
-					addRecurisveGroups (childGroup, omsGroup);
+					addRecursiveGroups (childGroup, omsGroup);
 					}	
 				if (childGroup.NextSibling == null)
 					return;
@@ -2133,8 +2132,7 @@ namespace GARRETRA.EG.StoredProcesses.Model {
 			getStoredProcessStatus (out status, out errors);
 			// True only when every Required flag is set. The optional flags have no effect on the
 			// outcome.
-			bool result = (status & EStoredProcessStatus.RequiredObjects) == EStoredProcessStatus.RequiredObjects;
-			return result;
+			return (status & EStoredProcessStatus.RequiredObjects) == EStoredProcessStatus.RequiredObjects;
 		}
 
 		public bool ArePrerequisitesMet (EStoredProcessStatus status) {
@@ -2205,7 +2203,7 @@ namespace GARRETRA.EG.StoredProcesses.Model {
 					}
 				}
 
-			bool m_resultPackagingStatusValid = true;
+			bool resultPackagingValid = true;
 			switch (m_resultPackageType) {
 				case EResultPackageType.None:
 				case EResultPackageType.Transient:
@@ -2214,41 +2212,41 @@ namespace GARRETRA.EG.StoredProcesses.Model {
 				case EResultPackageType.Permanent_DAVlocation:
 					if (m_permanentOutputOptions == null || m_permanentOutputOptions.BasePath == null) {
 						errors |= EStoredProcessErrors.DAVBasePathUndefined;
-						m_resultPackagingStatusValid = false;
+						resultPackagingValid = false;
 						}
 					if (m_permanentOutputOptions == null || m_permanentOutputOptions.DavCollectionPath == null || m_permanentOutputOptions.DavCollectionPath.Length < 1) {
 						errors |= EStoredProcessErrors.DAVCollectionUndefined;
-						m_resultPackagingStatusValid = false;
+						resultPackagingValid = false;
 						}
 					break;
 				case EResultPackageType.Permanent_FileSystemArchive:
 					if (m_permanentOutputOptions == null) {
 						errors |= EStoredProcessErrors.ArchiveNameUndefined;
 						errors |= EStoredProcessErrors.ArchivePathUndefined;
-						m_resultPackagingStatusValid = false;
+						resultPackagingValid = false;
 						break;
 						}
 					if (m_permanentOutputOptions.ArchivePath == null) {
 						errors |= EStoredProcessErrors.ArchivePathUndefined;
-						m_resultPackagingStatusValid = false;
+						resultPackagingValid = false;
 						}
 					if (m_permanentOutputOptions.ArchiveName == null || m_permanentOutputOptions.ArchiveName.Length < 1) {
 						errors |= EStoredProcessErrors.ArchiveNameUndefined;
-						m_resultPackagingStatusValid = false;
+						resultPackagingValid = false;
 						}
 					break;
 				case EResultPackageType.Permanent_PersonalRepository:
 					if (m_permanentOutputOptions == null || m_permanentOutputOptions.PersonalCollectionPath == null || m_permanentOutputOptions.PersonalCollectionPath.Length < 1) {
 						errors |= EStoredProcessErrors.PersonalRepositoryUndefined;
-						m_resultPackagingStatusValid = false;
+						resultPackagingValid = false;
 						}
 					break;
 				default:
 					errors |= EStoredProcessErrors.UnknownOutputType;
-					m_resultPackagingStatusValid = false;
+					resultPackagingValid = false;
 					break;
 				}
-			if (m_resultPackagingStatusValid) {
+			if (resultPackagingValid) {
 				status |= EStoredProcessStatus.OutputPackagesConfigured;
 				}
 

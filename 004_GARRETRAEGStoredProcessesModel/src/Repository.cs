@@ -671,14 +671,12 @@ namespace GARRETRA.EG.StoredProcesses.Model
             this.m_metadataRootNode.Nodes.Add(rootNode);
             rootNode.Tag = rootNodeWrapper;
 
-            const string parentTreeXML = Template;
-
             // We are only interested in getting the folders that are BIP folders.
             GARRETRAMetadata.IMetadataCollection rootLevel = (GARRETRAMetadata.IMetadataCollection)
                 Repository.GetObjectsOfType("Tree",
                                             null,
                                             "*[@treetype='BIP Folder'][SoftwareComponents/SoftwareComponent[@Name = 'BIP Service']]",
-                                            parentTreeXML,
+                                            Template,
                                             0,0);
             TreeNode currentNode;
             foreach(GARRETRAMetadata.MetadataObject tObj in rootLevel)
@@ -1002,7 +1000,7 @@ namespace GARRETRA.EG.StoredProcesses.Model
                 {
                     version = storedProcessServerComponent.GetAttribute("SoftwareVersion");
                     // A missing or unconvertible version leaves spcVersion at 0.
-                    spcVersion = (double)AppModel.ConvertToDecimal(version);
+                    spcVersion = AppModel.ConvertToDecimal(version);
                 }
                 catch(ArgumentException)
                 {
@@ -1293,14 +1291,14 @@ namespace GARRETRA.EG.StoredProcesses.Model
                 // GetAssociation throws ArgumentException when there is no Files association, and
                 // only that path deletes. A Files association that exists blocks deletion even
                 // when it is empty.
-                GARRETRAMetadata.IMetadataCollection fib = (GARRETRAMetadata.IMetadataCollection)mObj.GetAssociation("Files");
+                GARRETRAMetadata.IMetadataCollection files = (GARRETRAMetadata.IMetadataCollection)mObj.GetAssociation("Files");
                 //directory has associated files so dont delete
                 string dialogMessage
                     = r("Cannot delete from Metadata Server");
                 // The count of associated files is inserted into the message text.
                 string dialogDetails
                     = string.Format(r("There are 0 stored processes associated with this directory. If a directory is associated with exi"),
-                    fib.Count);
+                    files.Count);
                 string dialogTitle
                     = r("You cannot delete a directory if it is being used by existing stored processes.");
 

@@ -66,9 +66,7 @@ namespace GARRETRA.EG.StoredProcesses.Model
                     return true;
                 }
 
-                bool isDirty = false;
-
-                return isDirty;
+                return false;
             }
             set
             {

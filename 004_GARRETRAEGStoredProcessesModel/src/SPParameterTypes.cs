@@ -253,7 +253,6 @@ namespace GARRETRA.EG.StoredProcesses.Model
 			{
 				// local variables
 				GARRETRAMetadata.IMetadataObject OmsObj= null;
-				SPParameterType workingType = null;
 
 				// An exact name match returns the shared stored instance; the other paths return a
 				// new instance.
@@ -272,17 +271,14 @@ namespace GARRETRA.EG.StoredProcesses.Model
 						if (sqlType == ((SPParameterType)OmsPropertyTypeObjects[omsType]).OmsSqlType)
 						{
 							OmsObj = ((SPParameterType)OmsPropertyTypeObjects[omsType]).OmsObject;
-							workingType = new SPParameterType(typeName, sqlType, OmsObj);
-							return workingType;
+							return new SPParameterType(typeName, sqlType, OmsObj);
 						}
 					}
 					//we didn't find the necessary type, we want to return a String
-					OmsPropertyTypeObjects.Contains("String");
 					// The fallback uses the String entry; if it is absent, the cast yields null
 					// and reading OmsObject throws.
 					OmsObj = ((SPParameterType)OmsPropertyTypeObjects["String"]).OmsObject;
-					workingType = new SPParameterType(typeName, sqlType, OmsObj);
-					return workingType;
+					return new SPParameterType(typeName, sqlType, OmsObj);
 				}
 			}
 		}

@@ -243,7 +243,7 @@ namespace GARRETRA.EG.StoredProcesses.Model
             // These defaults are what gets reported when the association walk below stops early.
             EServerType serverType = EServerType.NoServer;
             IMetadataObject serverObj = null;
-            IMetadataObject computeLocationObj = null;
+            IMetadataObject serverComponentObj = null;
             IMetadataObject associatedMachineObj = null;
 
             string productName = "";
@@ -274,13 +274,13 @@ namespace GARRETRA.EG.StoredProcesses.Model
 
                 // Only the first component of the logical server is read. Product, version, vendor
                 // and machine all come from it.
-                computeLocationObj = (IMetadataObject)serverObj.GetAssociationMemberByIndex("UsingComponents", 0);
+                serverComponentObj = (IMetadataObject)serverObj.GetAssociationMemberByIndex("UsingComponents", 0);
 
-                productName     = computeLocationObj.GetAttribute("ProductName");
-                softwareVersion = computeLocationObj.GetAttribute("SoftwareVersion");
-                vendor          = computeLocationObj.GetAttribute("Vendor");
+                productName     = serverComponentObj.GetAttribute("ProductName");
+                softwareVersion = serverComponentObj.GetAttribute("SoftwareVersion");
+                vendor          = serverComponentObj.GetAttribute("Vendor");
 
-                associatedMachineObj = (IMetadataObject)computeLocationObj.GetAssociationMemberByIndex("AssociatedMachine", 0);
+                associatedMachineObj = (IMetadataObject)serverComponentObj.GetAssociationMemberByIndex("AssociatedMachine", 0);
                 physicalMachine = associatedMachineObj.Name;
             }
             catch (ArgumentException) { }

@@ -21,8 +21,8 @@ namespace GARRETRA.EG.StoredProcesses.Model
             string m_name;
 
             public int CompareTo(object o) {
-                Parm lstBox = o as Parm;
-                return m_name.CompareTo(lstBox.m_name);
+                Parm other = o as Parm;
+                return m_name.CompareTo(other.m_name);
             }
             public string Name {
                 get { return m_name;  }
@@ -295,16 +295,16 @@ namespace GARRETRA.EG.StoredProcesses.Model
 
                 for (int i=0; i<parm.EnumeratedPairs.GetLength(0); i++) {
 
-                    string theValue = parm.EnumeratedPairs[i, 0];
-                    string theParam = parm.EnumeratedPairs[i, 1];
+                    string label = parm.EnumeratedPairs[i, 0];
+                    string value = parm.EnumeratedPairs[i, 1];
 
                     selected = "";
                     // An option is preselected only when its submitted value (column 1) matches
                     // the default exactly. The displayed text is column 0.
-                    if (parm.DefaultValue == theParam)
+                    if (parm.DefaultValue == value)
                         selected = " selected";
 
-                    sb += "      <option value=\"" + Encode(theParam) + "\"" + selected + ">" + Encode(theValue) + "</option>" + eol;
+                    sb += "      <option value=\"" + Encode(value) + "\"" + selected + ">" + Encode(label) + "</option>" + eol;
                 }
                 sb += "    </select>" + eol;
 
@@ -574,8 +574,8 @@ namespace GARRETRA.EG.StoredProcesses.Model
 
               // Enumerate through the list of modifiable objects to build our JavaScript "validation objects".
               for (int index=0; index<tempGroup.Count; index++) {
-                  Parm lstBox = tempGroup[index] as Parm;
-                  SPParameter parm = Parameters[lstBox.ParmId] as SPParameter;
+                  Parm entry = tempGroup[index] as Parm;
+                  SPParameter parm = Parameters[entry.ParmId] as SPParameter;
 
                   // If the parameter is not modifiable, don't include it in our validation code.
                   if (!parm.IsModifiable)
@@ -586,7 +586,7 @@ namespace GARRETRA.EG.StoredProcesses.Model
                   //  Our JavaScript objects include metadata about the element.
 
                   // Prefix to JavaScript object name represented by the current element.
-                  string jsObjectName = "obj_" + lstBox.Name;
+                  string jsObjectName = "obj_" + entry.Name;
 
                   // A parameter gets a validation object only if it is required or has a
                   // constraint. Parameters with neither are skipped entirely.

@@ -108,12 +108,9 @@ namespace GARRETRA.EG.StoredProcesses.Model.Utilities
 
 		public ELineStatus GetStatusLine(int lineNum)
 		{
-			ELineStatus s;
 			System.Diagnostics.Trace.Assert(lineNum >=0 && lineNum < GetNonBlankLines());
 
-			s = ((TextLine)m_arrLines[lineNum]).Status;
-
-			return s;
+			return ((TextLine)m_arrLines[lineNum]).Status;
 		}
 
 		internal System.Collections.ArrayList GetTokens()
@@ -167,8 +164,7 @@ namespace GARRETRA.EG.StoredProcesses.Model.Utilities
 
 		internal void AddBlankLine()
 		{
-			String result = String.Empty;
-			AddString(result, ELineStatus.Normal);
+			AddString(String.Empty, ELineStatus.Normal);
 		}
 
 		/******************************************************************************
