@@ -738,7 +738,7 @@ namespace GARRETRA.EG.Tasks.GeneralizedLinearModels
 			CurrentInputData.State = 0;
 			code.Append(TaskCodeStart());
 
-			code.Append(properties["PredictionsGroup"].GARRETRACode(3));
+			code.Append(properties["PredictionsGroup"].GARRETRACode((int)PredictionsPropertyGroup.GARRETRACodeFragments.CreateToPredict));
 
 			CurrentInputData.State = 1;
 			// Sorting reads the input chosen for state 1 and writes the Sorted dataset, which
@@ -833,7 +833,7 @@ namespace GARRETRA.EG.Tasks.GeneralizedLinearModels
 
 			code.Append(properties["ProcGPlot"].GARRETRACode());
 
-			code.Append(properties["PredictionsGroup"].GARRETRACode(6));
+			code.Append(properties["PredictionsGroup"].GARRETRACode((int)PredictionsPropertyGroup.GARRETRACodeFragments.PrintPredictions));
 			code.Append(State.Titles["TitlePredictions"].GARRETRACode());
 			code.Append(properties["PredictionsGroup"].GARRETRACode(5));
 
@@ -1237,43 +1237,43 @@ namespace GARRETRA.EG.Tasks.GeneralizedLinearModels
 		cl.Condition.SetExpression("pGroup:PropModelOptionsGroup.pBool:ShowConfidencePredicted", this);
 		PGroupModel.Properties.Add(cl);
 		
-		PropertyOptionList distribution = new PropertyOptionList("PropLink", this);
-		distribution.Description =	TaskString("PropLink.Description");
-		distribution.Options.Add("NONE",		"",					TaskString("NONE.Description"));
-		distribution.Options.Add("IDENTITY",	"LINK=IDENTITY",		TaskString("IDENTITY.Description"));
-		distribution.Options.Add("LOGIT",		"LINK=LOGIT",		TaskString("LOGIT.Description"));
-		distribution.Options.Add("PROBIT",	"LINK=PROBIT",		TaskString("PROBIT.Description"));
+		PropertyOptionList linkFunction = new PropertyOptionList("PropLink", this);
+		linkFunction.Description =	TaskString("PropLink.Description");
+		linkFunction.Options.Add("NONE",		"",					TaskString("NONE.Description"));
+		linkFunction.Options.Add("IDENTITY",	"LINK=IDENTITY",		TaskString("IDENTITY.Description"));
+		linkFunction.Options.Add("LOGIT",		"LINK=LOGIT",		TaskString("LOGIT.Description"));
+		linkFunction.Options.Add("PROBIT",	"LINK=PROBIT",		TaskString("PROBIT.Description"));
 
-		distribution.Options.Add("CUMLOGIT",	"LINK=CUMLOGIT",		TaskString("CUMLOGIT.Description"));
-		distribution.Options.Add("CUMCLL",	"LINK=CUMCLL",		TaskString("CUMCLL.Description"));
-		distribution.Options.Add("CUMPROBIT", "LINK=CUMPROBIT",	TaskString("CUMPROBIT.Description"));
+		linkFunction.Options.Add("CUMLOGIT",	"LINK=CUMLOGIT",		TaskString("CUMLOGIT.Description"));
+		linkFunction.Options.Add("CUMCLL",	"LINK=CUMCLL",		TaskString("CUMCLL.Description"));
+		linkFunction.Options.Add("CUMPROBIT", "LINK=CUMPROBIT",	TaskString("CUMPROBIT.Description"));
 		
-		distribution.Options.Add("LOG",		"LINK=LOG",			TaskString("LOG.Description"));
-		distribution.Options.Add("CLOGLOG",	"LINK=CLOGLOG",		TaskString("CLOGLOG.Description"));
-		distribution.Options.Add("POWER10",	"LINK=POWER(10)",		TaskString("POWER10.Description"));
+		linkFunction.Options.Add("LOG",		"LINK=LOG",			TaskString("LOG.Description"));
+		linkFunction.Options.Add("CLOGLOG",	"LINK=CLOGLOG",		TaskString("CLOGLOG.Description"));
+		linkFunction.Options.Add("POWER10",	"LINK=POWER(10)",		TaskString("POWER10.Description"));
 
 		// NONE emits an empty string, so no link option is written by default.
+		linkFunction.Value = linkFunction.Options["NONE"];
+		linkFunction.ShowGARRETRAOption = false;
+		linkFunction.ShowEquals = false;
+		linkFunction.TabCount = 2;
+		State.Properties.Add(linkFunction);
+
+		PropertyOptionList distribution = new PropertyOptionList("PropDist", this);
+		distribution.Description =	TaskString("PropDist.Description");
+		distribution.Options.Add("NONE",		"",					TaskString("NONE.Description"));
+		distribution.Options.Add("NORMAL",	"DIST=NORMAL",		TaskString("NORMAL.Description"));
+		distribution.Options.Add("BINOMIAL",	"DIST=BINOMIAL",		TaskString("BINOMIAL.Description"));
+		distribution.Options.Add("MULTINOMIAL",	"DIST=MULTINOMIAL",	TaskString("MULTINOMIAL.Description"));
+		distribution.Options.Add("POISSON",	"DIST=POISSON",		TaskString("POISSON.Description"));
+		distribution.Options.Add("GAMMA",	"DIST=GAMMA",		TaskString("GAMMA.Description"));
+		distribution.Options.Add("NEGBIN",	"DIST=NEGBIN",		TaskString("NEGBIN.Description"));
+		distribution.Options.Add("IGAUSSIAN", "DIST=IGAUSSIAN",	TaskString("IGAUSSIAN.Description"));
 		distribution.Value = distribution.Options["NONE"];
 		distribution.ShowGARRETRAOption = false;
 		distribution.ShowEquals = false;
 		distribution.TabCount = 2;
 		State.Properties.Add(distribution);
-
-		PropertyOptionList distribution2 = new PropertyOptionList("PropDist", this);
-		distribution2.Description =	TaskString("PropDist.Description");
-		distribution2.Options.Add("NONE",		"",					TaskString("NONE.Description"));
-		distribution2.Options.Add("NORMAL",	"DIST=NORMAL",		TaskString("NORMAL.Description"));
-		distribution2.Options.Add("BINOMIAL",	"DIST=BINOMIAL",		TaskString("BINOMIAL.Description"));
-		distribution2.Options.Add("MULTINOMIAL",	"DIST=MULTINOMIAL",	TaskString("MULTINOMIAL.Description"));
-		distribution2.Options.Add("POISSON",	"DIST=POISSON",		TaskString("POISSON.Description"));
-		distribution2.Options.Add("GAMMA",	"DIST=GAMMA",		TaskString("GAMMA.Description"));
-		distribution2.Options.Add("NEGBIN",	"DIST=NEGBIN",		TaskString("NEGBIN.Description"));
-		distribution2.Options.Add("IGAUSSIAN", "DIST=IGAUSSIAN",	TaskString("IGAUSSIAN.Description"));
-		distribution2.Value = distribution2.Options["NONE"];
-		distribution2.ShowGARRETRAOption = false;
-		distribution2.ShowEquals = false;
-		distribution2.TabCount = 2;
-		State.Properties.Add(distribution2);
 
 		PropertyGroup lsmeansEffects = new PropertyGroup("LSMEffectsSettings", this);
 		lsmeansEffects.TabCount = 1;

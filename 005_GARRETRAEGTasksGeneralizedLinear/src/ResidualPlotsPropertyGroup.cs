@@ -152,9 +152,8 @@ namespace GARRETRA.EG.Tasks.GeneralizedLinearModels
 				}
 
 
-				// The same local is reused for the Pearson group, and the Pearson pass repeats the
-				// deviance pass with _reschi1 on the X axis.
-				resDevPropGrp = GetPropertyGroup("Properties_PearsonResidualPlots");
+				// The Pearson pass repeats the deviance pass with _reschi1 on the X axis.
+				PropertyGroup pearResPropGrp = GetPropertyGroup("Properties_PearsonResidualPlots");
 				
 				foreach (Variable variable in Model.State.Roles["RoleDEP"].Variables)
 				{
@@ -162,7 +161,7 @@ namespace GARRETRA.EG.Tasks.GeneralizedLinearModels
 					VarY = "_predicted1";
 					VarYLabel = string.Format(yLabelPredicted, varLabel);
 
-					if (Model.GetPropertyBoolValue(resDevPropGrp, "Properties_PearsonVsPred"))
+					if (Model.GetPropertyBoolValue(pearResPropGrp, "Properties_PearsonVsPred"))
 					{
 						VarX = "_reschi1";
 						VarXLabel = string.Format(xLabelPearson, varLabel);
@@ -183,7 +182,7 @@ namespace GARRETRA.EG.Tasks.GeneralizedLinearModels
 					if (Model.State.Roles.Contains("RoleCLASS"))
 						independentVars.Add(Model.State.Roles["RoleCLASS"].Variables);
 
-					if (Model.GetPropertyBoolValue(resDevPropGrp, "Properties_PearsonVsIndep"))
+					if (Model.GetPropertyBoolValue(pearResPropGrp, "Properties_PearsonVsIndep"))
 					{
 						VarX = "_reschi1";
 						VarXLabel = string.Format(xLabelPearson, varLabel);
