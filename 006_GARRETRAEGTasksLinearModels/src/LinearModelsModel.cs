@@ -559,9 +559,9 @@ namespace GARRETRA.EG.Tasks.LinearModels
 		/// <param name="XML3"></param>
 		public void ProcessPre3TaskStateXML(string XMLPre3, ref string GUID3, out string XML3)
 		{
-			Hashtable m_hashPlotGroupIndexToIndepVar = new Hashtable();
-			Hashtable m_hashPlotGroupIndexToIndepIndex = new Hashtable();
-			int m_nIndepIndex = 0;
+			Hashtable effectIdToEffectIndex = new Hashtable();
+			Hashtable effectIdToClassEffectIndex = new Hashtable();
+			int classEffectCount = 0;
 
 			string lsmeansStatementPreStmtCode = string.Empty;
 			string lsmeansStatementInStmtCode = string.Empty;
@@ -624,10 +624,10 @@ namespace GARRETRA.EG.Tasks.LinearModels
 
 						// Weight Role
 					case "m_strWeightVar":
-						Role varRole = State.Roles["RoleWEIGHT"];
-						string varVariableName = stateXmlNode.Attributes.GetNamedItem("Value").Value;
-						if(varVariableName.Length > 0)
-							varRole.Variables.Add(ActiveData.Columns[varVariableName]);
+						Role weightRole = State.Roles["RoleWEIGHT"];
+						string weightVariableName = stateXmlNode.Attributes.GetNamedItem("Value").Value;
+						if(weightVariableName.Length > 0)
+							weightRole.Variables.Add(ActiveData.Columns[weightVariableName]);
 						break;
 
 					case "m_strIDVar":
@@ -1141,13 +1141,13 @@ namespace GARRETRA.EG.Tasks.LinearModels
 								effectsProperty.Effects.Add(strEffect, str_friendlyEffect, isClassEffect);
 
 								// Map effects ID to the just added Options index
-								m_hashPlotGroupIndexToIndepVar.Add(effectID, effectsProperty.Effects.Count - 1);
+								effectIdToEffectIndex.Add(effectID, effectsProperty.Effects.Count - 1);
 
 								if (isClassEffect)
 								{
 									// Map class effects id to a zero based class effects index
-									m_hashPlotGroupIndexToIndepIndex.Add(effectID, m_nIndepIndex);
-									m_nIndepIndex++;
+									effectIdToClassEffectIndex.Add(effectID, classEffectCount);
+									classEffectCount++;
 								}
 							}
 						}
@@ -1158,7 +1158,7 @@ namespace GARRETRA.EG.Tasks.LinearModels
 					{
 							
 						PropertyGroup groupContainer = GetPropertyGroup("LSMeansEffectsSettings");
-						int nraITCount =  groupContainer.Properties.Count;
+						int nextGroupNumber =  groupContainer.Properties.Count;
 
 						foreach(XmlNode lsNode in stateXmlNode)
 						{
@@ -1167,7 +1167,7 @@ namespace GARRETRA.EG.Tasks.LinearModels
 								// Group names continue from the existing count ("obj0", "obj1",
 								// …), so they stay unique within the container. The custom-code
 								// keys below are built from that name.
-								LSMeansEffectsPropertyGroup MeansGroup = new LSMeansEffectsPropertyGroup("obj" + nraITCount.ToString(), this);
+								LSMeansEffectsPropertyGroup MeansGroup = new LSMeansEffectsPropertyGroup("obj" + nextGroupNumber.ToString(), this);
 						
 								foreach (XmlNode objItem in lsNode.ChildNodes)
 								{
@@ -1182,7 +1182,7 @@ namespace GARRETRA.EG.Tasks.LinearModels
 												// m_listEffects. Effects must therefore appear
 												// before m_arrayLSMeans in the XML, otherwise the
 												// lookup yields null and the int cast throws.
-												int nSeffLSIndex = (int)m_hashPlotGroupIndexToIndepIndex[strLSeffect];
+												int nSeffLSIndex = (int)effectIdToClassEffectIndex[strLSeffect];
 
 												PropertyGroup handlingGroup = MeansGroup.GetPropertyGroup("ClassEffectsCategory");
 												PropertyOptionList lsOriVars = handlingGroup.GetPropertyOptionList("Effects");
@@ -1297,8 +1297,8 @@ namespace GARRETRA.EG.Tasks.LinearModels
 
 											// The stored confidence level is copied into the ALPHA
 											// property unchanged.
-											double strConfiLevel = Convert.ToDouble(((XmlAttribute)objItem.Attributes.GetNamedItem("Value")).Value, CultureInfo.InvariantCulture.NumberFormat);
-											aveAlpha.Value = strConfiLevel;
+											double lsConfLevel = Convert.ToDouble(((XmlAttribute)objItem.Attributes.GetNamedItem("Value")).Value, CultureInfo.InvariantCulture.NumberFormat);
+											aveAlpha.Value = lsConfLevel;
 											break;
 
 										case "m_strAt":
@@ -1333,7 +1333,7 @@ namespace GARRETRA.EG.Tasks.LinearModels
 									}
 								}
 								groupContainer.Properties.Add(MeansGroup);
-								nraITCount++;
+								nextGroupNumber++;
 
 								// The single saved before-statement and in-statement code for
 								// LSMEANS is copied to every converted LSMEANS group. It must be
@@ -1353,13 +1353,13 @@ namespace GARRETRA.EG.Tasks.LinearModels
 					{
 							
 						PropertyGroup groupContainer = GetPropertyGroup("MeansEffectsSettings");
-						int nraITCount =  groupContainer.Properties.Count;
+						int nextGroupNumber =  groupContainer.Properties.Count;
 
 						foreach(XmlNode meansNode in stateXmlNode)
 						{
 							if (!meansNode.Name.Equals("#comment"))
 							{
-								MeansEffectsPropertyGroup cMeans = new MeansEffectsPropertyGroup("obj" + nraITCount.ToString(), this);
+								MeansEffectsPropertyGroup cMeans = new MeansEffectsPropertyGroup("obj" + nextGroupNumber.ToString(), this);
 
 								foreach (XmlNode objItem in meansNode.ChildNodes)
 								{
@@ -1372,7 +1372,7 @@ namespace GARRETRA.EG.Tasks.LinearModels
 												// This uses the same ordering dependency on
 												// m_listEffects as the LS-means branch. An ID that
 												// is not a class effect also throws here.
-												int nSeffIndex = (int)m_hashPlotGroupIndexToIndepIndex[strMseff];
+												int nSeffIndex = (int)effectIdToClassEffectIndex[strMseff];
 
 												PropertyGroup handlingGroup = cMeans.GetPropertyGroup("ClassEffectsCategory");
 												PropertyOptionList cMeansDepVars = handlingGroup.GetPropertyOptionList("Effects");
@@ -1437,8 +1437,8 @@ namespace GARRETRA.EG.Tasks.LinearModels
 											// Unlike the effect list above, an unknown
 											// error-effect ID is tolerated and maps to index -1,
 											// meaning no selection.
-											if(m_hashPlotGroupIndexToIndepIndex.ContainsKey(strEffectID))
-												nErrIndex = (int)m_hashPlotGroupIndexToIndepIndex[strEffectID];
+											if(effectIdToClassEffectIndex.ContainsKey(strEffectID))
+												nErrIndex = (int)effectIdToClassEffectIndex[strEffectID];
 											else
 												nErrIndex = -1;
 
@@ -1568,7 +1568,7 @@ namespace GARRETRA.EG.Tasks.LinearModels
 									}	
 								}
 								groupContainer.Properties.Add(cMeans);
-								nraITCount++;
+								nextGroupNumber++;
 
 								// This is the same rule for MEANS: the shared custom code is
 								// copied into each group. It relies on m_mapCodeStatements coming
@@ -2049,7 +2049,7 @@ namespace GARRETRA.EG.Tasks.LinearModels
 
 			sb.Append(TaskCodeStart());
 
-			sb.Append(properties["PredictionsGroup"].GARRETRACode(3));
+			sb.Append(properties["PredictionsGroup"].GARRETRACode((int)PredictionsPropertyGroup.GARRETRACodeFragments.CreateToPredict));
 
 			// Sorting reads from slot 1, the additional-data dataset, and writes the "Sorted"
 			// dataset. The model then runs on slot 2.
@@ -2119,7 +2119,7 @@ namespace GARRETRA.EG.Tasks.LinearModels
 			GetPropertyCodeFragment("additionalProcGLM").Fragments[0].Code = "\r\n" +
 				modelSb.ToString().Replace("{0}", "\tNOPRINT");
 
-			sb.Append(modelSb.ToString().Replace("{0}", properties["PredictionsGroup"].GARRETRACode(0)));
+			sb.Append(modelSb.ToString().Replace("{0}", properties["PredictionsGroup"].GARRETRACode((int)PredictionsPropertyGroup.GARRETRACodeFragments.ModelStatementEvents)));
 
 			PropertyGroup LSGroup = GetPropertyGroup("LSMeansEffectsSettings");
 			sb.Append(LSGroup.GARRETRACode());	
@@ -2172,7 +2172,7 @@ namespace GARRETRA.EG.Tasks.LinearModels
             
 			// Step 3.1 Code from PredictedPlots
 
-			sb.Append(properties["PredictionsGroup"].GARRETRACode(6));
+			sb.Append(properties["PredictionsGroup"].GARRETRACode((int)PredictionsPropertyGroup.GARRETRACodeFragments.PrintPredictions));
 			sb.Append(State.Titles["TitlePredictions"].GARRETRACode());
 			sb.Append(properties["PredictionsGroup"].GARRETRACode(2));
 
@@ -2198,12 +2198,12 @@ namespace GARRETRA.EG.Tasks.LinearModels
 
 			string tmp1 = str1;
 			string tmp2 = str2;
-			bool bagain = false;
+			bool lastName = false;
 
 			// Names and values are paired by position, one space-separated token at a time. The
 			// loop stops after the name list runs out of spaces, so the last name is still
 			// processed once with whatever value token remains.
-			while(tmp1 != string.Empty && !bagain)
+			while(tmp1 != string.Empty && !lastName)
 			{
 				int pos = str1.IndexOf(' ');
 
@@ -2218,7 +2218,7 @@ namespace GARRETRA.EG.Tasks.LinearModels
 				else
 				{
 					tmp1 = str1;
-					bagain = true;
+					lastName = true;
 				}
 
 				int pos2 = str2.IndexOf(' ');
@@ -2266,8 +2266,7 @@ namespace GARRETRA.EG.Tasks.LinearModels
 
 					foreach(PropertyDouble double1 in perVarGroup.Properties)
 					{
-						string tmpName = double1.Name;
-						double1.Description = TaskString("CovariateEffect.Description") + tmpName;
+						double1.Description = TaskString("CovariateEffect.Description") + double1.Name;
 					}
 					
 
@@ -2311,12 +2310,12 @@ namespace GARRETRA.EG.Tasks.LinearModels
 		{
 			PropertyGroup properties = State.Properties.GetPropertyGroup("PredictionsGroup");
 
-			PropertyBool hideOriginalSampleCheckBoxProperty = properties.GetPropertyBool("Properties_OriginalSample");
+			PropertyBool originalSampleProperty = properties.GetPropertyBool("Properties_OriginalSample");
 
-			if (hideOriginalSampleCheckBoxProperty == null)
+			if (originalSampleProperty == null)
 				return;
 
-			bool originalDataset = hideOriginalSampleCheckBoxProperty.Value;
+			bool originalDataset = originalSampleProperty.Value;
 
 			PropertyBool showAdditionalDatasetCheckBoxProperty = properties.GetPropertyBool("Properties_AdditionalData");
 
