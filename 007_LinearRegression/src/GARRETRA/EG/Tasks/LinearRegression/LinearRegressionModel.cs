@@ -70,7 +70,6 @@ namespace GARRETRA.EG.Tasks.LinearRegression
             // open project.
             base.Connect(null);
 
-            docPre3 = new XmlDocument();
             docPre3.LoadXml(XMLPre3);
 
             // First pass: data package name and regressors
@@ -956,14 +955,14 @@ namespace GARRETRA.EG.Tasks.LinearRegression
             this.State.CustomCode.Add(inRegAfterSemi);
 
             // INSERT BEFORE MODEL statement
-            GARRETRA.EG.Tasks.Framework.CustomCodePiece inMod = new GARRETRA.EG.Tasks.Framework.CustomCodePiece("BeforeModelStmt", this);
+            GARRETRA.EG.Tasks.Framework.CustomCodePiece beforeModel = new GARRETRA.EG.Tasks.Framework.CustomCodePiece("BeforeModelStmt", this);
 
-            this.State.CustomCode.Add(inMod);
+            this.State.CustomCode.Add(beforeModel);
 
             // INSERT BEFORE SEMICOLON and after MODEL statement, but BEFORE the RUN
-            GARRETRA.EG.Tasks.Framework.CustomCodePiece inModBeforeMod = new GARRETRA.EG.Tasks.Framework.CustomCodePiece("InModelStmtBeforeSemicolon", this);
+            GARRETRA.EG.Tasks.Framework.CustomCodePiece inModelBeforeSemi = new GARRETRA.EG.Tasks.Framework.CustomCodePiece("InModelStmtBeforeSemicolon", this);
 
-            this.State.CustomCode.Add(inModBeforeMod);
+            this.State.CustomCode.Add(inModelBeforeSemi);
 
             // After MODEL statement and AFTER SEMICOLON, but before the RUN
             GARRETRA.EG.Tasks.Framework.CustomCodePiece inModAfterSemiAndBeforeRun = new GARRETRA.EG.Tasks.Framework.CustomCodePiece("InModelStmtAfterSemicolon", this);
@@ -1208,7 +1207,7 @@ namespace GARRETRA.EG.Tasks.LinearRegression
             code.Append(base.TaskCodeStart());
             // Code block 3 of the predictions group runs on the active data, before sorting, while
             // State is 0.
-            code.Append(prop["PredictionsGroup"].GARRETRACode(3));
+            code.Append(prop["PredictionsGroup"].GARRETRACode((int)PredictionsPropertyGroup.GARRETRACodeFragments.CreateToPredict));
 
             // TASK: sort input
             this.CurrentInputData.State = 1;
@@ -1246,7 +1245,7 @@ namespace GARRETRA.EG.Tasks.LinearRegression
             code.Append(prop["ProcReg"].GARRETRACode(0));
             // Block 0 of the predictions group adds options to the PROC REG statement before its
             // semicolon.
-            code.Append(prop["PredictionsGroup"].GARRETRACode(0));
+            code.Append(prop["PredictionsGroup"].GARRETRACode((int)PredictionsPropertyGroup.GARRETRACodeFragments.ModelStatementEvents));
 
             // TASK: Custom code
             code.Append(cust["InProcRegBeforeSemicolon"].Code);
@@ -1291,15 +1290,15 @@ namespace GARRETRA.EG.Tasks.LinearRegression
 
             System.Text.StringBuilder v1 = new System.Text.StringBuilder();
             {
-                bool fFirst = false;
+                bool fSeparator = false;
                 foreach (string s in ia)
                 {
-                    // fFirst becomes true after the first item, so each name except the first is
+                    // fSeparator becomes true after the first item, so each name except the first is
                     // preceded by a space.
-                    if (fFirst)
+                    if (fSeparator)
                         v1.Append(" ");
                     v1.Append(s);
-                    fFirst = true;
+                    fSeparator = true;
                 }
             }
 
@@ -1376,9 +1375,9 @@ namespace GARRETRA.EG.Tasks.LinearRegression
             this.CurrentInputData.State = 5;
             // Predictions are written after all the plots, from the temporary predictions dataset
             // in slot 5.
-            code.Append(prop["PredictionsGroup"].GARRETRACode(6));
+            code.Append(prop["PredictionsGroup"].GARRETRACode((int)PredictionsPropertyGroup.GARRETRACodeFragments.PrintPredictions));
             code.Append(this.State.Titles["TitlePredictions"].GARRETRACode());
-            code.Append(prop["PredictionsGroup"].GARRETRACode(1));
+            code.Append(prop["PredictionsGroup"].GARRETRACode((int)PredictionsPropertyGroup.GARRETRACodeFragments.CleanUpPredictions));
 
             #endregion
 
@@ -1430,12 +1429,12 @@ namespace GARRETRA.EG.Tasks.LinearRegression
                     if (fPredictFromAdditionalData)
                     {
                         // Get the variable defining the additional data and drop it
-                        PropertyString pEffect = grpPredictions.GetPropertyString("Properties_AdditionalDataFlagName");
+                        PropertyString flagName = grpPredictions.GetPropertyString("Properties_AdditionalDataFlagName");
                         // When predicting both the original and additional rows, all rows are kept
                         // and only the helper flag column is dropped.
-                        string comment = "DROP=" + pEffect.Value;
-                        outSavedPred.Options = comment;
-                        outTempPred.Options = comment;
+                        string options = "DROP=" + flagName.Value;
+                        outSavedPred.Options = options;
+                        outTempPred.Options = options;
                     }
                 }
                 else
@@ -1443,12 +1442,12 @@ namespace GARRETRA.EG.Tasks.LinearRegression
                     // Predict from additional data ONLY
                     if (fPredictFromAdditionalData)
                     {
-                        PropertyString pEffect = grpPredictions.GetPropertyString("Properties_AdditionalDataFlagName");
+                        PropertyString flagName = grpPredictions.GetPropertyString("Properties_AdditionalDataFlagName");
                         // When predicting additional data only, the output keeps just the rows
                         // whose flag is false.
-                        string comment = "WHERE=(NOT " + pEffect.Value + ")";
-                        outSavedPred.Options = comment;
-                        outTempPred.Options = comment;
+                        string options = "WHERE=(NOT " + flagName.Value + ")";
+                        outSavedPred.Options = options;
+                        outTempPred.Options = options;
                     }
                 }
             }

@@ -194,7 +194,7 @@ namespace GARRETRA.EG.Tasks.LinearRegression
 			((System.Windows.Forms.Control)(this.includeInterceptCtl)).TabIndex = ((int)(resources.GetObject("includeInterceptCtl.TabIndex")));
 			((System.Windows.Forms.Control)(this.includeInterceptCtl)).Text = resources.GetString("includeInterceptCtl.Text");
 			((System.Windows.Forms.ButtonBase)(this.includeInterceptCtl)).TextAlign = ((System.Drawing.ContentAlignment)(resources.GetObject("includeInterceptCtl.TextAlign")));
-			((GARRETRA.EG.Tasks.Framework.SmartControls.GARRETRACheckBox)(this.includeInterceptCtl)).ThemesEnabled = true;
+			this.includeInterceptCtl.ThemesEnabled = true;
 			((System.Windows.Forms.Control)(this.includeInterceptCtl)).Visible = ((bool)(resources.GetObject("includeInterceptCtl.Visible")));
 			// 
 			// modelFitStatsCtl
