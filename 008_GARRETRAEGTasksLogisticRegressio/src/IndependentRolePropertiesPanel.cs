@@ -44,11 +44,11 @@ namespace GARRETRA.EG.Tasks.LogisticRegression
             if (p != null)
             {
                 // This name must match the group created in IndependentRoleVariableProperties; if
-                // the lookup finds no such group, rr is null and the next line throws.
-                PropertyGroup rr = (PropertyGroup)p.GetPropertyGroup("UnitsSettings");
+                // the lookup finds no such group, unitsGroup is null and the next line throws.
+                PropertyGroup unitsGroup = p.GetPropertyGroup("UnitsSettings");
                 // Replaces the unformatted description set at construction, so the heading names
                 // the variable just selected; varName is the only format argument.
-                rr.Description = string.Format( Model.TaskString("UnitsSettings.Description"), varName);
+                unitsGroup.Description = string.Format( Model.TaskString("UnitsSettings.Description"), varName);
             }
         }
 

@@ -50,12 +50,12 @@ namespace GARRETRA.EG.Tasks.LogisticRegression
 		/// <summary>
 		/// Migrates pre-3 task state XML into the current state and returns it as XmlState. The XML
 		/// is walked twice. The first pass captures the server name and the effects list, because
-		/// later nodes need them: the dataset-name helpers take DataSetCreateName, and the include
+		/// later nodes need them: the dataset-name helpers take serverName, and the include
 		/// list matches against GLMEffects. GUID3 is passed through unchanged.
 		/// </summary>
 		public void ProcessPre3TaskStateXML(string XMLPre3, ref string GUID3, out string XML3)
 		{
-			string DataSetCreateName = string.Empty;
+			string serverName = string.Empty;
 
 			// Migration mode and a connection with no host have to be in place before State, Roles
 			// or ActiveData are used below.
@@ -73,7 +73,7 @@ namespace GARRETRA.EG.Tasks.LogisticRegression
 				switch (node.Name)
 				{
 					case "m_strDMServer":
-						DataSetCreateName = node.Attributes.GetNamedItem("Value").Value;
+						serverName = node.Attributes.GetNamedItem("Value").Value;
 						break;
 					case "m_listEffects":
 						PropertyGLMEffects interactions = State.Properties.GetPropertyGLMEffects("GLMEffects");
@@ -94,20 +94,18 @@ namespace GARRETRA.EG.Tasks.LogisticRegression
 			}
 
 			PropertyGroup prGrpStatistics = State.Properties.GetPropertyGroup("Properties_Statistics");
-			PropertyGroup prGrpConfLimits = State.Properties.GetPropertyGroup("Properties_ConfLimitsParams");
-			PropertyGroup prGrpCondOddsRatios = State.Properties.GetPropertyGroup("Properties_CondOddsRatios");
 			PropertyGroup prGroPlotRoc = State.Properties.GetPropertyGroup("RocPlotsGroup");
 
-			PropertyGroup prResidualPlots = (PropertyGroup)State.Properties.GetPropertyGroup("ResidualPlotsGroup");
-			PropertyGroup prPlotResid = (PropertyGroup)prResidualPlots.GetPropertyGroup("Properties_ResidualPlots");
+			PropertyGroup prResidualPlots = State.Properties.GetPropertyGroup("ResidualPlotsGroup");
+			PropertyGroup prPlotResid = prResidualPlots.GetPropertyGroup("Properties_ResidualPlots");
 
-			PropertyGroup prInfluencePlots = (PropertyGroup)State.Properties.GetPropertyGroup("InfluencePlotsGroup");
-			PropertyGroup prPlotInfluence = (PropertyGroup)prInfluencePlots.GetPropertyGroup("Properties_InfluencePlots");
+			PropertyGroup prInfluencePlots = State.Properties.GetPropertyGroup("InfluencePlotsGroup");
+			PropertyGroup prPlotInfluence = prInfluencePlots.GetPropertyGroup("Properties_InfluencePlots");
 			
 			// These hold the values of m_strSLE_1 and m_strSLS_1 for the stepwise case of
 			// m_lSelectionMethod. They only hold a value there if those nodes come earlier in the
 			// XML than m_lSelectionMethod.
-			string SLE_0 = string.Empty, SLS_0 = string.Empty;
+			string stepwiseSLE = string.Empty, stepwiseSLS = string.Empty;
 
 			// Set all the property values and relevant GARRETRA Code fragments
 			foreach (XmlNode node in xmldoc.FirstChild.ChildNodes)
@@ -156,12 +154,12 @@ namespace GARRETRA.EG.Tasks.LogisticRegression
 							}
 							break;
 						case "m_strPredOutTablePerm":
-							XmlNodeValueToOutputDataSetName("OutDatasets_PredOut", node, DataSetCreateName);
+							XmlNodeValueToOutputDataSetName("OutDatasets_PredOut", node, serverName);
 							break;
 						case "m_lPredictionsOptions":
 
-							PropertyGroup prPredictionsGroup = (PropertyGroup)State.Properties.GetPropertyGroup("PredictionsGroup");
-							PropertyBool prOriginalSample = (PropertyBool)prPredictionsGroup.GetPropertyBool("Properties_OriginalSample");
+							PropertyGroup prPredictionsGroup = State.Properties.GetPropertyGroup("PredictionsGroup");
+							PropertyBool prOriginalSample = prPredictionsGroup.GetPropertyBool("Properties_OriginalSample");
 							
 							// This is a bit mask read with invariant culture. For example, 0x21
 							// (33) sets Original Sample and Save Predictions. Display Output also
@@ -169,7 +167,7 @@ namespace GARRETRA.EG.Tasks.LogisticRegression
 							int nPredictionsOptions = Convert.ToInt32(node.Attributes.GetNamedItem("Value").Value, NumberFormatInfo.InvariantInfo);
 							
 							prOriginalSample.Value = (nPredictionsOptions & 0x01) == 0x01; // Label: Original Sample
-							PropertyGroup prAdditionalStats = (PropertyGroup)prPredictionsGroup.GetPropertyGroup("Properties_AdditionalStats");
+							PropertyGroup prAdditionalStats = prPredictionsGroup.GetPropertyGroup("Properties_AdditionalStats");
 							prAdditionalStats.GetPropertyBool("AdditionalStatsResidual").Value = (nPredictionsOptions & 0x02) == 0x02;
 							prAdditionalStats.GetPropertyBool("AdditionalStatsPredLimits").Value = (nPredictionsOptions & 0x04) == 0x04;
 							prPredictionsGroup.GetPropertyBool("Properties_AdditionalData").Value = (nPredictionsOptions & 0x08) == 0x08;
@@ -180,7 +178,7 @@ namespace GARRETRA.EG.Tasks.LogisticRegression
 							prPredictionsGroup.GetPropertyBool("Properties_DisplayOutput").Value = !((nPredictionsOptions & 0x80) == 0x80);
 							break;
 						case "m_strDataToPredict":
-							XmlNodeValueToInputDataSetName("AdditionalDataToPredict", node, DataSetCreateName);
+							XmlNodeValueToInputDataSetName("AdditionalDataToPredict", node, serverName);
 							break;
 						case "m_arySections":
 							// Each pair maps an old section resource ID to the title name it now
@@ -417,10 +415,10 @@ namespace GARRETRA.EG.Tasks.LogisticRegression
 									// Stepwise takes its entry and stay levels from the _1
 									// variants captured earlier. This overwrites whatever
 									// m_strSLE_0 or m_strSLS_0 set.
-									prSLE_0.Value = Convert.ToDouble(SLE_0, NumberFormatInfo.InvariantInfo);
+									prSLE_0.Value = Convert.ToDouble(stepwiseSLE, NumberFormatInfo.InvariantInfo);
 
 									PropertyDouble prSLS_0 = State.Properties.GetPropertyDouble("Properties_SLS");
-									prSLS_0.Value = Convert.ToDouble(SLS_0, NumberFormatInfo.InvariantInfo);
+									prSLS_0.Value = Convert.ToDouble(stepwiseSLS, NumberFormatInfo.InvariantInfo);
 
 									prModelSelectionMethod.Value = prModelSelectionMethod.Options["STEPWISE"];
 									break;
@@ -628,13 +626,13 @@ namespace GARRETRA.EG.Tasks.LogisticRegression
 							XmlNodeValueToPropertyDouble("Properties_SLE", node);
 							break;
 						case "m_strSLE_1":
-							SLE_0 = node.Attributes.GetNamedItem("Value").Value;
+							stepwiseSLE = node.Attributes.GetNamedItem("Value").Value;
 							break;
 						case "m_strSLS_0":
 							XmlNodeValueToPropertyDouble("Properties_SLS", node);
 							break;
 						case "m_strSLS_1":
-							SLS_0 = node.Attributes.GetNamedItem("Value").Value;
+							stepwiseSLS = node.Attributes.GetNamedItem("Value").Value;
 							break;
 						case "m_fOutputDatasetIsFile":
 							break;
@@ -665,7 +663,7 @@ namespace GARRETRA.EG.Tasks.LogisticRegression
 								if (aRoleQuantVarProperties != null)
 								{
                                     PropertyGroup unitsPropsGroup = aRoleQuantVarProperties.GetPropertyGroup("UnitsSettings");
-									PropertyUserItemList prUnits = (PropertyUserItemList)unitsPropsGroup.GetPropertyUserItemList("Units");
+									PropertyUserItemList prUnits = unitsPropsGroup.GetPropertyUserItemList("Units");
 									prUnits.Items.FromString(uoc.Trim());
 								}
 							}
@@ -681,7 +679,7 @@ namespace GARRETRA.EG.Tasks.LogisticRegression
 								if (aRoleQuantVarProperties != null)
 								{
                                     PropertyGroup unitsPropsGroup = aRoleQuantVarProperties.GetPropertyGroup("UnitsSettings");
-                                    PropertyUserItemList prStdDev = (PropertyUserItemList)unitsPropsGroup.GetPropertyUserItemList("StdDev");
+                                    PropertyUserItemList prStdDev = unitsPropsGroup.GetPropertyUserItemList("StdDev");
 									prStdDev.Items.FromString(usd.Trim());
 								}
 							}
@@ -882,18 +880,18 @@ namespace GARRETRA.EG.Tasks.LogisticRegression
 
 			// Create the Model Statement
 
-			PropertyCodeFragment prModelSelection = new PropertyCodeFragment("ModelStmt", this);
-			prModelSelection.Fragments[0].Code =
+			PropertyCodeFragment codeModelStmt = new PropertyCodeFragment("ModelStmt", this);
+			codeModelStmt.Fragments[0].Code =
 				"	MODEL {0}={1}		/"+Environment.NewLine;
-			prModelSelection.Fragments[0].ParameterCount = 2;
-			prModelSelection.Fragments[0].SetParameter(0, State.Roles["RoleDEP"].Variables, "GetVars");
-			prModelSelection.Fragments[0].SetParameter(1, this, "BuildEffectsList");
-			prModelSelection.Fragments[1].Code = 
+			codeModelStmt.Fragments[0].ParameterCount = 2;
+			codeModelStmt.Fragments[0].SetParameter(0, State.Roles["RoleDEP"].Variables, "GetVars");
+			codeModelStmt.Fragments[0].SetParameter(1, this, "BuildEffectsList");
+			codeModelStmt.Fragments[1].Code = 
 				"		OUTROC=WORK.EGOUTROC ROCEPS={0}"+Environment.NewLine;
-			prModelSelection.Fragments[1].ParameterCount = 1;
-			prModelSelection.Fragments[1].Condition.SetExpression("pGroup:RocPlotsGroup.pBool:PlotRocCurve", this);
-			prModelSelection.Fragments[2].Code = "	;"+Environment.NewLine;
-			State.Properties.Add(prModelSelection);
+			codeModelStmt.Fragments[1].ParameterCount = 1;
+			codeModelStmt.Fragments[1].Condition.SetExpression("pGroup:RocPlotsGroup.pBool:PlotRocCurve", this);
+			codeModelStmt.Fragments[2].Code = "	;"+Environment.NewLine;
+			State.Properties.Add(codeModelStmt);
 
 			PropertyOptionList prPropertiesModelSelectionMethod = new PropertyOptionList("Properties_ModelSelectionMethod", this);
 			prPropertiesModelSelectionMethod.Description = TaskString("PropModelSelectionMethod.Description");
@@ -1130,7 +1128,7 @@ namespace GARRETRA.EG.Tasks.LogisticRegression
 			State.Properties.Add(prPredictionsGroup);
 
 			// These properties are used in Model Definition to pass information to ROC code fragment
-			prModelSelection.Fragments[1].SetParameter(0, GetPropertyDouble(GetPropertyGroup("RocPlotsGroup"), "ROCEPS"), "ValueAsString");
+			codeModelStmt.Fragments[1].SetParameter(0, GetPropertyDouble(GetPropertyGroup("RocPlotsGroup"), "ROCEPS"), "ValueAsString");
 			// The plot OUTPUT statement is generated only when some plot produces its first code
 			// fragment.
 			codeOutputStmt2.Condition.SetExpression(plotsPropertyGroups.PlotsGenerated(PlotsPropertyGroup.GeneratedCodeType.CodeFragment1), this);
@@ -1278,16 +1276,16 @@ namespace GARRETRA.EG.Tasks.LogisticRegression
 			// Update UniqueTempDependentVarName prop, scored data set names and drop and where statements which use UniqueTempDependentVarName, to be unique
 			PropertyGroup prgroup = State.Properties.GetPropertyGroup("PredictionsGroup");
 			
-			PropertyString prstrDependentVarName = prgroup.GetPropertyString("Properties_AdditionalDataFlagName");
+			PropertyString prstrFlagName = prgroup.GetPropertyString("Properties_AdditionalDataFlagName");
 			
-			if (prstrDependentVarName == null)
+			if (prstrFlagName == null)
 			{
 				return;
 			}
 			
-			PropertyString prstrPredDep = prgroup.GetPropertyString("Properties_AdditionalDataFlag");
+			PropertyString prstrFlag = prgroup.GetPropertyString("Properties_AdditionalDataFlag");
 			
-			if (prstrPredDep == null)
+			if (prstrFlag == null)
 			{	
 				return;
 			}
@@ -1307,32 +1305,32 @@ namespace GARRETRA.EG.Tasks.LogisticRegression
 			}
 			
 			bool bContainsName = 
-				ActiveData.Columns.Contains(prstrDependentVarName.Value) ||
-				State.InputData["AdditionalDataToPredict"].Columns.Contains(prstrDependentVarName.Value);
+				ActiveData.Columns.Contains(prstrFlagName.Value) ||
+				State.InputData["AdditionalDataToPredict"].Columns.Contains(prstrFlagName.Value);
 			
 			int nCount = 1;
 			
 			while (bContainsName)
 			{
-				prstrDependentVarName.Value = prstrDependentVarName.Value + nCount;
+				prstrFlagName.Value = prstrFlagName.Value + nCount;
 				bContainsName = 
-					ActiveData.Columns.Contains(prstrDependentVarName.Value) ||
-					State.InputData["AdditionalDataToPredict"].Columns.Contains(prstrDependentVarName.Value);
+					ActiveData.Columns.Contains(prstrFlagName.Value) ||
+					State.InputData["AdditionalDataToPredict"].Columns.Contains(prstrFlagName.Value);
 				nCount++;
 			}
 			
 			bContainsName =
-				ActiveData.Columns.Contains(prstrPredDep.Value) ||
-				State.InputData["AdditionalDataToPredict"].Columns.Contains(prstrPredDep.Value);
+				ActiveData.Columns.Contains(prstrFlag.Value) ||
+				State.InputData["AdditionalDataToPredict"].Columns.Contains(prstrFlag.Value);
 			
 			nCount = 1;
 			
 			while (bContainsName)
 			{
-				prstrPredDep.Value = prstrPredDep.Value + nCount;
+				prstrFlag.Value = prstrFlag.Value + nCount;
 				bContainsName =
-					ActiveData.Columns.Contains(prstrPredDep.Value) ||
-					State.InputData["AdditionalDataToPredict"].Columns.Contains(prstrPredDep.Value);
+					ActiveData.Columns.Contains(prstrFlag.Value) ||
+					State.InputData["AdditionalDataToPredict"].Columns.Contains(prstrFlag.Value);
 				nCount++;
 			}
 			
@@ -1562,7 +1560,7 @@ namespace GARRETRA.EG.Tasks.LogisticRegression
 				return;
 			}
 
-			bool ds = false;
+			bool somethingToDo = false;
 			
 			// The `&&` terms bind tighter than `||`, so this reads as: display on, OR (additional
 			// data AND the input exists), OR (original sample AND save).
@@ -1572,10 +1570,10 @@ namespace GARRETRA.EG.Tasks.LogisticRegression
 				GetPropertyGroup("PredictionsGroup").GetPropertyBool("Properties_OriginalSample").Value &&
 				GetPropertyGroup("PredictionsGroup").GetPropertyBool("Properties_SavePredictions").Value)
 			{
-				ds = true;
+				somethingToDo = true;
 			}
 
-			if (!ds)
+			if (!somethingToDo)
 			{
 				if (GetPropertyGroup("ResidualPlotsGroup").GetPropertyGroup("Properties_ResidualPlots").GetPropertyBool("Properties_DevVsPredY").Value ||
 					GetPropertyGroup("ResidualPlotsGroup").GetPropertyGroup("Properties_ResidualPlots").GetPropertyBool("Properties_PearsonVsPredY").Value ||
@@ -1600,11 +1598,11 @@ namespace GARRETRA.EG.Tasks.LogisticRegression
 					GetPropertyGroup("InfluencePlotsGroup").GetPropertyGroup("Properties_InfluencePlots").GetPropertyBool("Properties_CiVsCase").Value ||
 					GetPropertyGroup("RocPlotsGroup").GetPropertyBool("PlotRocCurve").Value)
 				{
-					ds = true;
+					somethingToDo = true;
 				}   
 			}
 			
-			if (!ds)
+			if (!somethingToDo)
 			{
 				isValid = false;
 				reason = TaskString("GARRETRACodeInvalid_DoSomething");
@@ -1671,11 +1669,11 @@ namespace GARRETRA.EG.Tasks.LogisticRegression
 			view.SetPropertyControlForRole(State.Roles["RoleBY"], new ByPropertiesPanel(this));
 			view.SetPropertyControlForRole(State.Roles["RoleWEIGHT"], new WeightRolePropertiesPanel(this));
 			
-			TaskPanel golfPanelmodel = new TaskPanel(TaskString("Title.Model"));
-			view.AddPanel(golfPanelmodel);
-			view.AddPanel(new ModelEffectsPanel(), golfPanelmodel);
-			view.AddPanel(new ModelSelectionPanel(), golfPanelmodel);
-			view.AddPanel(new ModelOptionsPanel(), golfPanelmodel);
+			TaskPanel modelPanelGroup = new TaskPanel(TaskString("Title.Model"));
+			view.AddPanel(modelPanelGroup);
+			view.AddPanel(new ModelEffectsPanel(), modelPanelGroup);
+			view.AddPanel(new ModelSelectionPanel(), modelPanelGroup);
+			view.AddPanel(new ModelOptionsPanel(), modelPanelGroup);
 			
 			PlotsParentPanel plotParentPanel = new PlotsParentPanel();
 			ResidualPlotsPanel2 prResidPlots = new ResidualPlotsPanel2();
@@ -1717,7 +1715,6 @@ namespace GARRETRA.EG.Tasks.LogisticRegression
 			PropertyCollection prColProperty = State.Properties;
 			RoleCollection prColRole = State.Roles;
 			CustomCodeCollection codeColCustom = State.CustomCode;
-			DatasetCollection CollOutput = State.OutputData;
 			
 			//Get the GARRETRA Code to run
 			StringBuilder sbSAStoRun = new StringBuilder(8192);

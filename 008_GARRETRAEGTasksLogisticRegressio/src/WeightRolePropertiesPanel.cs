@@ -38,9 +38,8 @@ namespace GARRETRA.EG.Tasks.LogisticRegression
             if (property != null)
             {
                 // The name must match the "Normalize" property added in
-                // WeightRoleVariableProperties; if the lookup's result is not a Property, the
-                // checkbox is left unbound.
-                this.normalizeCtl.Property = property.GetPropertyBool("Normalize") as GARRETRA.EG.Tasks.Framework.Property;
+                // WeightRoleVariableProperties.
+                this.normalizeCtl.Property = property.GetPropertyBool("Normalize");
             }
         }
 
