@@ -351,7 +351,7 @@ namespace GARRETRA.EG.Tasks.MixedModels
 				string propertyCode = string.Empty;
 				// Stays true until the first non-empty property code is appended, so no space goes
 				// before the first option.
-				bool foundMeaningfullProperty = true;
+				bool isFirstOption = true;
 				for( int i=0; i<this.Properties.Count; i++ )
 				{
 					// get the code for all properties except the class effects group and the per var group
@@ -361,12 +361,12 @@ namespace GARRETRA.EG.Tasks.MixedModels
 						// There is a problem with the UI and leading spaces, dots, or spaces and dots, to work around it we will
 						// we will temporarily force the tab count to one while querying the sub-object for code
 						// and then restore it's value
-						int orignalTabCount = this.Properties[i].TabCount;
+						int originalTabCount = this.Properties[i].TabCount;
 						// TabCount is restored right after the call, so the property's own
 						// indentation is left unchanged.
 						this.Properties[i].TabCount = 1;
 						propertyCode = this.Properties[i].GARRETRACode();
-						this.Properties[i].TabCount = orignalTabCount;
+						this.Properties[i].TabCount = originalTabCount;
 
 						// trim leading and trailing spaces
 						if( propertyCode != string.Empty )
@@ -376,7 +376,7 @@ namespace GARRETRA.EG.Tasks.MixedModels
 							propertyCode = propertyCode.Trim();
 	
 							// insert a space between properties if we already have something and are not starting with a CRLF
-							if( !foundMeaningfullProperty &&
+							if( !isFirstOption &&
 								!(sb.ToString().EndsWith( "\r\n" )) )
 								{
 									// A space is added only between options, and never right after
@@ -385,7 +385,7 @@ namespace GARRETRA.EG.Tasks.MixedModels
 								}
 
 							sb.Append( propertyCode );
-							foundMeaningfullProperty = false;
+							isFirstOption = false;
 						}
 					}
 
@@ -417,8 +417,7 @@ namespace GARRETRA.EG.Tasks.MixedModels
 						PropertyBool pBool = this.Properties["PropPerVarsDefined"] as PropertyBool;
 
 						// The flag is true only if at least one covariate has a defined value.
-						string var_string = sb_local.ToString();
-						if( var_string == string.Empty )
+						if( sb_local.ToString() == string.Empty )
 						pBool.Value = false;
 						else
 						pBool.Value = true;
@@ -455,8 +454,7 @@ namespace GARRETRA.EG.Tasks.MixedModels
 
 			// get a reference to the predefined PropertyBool and set it's value
 			PropertyBool pBool = this.Properties["PropPerVarsDefined"] as PropertyBool;
-			string var_string = sb.ToString();
-			if( var_string == string.Empty )
+			if( sb.ToString() == string.Empty )
 				pBool.Value = false;
 			else
 				pBool.Value = true;

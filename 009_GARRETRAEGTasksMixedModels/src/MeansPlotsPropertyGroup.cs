@@ -433,8 +433,6 @@ namespace GARRETRA.EG.Tasks.MixedModels
 
                         sb.Append(";\r\n");
 
-                        // i is only incremented in the main-effect loop below and is never read.
-                        int i = 1;
                         if (pMainEffects.GetPropertyBool("PropMainPredMeans").Value)
                         {
                             foreach (Variable roleVarDep in Model.State.Roles["RoleDEP"].Variables)
@@ -474,8 +472,6 @@ namespace GARRETRA.EG.Tasks.MixedModels
 
                                         sb.Append(pcPlotStatement.GARRETRACode(9));  // plotstart
                                         sb.Append(pcPlotStatement.GARRETRACode(10));  // plotend
-
-                                        i++;
                                     }
                                 }
                             }

@@ -93,7 +93,7 @@ namespace GARRETRA.EG.Tasks.MixedModels
 						{
 							string sEffect = string.Empty,
 								   sFriendlyEffect = string.Empty,
-								   sClassEffect = string.Empty;
+								   sEffectID = string.Empty;
 							bool   fClassEffect = false;
 
 							foreach (XmlNode xmln11 in xmln10.ChildNodes)
@@ -116,7 +116,7 @@ namespace GARRETRA.EG.Tasks.MixedModels
 										break;
 
 									case "m_lEffectID":
-										sClassEffect = xmln11.Attributes.GetNamedItem("Value").Value;
+										sEffectID = xmln11.Attributes.GetNamedItem("Value").Value;
 										break;
 								}
 							}
@@ -133,7 +133,7 @@ namespace GARRETRA.EG.Tasks.MixedModels
 							    // in the new effect list. A duplicate ID makes Add throw, which
 							    // ends this pass with no message, because it sits outside the try
 							    // block.
-							    htGlmEffectIDs.Add(sClassEffect, pglm.Effects.Count - 1);
+							    htGlmEffectIDs.Add(sEffectID, pglm.Effects.Count - 1);
 							}
 						}
 						break;
@@ -937,12 +937,12 @@ namespace GARRETRA.EG.Tasks.MixedModels
 											// m_lID - not migrated
 										foreach (XmlNode xmln10 in xmln9.ChildNodes)
 										{
-											string sClassEffect =
+											string sEffectID =
 												xmln10.Attributes.GetNamedItem("Value").Value;
 											// Unlike the LSMeans branch, there is no check for an
 											// empty table here. An unknown ID throws, and this
 											// stops the whole random-effects element.
-											int k = (int)htGlmEffectIDs[sClassEffect];
+											int k = (int)htGlmEffectIDs[sEffectID];
 											PropertyGroup pgRandomEffects = ppgRand.GetPropertyGroup("ClassEffectsCategory");
 											PropertyOptionList pol = pgRandomEffects.GetPropertyOptionList("Effects");
 											PropertyGLMEffects pglm =
@@ -1877,7 +1877,6 @@ namespace GARRETRA.EG.Tasks.MixedModels
 			d = new Dataset("OutDatasets_TempPredOut", this);
 			d.RootName = "_PRED";
 			d.GARRETRAOption = "OUTP";
-			d.ShowLabel = false;
 			d.ShowLabel = true;
 			d.DescriptionIncludesActiveData = true;
 			d.Description = TaskString("dsOutP1.Description");
@@ -1920,7 +1919,6 @@ namespace GARRETRA.EG.Tasks.MixedModels
 			d = new Dataset("OutDatasets_TempPredMeansOut", this);
 			d.RootName = "_PREDM";
 			d.GARRETRAOption = "OUTPM";
-			d.ShowLabel = false;
 			d.ShowLabel = true;
 			d.DescriptionIncludesActiveData = true;
 			d.Description = TaskString("dsOutPM1.Description");
@@ -2040,11 +2038,11 @@ namespace GARRETRA.EG.Tasks.MixedModels
 			code.Append(";\r\n");
 
 			// CLASS <(PARAM=EFREF REF=variable)>
-			string SigmaCode = roles["RoleCLASS"].GARRETRACode(this);
-			if (SigmaCode.Length > 0)
+			string classCode = roles["RoleCLASS"].GARRETRACode(this);
+			if (classCode.Length > 0)
 			{
 				code.Append(cc["BeforeCLASS"].Code);
-				code.Append(SigmaCode);
+				code.Append(classCode);
 				code.Append(cc["InCLASSBeforeSemicolon"].Code);
 				code.Append("\t;\r\n");
 			}
@@ -2073,15 +2071,13 @@ namespace GARRETRA.EG.Tasks.MixedModels
 			code.Append(properties["Intercept"].GARRETRACode());
 			code.Append(properties["PropAdvancedOptions"].GARRETRACode());
 
-			string outCode = string.Empty;
 			// Of each pair (saved and temporary), the dataset conditions are mutually exclusive,
 			// so at most one OUTP= and one OUTPM= is written.
-			outCode =
+			code.Append(
 				State.OutputData["OutDatasets_PredMeansOut"].GARRETRACode() +
 				State.OutputData["OutDatasets_TempPredMeansOut"].GARRETRACode() +
 				State.OutputData["OutDatasets_PredOut"].GARRETRACode() +
-				State.OutputData["OutDatasets_TempPredOut"].GARRETRACode();
-			code.Append(outCode);
+				State.OutputData["OutDatasets_TempPredOut"].GARRETRACode());
 			code.Append(";\r\n");
 
 			// RANDOM statements
@@ -2245,7 +2241,7 @@ namespace GARRETRA.EG.Tasks.MixedModels
 			{
 				PropertyGroup outdata = (PropertyGroup)(State.Properties["PredictionsGroup"]);
 				PropertyBool propBool = (PropertyBool)(outdata.Properties["Properties_AdditionalData"]);
-				Dataset dt = (Dataset)(State.InputData["AdditionalDataToPredict"]);
+				Dataset dt = State.InputData["AdditionalDataToPredict"];
 				// If the corresponding checkbox is checked, we need to have something...
 				if (propBool.Value)
 				{
@@ -2427,7 +2423,7 @@ namespace GARRETRA.EG.Tasks.MixedModels
 		protected virtual void SetTitleDefault()
 		{
 			if (!State.Titles.Contains("TitleProcReg")) return;
-			TitleSection ts = (TitleSection)State.Titles["TitleProcReg"];
+			TitleSection ts = State.Titles["TitleProcReg"];
 
 			// Update the default text
 			if (State.Roles.Contains("RoleDEP") &&
@@ -2482,7 +2478,7 @@ namespace GARRETRA.EG.Tasks.MixedModels
 			titlesection.Default = DefaultFootnote;
 			titlesection.Description = base.TaskString(
 				"DefaultFootnote_Description",
-				TaskStringClass.Scope.StatutoryCommandFormLetterSection);
+				TaskStringClass.Scope.Framework);
 			titlesection.GARRETRAOption = "FOOTNOTE";
 			State.Titles.Add(titlesection);
 		}

@@ -45,11 +45,11 @@ namespace GARRETRA.EG.Tasks.MixedModels
             // Returns an empty string when the group is disabled or no model is attached.
             if (Condition.Value && Model != null)
             {
-                PropertyGroup priorityPlotsPropertyGroup = GetPropertyGroup("Properties_PredictedPlots");
+                PropertyGroup predictedPlotsGroup = GetPropertyGroup("Properties_PredictedPlots");
 
                 string yLabelFormat = TaskString("LABEL_PREDICTED");
 
-                if (Model.GetPropertyBoolValue(priorityPlotsPropertyGroup, "Properties_ObsVsPred"))
+                if (Model.GetPropertyBoolValue(predictedPlotsGroup, "Properties_ObsVsPred"))
                 {
                     // VarX, VarY, VarYLabel, VarZ and _GetInterpol are instance state read by
                     // GARRETRACode(int), so each must be set before the three numbered parts are
@@ -79,7 +79,7 @@ namespace GARRETRA.EG.Tasks.MixedModels
                     }
                 }
 
-                if (Model.GetPropertyBoolValue(priorityPlotsPropertyGroup, "PropObsVsRandPred"))
+                if (Model.GetPropertyBoolValue(predictedPlotsGroup, "PropObsVsRandPred"))
                 {
                     // Emits the same plot statement as the observed-versus-predicted block; only
                     // the description string differs.
@@ -107,7 +107,7 @@ namespace GARRETRA.EG.Tasks.MixedModels
                     }
                 }
 
-                if (Model.GetPropertyBoolValue(priorityPlotsPropertyGroup, "Properties_ObsVsIndep"))
+                if (Model.GetPropertyBoolValue(predictedPlotsGroup, "Properties_ObsVsIndep"))
                 {
                     // Clears the predicted label left over from the earlier blocks, since these
                     // plots put an independent variable on the Y axis.
@@ -141,16 +141,16 @@ namespace GARRETRA.EG.Tasks.MixedModels
                         {
                             _GetInterpol = false;
 
-                            foreach (Variable depVar2 in Model.State.Roles["RoleCLASS"].Variables)
+                            foreach (Variable classVar in Model.State.Roles["RoleCLASS"].Variables)
                             {
                                 // Classification variables reuse the observed-versus-independent
                                 // label, but are plotted with interpolation off.
                                 PlotDescription = String.Format(TaskString("ObsVsIndep_Label"),
                                                           (DisplayVariableNameInsteadOfLabel ? depVar.DisplayName : depVar.Label),
-                                                          (DisplayVariableNameInsteadOfLabel ? depVar2.DisplayName : depVar2.Label));
+                                                          (DisplayVariableNameInsteadOfLabel ? classVar.DisplayName : classVar.Label));
                                 _plotsDescriptions.Add(PlotDescription);
                                 VarX = depVar.Name;
-                                VarY = depVar2.Name;
+                                VarY = classVar.Name;
                                 garretraCode.Append(Model.State.CustomCode["Plots_Before_PredictedPLOT"].Code);
                                 garretraCode.Append(GARRETRACode(0));
                                 garretraCode.Append(Model.State.CustomCode["Plots_PredictedPLOT_BeforeSemicolon"].Code);

@@ -64,32 +64,32 @@ namespace GARRETRA.EG.Tasks.MixedModels
             Properties.Add(propBool);
             
             //ProcPrint
-            PropertyCodeFragment propCodeFuse = new PropertyCodeFragment("ProcPrint", this);
-            propCodeFuse.Description = TaskString("ProcPrint.Description");
+            PropertyCodeFragment procPrintFragment = new PropertyCodeFragment("ProcPrint", this);
+            procPrintFragment.Description = TaskString("ProcPrint.Description");
 
             // Fragment 0 is used when predicted values are saved and fragment 1 otherwise. Both
             // take their data-set options from OptionsForProcPrint.
-            propCodeFuse.Fragments[0].Code = "PROC PRINT NOOBS DATA={0}{1};\r\n";
-            propCodeFuse.Fragments[0].ParameterCount = 2;
-            propCodeFuse.Fragments[0].SetParameter(1, this, "OptionsForProcPrint");
-            propCodeFuse.Fragments[0].Condition.SetExpression(String.Format("pGroup:{0}.pBool:Properties_SavePredictions", this.Name), Model);
+            procPrintFragment.Fragments[0].Code = "PROC PRINT NOOBS DATA={0}{1};\r\n";
+            procPrintFragment.Fragments[0].ParameterCount = 2;
+            procPrintFragment.Fragments[0].SetParameter(1, this, "OptionsForProcPrint");
+            procPrintFragment.Fragments[0].Condition.SetExpression(String.Format("pGroup:{0}.pBool:Properties_SavePredictions", this.Name), Model);
             
 
-            propCodeFuse.Fragments[1].Code = "PROC PRINT NOOBS DATA={0}{1};\r\n";
-            propCodeFuse.Fragments[1].ParameterCount = 2;
-            propCodeFuse.Fragments[1].SetParameter(1, this, "OptionsForProcPrint");
-            propCodeFuse.Fragments[1].Condition.SetExpression(String.Format("!pGroup:{0}.pBool:Properties_SavePredictions", this.Name), Model);
+            procPrintFragment.Fragments[1].Code = "PROC PRINT NOOBS DATA={0}{1};\r\n";
+            procPrintFragment.Fragments[1].ParameterCount = 2;
+            procPrintFragment.Fragments[1].SetParameter(1, this, "OptionsForProcPrint");
+            procPrintFragment.Fragments[1].Condition.SetExpression(String.Format("!pGroup:{0}.pBool:Properties_SavePredictions", this.Name), Model);
 
-            propCodeFuse.Fragments[2].Code = "\tBY {0};\r\n";
-            propCodeFuse.Fragments[2].ParameterCount = 1;
+            procPrintFragment.Fragments[2].Code = "\tBY {0};\r\n";
+            procPrintFragment.Fragments[2].ParameterCount = 1;
             // BY variables are joined with spaces. The BY line is emitted only when the BY role
             // has at least one variable.
-            propCodeFuse.Fragments[2].SetParameter(0, Model.State.Roles["RoleBY"].Variables, "GetVars", ' ');
-            propCodeFuse.Fragments[2].Condition.SetExpression("role:RoleBY.count > 0", Model);
+            procPrintFragment.Fragments[2].SetParameter(0, Model.State.Roles["RoleBY"].Variables, "GetVars", ' ');
+            procPrintFragment.Fragments[2].Condition.SetExpression("role:RoleBY.count > 0", Model);
             // The print code needs a sample to be chosen and ShowPredictions to be set.
-            propCodeFuse.Condition.SetExpression(String.Format("{0} & pGroup:{1}.pBool:Properties_ShowPredictions", Condition, Name), Model);
+            procPrintFragment.Condition.SetExpression(String.Format("{0} & pGroup:{1}.pBool:Properties_ShowPredictions", Condition, Name), Model);
 
-            Properties.Add(propCodeFuse);
+            Properties.Add(procPrintFragment);
 
             #endregion "Predictions (page)"
 
@@ -459,45 +459,45 @@ namespace GARRETRA.EG.Tasks.MixedModels
 
             // A helper name clashes if it is already a column of the active data or of the extra
             // dataset. Either clash would overwrite user data in the generated steps.
-            bool conflcitWithExistingVar = Model.ActiveData.Columns.Contains(pstrAdditionalDataFlagName.Value) ||
+            bool conflictWithExistingVar = Model.ActiveData.Columns.Contains(pstrAdditionalDataFlagName.Value) ||
                                     Model.State.InputData["AdditionalDataToPredict"].Columns.Contains(pstrAdditionalDataFlagName.Value);
 
             int i = 1;
-            while (conflcitWithExistingVar)
+            while (conflictWithExistingVar)
             {
                 // The suffix is appended to the already-suffixed value, not to the original name.
                 // For example, "F" becomes "F1" on a clash; if "F1" also clashes it becomes "F12",
                 // then "F123". The loop stops only once the name is absent from both column sets.
                 pstrAdditionalDataFlagName.Value = pstrAdditionalDataFlagName.Value + i.ToString(NumberFormatInfo.InvariantInfo);
-                conflcitWithExistingVar = Model.ActiveData.Columns.Contains(pstrAdditionalDataFlagName.Value) ||
+                conflictWithExistingVar = Model.ActiveData.Columns.Contains(pstrAdditionalDataFlagName.Value) ||
                                     Model.State.InputData["AdditionalDataToPredict"].Columns.Contains(pstrAdditionalDataFlagName.Value); ;
                 i++;
             }
             
-            conflcitWithExistingVar = Model.ActiveData.Columns.Contains(pstrAdditionalDataFlag.Value) ||
+            conflictWithExistingVar = Model.ActiveData.Columns.Contains(pstrAdditionalDataFlag.Value) ||
                                     Model.State.InputData["AdditionalDataToPredict"].Columns.Contains(pstrAdditionalDataFlag.Value);
 
             // The counter restarts at 1 for each helper name, so each name gets its own suffix
             // sequence.
             i = 1;
-            while (conflcitWithExistingVar)
+            while (conflictWithExistingVar)
             {
                 pstrAdditionalDataFlag.Value = pstrAdditionalDataFlag.Value + i.ToString(NumberFormatInfo.InvariantInfo);                
-                conflcitWithExistingVar = Model.ActiveData.Columns.Contains(pstrAdditionalDataFlag.Value) ||
+                conflictWithExistingVar = Model.ActiveData.Columns.Contains(pstrAdditionalDataFlag.Value) ||
                                     Model.State.InputData["AdditionalDataToPredict"].Columns.Contains(pstrAdditionalDataFlag.Value); ;
                 i++;
             }
 
             // The temporary dependent-variable name must also avoid existing columns, because
             // fragment 7 creates it as a new column.
-            conflcitWithExistingVar = Model.ActiveData.Columns.Contains(pstrTempDependentVarName.Value) ||
+            conflictWithExistingVar = Model.ActiveData.Columns.Contains(pstrTempDependentVarName.Value) ||
                                     Model.State.InputData["AdditionalDataToPredict"].Columns.Contains(pstrTempDependentVarName.Value);
 
             i = 1;
-            while (conflcitWithExistingVar)
+            while (conflictWithExistingVar)
             {
                 pstrTempDependentVarName.Value = pstrTempDependentVarName.Value + i.ToString(NumberFormatInfo.InvariantInfo);
-                conflcitWithExistingVar = Model.ActiveData.Columns.Contains(pstrTempDependentVarName.Value) ||
+                conflictWithExistingVar = Model.ActiveData.Columns.Contains(pstrTempDependentVarName.Value) ||
                                     Model.State.InputData["AdditionalDataToPredict"].Columns.Contains(pstrTempDependentVarName.Value); ;
                 i++;
             }

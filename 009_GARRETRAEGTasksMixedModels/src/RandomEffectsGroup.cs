@@ -271,10 +271,10 @@ namespace GARRETRA.EG.Tasks.MixedModels
 							// The child's TabCount is forced to 1 only while its code is
 							// generated, then restored, so the indentation it shows elsewhere is
 							// left unchanged.
-							int ii = this.Properties[i].TabCount;
+							int originalTabCount = this.Properties[i].TabCount;
 							this.Properties[i].TabCount = 1;
 							codestub = this.Properties[i].GARRETRACode();
-							this.Properties[i].TabCount =ii;
+							this.Properties[i].TabCount =originalTabCount;
 							if(codestub!=string.Empty)
 							{
 								// Trimmed so that the single space added below is the only
@@ -557,10 +557,10 @@ namespace GARRETRA.EG.Tasks.MixedModels
 					{
 						if (this.Properties[i].Name != "ClassEffectsCategory")
 						{						
-							int ii = this.Properties[i].TabCount;
+							int originalTabCount = this.Properties[i].TabCount;
 							this.Properties[i].TabCount = 1;
 							codestub = this.Properties[i].GARRETRACode();
-							 this.Properties[i].TabCount =ii;
+							 this.Properties[i].TabCount =originalTabCount;
 							if(codestub!=string.Empty)
 							{
 								codestub=codestub.Trim();

@@ -284,13 +284,13 @@ namespace GARRETRA.EG.Tasks.MixedModels
                 // nothing more.
                 if (_SuppressStandardizedPlots)
                 {
-                    if (((PropertyGroup)base.Properties.GetPropertyGroup("Properties_ResidualPredYPlots")).Properties.Contains("Properties_StandVsPredY"))
+                    if (base.Properties.GetPropertyGroup("Properties_ResidualPredYPlots").Properties.Contains("Properties_StandVsPredY"))
                     {
-                       ((PropertyGroup)base.Properties.GetPropertyGroup("Properties_ResidualPredYPlots")).Properties.Remove(((PropertyGroup)base.Properties.GetPropertyGroup("Properties_ResidualPredYPlots")).Properties["Properties_StandVsPredY"]);
+                       base.Properties.GetPropertyGroup("Properties_ResidualPredYPlots").Properties.Remove(base.Properties.GetPropertyGroup("Properties_ResidualPredYPlots").Properties["Properties_StandVsPredY"]);
                     }
-                    if (((PropertyGroup)base.Properties.GetPropertyGroup("Properties_ResidualIndepPlots")).Properties.Contains("Properties_StandVsIndep"))
+                    if (base.Properties.GetPropertyGroup("Properties_ResidualIndepPlots").Properties.Contains("Properties_StandVsIndep"))
                     {
-                        ((PropertyGroup)base.Properties.GetPropertyGroup("Properties_ResidualIndepPlots")).Properties.Remove(((PropertyGroup)base.Properties.GetPropertyGroup("Properties_ResidualIndepPlots")).Properties["Properties_StandVsIndep"]);
+                        base.Properties.GetPropertyGroup("Properties_ResidualIndepPlots").Properties.Remove(base.Properties.GetPropertyGroup("Properties_ResidualIndepPlots").Properties["Properties_StandVsIndep"]);
                     }
                 }
                 else
@@ -298,7 +298,7 @@ namespace GARRETRA.EG.Tasks.MixedModels
 
                     // Each option is added only if it is absent, so setting false repeatedly never
                     // duplicates it.
-                    if (!((PropertyGroup)base.Properties.GetPropertyGroup("Properties_ResidualPredYPlots")).Properties.Contains("Properties_StandVsPredY"))
+                    if (!base.Properties.GetPropertyGroup("Properties_ResidualPredYPlots").Properties.Contains("Properties_StandVsPredY"))
                     {
                         PropertyBool propStandVsPredY = new PropertyBool("Properties_StandVsPredY", this);
                         propStandVsPredY.Description = TaskString("PropStandVsPredY.Description");
@@ -306,7 +306,7 @@ namespace GARRETRA.EG.Tasks.MixedModels
                         base.Properties.GetPropertyGroup("Properties_ResidualPredYPlots").Properties.Add(propStandVsPredY);
                     }
 
-                    if (!((PropertyGroup)base.Properties.GetPropertyGroup("Properties_ResidualIndepPlots")).Properties.Contains("Properties_StandVsIndep"))
+                    if (!base.Properties.GetPropertyGroup("Properties_ResidualIndepPlots").Properties.Contains("Properties_StandVsIndep"))
                     {
                         PropertyBool propStandVsIndep = new PropertyBool("Properties_StandVsIndep", this);
                         propStandVsIndep.Description = TaskString("PropStandVsIndep.Description");

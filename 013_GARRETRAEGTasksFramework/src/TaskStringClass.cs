@@ -22,8 +22,7 @@ namespace GARRETRA.EG.Tasks.Framework
 			Framework,
 			RESULTS,
 			CommonStrings,
-			AddIn,
-			StatutoryCommandFormLetterSection
+			AddIn
 		}
 
 		// One resource manager for each assembly's table (null: the assembly has none).
