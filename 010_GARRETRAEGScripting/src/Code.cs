@@ -41,13 +41,9 @@ namespace GARRETRA.EG.Scripting
 
 		#region ISASEGCode Members
 
-		/// <summary>
-		/// The cast to the base node type is redundant, since CodeTask is passed wherever a
-		/// SubmitableElement is expected.
-		/// </summary>
 		public void Run()
 		{
-			Application.RunElement(Element as GARRETRA.EG.ProjectElements.SubmitableElement);
+			Application.RunElement(Element);
 		}
 
 		public void SaveAs(string fileName)

@@ -25,10 +25,10 @@ namespace GARRETRA.EG.Scripting
 			foreach (string id in dataList)
 			{
 				
-				GARRETRA.EG.ProjectElements.OutputData ttd = Project.EGProject.GetElement(id) as GARRETRA.EG.ProjectElements.OutputData;
-				if (ttd != null)
+				GARRETRA.EG.ProjectElements.OutputData outputData = Project.EGProject.GetElement(id) as GARRETRA.EG.ProjectElements.OutputData;
+				if (outputData != null)
 				{
-					list.Add(new OutputData(this, ttd));
+					list.Add(new OutputData(this, outputData));
 				}
 			}
 		}

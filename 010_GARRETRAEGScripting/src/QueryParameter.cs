@@ -93,7 +93,7 @@ namespace GARRETRA.EG.Scripting
 			{
 				// Each flag property tests its own bit in ParameterFlags; other bits do not affect
 				// the result.
-				return (((QM.CSQLPARM_FLAGS)_qmParam.ParameterFlags & QM.CSQLPARM_FLAGS.CSQLPARM_FLAG_CONSTANT) == QM.CSQLPARM_FLAGS.CSQLPARM_FLAG_CONSTANT);
+				return ((_qmParam.ParameterFlags & QM.CSQLPARM_FLAGS.CSQLPARM_FLAG_CONSTANT) == QM.CSQLPARM_FLAGS.CSQLPARM_FLAG_CONSTANT);
 			}
 		}
 
@@ -109,7 +109,7 @@ namespace GARRETRA.EG.Scripting
 		{
 			get
 			{
-				return (((QM.CSQLPARM_FLAGS)_qmParam.ParameterFlags & QM.CSQLPARM_FLAGS.CSQLPARM_FLAG_NEWPAGE) == QM.CSQLPARM_FLAGS.CSQLPARM_FLAG_NEWPAGE);
+				return ((_qmParam.ParameterFlags & QM.CSQLPARM_FLAGS.CSQLPARM_FLAG_NEWPAGE) == QM.CSQLPARM_FLAGS.CSQLPARM_FLAG_NEWPAGE);
 			}
 		}
 
@@ -117,7 +117,7 @@ namespace GARRETRA.EG.Scripting
 		{
 			get
 			{
-				return (((QM.CSQLPARM_FLAGS)_qmParam.ParameterFlags & QM.CSQLPARM_FLAGS.CSQLPARM_FLAG_PASSWORD) == QM.CSQLPARM_FLAGS.CSQLPARM_FLAG_PASSWORD);
+				return ((_qmParam.ParameterFlags & QM.CSQLPARM_FLAGS.CSQLPARM_FLAG_PASSWORD) == QM.CSQLPARM_FLAGS.CSQLPARM_FLAG_PASSWORD);
 			}
 		}
 
@@ -153,7 +153,7 @@ namespace GARRETRA.EG.Scripting
 		{
 			get
 			{
-				return (((QM.CSQLPARM_FLAGS)_qmParam.ParameterFlags & QM.CSQLPARM_FLAGS.CSQLPARM_FLAG_REQUIRED) == QM.CSQLPARM_FLAGS.CSQLPARM_FLAG_REQUIRED);
+				return ((_qmParam.ParameterFlags & QM.CSQLPARM_FLAGS.CSQLPARM_FLAG_REQUIRED) == QM.CSQLPARM_FLAGS.CSQLPARM_FLAG_REQUIRED);
 			}
 		}
 

@@ -15,16 +15,16 @@ namespace GARRETRA.EG.Scripting
 		/// </summary>
 		public SaveFailedException()
 		{
-			HResult = 1010;	
+			HResult = (int)SASEGReturnCodes.EG_E_SAVEFAILED;	
 		}
 
 		public SaveFailedException(string message) : base(message)
 		{
-			HResult = 1010;
+			HResult = (int)SASEGReturnCodes.EG_E_SAVEFAILED;
 		}
 		public SaveFailedException(string message, Exception innerException) : base(message, innerException)
 		{
-			HResult = 1010;
+			HResult = (int)SASEGReturnCodes.EG_E_SAVEFAILED;
 		}
 	}
 }

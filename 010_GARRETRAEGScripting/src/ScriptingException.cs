@@ -46,8 +46,7 @@ namespace GARRETRA.EG.Scripting
 		private string BuildTraceMessage()
 		{
 			Exception e = GetBaseException();
-			string message = String.Format("\r\n{0}\r\n{1}\r\n{2}", e.Source, e.TargetSite, e.StackTrace);
-			return message;
+			return String.Format("\r\n{0}\r\n{1}\r\n{2}", e.Source, e.TargetSite, e.StackTrace);
 		}
 		public override string Message
 		{
@@ -71,15 +70,15 @@ namespace GARRETRA.EG.Scripting
 		public OpenFailedException()
 		{
 			// Fixed HResult 1000 marks a failed open.
-			HResult = 0x3e8;
+			HResult = (int)SASEGReturnCodes.EG_E_OPENFAILED;
 		}
 		public OpenFailedException(string message) : base (message)
 		{
-			HResult = 0x3e8;
+			HResult = (int)SASEGReturnCodes.EG_E_OPENFAILED;
 		}
 		public OpenFailedException(string message, Exception innerException) : base (message, innerException)
 		{
-			HResult = 0x3e8;
+			HResult = (int)SASEGReturnCodes.EG_E_OPENFAILED;
 		}
 		
 	}
@@ -90,15 +89,15 @@ namespace GARRETRA.EG.Scripting
 		public NewProjectFailedException()
 		{
 			// Fixed HResult 1001 marks a failed new project.
-			HResult = 0x3e9;
+			HResult = (int)SASEGReturnCodes.EG_E_NEWPROJECTFAILED;
 		}
 		public NewProjectFailedException(string message) : base (message)
 		{
-			HResult = 0x3e9;
+			HResult = (int)SASEGReturnCodes.EG_E_NEWPROJECTFAILED;
 		}
 		public NewProjectFailedException(string message, Exception innerException) : base (message, innerException)
 		{
-			HResult = 0x3e9;
+			HResult = (int)SASEGReturnCodes.EG_E_NEWPROJECTFAILED;
 		}
 	}
 

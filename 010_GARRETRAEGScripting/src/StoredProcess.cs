@@ -43,7 +43,7 @@ namespace GARRETRA.EG.Scripting
 			}
 			set
 			{
-				element = value as GARRETRA.EG.ProjectElements.StoredProcess;
+				element = value;
 			}
 		}
 

@@ -29,7 +29,7 @@ namespace GARRETRA.EG.Scripting
 			}
 			set
 			{
-				this.element = value as GARRETRA.EG.ProjectElements.Code;
+				this.element = value;
 			}
 		}
 
