@@ -216,6 +216,16 @@ namespace GARRETRAEG.Tests
 			Assert.Equal("Filters", loadedFilters.Name);
 			Assert.Equal("MaxAge", Order(reloaded, loadedFilters));
 			Assert.Equal(app.OriginalSAScode, reloaded.RAMSettings.OriginalSAScode);
+
+			// No to the questions whether to overwrite keeps both files as they are.
+			File.WriteAllText(Path.Combine(strFolder, "listing.code"), "kept");
+			File.WriteAllText(Path.Combine(strFolder, "listing.html"), "kept");
+			app = NewApp(strFolder, UtilErrorDialog.EDialogResult.No, questions);
+			app.UpdateGeneratedGARRETRACode();
+			app.saveToDisk();
+			Assert.Equal(3, questions.Count);
+			Assert.Equal("kept", File.ReadAllText(Path.Combine(strFolder, "listing.code")));
+			Assert.Equal("kept", File.ReadAllText(Path.Combine(strFolder, "listing.html")));
 		}
 
 		[Fact]
@@ -342,6 +352,9 @@ namespace GARRETRAEG.Tests
 			Assert.False(second.PromoteMe());
 			Assert.True(second.DemoteMe());
 			Assert.Same(first, app.RootGroup.FirstChild);
+			// A group dropped onto itself stays where it is.
+			second.AddChild(second, app.ParameterGroups);
+			Assert.Same(app.RootGroup, second.Parent);
 
 			app.ParameterGroups.Remove(app.RootGroup);
 			Assert.Equal(0, app.ParameterGroups.Count);
@@ -653,6 +666,16 @@ namespace GARRETRAEG.Tests
 			Assert.Equal("15", Parameter(loaded, "maxage").DefaultValue);
 			Assert.Equal(11, Parameter(loaded, "maxage").IntegerRangeMinimum);
 			Assert.DoesNotContain("PR000003", File.ReadAllText(Path.Combine(m_strFolder, Path.Combine("metadata", "repository.xml"))));
+
+			// Saved as a new stored process, the copy gets its keywords and the original keeps its own.
+			loaded.disassociateFromExistingStoredProcess();
+			loaded.Name = "Copy";
+			loaded.Keywords = "monthly, copy";
+			loaded.SPTree = ((NodeWrapper)repository.TreeNodesLookupTable["//Foundation/Samples/Drafts"]).MetadataObject;
+			loaded.SPSourceCodeFileName = "copy.code";
+			Assert.Equal(ESaveStoredProcessResult.Successful, loaded.saveToOMS());
+			Assert.Equal("monthly, copy", Open(repository, loaded.Id).Keywords);
+			Assert.Equal("students, monthly", Open(repository, "SP000001").Keywords);
 		}
 
 		[Fact]

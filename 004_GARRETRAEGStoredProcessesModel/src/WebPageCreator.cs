@@ -21,8 +21,8 @@ namespace GARRETRA.EG.StoredProcesses.Model
             string m_name;
 
             public int CompareTo(object o) {
-                Parm lstBox = o as Parm;
-                return m_name.CompareTo(lstBox.m_name);
+                Parm other = o as Parm;
+                return m_name.CompareTo(other.m_name);
             }
             public string Name {
                 get { return m_name;  }
@@ -112,7 +112,8 @@ namespace GARRETRA.EG.StoredProcesses.Model
         }
         /// <summary>
         /// Builds the whole page before any prompt, then writes it to HTMLFilePath\HTMLFileName.
-        /// Cancel on either prompt throws ApplicationUserCancelException and writes nothing.
+        /// Cancel on either prompt throws ApplicationUserCancelException and writes nothing; No on
+        /// the overwrite prompt keeps the existing file.
         /// </summary>
         public void generateWebPage(WebPageType wpType, bool CheckForOverwrite) {
             string wp = BuildPage(wpType);
@@ -150,8 +151,8 @@ namespace GARRETRA.EG.StoredProcesses.Model
                         throw new ApplicationUserCancelException(r("Directory does not exist"));
                 }
 
-                // Only a Cancel answer stops the write here. Any other answer continues to the
-                // write.
+                // Cancel stops here; No keeps the existing file and skips the write; Yes continues
+                // to the write.
                 if (CheckForOverwrite) {
                     if (File.Exists(absFilename)) {
                         string quest_title = r("Overwrite Existing HTML File?");
@@ -166,6 +167,8 @@ namespace GARRETRA.EG.StoredProcesses.Model
 
                         if (result == UtilErrorDialog.EDialogResult.Cancel)
                             throw new ApplicationUserCancelException(r("File already exists"));
+                        if (result == UtilErrorDialog.EDialogResult.No)
+                            return;
                     }
                 }
 
@@ -292,16 +295,16 @@ namespace GARRETRA.EG.StoredProcesses.Model
 
                 for (int i=0; i<parm.EnumeratedPairs.GetLength(0); i++) {
 
-                    string theValue = parm.EnumeratedPairs[i, 0];
-                    string theParam = parm.EnumeratedPairs[i, 1];
+                    string label = parm.EnumeratedPairs[i, 0];
+                    string value = parm.EnumeratedPairs[i, 1];
 
                     selected = "";
                     // An option is preselected only when its submitted value (column 1) matches
                     // the default exactly. The displayed text is column 0.
-                    if (parm.DefaultValue == theParam)
+                    if (parm.DefaultValue == value)
                         selected = " selected";
 
-                    sb += "      <option value=\"" + Encode(theParam) + "\"" + selected + ">" + Encode(theValue) + "</option>" + eol;
+                    sb += "      <option value=\"" + Encode(value) + "\"" + selected + ">" + Encode(label) + "</option>" + eol;
                 }
                 sb += "    </select>" + eol;
 
@@ -571,8 +574,8 @@ namespace GARRETRA.EG.StoredProcesses.Model
 
               // Enumerate through the list of modifiable objects to build our JavaScript "validation objects".
               for (int index=0; index<tempGroup.Count; index++) {
-                  Parm lstBox = tempGroup[index] as Parm;
-                  SPParameter parm = Parameters[lstBox.ParmId] as SPParameter;
+                  Parm entry = tempGroup[index] as Parm;
+                  SPParameter parm = Parameters[entry.ParmId] as SPParameter;
 
                   // If the parameter is not modifiable, don't include it in our validation code.
                   if (!parm.IsModifiable)
@@ -583,7 +586,7 @@ namespace GARRETRA.EG.StoredProcesses.Model
                   //  Our JavaScript objects include metadata about the element.
 
                   // Prefix to JavaScript object name represented by the current element.
-                  string jsObjectName = "obj_" + lstBox.Name;
+                  string jsObjectName = "obj_" + entry.Name;
 
                   // A parameter gets a validation object only if it is required or has a
                   // constraint. Parameters with neither are skipped entirely.

@@ -129,7 +129,8 @@ namespace GARRETRA.EG.Tasks.GeneralizedLinearModels
 					// here to build plots.
 					independentVars.AllowedEvents.Clear();
 					independentVars.Add(Model.State.Roles["RoleINDEP"].Variables);
-					independentVars.Add(Model.State.Roles["RoleCLASS"].Variables);
+					if (Model.State.Roles.Contains("RoleCLASS"))
+						independentVars.Add(Model.State.Roles["RoleCLASS"].Variables);
 
 					if (Model.GetPropertyBoolValue(resDevPropGrp, "Properties_DevVsIndep"))
 					{
@@ -151,9 +152,8 @@ namespace GARRETRA.EG.Tasks.GeneralizedLinearModels
 				}
 
 
-				// The same local is reused for the Pearson group, and the Pearson pass repeats the
-				// deviance pass with _reschi1 on the X axis.
-				resDevPropGrp = GetPropertyGroup("Properties_PearsonResidualPlots");
+				// The Pearson pass repeats the deviance pass with _reschi1 on the X axis.
+				PropertyGroup pearResPropGrp = GetPropertyGroup("Properties_PearsonResidualPlots");
 				
 				foreach (Variable variable in Model.State.Roles["RoleDEP"].Variables)
 				{
@@ -161,7 +161,7 @@ namespace GARRETRA.EG.Tasks.GeneralizedLinearModels
 					VarY = "_predicted1";
 					VarYLabel = string.Format(yLabelPredicted, varLabel);
 
-					if (Model.GetPropertyBoolValue(resDevPropGrp, "Properties_PearsonVsPred"))
+					if (Model.GetPropertyBoolValue(pearResPropGrp, "Properties_PearsonVsPred"))
 					{
 						VarX = "_reschi1";
 						VarXLabel = string.Format(xLabelPearson, varLabel);
@@ -179,9 +179,10 @@ namespace GARRETRA.EG.Tasks.GeneralizedLinearModels
 					VariableCollection independentVars = new VariableCollection();
 					independentVars.AllowedEvents.Clear();
 					independentVars.Add(Model.State.Roles["RoleINDEP"].Variables);
-					independentVars.Add(Model.State.Roles["RoleCLASS"].Variables);
+					if (Model.State.Roles.Contains("RoleCLASS"))
+						independentVars.Add(Model.State.Roles["RoleCLASS"].Variables);
 
-					if (Model.GetPropertyBoolValue(resDevPropGrp, "Properties_PearsonVsIndep"))
+					if (Model.GetPropertyBoolValue(pearResPropGrp, "Properties_PearsonVsIndep"))
 					{
 						VarX = "_reschi1";
 						VarXLabel = string.Format(xLabelPearson, varLabel);

@@ -129,8 +129,8 @@ namespace GARRETRA.EG.Tasks.MixedModels
                     if (this.Model.GetPropertyBoolValue(pg, "PropResVsIndep"))
                     {
                         // The axis labels are changed here and are not reset. The next dependent
-                        // variable's pass sets them back, but the random-effect pass that follows
-                        // may inherit them.
+                        // variable's pass sets them back, and so does the random-effect pass that
+                        // follows.
                         this.VarXLabel = string.Format(strResidualLabel, headVariable.DisplayName);
                         this.VarYLabel = string.Empty;
                         foreach (Variable indepVariable in this.Model.State.Roles["RoleINDEP"].Variables)
@@ -182,17 +182,22 @@ namespace GARRETRA.EG.Tasks.MixedModels
                 
                 
                 
-                // The random-effect pass reads VarX, VarY, VarZ and the axis labels as the
-                // ordinary pass left them. Its plots of residuals against predicted values
-                // therefore depend on which ordinary options were chosen.
+                // The random-effect pass sets VarX, VarY, VarZ and the axis labels again for
+                // each dependent variable. Its plots of residuals against predicted values
+                // therefore do not depend on which ordinary options were chosen.
                 pg = GetPropertyGroup("PropRandomResidualPlots");
 
                 foreach (Variable headVariable in this.Model.State.Roles["RoleDEP"].Variables)
                 {
                     //for RESID vs PRED
                     string varAxisText = this.DisplayVariableNameInsteadOfLabel ? headVariable.DisplayName : headVariable.Label;
-                    // Unlike the ordinary pass, VarX, VarY and the labels are not reset here
+                    // As in the ordinary pass, VarX, VarY, VarZ and the labels are reset here
                     // before emitting.
+                    this.VarX = varX;
+                    this.VarY = varY;
+                    this.VarZ = varZ;
+                    this.VarXLabel = string.Format(this.Model.TaskString("ResidualPlotX"), varAxisText);
+                    this.VarYLabel = string.Format(strPredictedLabel, varAxisText);
                     if (this.Model.GetPropertyBoolValue(pg, "PropRandResVsPred"))
                     {
                         this.PlotDescription = string.Format(this.Model.TaskString("PropRandResVsPred_Label"), varAxisText);
@@ -279,13 +284,13 @@ namespace GARRETRA.EG.Tasks.MixedModels
                 // nothing more.
                 if (_SuppressStandardizedPlots)
                 {
-                    if (((PropertyGroup)base.Properties.GetPropertyGroup("Properties_ResidualPredYPlots")).Properties.Contains("Properties_StandVsPredY"))
+                    if (base.Properties.GetPropertyGroup("Properties_ResidualPredYPlots").Properties.Contains("Properties_StandVsPredY"))
                     {
-                       ((PropertyGroup)base.Properties.GetPropertyGroup("Properties_ResidualPredYPlots")).Properties.Remove(((PropertyGroup)base.Properties.GetPropertyGroup("Properties_ResidualPredYPlots")).Properties["Properties_StandVsPredY"]);
+                       base.Properties.GetPropertyGroup("Properties_ResidualPredYPlots").Properties.Remove(base.Properties.GetPropertyGroup("Properties_ResidualPredYPlots").Properties["Properties_StandVsPredY"]);
                     }
-                    if (((PropertyGroup)base.Properties.GetPropertyGroup("Properties_ResidualIndepPlots")).Properties.Contains("Properties_StandVsIndep"))
+                    if (base.Properties.GetPropertyGroup("Properties_ResidualIndepPlots").Properties.Contains("Properties_StandVsIndep"))
                     {
-                        ((PropertyGroup)base.Properties.GetPropertyGroup("Properties_ResidualIndepPlots")).Properties.Remove(((PropertyGroup)base.Properties.GetPropertyGroup("Properties_ResidualIndepPlots")).Properties["Properties_StandVsIndep"]);
+                        base.Properties.GetPropertyGroup("Properties_ResidualIndepPlots").Properties.Remove(base.Properties.GetPropertyGroup("Properties_ResidualIndepPlots").Properties["Properties_StandVsIndep"]);
                     }
                 }
                 else
@@ -293,7 +298,7 @@ namespace GARRETRA.EG.Tasks.MixedModels
 
                     // Each option is added only if it is absent, so setting false repeatedly never
                     // duplicates it.
-                    if (!((PropertyGroup)base.Properties.GetPropertyGroup("Properties_ResidualPredYPlots")).Properties.Contains("Properties_StandVsPredY"))
+                    if (!base.Properties.GetPropertyGroup("Properties_ResidualPredYPlots").Properties.Contains("Properties_StandVsPredY"))
                     {
                         PropertyBool propStandVsPredY = new PropertyBool("Properties_StandVsPredY", this);
                         propStandVsPredY.Description = TaskString("PropStandVsPredY.Description");
@@ -301,7 +306,7 @@ namespace GARRETRA.EG.Tasks.MixedModels
                         base.Properties.GetPropertyGroup("Properties_ResidualPredYPlots").Properties.Add(propStandVsPredY);
                     }
 
-                    if (!((PropertyGroup)base.Properties.GetPropertyGroup("Properties_ResidualIndepPlots")).Properties.Contains("Properties_StandVsIndep"))
+                    if (!base.Properties.GetPropertyGroup("Properties_ResidualIndepPlots").Properties.Contains("Properties_StandVsIndep"))
                     {
                         PropertyBool propStandVsIndep = new PropertyBool("Properties_StandVsIndep", this);
                         propStandVsIndep.Description = TaskString("PropStandVsIndep.Description");

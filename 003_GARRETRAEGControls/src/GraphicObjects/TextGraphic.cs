@@ -158,11 +158,11 @@ namespace GARRETRA.EG.Controls.GraphicObjects
       {
         GraphicsContainer gContainer = g.BeginContainer();
         Matrix mRotation = g.Transform;
-        // Rotation turns about Center and is added after the current transform. The container
-        // restores the original transform at EndContainer.
+        // Rotation turns about Center and is applied before the current transform, so before
+        // the zoom scale. The container restores the original transform at EndContainer.
         if (m_Rotation != 0)
         {
-          mRotation.RotateAt(m_Rotation, Center, MatrixOrder.Append);
+          mRotation.RotateAt(m_Rotation, Center, MatrixOrder.Prepend);
           g.Transform = mRotation;
         }
         // Highlight and outline come before the text, so the text is painted over them.
@@ -254,8 +254,8 @@ namespace GARRETRA.EG.Controls.GraphicObjects
         {
           // This covers 2 pixels above and below the text box and one pixel to the right, so
           // descenders stay inside the highlight.
-          Rectangle ellipse = new Rectangle(X, Y - 2, Width + 1, Height + 4);
-          g.FillRectangle(bHighlight, ellipse);
+          Rectangle highlightRect = new Rectangle(X, Y - 2, Width + 1, Height + 4);
+          g.FillRectangle(bHighlight, highlightRect);
         }
       }
     }
@@ -319,9 +319,19 @@ namespace GARRETRA.EG.Controls.GraphicObjects
         int x = 0;
         int y = 0;
 
-        // Top and Right fall through, and the label is placed at (0, 0).
+        // Each position places the label beside the owner.
         switch (position)
         {
+          // Centred above the owner with a 3 pixel gap.
+          case LabelPosition.Top:
+            x = owner.Center.X - (maxWidth / 2);
+            y = owner.Y - totalHeight - 3;
+            break;
+          // To the right with a 3 pixel gap, centred vertically on the owner.
+          case LabelPosition.Right:
+            x = owner.X + owner.Width + 3;
+            y = owner.Y + owner.Height / 2 - totalHeight / 2;
+            break;
           // Centred under the owner with a 3 pixel gap.
           case LabelPosition.Bottom:
             x = owner.Center.X - (maxWidth / 2);
