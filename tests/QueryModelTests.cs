@@ -138,13 +138,13 @@ namespace GARRETRAEG.Tests
 			Assert.Equal("CC2", cc2.Alias);
 			Assert.Equal(QUERYMODEL_EVENT_TYPE.COMPUTED_COLUMN_ADDED, ((QueryModelEventArgs)events[events.Count - 1]).EventType);
 			string strCode = qm.GetSubmitString(false);
-			Assert.Contains("SCORES.ID FORMAT=8. AS ID1,", strCode);
-			Assert.Contains("(AVG(SCORES.Score)) FORMAT=5.1 AS CC1, (COUNT(*)) AS CC2 ", strCode);
+			Assert.Contains("SCORES.ID AS ID1 FORMAT=8.,", strCode);
+			Assert.Contains("(AVG(SCORES.Score)) AS CC1 FORMAT=5.1, (COUNT(*)) AS CC2 ", strCode);
 
 			cc2.Alias = "CC1";
 			Assert.Equal("CC11", cc2.Alias);
 			cc1.Alias = "Mean score";
-			Assert.Contains("(AVG(SCORES.Score)) FORMAT=5.1 AS 'Mean score'n,", qm.GetSubmitString(false));
+			Assert.Contains("(AVG(SCORES.Score)) AS 'Mean score'n FORMAT=5.1,", qm.GetSubmitString(false));
 		}
 
 		[Fact]

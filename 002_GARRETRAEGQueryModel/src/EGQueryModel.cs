@@ -701,16 +701,16 @@ namespace GARRETRA.EG.QueryModel
                     break;
             }
 
-            // The format comes before AS, giving "expr FORMAT=fmt AS alias". Empty format or alias
+            // The format comes after AS, giving "expr AS alias FORMAT=fmt". Empty format or alias
             // strings are left out.
-            if (cstrFormat.Length > 0)
-            {
-                sbTemp.AppendFormat(" FORMAT={0}", cstrFormat);
-            }
-
             if (cstrAlias.Length > 0)
             {
                 sbTemp.AppendFormat(" AS {0}", UtilityFunctions.GARRETRAValidLiteral(cstrAlias, false));
+            }
+
+            if (cstrFormat.Length > 0)
+            {
+                sbTemp.AppendFormat(" FORMAT={0}", cstrFormat);
             }
 
             return sbTemp.ToString();
