@@ -3309,9 +3309,15 @@ namespace GARRETRA.EG.QueryModel
                     // turn off duplicate rows...
                     bool bIsDups = m_bAllowDupRows;
                     m_bAllowDupRows = false;
-                    string strSelect = GetSelectStatement();
-
-                    m_bAllowDupRows = bIsDups;
+                    string strSelect;
+                    try
+                    {
+                        strSelect = GetSelectStatement();
+                    }
+                    finally
+                    {
+                        m_bAllowDupRows = bIsDups;
+                    }
 
                     StringBuilder sbSubmitString = new StringBuilder(m_strParamInitString);
                     sbSubmitString.AppendFormat("{0}{1}{1}", strDropDS, Environment.NewLine);
@@ -3362,8 +3368,8 @@ namespace GARRETRA.EG.QueryModel
                 bRetval = m_JobMan.SubmitSynchronous(m_strServer, m_strRTSubmit,
                     jobDesc, out logOutput);
 
-                // Availability is set after the second submit whatever that call returns.
-                m_bResultTableAvailable = true;
+                // The result table is available only when the view was created.
+                m_bResultTableAvailable = bRetval;
             }
         }
 
@@ -3415,9 +3421,15 @@ namespace GARRETRA.EG.QueryModel
                     // turn off duplicate rows...
                     bool bIsDups = m_bAllowDupRows;
                     m_bAllowDupRows = false;
-                    string strSelect = GetSelectStatement();
-
-                    m_bAllowDupRows = bIsDups;
+                    string strSelect;
+                    try
+                    {
+                        strSelect = GetSelectStatement();
+                    }
+                    finally
+                    {
+                        m_bAllowDupRows = bIsDups;
+                    }
 
                     StringBuilder sbSubmitString = new StringBuilder(m_strParamInitString);
                     sbSubmitString.AppendFormat("{0}{1}{1}", strDropDS, Environment.NewLine);
