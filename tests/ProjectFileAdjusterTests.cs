@@ -175,6 +175,33 @@ namespace GARRETRAEG.Tests
 		}
 
 		[Fact]
+		public void LoginAskedForOnAnotherThreadIsAskedOnTheWindowsThread()
+		{
+			Assert.NotEqual(IntPtr.Zero, m_Form.Handle);
+			UserPassCredentials given = null;
+			Thread thread = new Thread(delegate() { given = CredentialManager.GetCredentials(new Resource("Elsewhere")); });
+			bool bOnTheWindowsThread = false;
+
+			Dialogs.Answer(delegate
+			{
+				thread.Start();
+				while (!thread.Join(50))
+				{
+					Application.DoEvents();
+				}
+			}, delegate(Form dialog)
+			{
+				bOnTheWindowsThread = !m_Form.InvokeRequired;
+				Dialogs.Find(dialog, "txtUserName").Text = "analyst";
+				Dialogs.Find(dialog, "txtPassword").Text = "analyst";
+				Dialogs.Press(dialog, "OK");
+			});
+
+			Assert.True(bOnTheWindowsThread);
+			Assert.Equal("analyst", given.UserName);
+		}
+
+		[Fact]
 		public void LoadingAnotherProjectOffersToSaveTheChanges()
 		{
 			string strFile = CopySample("sample.egp");

@@ -83,10 +83,16 @@ namespace GARRETRA.EG.EGProjectFileAdjuster
         #region Credentials Dialog
 
         /// <summary>
-        /// Calls the dialog method directly on the thread that raised the event.
+        /// Calls the dialog method on the form's thread, waiting there when another thread raised
+        /// the event.
         /// </summary>
         private void PromptForCredentials(object reserved, PromptEventArgs e)
         {
+            if (this.InvokeRequired)
+            {
+                this.Invoke(new WaitCallback(MarshaledPromptForCredentials), new object[] { e });
+                return;
+            }
             MarshaledPromptForCredentials(e);
             return;
         }
@@ -94,7 +100,7 @@ namespace GARRETRA.EG.EGProjectFileAdjuster
         private void MarshaledPromptForCredentials(object state)
         {
             // Serializes prompts so at most one credentials dialog is open at a time. Prompts from
-            // other threads wait here.
+            // other threads reach here through Invoke and wait there.
             lock (this._credentialDialogLock)
             {
                 PromptEventArgs args = state as PromptEventArgs;
