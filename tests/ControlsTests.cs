@@ -43,6 +43,7 @@ namespace GARRETRAEG.Tests
 		{
 			TaskGraphic task = new TaskGraphic(30, 45, 40, 40);
 			task.Label.Text = "Summary Statistics";
+			task.FillColor = System.Drawing.Color.FromArgb(10, 20, 30);
 			StringWriter text = new StringWriter();
 			XmlTextWriter writer = new XmlTextWriter(text);
 			task.WriteSerializationString(writer);
@@ -57,6 +58,8 @@ namespace GARRETRAEG.Tests
 			Assert.Equal(task.ID, read.ID);
 			Assert.Equal(GraphicType.Task, read.Type);
 			Assert.True(read.Visible);
+			Assert.Equal(System.Drawing.Color.FromArgb(10, 20, 30).ToArgb(), read.FillColor.ToArgb());
+			Assert.Equal(task.LineColor, read.LineColor);
 		}
 			/// <summary>
 		/// Joins the protected mouse and key handlers as the message loop does, painting after a

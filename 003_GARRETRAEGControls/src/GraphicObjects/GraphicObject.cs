@@ -201,8 +201,8 @@ namespace GARRETRA.EG.Controls.GraphicObjects
 			XmlElement x;
 			if((x = xNode[TYPE_TAG]) != null) m_Type = (GraphicType)Enum.Parse(typeof(GraphicType), x.InnerText);
 			if((x = xNode[ID_TAG]) != null) m_GUID = new Guid(x.InnerText);
-			if((x = xNode[LINECOLOR_TAG]) != null) m_lineColor = Color.FromKnownColor((KnownColor)Enum.Parse(typeof(KnownColor), x.InnerText));
-			if((x = xNode[FILLCOLOR_TAG]) != null) m_fillColor = Color.FromKnownColor((KnownColor)Enum.Parse(typeof(KnownColor), x.InnerText));
+			if((x = xNode[LINECOLOR_TAG]) != null) m_lineColor = (Color)new ColorConverter().ConvertFromInvariantString(x.InnerText);
+			if((x = xNode[FILLCOLOR_TAG]) != null) m_fillColor = (Color)new ColorConverter().ConvertFromInvariantString(x.InnerText);
 			if((x = xNode[LINEWIDTH_TAG]) != null) m_lineWidth = XmlConvert.ToSingle(x.InnerText);
 			if((x = xNode[FILL_TAG]) != null) m_fill = XmlConvert.ToBoolean(x.InnerText);
 			if((x = xNode[POSX_TAG]) != null) m_Position.X = XmlConvert.ToInt32(x.InnerText);

@@ -245,10 +245,10 @@ namespace GARRETRA.EG.Controls.GraphicObjects
 			xWriter.WriteStartElement(TaskGraphic.TASK_TAG);
 			xWriter.WriteElementString(TYPE_TAG, this.m_Type.ToString());
 			xWriter.WriteElementString(ID_TAG, this.m_GUID.ToString());
-			// Colours are saved by known colour name, so a colour that is not a known colour loses
-			// its value.
-			xWriter.WriteElementString(LINECOLOR_TAG, this.m_lineColor.ToKnownColor().ToString());
-			xWriter.WriteElementString(FILLCOLOR_TAG, this.m_fillColor.ToKnownColor().ToString());
+			// Colours are saved by known colour name, and a colour that is not a known colour by its
+			// components.
+			xWriter.WriteElementString(LINECOLOR_TAG, new ColorConverter().ConvertToInvariantString(this.m_lineColor));
+			xWriter.WriteElementString(FILLCOLOR_TAG, new ColorConverter().ConvertToInvariantString(this.m_fillColor));
 			xWriter.WriteElementString(LINEWIDTH_TAG, XmlConvert.ToString(this.m_lineWidth));
 			xWriter.WriteElementString(FILL_TAG,XmlConvert.ToString(this.m_fill));
 			xWriter.WriteElementString(POSX_TAG, XmlConvert.ToString(this.m_Position.X));
