@@ -615,6 +615,10 @@ namespace GARRETRAEG.Tests
 			sp.Keywords = "class, list";
 			sp.OriginalSAScode = "proc print data=sample.students;\r\nrun;";
 			Add(sp, sp.RootGroup, "Sex", "String", 12, "M");
+			SPParameter weight = Add(sp, sp.RootGroup, "Weight", "Float", 6, "40.5");
+			weight.ConstraintType = SPParameterType.EConstraintTypes.FloatingPointRange;
+			weight.FloatRangeMinimum = 20.5;
+			weight.FloatRangeMaximum = double.MinValue;
 			sp.SPTree = ((NodeWrapper)repository.TreeNodesLookupTable["//Foundation/Samples/Drafts"]).MetadataObject;
 			sp.SPExecutionLogicalServer = ((ServerWrapper)repository.ExecutionServerLookupTable["LS000001"]).MetadataObject;
 			sp.SPCodeDirectory = sp.SPSourceCodeRepositories.Item(0).MetadataObject;
@@ -624,14 +628,27 @@ namespace GARRETRAEG.Tests
 			sp.RAMSettings.HTMLFileName = "classlist.html";
 			sp.RAMSettings.WebURL = "http://localhost/stp";
 
-			Assert.Equal(ESaveStoredProcessResult.Successful, sp.saveToOMS());
+			// Where a comma separates the decimals, the bound still reaches the page and the
+			// metadata as a number.
+			System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+			System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+			try
+			{
+				Assert.Equal(ESaveStoredProcessResult.Successful, sp.saveToOMS());
+			}
+			finally
+			{
+				System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+			}
 
 			Assert.Contains("proc print data=sample.students;", File.ReadAllText(ServerFile("class_list.code")));
 			Assert.Contains("Samples/Drafts/Class list", File.ReadAllText(Path.Combine(m_strFolder, "classlist.html")));
+			Assert.Contains("obj_weight.minValue = 20.5;", File.ReadAllText(Path.Combine(m_strFolder, "classlist.html")));
 			RemoteAppStoredProcess loaded = Open(repository, repository.GetIDFromOpenName("GARRETRA:\\StoredProcess\\Stored Processes\\Samples\\Drafts\\Class list"));
 			Assert.Equal(sp.Id, loaded.Id);
 			Assert.Equal("class, list", loaded.Keywords);
 			Assert.Equal("M", Parameter(loaded, "sex").DefaultValue);
+			Assert.Equal(20.5, Parameter(loaded, "weight").FloatRangeMinimum);
 			Assert.Equal("class_list.code", loaded.SPSourceCodeFileName);
 			Hashtable listing = repository.GetStoredProcesses((NodeWrapper)repository.TreeNodesLookupTable["//Foundation/Samples/Drafts"], false, false);
 			Assert.Equal(new string[] { "Class list" }, new ArrayList(listing.Keys).ToArray());

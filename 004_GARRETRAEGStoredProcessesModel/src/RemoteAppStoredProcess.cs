@@ -1870,15 +1870,15 @@ namespace GARRETRA.EG.StoredProcesses.Model {
 				case SPParameterType.EConstraintTypes.FloatingPointRange:
 					propertyConfig.Type = ConfigTypes.Float;
 					if (parameter.FloatRangeMaximum != double.MinValue) {
-						propertyConfig.MaxValue = parameter.FloatRangeMaximum.ToString ();
+						propertyConfig.MaxValue = parameter.FloatRangeMaximum.ToString (System.Globalization.NumberFormatInfo.InvariantInfo);
 						propertyConfig.MaxIsExclusive = parameter.FloatRangeMaximumExclusive;
 						}
 					if (parameter.FloatRangeMinimum != double.MaxValue) {
-						propertyConfig.MinValue = parameter.FloatRangeMinimum.ToString ();
+						propertyConfig.MinValue = parameter.FloatRangeMinimum.ToString (System.Globalization.NumberFormatInfo.InvariantInfo);
 						propertyConfig.MinIsExclusive = parameter.FloatRangeMinimumExclusive;
 						}
 					if (parameter.FloatRangeIncrement != 0) {
-						propertyConfig.Increment = parameter.FloatRangeIncrement.ToString ();
+						propertyConfig.Increment = parameter.FloatRangeIncrement.ToString (System.Globalization.NumberFormatInfo.InvariantInfo);
 						}
                     break;
 				case SPParameterType.EConstraintTypes.EnumeratedList:

@@ -624,16 +624,16 @@ namespace GARRETRA.EG.StoredProcesses.Model
                               // the bound is unset, so neither the value nor its exclusive flag is
                               // emitted.
                               if (parm.FloatRangeMinimum != Double.MaxValue) {
-                                  validationData.Append(jsObjectName + ".minValue = "      + parm.FloatRangeMinimum    + ";" + eol);
+                                  validationData.Append(jsObjectName + ".minValue = "      + parm.FloatRangeMinimum.ToString(System.Globalization.CultureInfo.InvariantCulture) + ";" + eol);
                                   validationData.Append(jsObjectName + ".minValExclusive = "  + parm.FloatRangeMinimumExclusive.ToString().ToLower() + ";" + eol);
                               }
                               if (parm.FloatRangeMaximum != Double.MinValue) {
-                                  validationData.Append(jsObjectName + ".maxValue = "      + parm.FloatRangeMaximum    + ";" + eol);
+                                  validationData.Append(jsObjectName + ".maxValue = "      + parm.FloatRangeMaximum.ToString(System.Globalization.CultureInfo.InvariantCulture) + ";" + eol);
                                   validationData.Append(jsObjectName + ".maxValExclusive = "  + parm.FloatRangeMaximumExclusive.ToString().ToLower() + ";" + eol);
                               }
                               // An increment of 0 means there is no step check.
                               if (parm.FloatRangeIncrement != 0)
-                                  validationData.Append(jsObjectName + ".increment = "     + parm.FloatRangeIncrement  + ";" + eol);
+                                  validationData.Append(jsObjectName + ".increment = "     + parm.FloatRangeIncrement.ToString(System.Globalization.CultureInfo.InvariantCulture) + ";" + eol);
                           }
                           validationData.Append(eol);
                           break;
