@@ -427,7 +427,7 @@ namespace GARRETRAEG.Tests
 			means.GetPropertyGroup("PropTwoWayEffectsGroup").GetPropertyBool("PropTwoWayObsMeans").Value = true;
 			string code = task.GARRETRACode();
 			Assert.StartsWith("ODS OUTPUT LSMEANS=WORK._LSM;\r\nPROC MIXED", code.Substring(code.IndexOf("ODS OUTPUT")));
-			Assert.Contains("LSMEANS  Subject Subject*ID;\r\nRUN;\r\nQUIT;\r\nDATA WORK._LSM;", code);
+			Assert.Contains("LSMEANS  Subject Subject*ID;\r\nRUN;\r\nQUIT;\r\nDATA WORK._LSM;\r\n\tLENGTH effect $ 65;\r\n", code);
 			Assert.Contains("PROC GPLOT DATA=WORK._LSM\r\n;\r\n", code);
 			Assert.Contains("\tWHERE UPCASE(effect) = \"SUBJECT\";\r\n\tPLOT estimate * Subject = 1 /\r\n\t\tVAXIS=AXIS1 HAXIS=AXIS2\r\n\t;\r\n", code);
 			// The observed two-way means are plotted from the predictions, by the variable's name.

@@ -393,9 +393,10 @@ namespace GARRETRA.EG.Tasks.MixedModels
                         // 10 and stderr 2 give rows 10, 8 and 12. The multiplier here is always 1,
                         // whatever StandardErrorBarHeight holds.
                         sb.Append("DATA WORK._LSM;\r\n");
-                        // The LENGTH statement comes before SET so that effect gets a length of 19
-                        // rather than the length it has in the input table.
-                        sb.Append("\tLENGTH effect $ 19;\r\n");
+                        // The LENGTH statement comes before SET so that effect gets a length of 65
+                        // rather than the length it has in the input table: enough for a two-way
+                        // effect of two 32-character names, which the WHERE below matches whole.
+                        sb.Append("\tLENGTH effect $ 65;\r\n");
                         sb.Append("\tSET WORK._LSM;\r\n");
                         // lsmean is dropped from the output, so the value assigned to it below
                         // only carries the original estimate between the OUTPUT statements.
