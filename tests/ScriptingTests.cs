@@ -393,6 +393,26 @@ namespace GARRETRAEG.Tests
 		}
 
 		[Fact]
+		public void ResultsTellTheirFormat()
+		{
+			string strFile = Path.Combine(m_strFolder, "results.egp");
+			StringBuilder sb = new StringBuilder("<Project Label=\"Results\"><Element Id=\"C1\" Type=\"CodeTask\" Label=\"Program\"><Program>run;</Program></Element>");
+			foreach (string strType in new string[] { "GARRETRA_HTML", "GARRETRA_RTF", "GARRETRA_TEXT", "GARRETRA_CONSOLEOUTPUT" })
+			{
+				sb.AppendFormat("<Element Id=\"{0}\" Type=\"ODSResult\" Label=\"{0}\"><Parent>C1</Parent><ResultType>{0}</ResultType></Element>", strType);
+			}
+			File.WriteAllText(strFile, sb.Append("</Project>").ToString());
+			sb.Length = 0;
+
+			foreach (ISASEGResult result in ((ISASEGCode)NewApp().Open(strFile).CodeCollection[0]).Results)
+			{
+				sb.AppendFormat("{0}={1} ", result.Name, (SASEGResultFormat)result.Format);
+			}
+
+			Assert.Equal("GARRETRA_HTML=egHTMLResult GARRETRA_RTF=egRTFResult GARRETRA_TEXT=egTextResult GARRETRA_CONSOLEOUTPUT=egTextResult ", sb.ToString());
+		}
+
+		[Fact]
 		public void OpenRefusesOtherFileTypesMissingFilesAndWrongPasswords()
 		{
 			ISASEGApplication app = NewApp();

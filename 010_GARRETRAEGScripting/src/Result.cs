@@ -81,25 +81,25 @@ namespace GARRETRA.EG.Scripting
 
 		public int Format
 		{
-			// Maps result types to fixed codes: console 0, app logging 1, text 2, HTML 3, RTF 4.
-			// Any other type returns -1.
+			// Maps result types to the codes of SASEGResultFormat: console output, app logging and
+			// text are text, HTML is HTML, RTF is RTF. Any other type returns -1.
 			get {
 				int value = -1;
 				switch (this.Element.ResultType) {
 					case GARRETRA.EG.ProjectElements.ODSResult.ODSResultTypes.GARRETRA_CONSOLEOUTPUT:
-						value = 0;
+						value = (int)SASEGResultFormat.egTextResult;
 						break;
 					case GARRETRA.EG.ProjectElements.ODSResult.ODSResultTypes.EG_CONSOLAPPLOGGING:
-						value = 1;
+						value = (int)SASEGResultFormat.egTextResult;
 						break;
 					case GARRETRA.EG.ProjectElements.ODSResult.ODSResultTypes.GARRETRA_TEXT:
-						value = 2;
+						value = (int)SASEGResultFormat.egTextResult;
 						break;
 					case GARRETRA.EG.ProjectElements.ODSResult.ODSResultTypes.GARRETRA_HTML:
-						value = 3;
+						value = (int)SASEGResultFormat.egHTMLResult;
 						break;
 					case GARRETRA.EG.ProjectElements.ODSResult.ODSResultTypes.GARRETRA_RTF:
-						value = 4;
+						value = (int)SASEGResultFormat.egRTFResult;
 						break;
 
 				}
